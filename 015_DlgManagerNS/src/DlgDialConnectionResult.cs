@@ -1,0 +1,9 @@
+namespace DlgManagerNS
+{
+    public enum DlgDialConnectionResult
+    {
+        None,
+        Dial,
+        Cancel
+    }
+}

@@ -1,0 +1,11 @@
+namespace DlgManagerNS
+{
+    public enum DlgDialConnectionType
+    {
+        None,
+        WLAN,
+        RASPPPoE,
+        RASISDNMODEM,
+        UMTS
+    }
+}

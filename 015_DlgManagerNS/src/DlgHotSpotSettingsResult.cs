@@ -1,0 +1,9 @@
+namespace DlgManagerNS
+{
+    public enum DlgHotSpotSettingsResult
+    {
+        None = 0,
+        OK,
+        Cancel
+    }
+}

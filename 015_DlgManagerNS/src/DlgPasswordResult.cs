@@ -1,0 +1,9 @@
+namespace DlgManagerNS
+{
+    public enum DlgPasswordResult
+    {
+        None = 0,
+        OK,
+        Cancel
+    }
+}

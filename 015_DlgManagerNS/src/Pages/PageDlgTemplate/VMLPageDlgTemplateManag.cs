@@ -1,0 +1,290 @@
+using System.Collections.Generic;
+using System.Windows;
+
+using MVShared.MView.Helper;
+using MVShared.MView.BaseClasses;
+
+namespace DlgManagerNS.Pages.PageDlgTemplate
+{
+    /// <summary>
+    /// Page manager for the single-page template dialog; all bottom buttons are hidden and every
+    /// close command goes through Cancel.
+    /// </summary>
+    internal class VMLPageDlgTemplateManag : VMLPageManagBase
+    {
+        //--------------------- Felder ------------------------
+        #region Felder
+
+        private DlgTemplateParameter _para;
+
+        #endregion
+
+        //--------------------- Methoden ---------------------
+        #region Methoden
+
+
+        // Erstelle die Pages
+        public override bool Create()
+        {
+            bool bRes = false;
+
+            // The page needs its manager set before it is added so its lifecycle calls reach this
+            // class.
+            VMLPageDlgTemplate pageVML = new VMLPageDlgTemplate();
+            pageVML._PM = this;
+            AddPage(pageVML, GUIPage.DlgTemplate);
+
+            #region Parameter
+
+            // Buttons are only changed when the factory delivers a DlgTemplateParameter; any other
+            // parameter leaves the default buttons.
+            _para = _ivmFactory.GetParameter() as DlgTemplateParameter;
+            if (_para != null)
+            {
+                DisableAllButtons();
+            }
+
+            #endregion
+
+            // The page must be added before it can be activated.
+            bRes = this.SetActivePage(GUIPage.DlgTemplate, false);
+
+            return bRes;
+        }
+        //---------------------------------------------------
+        private void DisableAllButtons()
+        {
+            // One shared setting hides and disables Apply, OK, Cancel and Help.
+            NavigBottomParameter para = new NavigBottomParameter(null, Visibility.Collapsed, false, false, false);
+
+            OnRealizeBottomButton(MVShared.View.Helper.NavigBottomBtnID.Apply, para);
+            OnRealizeBottomButton(MVShared.View.Helper.NavigBottomBtnID.OK, para);
+            OnRealizeBottomButton(MVShared.View.Helper.NavigBottomBtnID.Cancel, para);
+            OnRealizeBottomButton(MVShared.View.Helper.NavigBottomBtnID.Help, para);
+        }
+
+
+
+
+
+
+        #region Informiert ueber den GUI-Command - Apply
+
+        // statt OnApply() wurde OnCancel() Aufgerufen
+        public override bool ImformCmdReqApplyOK()
+        {
+            // Apply is routed to Cancel, so this dialog never reports an apply.
+            return base.ImformCmdReqCancel();
+        }
+        #endregion
+
+        #region Informiert ueber den GUI-Command - Cancel
+
+        public override bool ImformCmdReqCancel()
+        {
+            return base.ImformCmdReqCancel();
+        }
+        #endregion
+
+        #region Informiert ueber den GUI-Command - Finish
+
+        public override bool ImformCmdReqFinish()
+        {
+            // Finish also closes through Cancel.
+            return base.ImformCmdReqCancel();
+        }
+
+        #endregion
+        //---------------------------------------------------
+        #region Realisiert die Bitte des Pages, direkt die Pageansicht zu wechseln
+
+        public override bool OnRealizePageCMDDirectNavig(VMLPageBase actPage)
+        {
+            // Direct navigation is handled like Next, which only checks that a page is given.
+            return this.PageCalledOnNext(actPage);
+        }
+        #endregion
+
+        //---------------------------------------------------
+        //---------------------------------------------------
+
+        #region Implementation of interface MVShared.MView.BaseClasses.IVMLPageManag3
+
+        public override bool PageCalledOnNext(VMLPageBase actPage)
+        {
+            // With a single page Next has nowhere to go; it only checks for null.
+            if (actPage == null)
+                return false;
+
+
+            return true;
+
+        }
+
+        #endregion
+
+        #region Implementation of interface MVShared.MView.BaseClasses.IVMLPageManag2
+
+        public override bool PageCalledOnBack(VMLPageBase page)
+        {
+            if (page == null)
+                return false;
+
+
+            // Back is always refused because there is no earlier page.
+            return false;
+        }
+
+        #endregion
+
+        #region Implementation of interface MVShared.MView.BaseClasses.IVMLPageManag1
+
+        public override bool PageCalledOnFinish(VMLPageBase page)
+        {
+            if (page == null)
+                return false;
+
+            return true;
+        }
+        #endregion
+
+
+        #region Implementation of interface MVShared.MView.BaseClasses.IVMLPage2PageManag
+
+        /// <summary>
+        /// Called when the page is starting.
+        /// </summary>
+        /// <param name="page"></param>
+        public override void PageCalledOnInitPage(VMLPageBase page)
+        {
+            base.PageCalledOnInitPage(page);
+        }
+        /// <summary>
+        /// Called when the page is becoming the default.
+        /// </summary>
+        /// <param name="page"></param>
+        /// <returns></returns>
+        public override bool PageCalledOnSetActive(VMLPageBase page)
+        {
+            return true;
+        }
+        /// <summary>
+        /// Called when the pages data are shown.
+        /// </summary>
+        /// <param name="page"></param>
+        public override void PageCalledOnShowPage(VMLPageBase page)
+        {
+        }
+        /// <summary>
+        /// Called when the page is ceasing to be the default.
+        /// </summary>
+        /// <param name="page"></param>
+        /// <returns></returns>
+        public override bool PageCalledOnKillActive(VMLPageBase page)
+        {
+            return true;
+        }
+        /// <summary>
+        /// Called when the page's data is hiding.
+        /// </summary>
+        /// <param name="page"></param>
+        public override void PageCalledOnHidePage(VMLPageBase page)
+        {
+        }
+        /// <summary>
+        /// Called when the page is ending.
+        /// </summary>
+        /// <param name="page"></param>
+        public override void PageCalledOnCleanupPage(VMLPageBase page)
+        {
+        }
+
+        /// <summary>
+        /// Called when the page is asked if it is modified,
+        /// </summary>
+        /// <param name="page"></param>
+        /// <returns></returns>
+        public override bool PageCalledOnQueryIsModified(VMLPageBase page)
+        {
+            // A null page counts as unmodified.
+            return page != null ? page.IsModified : false;
+        }
+
+        /// <summary>
+        /// Called when the page is ask if it is dirty
+        /// </summary>
+        /// <param name="page"></param>
+        /// <returns></returns>
+        public override bool PageCalledOnQueryCancel(VMLPageBase page)
+        {
+            // never ask me
+            return true;
+        }
+
+        /// <summary>
+        /// Called when the page is cancelled.
+        /// </summary>
+        /// <param name="page"></param>
+        public override void PageCalledOnCancel(VMLPageBase page)
+        {
+        }
+
+        /// <summary>
+        /// Called when the page's data is applied.
+        /// </summary>
+        /// <param name="page"></param>
+        /// <returns></returns>
+        public override bool PageCalledOnApply(VMLPageBase page)
+        {
+            // never ask me
+            return true;
+        }
+        /// <summary>
+        /// Called when the page is confirmed with OK.
+        /// </summary>
+        /// <param name="page"></param>
+        public override void PageCalledOnOK(VMLPageBase page)
+        {
+        }
+
+        #endregion
+
+
+        #region Implementation of interface MVShared.MView.BaseClasses.IVMLBasePage2PageManag
+
+        public override bool OnRealizePageView(VMLPageBase newPage)
+        {
+            return base.OnRealizePageView(newPage);
+        }
+
+        #endregion
+
+        #region Implementation of interface MVShared.MView.BaseClasses.IVMLBasePage3PageManag
+
+        public override bool OnRealizePageBackStackView(System.Collections.Stack pageBackStack, VMLPageBase actPage)
+        {
+            // A fresh, empty back-stack info is sent; the given back stack is not read.
+            MVShared.View.Helper.VPageBackStackInfoStack info = new MVShared.View.Helper.VPageBackStackInfoStack();
+            return _vmlMainBase.OnSetStack(info, actPage);
+        }
+
+        public override void OnRealizeClose(WizCloseState closedState)
+        {
+            _vmlMainBase.OnRealizeClose(closedState);
+        }
+        #endregion
+
+        #region Implementation of interface MVShared.MView.BaseClasses.IVMLBasePage7PageManag
+
+        public override bool OnRealizeBottomButton(MVShared.View.Helper.NavigBottomBtnID id, NavigBottomParameter bpara)
+        {
+            // Button changes are forwarded to the main VML, which owns the button bar.
+            return _vmlMainBase.OnSetButtonNavigation(id, bpara);
+        }
+        #endregion
+
+        #endregion
+
+        //--------------------- Eigenschaften -----------------
+    }
+}

@@ -1,0 +1,9 @@
+namespace DlgManagerNS
+{
+    public enum SolveOwnSharesProblemsResult
+    {
+        None = 0,
+        OK,
+        Cancel
+    }
+}

@@ -1,0 +1,9 @@
+namespace DlgManagerNS
+{
+    public enum SolveWlanProblemsResult
+    {
+        None = 0,
+        OK,
+        Cancel
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace MInfraIS2Mgmt
+{
+    public interface ISrvEnvironment
+    {
+        String ExePath { get; }
+        String DataRootPath { get; }
+        String ConfigurationPath { get; }
+    }
+}

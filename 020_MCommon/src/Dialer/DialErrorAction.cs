@@ -1,0 +1,29 @@
+using System;
+using MCommon.Helper;
+
+namespace MCommon.Dialer
+{
+    /// <summary>
+    /// Flags combine, for example RETRY | CONFIG = 3. Each new value needs its own bit.
+    /// </summary>
+    [Flags]
+    public enum ErrorActionFlags : uint
+    {
+        NONE = 0,
+        RETRY       = 1 << 0,
+        CONFIG      = 1 << 1,
+        WLANCONFIG  = 1 << 2,
+        ErrorWIzzard = 1 << 3,
+    }
+
+    /// <summary>
+    /// Sequential values starting at NONE = 0.
+    /// </summary>
+    public enum ErrorType : uint
+    {
+        NONE = 0,
+        CONFIG,
+        ACCESSDATA,
+        INSTALL
+    }
+}

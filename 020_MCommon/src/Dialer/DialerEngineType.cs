@@ -1,0 +1,13 @@
+namespace MCommon.Dialer
+{
+    /// <summary>
+    /// invalid is last and serves as the no-engine value.
+    /// </summary>
+    public enum DialerEngineType
+    {
+        TalvoZoHS,
+        WLanHS,
+        Ras,
+        invalid
+    }
+}

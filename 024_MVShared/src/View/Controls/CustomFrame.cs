@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+using System.Windows;
+
+namespace MVShared.View.Controls
+{
+    public class CustomFrame : Frame
+    {
+        public CustomFrame(){
+            this.InheritanceBehavior = InheritanceBehavior.Default;
+        }
+
+        
+    }
+}

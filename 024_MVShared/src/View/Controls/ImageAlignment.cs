@@ -1,0 +1,11 @@
+namespace MVShared.View.Controls
+{
+    public enum ImageAlignment
+    {
+        Nothing,
+        TopLeftNoStretch,
+        BottomLeftNoStretch,
+        StretchAllDirections,
+        CenterNoStretch
+    }
+}

@@ -1,0 +1,10 @@
+namespace MVShared.View.Controls
+{
+    public enum OverlayState
+    {
+        Nothing,
+        X,
+        OK,
+        Attention
+    }
+}

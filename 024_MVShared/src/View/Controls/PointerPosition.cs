@@ -1,0 +1,10 @@
+namespace MVShared.View.Controls
+{
+    public enum PointerPosition
+    {
+        TopLeft,
+        TopRight,
+        BottomLeft,
+        BottomRight
+    }
+}

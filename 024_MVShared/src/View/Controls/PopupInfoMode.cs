@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace MVShared.View.Controls
+{
+    public enum PopupInfoMode
+    {
+        none,
+        connection,
+        hotspot,
+        hotspotNoLoginData
+    }
+}

@@ -1,0 +1,11 @@
+namespace MVShared.View.Controls
+{
+    public enum RouterImage
+    {
+        Nothing,
+        X,
+        XMiddle,
+        Router
+    }
+
+}

@@ -1,0 +1,10 @@
+namespace MVShared.View.Controls
+{
+    public enum SolutionErrorDetailsOverlayState
+    {
+        Nothing,
+        X,
+        OK,
+        Attention
+    }
+}

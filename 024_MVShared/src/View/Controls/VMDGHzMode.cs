@@ -1,0 +1,8 @@
+namespace MVShared.View.Controls
+{
+    public enum VMDGHzMode
+    {
+        GHz24,
+        GHz5
+    }
+}

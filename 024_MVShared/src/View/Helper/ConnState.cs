@@ -1,0 +1,17 @@
+namespace MVShared.View.Helper
+{
+    public enum ConnState
+    {
+        Connected,
+        Disconnected,
+        LimitedConnectivity
+    }
+
+    public enum ConnType
+    {
+        LAN,
+        WLAN,
+        RAS,
+        Nothing
+    }
+}

@@ -1,0 +1,10 @@
+namespace MVShared.View.Helper
+{
+    public enum CornerType
+    {
+        LT,
+        RT,
+        LB,
+        RB
+    }
+}

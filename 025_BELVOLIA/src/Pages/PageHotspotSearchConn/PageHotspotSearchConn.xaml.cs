@@ -1,0 +1,40 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using MVShared.MView;
+
+
+using Microsoft.Win32;
+using System.Windows.Forms;
+
+using BELVOLIA.View;
+using BELVOLIA.Shared;
+using BELVOLIA.Shared.Model;
+
+using LORRAVEXStatisticsAdaptor;
+
+using BELVOLIA.Shared.View.Helper;
+using INetAvailManager;
+using Welvetro.MSystemHlp.Impersonation;
+using BELVOLIA.SharedTypes;
+
+using BELVOLIA.Model;
+using BELVOLIA.Model.Type;
+using NotificationSystem;
+using DlgMisc;
+
+
+namespace BELVOLIA.Pages.PageHotspotSearchConn
+{
+    /// <summary>
+    /// None is 0, the default for an unset field; the other three combine hotspot availability with
+    /// presence of login data.
+    /// </summary>
+    internal enum HSAvailabilityLoginData
+    {
+        None,
+        HSAvailableNoLoginData,
+        HSNotAvailableLoginData,
+        HSAvailableLoginData
+    }    
+}

@@ -1,0 +1,30 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Forms;
+
+using WindowMessages;
+using Communicate.View;
+using BELVOLIA.View;
+using MVShared.MView;
+using MCommon;
+using MCommon.Validation;
+
+using BELVOLIA.Model.Type;
+using BELVOLIA.SharedTypes;
+using BELVOLIA.Shared;
+using BELVOLIA.Shared.Model.TAHMAPCHilfe;
+using BELVOLIA.Shared.View.Helper;
+using BELVOLIA.Communicate;
+using BookedBandwidthAt;
+
+namespace BELVOLIA.Pages.PageShares
+{
+    /// <summary>
+    /// The nothing member is 0, so an uninitialised share has no type.
+    /// </summary>
+    public enum OwnPCShareType { nothing, Disk, Print }
+    /// <summary>
+    /// The nothing member is 0, so an uninitialised share grants no rights.
+    /// </summary>
+    public enum OwnPCShareRights { nothing, R, RW }     
+}

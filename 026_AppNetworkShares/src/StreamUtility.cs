@@ -1,0 +1,6 @@
+namespace App.NetworkShares
+{
+	internal class StreamUtility
+	{
+	}
+}

@@ -1,0 +1,26 @@
+using System.Windows;
+
+using LORRAVEX.Model;
+using MVShared.Model;
+using MVShared.Ctrl;
+using WizConnectionNS.Shared.MView;
+using WizConnectionNS.Shared.Ctrl;
+using MVShared.MView.DatabindingHelper;
+using MVShared.MView.BaseClasses;
+
+
+namespace WizConnectionNS.Main
+{
+    /// <summary>
+    /// View model for the connection wizard's main window; all of its behaviour comes from
+    /// VMMainBase.
+    /// </summary>
+    public class VMWizConnectionMain:VMMainBase
+
+    {
+        public VMWizConnectionMain()
+        {
+        }
+
+    }
+}
