@@ -32,6 +32,9 @@ namespace MVShared.MView.BaseClasses
         /// the "Abbrechen" button won't be visible.</para></summary>
         public string AbortButtonText { get { return _strAbortButtonText; } }
 
+        /// <summary>Name of the page manager, for trace output.</summary>
+        public virtual string Description { get { return this.GetType().Name; } }
+
         /// <summary>
         /// The currently active page and the page that was active before it.
         /// </summary>
@@ -66,6 +69,19 @@ namespace MVShared.MView.BaseClasses
             wbuttFinishOK=0x20,
             wbuttDisabledFinishOK = 0x40,
             wbuttFinishWizzClose = 0x80,
+
+            // Spellings of the pages; Abort is always shown, so a cancel flag sets no bit.
+            None = wbuttNone, Flag_none = wbuttNone, Cancel = wbuttNone, WIZARD_CANCEL = wbuttNone,
+            Flag_Cancel = wbuttNone, CancelOnly = wbuttNone, OnlyBKENActive = wbuttNone, InternalCMDActive = wbuttNone,
+            Back = wbuttBack, Previous = wbuttBack, ePrevious = wbuttBack, Flag_Back = wbuttBack,
+            WIZBUTTON_BACK = wbuttBack, PSWIZB_BACK = wbuttBack, PageMWBOnly_Back = wbuttBack,
+            Next = wbuttNext, eNext = wbuttNext, ENABLE_NEXT = wbuttNext, WIZARD_NEXT = wbuttNext,
+            NextButtonEnabled = wbuttNext, ButtonNext = wbuttNext, Button_next = wbuttNext, PSWIZB_NEXT = wbuttNext,
+            NextButtonDisabled = wbuttDisabledNext,
+            Finish = wbuttFinish, eFinish = wbuttFinish, FINISH = wbuttFinish, Button_finish = wbuttFinish, ButtonLast = wbuttFinish,
+            eDisabledFinish = wbuttDisabledFinish,
+            CancelOK = wbuttFinishOK,
+            All2 = wbuttBack | wbuttNext,
         }
 
         #region IVM Model View Presenter stuff
@@ -817,6 +833,12 @@ namespace MVShared.MView.BaseClasses
             // The cleanup is forced, so no page can stop the close.
             this.Cleanup(true);
             this.OnRealizeClose(closedState);
+        }
+
+        /// <summary>Closes the wizard as finished, so the caller reads the result in its parameter.</summary>
+        public void CloseWizWithCleanup()
+        {
+            this.CloseWizWithCleanup(WizCloseState.Finish);
         }
         #endregion
 

@@ -29,10 +29,35 @@ namespace MVShared.MView.DatabindingHelper
             }
         }
 
+        /// <summary>Starts with the default value of _Type.</summary>
+        [DebuggerNonUserCode()]
+        public MViewType() :
+                base()
+        {
+        }
+
+        /// <summary>
+        /// Binding path, seen from this wrapper, of the property of _Type that the expression
+        /// reads ("Value.Name"), e.g. for a group description of a list of wrappers.
+        /// </summary>
+
+        public static string Reflect<TProp>(System.Linq.Expressions.Expression<Func<_Type, TProp>> property)
+        {
+            System.Linq.Expressions.Expression body = property.Body;
+            System.Linq.Expressions.UnaryExpression unary = body as System.Linq.Expressions.UnaryExpression;
+            if (unary != null)
+            {
+                body = unary.Operand;
+            }
+            return "Value." + ((System.Linq.Expressions.MemberExpression)body).Member.Name;
+
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="MViewType&lt;_Type&gt;"/> class.
         /// </summary>
         /// <param name="value">The value.</param>
+
         [DebuggerNonUserCode()]
         public MViewType(_Type value) : 
                 base()

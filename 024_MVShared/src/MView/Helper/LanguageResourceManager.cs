@@ -6,7 +6,6 @@ using System.Windows.Markup;
 using System.IO;
 using System.Reflection;
 using System.Collections.ObjectModel;
-using Welvetro.MSystemHlp.HelpFuncs;
 using System.Globalization;
 
 namespace MVShared.MView.Helper

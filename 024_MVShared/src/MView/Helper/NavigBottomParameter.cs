@@ -23,7 +23,18 @@ namespace MVShared.MView.Helper
             IsCancel = false;
         }
 
+        public NavigBottomParameter(string text, Visibility visi)
+            : this(text, visi, false, false, false)
+        {
+        }
+
+        public NavigBottomParameter(string text, Visibility visi, bool enabled, bool isDefault)
+            : this(text, visi, enabled, isDefault, false)
+        {
+        }
+
         public NavigBottomParameter(string text, Visibility visi, bool enabled, bool isDefault, bool isCancel)
+
         {
             Text = text;
             Visi = visi;

@@ -367,6 +367,12 @@
                             }
                         }
 
+                        public MViewType<bool> BtnBackIsEnabled { get; set; }
+                        public MViewType<Visibility> BtnBackIsVisible { get; set; }
+                        public MViewType<string> BtnBackText { get; set; }
+                        public MViewType<bool> BtnBackIsDefault { get; set; }
+                        public MViewType<bool> BtnBackIsCancel { get; set; }
+
                         #endregion Properties
 
 
@@ -398,6 +404,11 @@
                             this._btnCommitIsCancel = new MViewType<bool>(false);
                             this._btnFinishedIsCancel = new MViewType<bool>(false);
                             this._btnAbortIsCancel = new MViewType<bool>(false);
+                            this.BtnBackIsEnabled = new MViewType<bool>(false);
+                            this.BtnBackIsVisible = new MViewType<Visibility>(Visibility.Collapsed);
+                            this.BtnBackText = new MViewType<string>("");
+                            this.BtnBackIsDefault = new MViewType<bool>(false);
+                            this.BtnBackIsCancel = new MViewType<bool>(false);
                         }
 
                         /// <summary>
@@ -472,6 +483,22 @@
 
 
                         /// <summary>
+                        /// Same pattern as SetBtnNext, for the back button.
+                        /// </summary>
+                        public void SetBtnBack(NavigBottomParameter para)
+                        {
+                            if (para.Text != null)
+                            {
+                                BtnBackText.Value = para.Text;
+                            }
+
+                            BtnBackIsVisible.Value = para.Visi;
+                            BtnBackIsEnabled.Value = para.Enabled;
+                            BtnBackIsCancel.Value = para.IsCancel;
+                            BtnBackIsDefault.Value = para.IsDefault;
+                        }
+
+                        /// <summary>
                         /// Applies para to the button named by id. Each call changes one button
                         /// only; the others keep their state.
                         /// </summary>
@@ -493,6 +520,10 @@
                                 case NavigBottomBtnID.NavCommit:
                                     SetBtnCommit(para);
                                     break;
+                                case NavigBottomBtnID.NavPrev:
+                                    SetBtnBack(para);
+                                    break;
+
                                 // Nothing is accepted and changes nothing, so it still returns
                                 // true and para may be null.
                                 case NavigBottomBtnID.Nothing:

@@ -14,5 +14,12 @@ namespace MVShared.View.BaseClasses
         { 
            _cache = new Dictionary<int, Page>();
         }
+
+        /// <summary>The base factory sets no focus.</summary>
+        public bool SetFocus()
+        {
+            return false;
+        }
+
     }
 }

@@ -1,0 +1,65 @@
+namespace MVShared.View.Helper
+{
+    /// <summary>
+    /// Buttons of the bottom navigation bar. The bar (VNavigBottom) sends NavAbort, NavPrev,
+    /// NavNext, NavFinish and NavCommit; the other spellings name the same buttons in the
+    /// dialogs and wizards that set or test them (the window's close sends NavAbort, which the
+    /// main logics test as Cancel).
+    /// </summary>
+    public enum NavigBottomBtnID
+    {
+        Nothing = 0,
+        NavAbort,
+        NavPrev,
+        NavNext,
+        NavFinish,
+        NavCommit,
+        Help,
+        ExtraButton,
+        Export,
+        Button_1,
+        WizBtnGoToCompactView,
+
+        NONE = Nothing,
+        Un = Nothing,
+
+        Cancel = NavAbort,
+        CANCEL = NavAbort,
+        cancel = NavAbort,
+        Abort = NavAbort,
+        BtnCancel = NavAbort,
+        btnCancel = NavAbort,
+        _3btnNaviCancel = NavAbort,
+        WizBtnCancel = NavAbort,
+        BtnBottom4Abort = NavAbort,
+        BackBtnID = NavAbort,
+        KennenLernen = NavAbort,
+
+        Back = NavPrev,
+        BtnBack = NavPrev,
+        btnBack = NavPrev,
+
+        Next = NavNext,
+        NEXT = NavNext,
+        next = NavNext,
+        BtnNext = NavNext,
+        btnNext = NavNext,
+        _4btnNaviNext = NavNext,
+        OK_Bottom = NavNext,
+        EBTN_RIGHT = NavNext,
+        BTN_LEFT = NavNext,
+
+        Finish = NavFinish,
+        finish = NavFinish,
+        BACK = NavFinish,
+
+        Apply = NavCommit,
+        btnApply = NavCommit,
+        _1btnNaviApply = NavCommit,
+        _6btnNaviCommit = NavCommit,
+        continueBtn = NavCommit,
+        OK = NavCommit,
+        BtnOK = NavCommit,
+        CLOSE = NavCommit,
+    }
+}
