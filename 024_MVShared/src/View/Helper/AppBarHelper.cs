@@ -5,20 +5,6 @@ using System.ComponentModel;
 
 namespace MVShared.View.Helper
 {
-    internal enum ABMsg
-    {
-        ABM_GETTASKBARPOS = 0x00000005
-    }
-
-    internal struct APPBARDATA
-    {
-        public uint cbSize;
-        public nint hWnd;
-        public uint uCallbackMessage;
-        public uint uEdge;
-        public RECT rc;
-        public nint lParam;
-    }
 
     public class AppBarHelper
     {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Data;
-using MVShared.ExtendedConvert;
 using Welvetro.MInfraIS2.Info;
 
 namespace MVShared.View.ValueConverter

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Data;
 using MVShared.MView;
-using MVShared.ExtendedConvert;
 
 namespace MVShared.View.ValueConverter
 {
