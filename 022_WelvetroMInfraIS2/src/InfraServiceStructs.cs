@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Runtime.Serialization;
-using Welvetro.MInfraIS2.Zip;
 using Welvetro.MInfraIS2.DB;
 using Welvetro.MInfraIS2.Info;
 using Welvetro.MSystemHlp.Web;

@@ -449,7 +449,9 @@ namespace Welvetro.MInfraIS2
         [EnumMember()]
         Init,
         [EnumMember()]
-        Error
+        Error,
+        NotInitialized = NotInit,
+        Dead = Error
     }
 
 }

@@ -252,6 +252,55 @@ namespace Welvetro.MInfraIS2.Info
             return source;
         }
 
+        // The merge code of the other CMIOB classes calls MergeValue under these names.
+        internal static string w(String source, String target, ref int Changes) { return MergeValue(source, target, ref Changes); }
+        internal static String[] w(String[] source, String[] target, ref int Changes) { return MergeValue(source, target, ref Changes); }
+
+        /// <summary>
+        /// Rules of MergeValue for any type: null versus a value is a change, otherwise the values
+        /// are compared as text.
+        /// </summary>
+        internal static T w<T>(T source, T target, ref int Changes)
+        {
+            if (source == null ? target != null : (target == null || target.ToString().Equals(source.ToString()) == false))
+            {
+                source = target;
+                Changes++;
+            }
+            return source;
+        }
+        internal static string Merge(String source, String target, ref int Changes) { return MergeValue(source, target, ref Changes); }
+        internal static T Merge<T>(T source, T target, ref int Changes) where T : struct { return MergeValue(source, target, ref Changes); }
+        internal static string MergeOther(String source, String target, ref int Changes) { return MergeValue(source, target, ref Changes); }
+        internal static T MergeOther<T>(T source, T target, ref int Changes) where T : struct { return MergeValue(source, target, ref Changes); }
+
+        /// <summary>
+        /// Takes target when it differs from source by Equals (null counts as a value), and counts
+        /// one change.
+        /// </summary>
+        internal static T MergeOtherObject<T>(T source, T target, ref int Changes) where T : class
+        {
+            if (!Object.Equals(source, target))
+            {
+                source = target;
+                Changes++;
+            }
+            return source;
+        }
+
+        /// <summary>
+        /// Same as MergeOtherObject for any type; value types compare by value (DateTime by ticks).
+        /// </summary>
+        internal static T MergePropValue<T>(T source, T target, ref int Changes)
+        {
+            if (!System.Collections.Generic.EqualityComparer<T>.Default.Equals(source, target))
+            {
+                source = target;
+                Changes++;
+            }
+            return source;
+        }
+
         /// <summary>
         /// Reference identity only: two distinct but equal objects still count as a change.
         /// </summary>

@@ -6,7 +6,6 @@ namespace Welvetro.MInfraIS2.Info
     using System.Runtime.Serialization;
     using Welvetro.MSystemHlp;
     using Welvetro.MSystemHlp.Container;
-    using Welvetro.MSystemHlp.Scripting;
     using System.Runtime.InteropServices;
 
     using System.Globalization;
@@ -361,7 +360,7 @@ namespace Welvetro.MInfraIS2.Info
             lock (this.Network_RefList.SyncRoot)
             {
                 // Limit Enumerator scope
-                var Enumerator = this.Network_RefList.GetRunTimeDictionaryEnumarator();
+                var Enumerator = this.Network_RefList.GetNetworkEnumerator();
                 while (Enumerator.MoveNext())
                 {
                     var KVP = Enumerator.Current;
@@ -428,7 +427,7 @@ namespace Welvetro.MInfraIS2.Info
                             {
                                 foreach (Adapter_Ref v in this.Adapter_RefList.adapters)
                                 {
-                                    this.Network_RefList.SetValue(
+                                    this.Network_RefList.AddOrUpdate(
                                         # region Adapter_Ref
                                         v.GatewayMacAddressLastSeen_Ref,
                                         v.IPMacVisibilityOnAdapter,
@@ -592,12 +591,12 @@ namespace Welvetro.MInfraIS2.Info
                 gatewayMacAddress = Welvetro.MSystemHlp.Container.MACAddress.Null.ToString();
             }
 
-            Network_Ref networkRef = this.Network_RefList.GetValue(gatewayMacAddress);
+            Network_Ref networkRef = this.Network_RefList.GetNetwork(gatewayMacAddress);
             if (networkRef != null)
             {
                 Visibility OldVisible = networkRef.VisibleState;
 
-                this.Network_RefList.SetValue(gatewayMacAddress, Visibility.NotDetected, timestamp, true);
+                this.Network_RefList.AddOrUpdate(gatewayMacAddress, Visibility.NotDetected, timestamp, true);
 
                 // Record-level timestamps change only on a Detected to NotDetected transition, so
                 // repeated NotDetected reports keep the original drop time.
@@ -618,14 +617,14 @@ namespace Welvetro.MInfraIS2.Info
                 // record-level fields stay unchanged here.
                 Visibility OldVisible = Visibility.NotInit;
 
-                this.Network_RefList.SetValue(gatewayMacAddress, Visibility.NotDetected, timestamp, true);
+                this.Network_RefList.AddOrUpdate(gatewayMacAddress, Visibility.NotDetected, timestamp, true);
 
                 if (OldVisible == Visibility.Detected)
                 {
                     this.LastVisibleState = Visibility.NotDetected;
                     this.LastActiveChangeToNotDetected = timestamp;
 
-                    networkRef = this.Network_RefList.GetValue(gatewayMacAddress);
+                    networkRef = this.Network_RefList.GetNetwork(gatewayMacAddress);
                     if (networkRef != null)
                     {
                         this.LastChangeToDetected = networkRef.LastChangeToDetected;
@@ -652,12 +651,12 @@ namespace Welvetro.MInfraIS2.Info
                 gatewayMacAddress = Welvetro.MSystemHlp.Container.MACAddress.Null.ToString();
             }
 
-            Network_Ref networkRef = this.Network_RefList.GetValue(gatewayMacAddress);
+            Network_Ref networkRef = this.Network_RefList.GetNetwork(gatewayMacAddress);
             if (networkRef != null)
             {
                 Visibility OldVisible = networkRef.VisibleState;
 
-                this.Network_RefList.SetValue(gatewayMacAddress, Visibility.Detected, timestamp, true);
+                this.Network_RefList.AddOrUpdate(gatewayMacAddress, Visibility.Detected, timestamp, true);
 
                 // Any prior state other than Detected, including NotDetected, counts as a fresh
                 // detection and restamps LastChangeToDetected.
@@ -674,14 +673,14 @@ namespace Welvetro.MInfraIS2.Info
                 // a fresh detection.
                 Visibility OldVisible = Visibility.NotInit;
 
-                this.Network_RefList.SetValue(gatewayMacAddress, Visibility.Detected, timestamp, true);
+                this.Network_RefList.AddOrUpdate(gatewayMacAddress, Visibility.Detected, timestamp, true);
 
                 if (OldVisible != Visibility.Detected)
                 {
                     this.LastVisibleState = Visibility.Detected;
                     this.LastChangeToDetected = timestamp;
 
-                    networkRef = this.Network_RefList.GetValue(gatewayMacAddress);
+                    networkRef = this.Network_RefList.GetNetwork(gatewayMacAddress);
                     if (networkRef != null)
                     {
                         this.LastActiveChangeToNotDetected = networkRef.LastActiveChangeToNotDetected;

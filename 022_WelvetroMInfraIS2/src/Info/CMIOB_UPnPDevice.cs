@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Diagnostics;
 using System.ComponentModel.DataAnnotations;
-using Welvetro.MSystemHlp.SELROLIA.UPnP;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using Welvetro.MInfraIS2.Abstract;

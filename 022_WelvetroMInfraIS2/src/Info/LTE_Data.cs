@@ -82,6 +82,8 @@ namespace Welvetro.MInfraIS2.Info
 
             return isOK;
         }
+
+        public bool Is_LTE_SIMCARD_BRIRENIX() { return Is_LTE_SIMCARD_TELEKOM(); }
         #endregion
 
     }

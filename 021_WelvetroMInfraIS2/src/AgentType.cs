@@ -1,0 +1,16 @@
+namespace Welvetro.MInfraIS2
+{
+    /// <summary>
+    /// Kind of an agent.
+    /// </summary>
+    public enum AgentType
+    {
+        Adapter = 0,
+        AgentCompExtended = 1,
+        HTTPAgent = 2,
+        AT_IPMAC = 3,
+        Router = 4,
+        UPnPScanner = 5,
+        WLan = 6,
+    }
+}

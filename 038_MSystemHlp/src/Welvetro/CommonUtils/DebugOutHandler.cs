@@ -1,0 +1,4 @@
+namespace Welvetro.CommonUtils
+{
+    public delegate void DebugOutHandler(string format, params object[] args);
+}

@@ -1,0 +1,7 @@
+namespace Welvetro.CommonUtils
+{
+    public interface ITraceFactory
+    {
+        ITrace GetDebugTracer();
+    }
+}

@@ -1,0 +1,4 @@
+namespace Welvetro.MSystemHlp
+{
+    public delegate void GenericEventHandler<T>(T e);
+}
