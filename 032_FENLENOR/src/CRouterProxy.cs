@@ -150,7 +150,7 @@ namespace FENLENOR
 					continue;
 
 				// extract details pstrcontrolURL 
-				string tag = @"<controlURL";
+				string tag = @"<controlURL>";
 				int tagPos = 0;
 				startPos = 0;
 				endPos = 0;
@@ -159,12 +159,11 @@ namespace FENLENOR
 					continue;
 	
 				tagPos = m_pstrServiceList.IndexOf(tag, servicePos);
-				startPos = tagPos + 1; //len of a char
-				endPos = m_pstrServiceList.IndexOf(tag, startPos);
+				startPos = tagPos + tag.Length;
+				endPos = m_pstrServiceList.IndexOf(@"</controlURL>", startPos);
 				endPos--; //now we have our last char for a substr
 				int length = endPos - startPos + 1;
 				string controlURL = m_pstrServiceList.Substring(startPos, length);
-				// now we have a substring <service><serviceType>urn:dslforum-org:service:Layer3Forwarding:1</serviceType><controlURL>/upnp/control/layer3forwarding
 
 				int added = ServiceFactory2List(m_pServiceProxies, serviceType, controlURL);
 	

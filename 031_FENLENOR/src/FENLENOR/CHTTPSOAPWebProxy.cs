@@ -20,7 +20,7 @@ namespace FENLENOR
     /// This object setup the HTTP(s)SOAP connection which is indipendant from the SOAP Message protocol
     /// this object will also be used for authentification and SSL Encryption
     /// </summary>
-    public sealed class CHTTPSOAPWebProxy : IDisposable
+    public sealed partial class CHTTPSOAPWebProxy : IDisposable
     {
         /// <summary>
         /// @brief flag which will define if this connection shall be authentificated
@@ -219,7 +219,7 @@ namespace FENLENOR
         
             if(true == m_bwithAuthentication)
             {
-                pNetworkCredential = new NetworkCredential("",m_strPwdforAuthentication);
+                pNetworkCredential = new NetworkCredential(TR64UserName,m_strPwdforAuthentication);
                 request.Credentials = pNetworkCredential;
                 request.AllowWriteStreamBuffering = true;
                 request.KeepAlive = false;
@@ -406,7 +406,7 @@ namespace FENLENOR
                     } 
                 }
 
-                XmlNodeList faultList=doc.GetElementsByTagName("SOAP-ENV:Fault","http://schemas.xmlsoap.org/soap/envelope/");
+                XmlNodeList faultList=doc.GetElementsByTagName("Fault","http://schemas.xmlsoap.org/soap/envelope/");
 
                 if(0!=faultList.Count)
                 {
@@ -472,7 +472,7 @@ namespace FENLENOR
                         {
                             //-- service-methode fault-response,  trying to read back : xml response block
                             doc.Load(receiveStream);
-                            XmlNodeList faultList2=doc.GetElementsByTagName("SOAP-ENV:Fault","http://schemas.xmlsoap.org/soap/envelope/");
+                            XmlNodeList faultList2=doc.GetElementsByTagName("Fault","http://schemas.xmlsoap.org/soap/envelope/");
 
                             if(1 == faultList2.Count)//--SOAP response packet
                             {

@@ -10,6 +10,7 @@ namespace FENLENOR
  
 	using FENLENOR;
 	using FENLENOR.SELDEREN064_I2V2_Methods;
+	using FENLENOR.TOTR064_I2V2_Methods;
 	///
 	/// <summary>
     /// CRouterProxy Object:<br />
@@ -18,7 +19,7 @@ namespace FENLENOR
     /// The user/agent supplies the necessary services with this http(s)SOAP
     /// object and uses it to call a service.
     /// </summary>
-	public sealed class CRouterProxy : IDisposable
+	public sealed class CRouterProxyI2 : IDisposable
 	{
 		/// <summary>
 		/// //web-pointer of the proxy object
@@ -45,7 +46,7 @@ namespace FENLENOR
 
 		private ArrayList				m_pstrListServices;
 
-		public CRouterProxy(string pstrServiceList, string pstrIPwPort)
+		public CRouterProxyI2(string pstrServiceList, string pstrIPwPort)
 		{
 			m_pstrServiceList=pstrServiceList;
 			m_pstrIPwPort = pstrIPwPort;
@@ -93,8 +94,8 @@ namespace FENLENOR
 					if(-1!=index)
 					{
 						index1=m_pstrServiceList.IndexOf(pstrDelimiterStart,index);
-						first=index1+1;
-						last=m_pstrServiceList.IndexOf(pstrDelimiterStart,first);
+						first=index1+pstrDelimiterStart.Length;
+						last=m_pstrServiceList.IndexOf("'",first);
 						last--;
 						int length = last - first + 1;
 						string pstrControlURL1 = m_pstrServiceList.Substring(first,length);

@@ -27,7 +27,7 @@ namespace FENLENOR.AsynHttpWebResponse
             if (0x102 == nIndex)
             {
                 //在这里响应关闭请求，必须调用一次EndGetResponse，否则会有内存泄漏
-                HttpWebRequest request = respState.request;
+                HttpWebRequest request = (HttpWebRequest)respState.request;
                 try
                 {
                     //获取回复流

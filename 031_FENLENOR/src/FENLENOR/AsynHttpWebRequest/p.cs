@@ -80,7 +80,7 @@ namespace FENLENOR.AsynHttpWebRequest
             // The completion event is reset before the request begins. A signal left over from an
             // earlier call would otherwise end this wait at once.
             bool wasReset = m_allReqDone.Reset();
-            asyncResult = objHTTPReq.BeginGetRequestStream(new System.AsyncCallback(Common.BufferSizes.de), m_requestState);
+            asyncResult = objHTTPReq.BeginGetRequestStream(new System.AsyncCallback(WebRequest_BeginGetRequest.WriteCallBack), m_requestState);
 
             // If the operation already completed synchronously, nothing waits and the method goes
             // straight to the exception check.
@@ -401,7 +401,7 @@ namespace FENLENOR
 }
 namespace FENLENOR.SELDEREN064_I2V2_Methods
 {
-    public sealed class ParameterValueStruct : IDisposable
+    public sealed partial class ParameterValueStruct : IDisposable
     {
         private string m_name;
         private object m_value;
@@ -460,7 +460,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 }
 namespace Common
 {
-    internal sealed class EmbeddedResource
+    internal sealed partial class EmbeddedResource
     {
         internal static readonly byte[] ResourceBytes;
 
@@ -477,7 +477,7 @@ namespace Common
         }
     }
 
-    internal sealed class ResourceDecoder { }
+    internal sealed partial class ResourceDecoder { }
 }
 namespace FENLENOR.SELDEREN064_I2V2_Methods
 {

@@ -43,7 +43,7 @@ namespace FENLENOR.AsynHttpWebResponse
 
 			m_allDone.Reset();
 
-            IAsyncResult asyncRes = objHTTPReq.BeginGetResponse(new AsyncCallback(BreakEventHolder.RespCallback), myRS );
+            IAsyncResult asyncRes = objHTTPReq.BeginGetResponse(new AsyncCallback(WebResponse_BeginGetResponse.RespCallback), myRS );
             if((null != asyncRes) && (!asyncRes.IsCompleted))
             {
                 WaitHandle[] eventArray_Handles = (null != myRS.m_heventBreak)

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Globalization;
 using System.ComponentModel;
 using System.Xml;
+using SELDEREN064_I2V2_Data_Structs = FENLENOR.SELDEREN064_I2V2_Methods;
 
 namespace FENLENOR.SELDEREN064_I2V2_Methods
 {
@@ -797,6 +798,9 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 			METHODRESULT_CLIENTEXCEPTION=8,
 			METHODRESULT_WEBEXCEPTION_SECURECHANNELFAILURE=9,
 			METHODRESULT_USERBREAK=10,			
+			SUCCESS = METHODRESULT_OK,
+			CLIENTERROR = METHODRESULT_CLIENTERROR,
+			ERROR = METHODRESULT_CLIENTERROR,
 		} //Ende: public enum E_METHODRESULT  : int
 
 		//Parameter entry for variable eResult: E_METHODRESULT with Type Enum alle Zeiten Class 

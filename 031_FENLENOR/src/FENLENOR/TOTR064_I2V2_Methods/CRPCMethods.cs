@@ -2,6 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Collections;
+using FENLENOR.SELDEREN064_I2V2_Methods;
+using TOTR64V2_MethodResponseFault = FENLENOR.SELDEREN064_I2V2_Methods.SELDEREN64V2_MethodResponseFault;
 
 namespace FENLENOR.TOTR064_I2V2_Methods
 {
@@ -237,13 +239,13 @@ TOTR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
 								[In]RebootIN RebootInParam)
         {
             TOTR64V2_MethodResponseFault result = null;
-            // No response object is passed because Reboot has no output arguments to fill.
+            // Reboot has no output arguments, so the base response, which decodes nothing, is passed.
             result = httpsoapproxy.InvokeSOAPMessage(
                         pstrControlURL,
                         pstrServiceType,
                         TOTR064Control.SZ_REBOOT_ACTION,
                         RebootInParam,
-                        null);
+                        new SELDEREN064_I2V2_MethodResponse());
             return result;
         }
 
@@ -251,15 +253,15 @@ TOTR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
         public TOTR64V2_MethodResponseFault  FactoryReset()
         {
             TOTR64V2_MethodResponseFault result = null;
-            // FactoryReset takes no arguments, so an empty input message is sent and no response
-            // object is given.
+            // FactoryReset takes no arguments and returns none, so an empty input message and the
+            // base response are given.
             FactoryResetIn dummyMessage = new FactoryResetIn();
             result = httpsoapproxy.InvokeSOAPMessage(
                         pstrControlURL,
                         pstrServiceType,
                         TOTR064Control.SZ_FACTORYRESET_ACTION,
                         dummyMessage,
-                        null);
+                        new SELDEREN064_I2V2_MethodResponse());
 
             return result;
         }

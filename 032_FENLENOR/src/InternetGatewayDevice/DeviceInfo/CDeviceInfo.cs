@@ -4,7 +4,7 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
     /// <summary>
     /// Implements the client for the service 'urn:GALRALIO_Com:service:X_GALRALIO_DeviceInfo:1'.
     /// </summary>
-    public sealed class CDeviceInfo : Device.Common.CDeviceService
+    public sealed class CDeviceInfo : CDeviceService
     {
         /// <summary>
         /// The public constructor.
@@ -16,7 +16,7 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
             (
                 System.String  pstrServiceType,
                 System.String  pstrControlURL,
-                Internet.Protocol.CHTTPSOAPWebProxy phttpsoapproxy
+                CHTTPSOAPWebProxy phttpsoapproxy
             ) : base(phttpsoapproxy)
         {
 
@@ -57,7 +57,7 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
         /// </summary>
         /// <param name="pGetInfoResponse">The "out" parameter 'pGetInfoResponse' of the action.</param>
         /// <returns>The action result.</returns>
-        public Internet.Protocol.CTOTR64ActionResult GetInfo
+        public CTOTR64ActionResult GetInfo
         (
                 [System.Runtime.InteropServices.In, System.Runtime.InteropServices.Out]
                     ref GetInfoResponse pGetInfoResponse
@@ -69,8 +69,8 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
 
             // Declared outside the try so that both the success path and the catch set the one
             // value that is returned.
-            Internet.Protocol.CTOTR64ActionResult pLocalresult = null;
-            Internet.Protocol.CTOTR64ActionResult                      result;
+            CTOTR64ActionResult pLocalresult = null;
+            CTOTR64ActionResult                      result;
 
             try
             {
@@ -101,7 +101,7 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
 
                 // On any result other than OK, the caller's response object is left as it came in,
                 // so a failed call does not clear data the caller already holds.
-                if(Internet.Protocol.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pLocalresult.eResult)
+                if(CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pLocalresult.eResult)
                 {
                     // The new object replaces the caller's before any value is read. If a later
                     // read or the uptime conversion throws, the caller keeps this partly filled
@@ -141,8 +141,8 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
                 // Any exception, including an index beyond the values returned, becomes a result
                 // of ACTIONRESULT_CLIENTEXCEPTION carrying the full exception text. Callers
                 // therefore check the result instead of catching.
-                pLocalresult                    = new Internet.Protocol.CTOTR64ActionResult();
-                pLocalresult.eResult            = Internet.Protocol.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
+                pLocalresult                    = new CTOTR64ActionResult();
+                pLocalresult.eResult            = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
                 pLocalresult.strSOAPFaultstring = ex.ToString();
             }
 
@@ -157,15 +157,15 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
         /// </summary>
         /// <param name="strNewProvisioningCode">The "in" parameter 'NewProvisioningCode' of the action.</param>
         /// <returns>The action result.</returns>
-        public Internet.Protocol.CTOTR64ActionResult SetProvisioningCode
+        public CTOTR64ActionResult SetProvisioningCode
         (
                 [System.Runtime.InteropServices.In]
                     System.String strNewProvisioningCode
         )
         {
 
-            Internet.Protocol.CTOTR64ActionResult pLocalresult = null;
-            Internet.Protocol.CTOTR64ActionResult                      result;
+            CTOTR64ActionResult pLocalresult = null;
+            CTOTR64ActionResult                      result;
 
             try
             {
@@ -191,8 +191,8 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
             }
             catch(System.Exception ex)
             {
-                pLocalresult                    = new Internet.Protocol.CTOTR64ActionResult();
-                pLocalresult.eResult            = Internet.Protocol.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
+                pLocalresult                    = new CTOTR64ActionResult();
+                pLocalresult.eResult            = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
                 pLocalresult.strSOAPFaultstring = ex.ToString();
             }
 
@@ -207,7 +207,7 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
         /// </summary>
         /// <param name="pGetDeviceLogResponse">The "out" parameter 'pGetDeviceLogResponse' of the action.</param>
         /// <returns>The action result.</returns>
-        public Internet.Protocol.CTOTR64ActionResult GetDeviceLog
+        public CTOTR64ActionResult GetDeviceLog
         (
                 [System.Runtime.InteropServices.In, System.Runtime.InteropServices.Out]
                     ref GetDeviceLogResponse pGetDeviceLogResponse
@@ -217,8 +217,8 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
 
             System.Collections.Specialized.StringCollection strarrOutParamValues = null;
 
-            Internet.Protocol.CTOTR64ActionResult pLocalresult = null;
-            Internet.Protocol.CTOTR64ActionResult                      result;
+            CTOTR64ActionResult pLocalresult = null;
+            CTOTR64ActionResult                      result;
 
             try
             {
@@ -234,7 +234,7 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
                 pLocalresult = httpsoapproxy.InvokeSOAPMessage(pstrControlURL, pstrServiceType, "GetDeviceLog", new System.Collections.Specialized.StringCollection(), new System.Collections.Specialized.StringCollection(), strarrOutParamNames, strarrOutParamValues);
 
 
-                if(Internet.Protocol.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pLocalresult.eResult)
+                if(CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pLocalresult.eResult)
                 {
                     pGetDeviceLogResponse               = new GetDeviceLogResponse();
 
@@ -247,8 +247,8 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
             }
             catch(System.Exception ex)
             {
-                pLocalresult                    = new Internet.Protocol.CTOTR64ActionResult();
-                pLocalresult.eResult            = Internet.Protocol.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
+                pLocalresult                    = new CTOTR64ActionResult();
+                pLocalresult.eResult            = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
                 pLocalresult.strSOAPFaultstring = ex.ToString();
             }
 
@@ -263,7 +263,7 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
         /// </summary>
         /// <param name="pGetSecurityPortResponse">The "out" parameter 'pGetSecurityPortResponse' of the action.</param>
         /// <returns>The action result.</returns>
-        public Internet.Protocol.CTOTR64ActionResult GetSecurityPort
+        public CTOTR64ActionResult GetSecurityPort
         (
                 [System.Runtime.InteropServices.In, System.Runtime.InteropServices.Out]
                     ref GetSecurityPortResponse pGetSecurityPortResponse
@@ -273,8 +273,8 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
 
             System.Collections.Specialized.StringCollection strarrOutParamValues = null;
 
-            Internet.Protocol.CTOTR64ActionResult pLocalresult = null;
-            Internet.Protocol.CTOTR64ActionResult                      result;
+            CTOTR64ActionResult pLocalresult = null;
+            CTOTR64ActionResult                      result;
 
             try
             {
@@ -289,7 +289,7 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
                 pLocalresult = httpsoapproxy.InvokeSOAPMessage(pstrControlURL, pstrServiceType, "GetSecurityPort", new System.Collections.Specialized.StringCollection(), new System.Collections.Specialized.StringCollection(), strarrOutParamNames, strarrOutParamValues);
 
 
-                if(Internet.Protocol.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pLocalresult.eResult)
+                if(CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pLocalresult.eResult)
                 {
                     pGetSecurityPortResponse                   = new GetSecurityPortResponse();
 
@@ -302,8 +302,8 @@ namespace FENLENOR.InternetGatewayDevice.DeviceInfo
             }
             catch(System.Exception ex)
             {
-                pLocalresult                    = new Internet.Protocol.CTOTR64ActionResult();
-                pLocalresult.eResult            = Internet.Protocol.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
+                pLocalresult                    = new CTOTR64ActionResult();
+                pLocalresult.eResult            = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
                 pLocalresult.strSOAPFaultstring = ex.ToString();
             }
 

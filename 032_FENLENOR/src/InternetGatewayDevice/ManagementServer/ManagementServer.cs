@@ -166,7 +166,7 @@ namespace FENLENOR.InternetGatewayDevice.ManagementServer
 	/// <summary>
 	/// ManagementServer:1 service.
 	/// </summary>
-	public sealed class CManagementServer : CDeviceService
+	public sealed partial class CManagementServer : CDeviceService
 	{
 		/// <param name='pstrServiceType'>service type</param>
 		/// <param name='pstrControlURL'>URL the service can be found at</param>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.Runtime.InteropServices;
 
-using ELSARIA.ClassLibrary;
 
 namespace FENLENOR.InternetGatewayDevice.UserInterface
 {

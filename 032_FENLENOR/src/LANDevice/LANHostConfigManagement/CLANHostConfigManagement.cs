@@ -1,5 +1,3 @@
-using FENLENOR.Protocols;
-using FENLENOR.Protocols.SSDP;
 using System;
 using System.Net.Sockets;
 using System.Xml.Serialization;

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using TOTR;
 using RouterConfigs;
 namespace Welvetro.RtrAgent
 {

@@ -6,9 +6,6 @@ using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Xml.Schema;
 using System.Xml.XPath;
-using SELDEREN64Encoder;
-using SELDEREN64OpenSSL;
-using SELDEREN64ParameterParsing;
 
 namespace FENLENOR.WANDevice.WANConnectionDevice.WANEthernetLinkConfig
 {

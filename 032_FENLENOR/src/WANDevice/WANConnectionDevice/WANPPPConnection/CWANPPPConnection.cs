@@ -9,7 +9,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 	/// inherited from CDeviceService to the control URL, tagged with the service type given at
 	/// construction.
 	/// </summary>
-	public sealed class CWANPPPConnection : CDeviceService
+	public sealed partial class CWANPPPConnection : CDeviceService
 	{
 		/// <summary>
 		/// Stores the service type and control URL unchanged. No check is made here, so a null or
