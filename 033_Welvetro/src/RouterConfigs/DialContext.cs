@@ -11,9 +11,9 @@ namespace RouterConfigs
 	{
 		protected CSpeedPortDial Dial;
 		protected ManualResetEvent CompletionSignal;
-		protected RouterWorker Host;
+		protected RtrManagment Host;
 
-		public DialContext(RouterWorker host)
+		public DialContext(RtrManagment host)
 		{
 			Host = host;
 		}

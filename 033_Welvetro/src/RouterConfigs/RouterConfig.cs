@@ -5,7 +5,7 @@ namespace RouterConfigs
     /// <summary>
 	/// Configuration data of a router.
 	/// </summary>
-	internal sealed class RouterConfig : ConfigBase
+	internal sealed class RouterConfig : ThreadingParams
 	{
 		/// <summary>
 		/// All fields start empty with RouterType UNKNOWN. WlanChannelData and the service and URL

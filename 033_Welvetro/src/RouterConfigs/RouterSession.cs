@@ -23,7 +23,7 @@ namespace RouterConfigs
         private FENLENOR.WANDevice.WANCommonInterfaceConfig.CWANCommonInterfaceConfig wanCommonInterfaceConfig;
 
         private bool enabled;
-        private RouterWorker owner;
+        private RtrManagment owner;
         private bool connected;
         private bool cancelled;
 
@@ -32,7 +32,7 @@ namespace RouterConfigs
 
         private System.Threading.ManualResetEvent doneEvent;
 
-        public RouterSession(RouterWorker owner)
+        public RouterSession(RtrManagment owner)
         {
             this.connected = false;
             this.routerProxy = null;

@@ -9,6 +9,8 @@ using System.Diagnostics;
 
 using FENLENOR;
 using FENLENOR.TOTR064_I2V2_Methods;
+using FENLENOR.SELDEREN064_I2V2_Methods;
+using TOTR64V2_MethodResponseFault = FENLENOR.SELDEREN064_I2V2_Methods.SELDEREN64V2_MethodResponseFault;
 
 /// <summary>
 /// The namespace of the router agent. The data container classes, the router agent class and some data conversion classes are included.
@@ -18,11 +20,11 @@ namespace TRtrAgentI2
     /// <summary>
     /// Class which detects TR64 supporting routers in the network and manages requests to and responses from this router.
     /// </summary>
-    public sealed partial class TRtrAgentTR64I2
+    public sealed partial class TRtrAgentI2
     {
         bool bInitialized;
 
-        public TRtrAgentTR64I2( )
+        public TRtrAgentI2( )
         {
             bInitialized = false;
         }
@@ -72,7 +74,7 @@ namespace TRtrAgentI2
                 decimalPort = true;
             }
 
-            s.m_Routerproxy = new CRouterProxy("", localIP);
+            s.m_Routerproxy = new CRouterProxyI2("", localIP);
 
             bool bSet = s.m_Routerproxy.Set_Break_Handle(breakEvent);
             s.m_Routerproxy.createServices();
@@ -140,7 +142,7 @@ namespace TRtrAgentI2
             TextReader documentStream;
             XmlDocument resultTR64 = new XmlDocument();
 
-            AsynHttpWebResponse.CAsynHttpWebResponse asyncHttpResponse = new AsynHttpWebResponse.CAsynHttpWebResponse( breakEvent );
+            FENLENOR.AsynHttpWebResponse.CAsynHttpWebResponse asyncHttpResponse = new FENLENOR.AsynHttpWebResponse.CAsynHttpWebResponse( breakEvent );
             int result = 10000;
 
             try
@@ -815,7 +817,7 @@ namespace TRtrAgentI2
                 else
                 {
                     bSuccess = false;
-                    FillMethResult(result, "DoTR64Detect");
+                    FillMethResult(result, "DoGetStatus");
                     resultStatus.m_bLastStatusSuccessfull = false;
                     resultStatus.methodResp = result;
                 }
@@ -878,8 +880,10 @@ namespace TRtrAgentI2
 
             detectres.m_bLastDetectSuccessfull = false;
 
-            if (!bInitialized)
+            if (null == TOTR64I2DataCon.m_CRPCMethods)
                 bSuccess = CheckTR64Availability(TOTR64I2DataCon, ref detectres, breakEvent );
+            else
+                bSuccess = true;
 
             if (!bSuccess)
                 return false;
@@ -1151,7 +1155,7 @@ namespace TRtrAgentI2
                 else
                 {
                     bSuccess = false;
-                    FillMethResult(result, "DoTR64Detect");
+                    FillMethResult(result, "DoGetStatus");
 
                     resultStatus.m_bLastStatusSuccessfull = false;
                     resultStatus.methodResp = result;

@@ -54,7 +54,7 @@ namespace Tr64Bridge
 }
 
 //Define exportable TOTR64I2Device-Library
-sealed class Module
+sealed class ModuleI2
 {
     /// <summary>
     /// Each entry point is declared twice, once against the 32-bit library and once against the

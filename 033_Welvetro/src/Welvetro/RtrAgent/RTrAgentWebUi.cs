@@ -168,12 +168,12 @@ namespace Welvetro.RtrAgent
 							// An empty firmware string rejects a candidate unless the dialer
 							// reports this name through ToString.
 							if(null != pDial.m_strFirmware && (!pDial.m_strFirmware.Equals("")|| 
-								pDial.ToString() == "RtrAgent.COCtrlStatPageDial"))
+								pDial.ToString() == "Welvetro.RtrAgent.COCtrlStatPageDial"))
 							{
 								Last = Actual;
 								// SPW500_V is reported as OCTRL_STATPAGE, as is the stat-page
 								// dialer.
-								if(MTOCFG_ROUTERTYP.SPW500_V == Last || pDial.ToString() == "RtrAgent.COCtrlStatPageDial")
+								if(MTOCFG_ROUTERTYP.SPW500_V == Last || pDial.ToString() == "Welvetro.RtrAgent.COCtrlStatPageDial")
 									Last = MTOCFG_ROUTERTYP.OCTRL_STATPAGE;
 								
 								m_Dialer = pDial;

@@ -175,8 +175,8 @@ namespace Welvetro.RtrAgent
 
         #region State
         /// <summary>
-        /// The status is delivered only through the event. The method always returns null, because
-        /// retResult is cleared after copying.
+        /// The status is delivered through the event and returned; null only when Init has not
+        /// succeeded.
         /// </summary>
         public TStatusResult GetState(MacAddress mac, int Refer, MTOCFG_ROUTERTYP m_eRouterType, string strWANAccessMode)
         {
@@ -226,7 +226,7 @@ namespace Welvetro.RtrAgent
                 pStatusResult.m_strServiceMethod = retResult.m_strServiceMethod;
                 pStatusResult.m_eResult = retResult.m_eResult;
 
-                retResult = null;
+                retResult = pStatusResult;
 
                 m_RtrManagment.SignalTRtrAgentCheckStateEventHandler(this, new TRtrAgentCheckStateEventArgs(pStatusResult, Refer, mac));
             }

@@ -19,8 +19,8 @@ namespace Welvetro.RtrAgent
    #region Declaration
 
 		/// <summary>
-		/// List contains all instances of RouterInfo.
-		/// RouterInfo contains and defines a found router and its service list.
+		/// List contains all instances of SSDPDataCnt.
+		/// SSDPDataCnt contains and defines a found router and its service list.
 		/// </summary>
 		private ArrayList arSSDPDataCntList;
 		private ITOTR64Device pITOTR64Device = null;
@@ -96,7 +96,7 @@ namespace Welvetro.RtrAgent
 				pTemParam1 = null;
 			}
 
-			// Each RouterInfo is disposed only if it implements IDisposable; null entries are
+			// Each SSDPDataCnt is disposed only if it implements IDisposable; null entries are
 			// skipped. The list itself is not cleared or set to null, so a later search appends to
 			// the same list.
 			if(null != this.arSSDPDataCntList) 
@@ -105,7 +105,7 @@ namespace Welvetro.RtrAgent
 				{
 					for(int nIndex = 0;nIndex < this.arSSDPDataCntList.Count;nIndex++)
 					{
-						RouterInfo pTSsdpDataCnt = (RouterInfo)this.arSSDPDataCntList[nIndex];
+						SSDPDataCnt pTSsdpDataCnt = (SSDPDataCnt)this.arSSDPDataCntList[nIndex];
 						if(null != pTSsdpDataCnt) 
 						{
 							IDisposable pDisposeable = pTSsdpDataCnt as IDisposable;
@@ -416,7 +416,7 @@ namespace Welvetro.RtrAgent
 										// logged and not added.
 										bReturn = true;
 										strSpecificMsg = Marshal.PtrToStringAnsi(pServiceList, nServiceListLen);
-										RouterInfo pSSDPDataCntList = new RouterInfo(strSpecificMsg, strServiceList, strSsdpServerName);
+										SSDPDataCnt pSSDPDataCntList = new SSDPDataCnt(strSpecificMsg, strServiceList, strSsdpServerName);
 										int nRetValue = this.arSSDPDataCntList.Add(pSSDPDataCntList);
 									}
 								}
@@ -616,9 +616,9 @@ namespace Welvetro.RtrAgent
 								{
 									bReturn          = true;
 									strSpecificMsg   = Marshal.PtrToStringAnsi(pServiceList, nServiceListLen);
-									// The RouterInfo is built from the service list, the last seen
+									// The SSDPDataCnt is built from the service list, the last seen
 									// IP and port text, and the last seen server name.
-									RouterInfo pSSDPDataCntList = new RouterInfo(strSpecificMsg, strServiceList, strSsdpServerName);
+									SSDPDataCnt pSSDPDataCntList = new SSDPDataCnt(strSpecificMsg, strServiceList, strSsdpServerName);
 									int nRetValue = this.arSSDPDataCntList.Add(pSSDPDataCntList);
 								}
 							}

@@ -18,7 +18,7 @@ namespace Welvetro.RtrAgent
 			int ret;
 			// Init writes the native instance handle into m_iIndexInstanceList through the ref
 			// argument.
-			ret = Welvetro.RtrAgent.SSDPx86Api.Module.TOTR64Device_Init( ref m_iIndexInstanceList, traceOn); 
+			ret = global::Module.TOTR64Device3_Init( ref m_iIndexInstanceList, traceOn); 
 			return ret;
 		}
 
@@ -40,14 +40,14 @@ namespace Welvetro.RtrAgent
 		public virtual int FindRouterEx (string gatewayIP,  int duration) 
 		{
 			int ret;
-			ret = Welvetro.RtrAgent.SSDPx86Api.Module.TOTR64Device_FindRouterEx(gatewayIP,duration,  m_iIndexInstanceList) ; 
+			ret = global::Module.TOTR64Device3_FindRouterEx(gatewayIP,duration,  m_iIndexInstanceList) ; 
 			return ret;
 		}	
 
 		public virtual int FindRouterExEx (string gatewayIP, string adapterIP, int duration) 
 		{
 			int ret;
-			ret = Welvetro.RtrAgent.SSDPx86Api.Module.TOTR64Device_FindRouterExEx(gatewayIP,adapterIP,duration, m_iIndexInstanceList) ; 
+			ret = global::Module.TOTR64Device3_FindRouterExEx(gatewayIP,adapterIP,duration, m_iIndexInstanceList) ; 
 			return ret;
 		}
 
@@ -57,7 +57,7 @@ namespace Welvetro.RtrAgent
 		public virtual int GetSSDPData(	int iRtrNo , int iType, ref IntPtr lpBuf, ref int iSize) 
 		{
 			int ret;
-			ret = Welvetro.RtrAgent.SSDPx86Api.Module.TOTR64Device_GetSSDPData(iRtrNo , iType,ref lpBuf,ref iSize, m_iIndexInstanceList) ; 
+			ret = global::Module.TOTR64Device3_GetSSDPData(iRtrNo , iType,ref lpBuf,ref iSize, m_iIndexInstanceList) ; 
 			return ret;
 		}
 
@@ -65,7 +65,7 @@ namespace Welvetro.RtrAgent
 			                               ref IntPtr pPort, ref int dwlenIPwPort) 
 		{
 			 int ret;
-			 ret = Welvetro.RtrAgent.SSDPx86Api.Module.TOTR64Device_GetServiceList(iRtrNo, ref pServiceList,ref dwServiceListLen ,ref pPort,ref dwlenIPwPort,m_iIndexInstanceList) ; 
+			 ret = global::Module.TOTR64Device3_GetServiceList(iRtrNo, ref pServiceList,ref dwServiceListLen ,ref pPort,ref dwlenIPwPort,m_iIndexInstanceList) ; 
 			 return ret;
 		}
 
@@ -74,7 +74,7 @@ namespace Welvetro.RtrAgent
 		/// </summary>
 		public virtual int Cleanup() 
 		{
-			 int	ret = Welvetro.RtrAgent.SSDPx86Api.Module.TOTR64Device_Cleanup(m_iIndexInstanceList);
+			 int	ret = global::Module.TOTR64Device3_Cleanup(m_iIndexInstanceList);
 			 return ret;
 		}
 		
@@ -83,7 +83,7 @@ namespace Welvetro.RtrAgent
 		/// </summary>
 		public virtual int Break() 
 		{
-			 int	ret = Welvetro.RtrAgent.SSDPx86Api.Module.TOTR64Device_Break(m_iIndexInstanceList);
+			 int	ret = global::Module.TOTR64Device3_Break(m_iIndexInstanceList);
 			 return ret;
 		}
 

@@ -6,7 +6,7 @@ namespace Welvetro.RtrAgent
 	public sealed class TRtrAgent : IDisposable
 	{
 		public TR64ModelNameListEntry[] m_TR64ModelNameList;
-		private RouterWorker m_Worker;
+		private RtrManagment m_Worker;
 		private bool m_Initialized;
 		private ManualResetEvent m_BreakEvent;
 		private bool m_BreakRequested;
@@ -251,24 +251,24 @@ namespace Welvetro.RtrAgent
 		[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
 		public bool StartDetect(string strGatewayIP, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bOnlyTR064Detect, int Refer, int duration)
 		{
-			// This uses the agent-wide guard (ho, then ee and ef around the call) rather than the
-			// per-MAC guard used by the WLAN and telephony calls. When ho reports true, nothing is
+			// This uses the agent-wide guard (isBlocked, then doBlock and unBlock around the call) rather than the
+			// per-MAC guard used by the WLAN and telephony calls. When isBlocked reports true, nothing is
 			// sent, a message is logged and false is returned.
 			bool result = false;
 			int num = duration;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(4158), Refer, strGatewayIP, num.ToString()));
-			if (this.m_Worker.ho())
+			if (this.m_Worker.isBlocked())
 			{
 				object[] noArgs = new object[0];
 				Ouput.WriteLine(string.Format(ResourceStrings.ak(4241), noArgs));
 			}
 			else
 			{
-				// ee and ef bracket the worker call in this order. Any early return or new
-				// exception path between them would leave ef unrun.
-				this.m_Worker.ee();
-				result = this.m_Worker.ec(strGatewayIP, bOnlyTR064Detect, Refer, duration);
-				this.m_Worker.ef();
+				// doBlock and unBlock bracket the worker call in this order. Any early return or new
+				// exception path between them would leave unBlock unrun.
+				this.m_Worker.doBlock();
+				result = this.m_Worker.Detect(strGatewayIP, bOnlyTR064Detect, Refer, duration);
+				this.m_Worker.unBlock();
 			}
 			return result;
 		}
@@ -285,35 +285,35 @@ namespace Welvetro.RtrAgent
 			int num = duration;
 			logArgs[3] = num.ToString();
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(4312), logArgs));
-			if (this.m_Worker.ho())
+			if (this.m_Worker.isBlocked())
 			{
 				object[] noArgs = new object[0];
 				Ouput.WriteLine(string.Format(ResourceStrings.ak(4421), noArgs));
 			}
 			else
 			{
-				this.m_Worker.ee();
-				result = this.m_Worker.ec(strGatewayIP, strDeviceIDAdapter, bOnlyTR064Detect, Refer, duration);
-				this.m_Worker.ef();
+				this.m_Worker.doBlock();
+				result = this.m_Worker.DetectEx(strGatewayIP, strDeviceIDAdapter, bOnlyTR064Detect, Refer, duration);
+				this.m_Worker.unBlock();
 			}
 			return result;
 		}
 		[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
 		public bool StartRtrState(MacAddress mac, int Refer)
 		{
-			// This is the per-MAC guard. When ec(mac) is true the request is skipped, a message is
-			// logged and false is returned. Otherwise hq(mac) and ed(mac) bracket the call for
-			// that MAC, so calls for different MAC addresses do not go through the agent-wide ho
+			// This is the per-MAC guard. When isBlocked(mac) is true the request is skipped, a message is
+			// logged and false is returned. Otherwise doBlock(mac) and unBlock(mac) bracket the call for
+			// that MAC, so calls for different MAC addresses do not go through the agent-wide isBlocked
 			// check.
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(4496), Refer, mac.ToString()));
-			if (!this.m_Worker.ec(mac))
+			if (!this.m_Worker.isBlocked(mac))
 			{
-				// Keep hq before the worker call and ed after it. Inserting a return between them
-				// would leave ed unrun for this MAC.
-				this.m_Worker.hq(mac);
-				result = this.m_Worker.ec(mac, Refer);
-				this.m_Worker.ed(mac);
+				// Keep doBlock before the worker call and unBlock after it. Inserting a return between them
+				// would leave unBlock unrun for this MAC.
+				this.m_Worker.doBlock(mac);
+				result = this.m_Worker.GetRtrState(mac, Refer);
+				this.m_Worker.unBlock(mac);
 			}
 			else
 			{
@@ -328,11 +328,11 @@ namespace Welvetro.RtrAgent
 			// request is skipped.
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(4666), Refer, mac.ToString()));
-			if (!this.m_Worker.ec(mac))
+			if (!this.m_Worker.isBlocked(mac))
 			{
-				this.m_Worker.hq(mac);
-				result = this.m_Worker.ec(mac, strGatewayIP, Refer);
-				this.m_Worker.ed(mac);
+				this.m_Worker.doBlock(mac);
+				result = this.m_Worker.GetWLANGetInfo(mac, strGatewayIP, Refer);
+				this.m_Worker.unBlock(mac);
 			}
 			else
 			{
@@ -347,11 +347,11 @@ namespace Welvetro.RtrAgent
 			// here checks it for null.
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(4840), Refer, mac.ToString()));
-			if (!this.m_Worker.ec(mac))
+			if (!this.m_Worker.isBlocked(mac))
 			{
-				this.m_Worker.hq(mac);
-				result = this.m_Worker.ec(mac, strGatewayIP, Refer, pWLANConfigSet);
-				this.m_Worker.ed(mac);
+				this.m_Worker.doBlock(mac);
+				result = this.m_Worker.DoWLANSetConfig(mac, strGatewayIP, Refer, pWLANConfigSet);
+				this.m_Worker.unBlock(mac);
 			}
 			else
 			{
@@ -366,11 +366,11 @@ namespace Welvetro.RtrAgent
 			// the password.
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(5018), Refer, mac.ToString()));
-			if (!this.m_Worker.ec(mac))
+			if (!this.m_Worker.isBlocked(mac))
 			{
-				this.m_Worker.hq(mac);
-				result = this.m_Worker.ed(mac, strGatewayIP, Refer, routerpwd);
-				this.m_Worker.ed(mac);
+				this.m_Worker.doBlock(mac);
+				result = this.m_Worker.GetWLANConfigData(mac, strGatewayIP, Refer, routerpwd);
+				this.m_Worker.unBlock(mac);
 			}
 			else
 			{
@@ -383,11 +383,11 @@ namespace Welvetro.RtrAgent
 		{
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(5204), Refer, mac.ToString()));
-			if (!this.m_Worker.ec(mac))
+			if (!this.m_Worker.isBlocked(mac))
 			{
-				this.m_Worker.hq(mac);
-				result = this.m_Worker.ee(mac, strGatewayIP, Refer, routerpwd);
-				this.m_Worker.ed(mac);
+				this.m_Worker.doBlock(mac);
+				result = this.m_Worker.GetVoIPData(mac, strGatewayIP, Refer, routerpwd);
+				this.m_Worker.unBlock(mac);
 			}
 			else
 			{
@@ -400,11 +400,11 @@ namespace Welvetro.RtrAgent
 		{
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(5366), Refer, mac.ToString()));
-			if (!this.m_Worker.ec(mac))
+			if (!this.m_Worker.isBlocked(mac))
 			{
-				this.m_Worker.hq(mac);
-				result = this.m_Worker.ed(mac, strGatewayIP, Refer);
-				this.m_Worker.ed(mac);
+				this.m_Worker.doBlock(mac);
+				result = this.m_Worker.GetExistingTelefonNumbers(mac, strGatewayIP, Refer);
+				this.m_Worker.unBlock(mac);
 			}
 			else
 			{
@@ -419,11 +419,11 @@ namespace Welvetro.RtrAgent
 			// DoWLANConfigSet.
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(5584), Refer, mac.ToString()));
-			if (!this.m_Worker.ec(mac))
+			if (!this.m_Worker.isBlocked(mac))
 			{
-				this.m_Worker.hq(mac);
-				result = this.m_Worker.ec(mac, strGatewayIP, Refer, pWLANSetWLANChannel);
-				this.m_Worker.ed(mac);
+				this.m_Worker.doBlock(mac);
+				result = this.m_Worker.DoSetWLANChannel(mac, strGatewayIP, Refer, pWLANSetWLANChannel);
+				this.m_Worker.unBlock(mac);
 			}
 			else
 			{
@@ -435,14 +435,14 @@ namespace Welvetro.RtrAgent
 		public bool GetDeviceInfoGetInfo(MacAddress mac, string strGatewayIP, int Refer)
 		{
 			// Although it takes a MAC, this call uses the agent-wide guard, so it is refused while
-			// ho reports true, whatever the MAC.
+			// isBlocked reports true, whatever the MAC.
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(5659), Refer, mac.ToString()));
-			if (!this.m_Worker.ho())
+			if (!this.m_Worker.isBlocked())
 			{
-				this.m_Worker.ee();
-				result = this.m_Worker.ee(mac, strGatewayIP, Refer);
-				this.m_Worker.ef();
+				this.m_Worker.doBlock();
+				result = this.m_Worker.GetDeviceInfoGetInfo(mac, strGatewayIP, Refer);
+				this.m_Worker.unBlock();
 			}
 			else
 			{
@@ -460,12 +460,12 @@ namespace Welvetro.RtrAgent
 				Ouput.WriteLine(string.Format(ResourceStrings.ak(5857), traceOn));
 				// The worker is given this agent, which is how it can reach the public Signal
 				// methods that raise the events below.
-				this.m_Worker = new RouterWorker(this);
+				this.m_Worker = new RtrManagment(this);
 				this.m_BreakRequested = false;
 				this.m_BreakEvent = new ManualResetEvent(false);
 				// The event is created unsignaled and handed to the worker before m_Initialized is
 				// set, so the worker holds it before any operation can start.
-				this.m_Worker.ec(this.m_BreakEvent);
+				this.m_Worker.Set_BreakEvent(this.m_BreakEvent);
 				this.m_Initialized = true;
 			}
 			return true;
@@ -478,7 +478,7 @@ namespace Welvetro.RtrAgent
 		{
 			this.m_BreakRequested = true;
 			bool flag = this.m_BreakEvent.Set();
-			this.m_Worker.hn();
+			this.m_Worker.Break();
 		}
 		[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
 		public bool CheckRouterPWD(MacAddress mac, string strGatewayIP, int Refer, string routerpwd)
@@ -487,11 +487,11 @@ namespace Welvetro.RtrAgent
 			// is also reported through the DoCheckRouterPWD event.
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(5918), Refer, mac.ToString()));
-			if (!this.m_Worker.ho())
+			if (!this.m_Worker.isBlocked())
 			{
-				this.m_Worker.ee();
-				result = this.m_Worker.ef(mac, strGatewayIP, Refer, routerpwd);
-				this.m_Worker.ef();
+				this.m_Worker.doBlock();
+				result = this.m_Worker.DoCheckRouterPWD(mac, strGatewayIP, Refer, routerpwd);
+				this.m_Worker.unBlock();
 			}
 			else
 			{
@@ -506,11 +506,11 @@ namespace Welvetro.RtrAgent
 			// method they call.
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(6092), Refer, mac.ToString()));
-			if (!this.m_Worker.ho())
+			if (!this.m_Worker.isBlocked())
 			{
-				this.m_Worker.ee();
-				result = this.m_Worker.eg(mac, strGatewayIP, Refer, routerpwd);
-				this.m_Worker.ef();
+				this.m_Worker.doBlock();
+				result = this.m_Worker.DoForceTermiation(mac, strGatewayIP, Refer, routerpwd);
+				this.m_Worker.unBlock();
 			}
 			else
 			{
@@ -521,14 +521,14 @@ namespace Welvetro.RtrAgent
 		[return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
 		public bool RequestConnection(MacAddress mac, string strGatewayIP, int Refer, string routerpwd)
 		{
-			// Uses the agent-wide guard. ee and ef bracket eh in this order.
+			// Uses the agent-wide guard. doBlock and unBlock bracket DoRequestConnection in this order.
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(6270), Refer, mac.ToString()));
-			if (!this.m_Worker.ho())
+			if (!this.m_Worker.isBlocked())
 			{
-				this.m_Worker.ee();
-				result = this.m_Worker.eh(mac, strGatewayIP, Refer, routerpwd);
-				this.m_Worker.ef();
+				this.m_Worker.doBlock();
+				result = this.m_Worker.DoRequestConnection(mac, strGatewayIP, Refer, routerpwd);
+				this.m_Worker.unBlock();
 			}
 			else
 			{
@@ -542,11 +542,11 @@ namespace Welvetro.RtrAgent
 			// Uses the per-MAC guard around the channel info request.
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(6456), Refer, mac.ToString()));
-			if (!this.m_Worker.ec(mac))
+			if (!this.m_Worker.isBlocked(mac))
 			{
-				this.m_Worker.hq(mac);
-				result = this.m_Worker.ef(mac, strGatewayIP, Refer);
-				this.m_Worker.ed(mac);
+				this.m_Worker.doBlock(mac);
+				result = this.m_Worker.GetWLANChannelInfo(mac, strGatewayIP, Refer);
+				this.m_Worker.unBlock(mac);
 			}
 			else
 			{
@@ -560,11 +560,11 @@ namespace Welvetro.RtrAgent
 			// Uses the per-MAC guard around the traffic counter request.
 			bool result = false;
 			Ouput.WriteLine(string.Format(ResourceStrings.ak(6644), Refer, mac.ToString()));
-			if (!this.m_Worker.ec(mac))
+			if (!this.m_Worker.isBlocked(mac))
 			{
-				this.m_Worker.hq(mac);
-				result = this.m_Worker.eg(mac, strGatewayIP, Refer);
-				this.m_Worker.ed(mac);
+				this.m_Worker.doBlock(mac);
+				result = this.m_Worker.GetWANCommonGetTotalBytes(mac, strGatewayIP, Refer);
+				this.m_Worker.unBlock(mac);
 			}
 			else
 			{

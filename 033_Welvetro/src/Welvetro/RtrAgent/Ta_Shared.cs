@@ -90,6 +90,7 @@ namespace Welvetro.RtrAgent
 			/// Success of the calllled operation.
 			/// </summary>
 			OK = 0,
+			SUCCESS = OK,
 		}
 
 	/// <summary>
