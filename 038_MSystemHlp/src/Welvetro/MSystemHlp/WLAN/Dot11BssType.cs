@@ -1,0 +1,11 @@
+namespace Welvetro.MSystemHlp.WLAN
+{
+    /// <summary>
+    /// DOT11_BSS_TYPE (wlantypes.h numbers).
+    /// </summary>
+    public enum Dot11BssType
+    {
+        BSS_INFRASTRUCTURE = 1,
+        Infrastructure = BSS_INFRASTRUCTURE,
+    }
+}
