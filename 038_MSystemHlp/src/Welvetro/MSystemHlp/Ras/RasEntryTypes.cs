@@ -1,11 +1,10 @@
 namespace Welvetro.MSystemHlp.Ras
 {
     /// <summary>
-    /// Type of a RAS phonebook entry (RASET_Phone, RASET_Vpn, RASET_Broadband).
+    /// RASET_* values of RASENTRY.dwType. A modem or ISDN entry is a phone entry; PPPoE is broadband.
     /// </summary>
-    public enum RasEntryTypes
+    public enum RasEntryTypes : uint
     {
-        Undefined = 0,
         RASET_Phone = 1,
         ISDNMODEM = RASET_Phone,
         RASET_VPN = 2,

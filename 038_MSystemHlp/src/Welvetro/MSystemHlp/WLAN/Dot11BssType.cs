@@ -1,12 +1,11 @@
 namespace Welvetro.MSystemHlp.WLAN
 {
     /// <summary>
-    /// BSS type of a WLAN network (DOT11_BSS_TYPE).
+    /// DOT11_BSS_TYPE (wlantypes.h numbers).
     /// </summary>
     public enum Dot11BssType
     {
-        None = 0,
-        Infrastructure = 1,
-        BSS_INFRASTRUCTURE = Infrastructure,
+        BSS_INFRASTRUCTURE = 1,
+        Infrastructure = BSS_INFRASTRUCTURE,
     }
 }

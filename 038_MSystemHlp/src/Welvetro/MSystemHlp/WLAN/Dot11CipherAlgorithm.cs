@@ -1,21 +1,21 @@
 namespace Welvetro.MSystemHlp.WLAN
 {
     /// <summary>
-    /// Encryption of a WLAN profile or network (DOT11_CIPHER_ALGORITHM).
+    /// DOT11_CIPHER_ALGORITHM (wlantypes.h numbers); the short and the native spellings are aliases.
     /// </summary>
     public enum Dot11CipherAlgorithm
     {
-        DOT11_CIPHER_ALGO_NONE = 0,
+        DOT11_CIPHER_ALGO_NONE = 0x00,
         None = DOT11_CIPHER_ALGO_NONE,
         NONE = DOT11_CIPHER_ALGO_NONE,
-        WEP40 = 1,
-        DOT11_CIPHER_ALGO_TKIP = 2,
+        WEP40 = 0x01,
+        DOT11_CIPHER_ALGO_TKIP = 0x02,
         TKIP = DOT11_CIPHER_ALGO_TKIP,
-        DOT11_CIPHER_ALGO_CCMP = 4,
+        DOT11_CIPHER_ALGO_CCMP = 0x04,
         CCMP = DOT11_CIPHER_ALGO_CCMP,
-        WEP104 = 5,
-        WPA_Use_Group = 256,
-        DOT11_CIPHER_ALGO_WEP = 257,
+        WEP104 = 0x05,
+        WPA_Use_Group = 0x100,
+        DOT11_CIPHER_ALGO_WEP = 0x101,
         WEP = DOT11_CIPHER_ALGO_WEP,
     }
 }

@@ -1,7 +1,7 @@
 namespace Welvetro.MSystemHlp.WLAN
 {
     /// <summary>
-    /// Whether Windows connects a WLAN profile on its own (profile XML connectionMode auto/manual).
+    /// connectionMode of a WLAN profile: connect by itself (auto) or only when asked (manual).
     /// </summary>
     public enum WLanProfileConnectionMode
     {

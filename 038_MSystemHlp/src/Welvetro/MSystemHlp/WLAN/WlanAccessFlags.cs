@@ -3,12 +3,11 @@ using System;
 namespace Welvetro.MSystemHlp.WLAN
 {
     /// <summary>
-    /// Access the user has to a WLAN profile (WLAN_READ_ACCESS ...).
+    /// WLAN_*_ACCESS rights the current user has on a profile.
     /// </summary>
     [Flags]
     public enum WlanAccessFlags
     {
-        None = 0,
-        ReadAccess = 131073,
+        ReadAccess = 0x00020001,
     }
 }

@@ -1,7 +1,8 @@
 namespace Welvetro.MSystemHlp.WLAN
 {
     /// <summary>
-    /// Log-in method of a WLAN hotspot: none (open) or WISPr.
+    /// How a WLAN network asks for a login: not at all (None, Open), or through a WISPr portal
+    /// (Whispr; the provider's own hotspots use it).
     /// </summary>
     public enum WlanHotspotAuthentication
     {

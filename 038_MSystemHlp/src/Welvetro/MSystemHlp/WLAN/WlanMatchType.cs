@@ -1,14 +1,15 @@
 namespace Welvetro.MSystemHlp.WLAN
 {
     /// <summary>
-    /// Why an available WLAN profile does not simply match its network (Valid when it does).
+    /// Whether a profile matches the network it is offered for, and if not, why: its SSID is
+    /// invalid, it is bound to one BSSID, it was configured by hand, or it is for a hidden SSID.
     /// </summary>
     public enum WlanMatchType
     {
         Valid = 0,
-        WLanSsidInvalid = 1,
-        WLanBssid = 2,
-        WLanManual = 3,
-        WLanHiddenSsid = 4,
+        WLanSsidInvalid,
+        WLanBssid,
+        WLanManual,
+        WLanHiddenSsid,
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace Welvetro.MSystemHlp.WLAN
 {
     /// <summary>
-    /// WLAN_PROFILE_* flags of a profile.
+    /// WLAN_PROFILE_* flags of a profile (all-user profile when None).
     /// </summary>
     [Flags]
     public enum WlanProfileFlags
