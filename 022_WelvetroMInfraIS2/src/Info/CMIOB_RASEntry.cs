@@ -4,7 +4,6 @@ using Welvetro.MSystemHlp.Ras;
 using System.Diagnostics;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Welvetro.MInfraIS2.Abstract;
 
 
 

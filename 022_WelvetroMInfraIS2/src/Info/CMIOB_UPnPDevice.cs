@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.ComponentModel.DataAnnotations;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Welvetro.MInfraIS2.Abstract;
 using Welvetro.MInfraIS2.Info;
 
 namespace Welvetro.MInfraIS2.Info
