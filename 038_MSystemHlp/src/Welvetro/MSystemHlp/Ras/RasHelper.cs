@@ -116,6 +116,28 @@ namespace Welvetro.MSystemHlp.Ras
         [DllImport("rasdlg.dll", CharSet = CharSet.Unicode, EntryPoint = "RasDialDlgW")]
         private static extern bool NativeRasDialDlg(string lpszPhonebook, string lpszEntry, string lpszPhoneNumber, ref RASDIALDLG lpInfo);
 
+        [DllImport("rasapi32.dll", CharSet = CharSet.Unicode, EntryPoint = "RasSetEntryPropertiesW")]
+        private static extern int NativeRasSetEntryProperties(string lpszPhonebook, string lpszEntry, ref RasEntry lpRasEntry,
+                                                               int dwEntryInfoSize, byte[] lpbDeviceInfo, int dwDeviceInfoSize);
+
+        [DllImport("rasapi32.dll", CharSet = CharSet.Unicode, EntryPoint = "RasDeleteEntryW")]
+        private static extern int NativeRasDeleteEntry(string lpszPhonebook, string lpszEntry);
+
+        [DllImport("rasapi32.dll", CharSet = CharSet.Unicode, EntryPoint = "RasValidateEntryNameW")]
+        private static extern int NativeRasValidateEntryName(string lpszPhonebook, string lpszEntry);
+
+        [DllImport("rasapi32.dll", CharSet = CharSet.Unicode, EntryPoint = "RasRenameEntryW")]
+        private static extern int NativeRasRenameEntry(string lpszPhonebook, string lpszOldEntry, string lpszNewEntry);
+
+        [DllImport("rasapi32.dll", CharSet = CharSet.Unicode, EntryPoint = "RasSetCredentialsW")]
+        private static extern int NativeRasSetCredentials(string lpszPhonebook, string lpszEntry, ref RasCredentials lpCredentials, bool fClearCredentials);
+
+        [DllImport("rasapi32.dll", CharSet = CharSet.Unicode, EntryPoint = "RasGetCredentialsW")]
+        private static extern int NativeRasGetCredentials(string lpszPhonebook, string lpszEntry, ref RasCredentials lpCredentials);
+
+        [DllImport("rasdlg.dll", CharSet = CharSet.Unicode, EntryPoint = "RasEntryDlgW")]
+        private static extern bool NativeRasEntryDlg(string lpszPhonebook, string lpszEntry, ref RASENTRYDLG lpInfo);
+
         #endregion
 
         /// <summary>
@@ -282,6 +304,167 @@ namespace Welvetro.MSystemHlp.Ras
                 IPAddress.TryParse(ip.szServerIpAddress, out serverAddress);
             }
             return err;
+        }
+
+        /// <summary>
+        /// Lists the RAS devices of the kinds in typeMask, filtered and named as filter says.
+        /// </summary>
+        public static RasError RasEnumDevicesEx(RasDeviceTypeMask typeMask, RasDeviceNameFilterOption filter, out RasDevInfo[] devices)
+        {
+            devices = new RasDevInfo[0];
+            int structSize = Marshal.SizeOf(typeof(RasDevInfo));
+            int size = 0;
+            int count;
+            RasError err = (RasError)NativeRasEnumDevices(null, ref size, out count);
+            if (err != RasError.ERROR_BUFFER_TOO_SMALL)
+            {
+                return err;
+            }
+            RasDevInfo[] all = new RasDevInfo[size / structSize];
+            all[0].dwSize = structSize;
+            err = (RasError)NativeRasEnumDevices(all, ref size, out count);
+            if (err != RasError.ERROR_SUCCESS)
+            {
+                return err;
+            }
+            List<RasDevInfo> list = new List<RasDevInfo>();
+            for (int i = 0; i < count; i++)
+            {
+                RasDevInfo d = all[i];
+                RasDeviceTypeMask kind = DeviceKind(d.szDeviceType);
+                bool phone = kind == RasDeviceTypeMask.RDT_Modem || kind == RasDeviceTypeMask.RDT_Isdn;
+                if ((kind & typeMask) == 0
+                    || ((filter & RasDeviceNameFilterOption.NoPhones) != 0 && phone)
+                    || ((filter & RasDeviceNameFilterOption.RASDNF_NON_VPN) != 0 && string.Equals(d.szDeviceType, "vpn", StringComparison.OrdinalIgnoreCase))
+                    || ((filter & RasDeviceNameFilterOption.RASDNF_TAPI_NETWORK_DEV) != 0
+                        && !d.szDeviceName.StartsWith(TapiNetworkDevicePrefix, StringComparison.OrdinalIgnoreCase)))
+                {
+                    continue;
+                }
+                int cut = d.szDeviceName.LastIndexOf(" - ", StringComparison.Ordinal);
+                if ((filter & RasDeviceNameFilterOption.ShortenDeviceNames) != 0 && cut > 0)
+                {
+                    d.szDeviceName = d.szDeviceName.Substring(0, cut);
+                }
+                list.Add(d);
+            }
+            devices = list.ToArray();
+            return RasError.ERROR_SUCCESS;
+        }
+
+        /// <summary>
+        /// The kind of the device of that name; ERROR_DEVICE_DOES_NOT_EXIST when no RAS device has it.
+        /// </summary>
+        public static RasError RasGetDeviceTypeFromName(string deviceName, ref RasDeviceTypeMask deviceType)
+        {
+            RasDevInfo[] devices;
+            RasError err = RasEnumDevicesEx(RasDeviceTypeMask.RDT_Modem | RasDeviceTypeMask.RDT_Isdn | RasDeviceTypeMask.RDT_PPPoE,
+                                            RasDeviceNameFilterOption.NoFiltering, out devices);
+            if (err != RasError.ERROR_SUCCESS)
+            {
+                return err;
+            }
+            foreach (RasDevInfo d in devices)
+            {
+                if (d.szDeviceName == deviceName)
+                {
+                    deviceType = DeviceKind(d.szDeviceType);
+                    return RasError.ERROR_SUCCESS;
+                }
+            }
+            return RasError.ERROR_DEVICE_DOES_NOT_EXIST;
+        }
+
+        private static RasDeviceTypeMask DeviceKind(string deviceType)
+        {
+            if (RasIsPppoeType(deviceType))
+            {
+                return RasDeviceTypeMask.RDT_PPPoE;
+            }
+            if (string.Equals(deviceType, "isdn", StringComparison.OrdinalIgnoreCase))
+            {
+                return RasDeviceTypeMask.RDT_Isdn;
+            }
+            return string.Equals(deviceType, "modem", StringComparison.OrdinalIgnoreCase) ? RasDeviceTypeMask.RDT_Modem : 0;
+        }
+
+        /// <summary>
+        /// Writes the entry (new or changed); deviceInfo is the device configuration or null.
+        /// </summary>
+        public static RasError RasSetEntryProperties(string phonebook, string entryName, RasEntry entry, byte[] deviceInfo)
+        {
+            entry.dwSize = Marshal.SizeOf(typeof(RasEntry));
+            return (RasError)NativeRasSetEntryProperties(phonebook, entryName, ref entry, entry.dwSize, deviceInfo,
+                                                         deviceInfo == null ? 0 : deviceInfo.Length);
+        }
+
+        public static RasError RasDeleteEntry(string phonebook, string entryName)
+        {
+            return (RasError)NativeRasDeleteEntry(phonebook, entryName);
+        }
+
+        /// <summary>
+        /// ERROR_SUCCESS for a free valid name, AlreadyExists when an entry has it, InvalidNameBlank
+        /// for an invalid name.
+        /// </summary>
+        public static RasError RasValidateEntryName(string phonebook, string entryName)
+        {
+            return (RasError)NativeRasValidateEntryName(phonebook, entryName);
+        }
+
+        public static RasError RasRenameEntry(string phonebook, string oldName, string newName)
+        {
+            return (RasError)NativeRasRenameEntry(phonebook, oldName, newName);
+        }
+
+        /// <summary>
+        /// Stores the members of credentials named in its dwMask; clear deletes them instead.
+        /// </summary>
+        public static RasError RasSetCredentials(string phonebook, string entryName, RasCredentials credentials, bool clear)
+        {
+            credentials.dwSize = Marshal.SizeOf(typeof(RasCredentials));
+            return (RasError)NativeRasSetCredentials(phonebook, entryName, ref credentials, clear);
+        }
+
+        /// <summary>
+        /// The stored user name, password and domain; dwMask tells which are there.
+        /// </summary>
+        public static RasError RasGetCredentials(string phonebook, string entryName, out RasCredentials credentials)
+        {
+            credentials = new RasCredentials();
+            credentials.dwSize = Marshal.SizeOf(typeof(RasCredentials));
+            credentials.dwMask = RasCredentialsMask.User | RasCredentialsMask.Password | RasCredentialsMask.Domain;
+            return (RasError)NativeRasGetCredentials(phonebook, entryName, ref credentials);
+        }
+
+        /// <summary>
+        /// Opens the system dialog that edits the entry, owned by owner. A cancelled dialog gives
+        /// ERROR_CANCELLED.
+        /// </summary>
+        public static RasError RasEntryDlg(string phonebook, string entryName, IntPtr owner)
+        {
+            RASENTRYDLG info = new RASENTRYDLG();
+            info.dwSize = Marshal.SizeOf(typeof(RASENTRYDLG));
+            info.hwndOwner = owner;
+            if (NativeRasEntryDlg(phonebook, entryName, ref info))
+            {
+                return RasError.ERROR_SUCCESS;
+            }
+            return info.dwError == 0 ? RasError.ERROR_CANCELLED : (RasError)info.dwError;
+        }
+
+        /// <summary>
+        /// True with the entry name when a default (auto connect) Internet connection is set.
+        /// </summary>
+        public static bool CheckGetAutoConnectRasEntry(out string entryName)
+        {
+            // The user's default Internet connection (Internet Explorer: "always dial the default
+            // connection") is kept in the RemoteAccess key.
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("RemoteAccess"))
+            {
+                entryName = key == null ? null : key.GetValue("InternetProfile") as string;
+            }
+            return !string.IsNullOrEmpty(entryName);
         }
 
         /// <summary>
