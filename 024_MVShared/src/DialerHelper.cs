@@ -54,7 +54,14 @@ namespace MVShared
             /// <summary>
             /// Nichts richtig.
             /// </summary>
-            Unknown
+            Unknown,
+
+            Ok = Success,
+            WrongConnectionId = BadID,
+            WrongAccessNoNot = BadTOnlineNr,
+            WrongSharedSubsNr = BadSuffix,
+            UserNameMissing = BadUser,
+            PasswordMissing = BadPassword,
         }
 
         /// <summary>
@@ -495,7 +502,8 @@ namespace MVShared
             string[] deviceCfg;
 
             // The device configuration is read but not passed on.
-            hr = RasHelper.RasGetEntryProperties(pbk, entryName, out rasEntry, out deviceCfg);
+            rasEntry = new RasEntry(); deviceCfg = null;
+            hr = RasHelper.RasGetEntryProperties(pbk, entryName, ref rasEntry, ref deviceCfg);
             if (hr == RasError.Success)
             {
                 // If reading credentials fails, an empty credentials object is used, but the
@@ -531,7 +539,8 @@ namespace MVShared
             RasError hr;
             string[] deviceCfg;
 
-            hr = RasHelper.RasGetEntryProperties(pbk, entryName, out rasEntry, out deviceCfg);
+            rasEntry = new RasEntry(); deviceCfg = null;
+            hr = RasHelper.RasGetEntryProperties(pbk, entryName, ref rasEntry, ref deviceCfg);
             if (hr == RasError.Success)
             {
                 hr = RasHelper.RasGetCredentials(pbk, entryName, out rasCredentials);

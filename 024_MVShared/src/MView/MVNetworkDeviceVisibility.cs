@@ -9,5 +9,12 @@ namespace MVShared.MView
         Error,
         Detected,
         NotDetected,
+        Mounted,
+        MountedButUnavailable,
+
+        Visible = Detected, visible = Detected, DetailList = Detected, Shared = Detected,
+        Disabled = NotDetected,
+        Enabled = Mounted,
     }
+
 }

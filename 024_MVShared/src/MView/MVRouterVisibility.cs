@@ -9,5 +9,10 @@ namespace MVShared.MView
         Error,
         Detected,
         NotDetected,
+        bridge,
+
+        unkown = NotInit,
+        Active = Detected,
     }
+
 }

@@ -156,7 +156,8 @@ namespace MVShared.MView
 				ViewDirty = true;
 			}
 			RASGuid = conn.Guid;
-			CustomDial = conn.CustomDial;
+			CustomDial = (VMCustomDialOptions)conn.CustomDial;
+
 		}
 
 		public void FillFromCMIOB_Adapter(CMIOB_Adapter conn)

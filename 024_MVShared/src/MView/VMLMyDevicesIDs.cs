@@ -13,7 +13,15 @@ namespace MVShared.MView
         LANDSLRouter,
         AAKReadyRouter,
         UnkownDefaultGW,
-        WLANWithWPS
+        WLANWithWPS,
+
+        tr64Unconfigurated = AAKReadyRouter,
+        tr64FreshNoVPNFromWizard = LANDSLRouter,
+        pppoeLan = LANDSLPPPoE,
+        unknownDefaultGW = UnkownDefaultGW,
+        wlanWPS = WLANWithWPS,
+        wlanHotSpotTalvoZo = TalvoZoHS,
+        modemISDNAnalog = ISDNModem,
     }
 
     /// <summary>
@@ -25,7 +33,12 @@ namespace MVShared.MView
         WaitingForIP,
         Connected,
         Disconnected,
-        L2MediaWLanDown
+        L2MediaWLanDown,
+        Disconnecting,
+        ErrorConnecting,
+
+        Connecting = WaitingForIP,
+        SwitchingState = WaitingForIP,
     }
 
     /// <summary>
@@ -39,7 +52,15 @@ namespace MVShared.MView
         HotSpotFake,
         WLANProfile,
         RAS,
-        WLANBssid
+        WLANBssid,
+        Favorite,
+
+        Lan = LAN, Connection_Ethernet = LAN, Connection_IOS = LAN,
+        Ras = RAS, RasPhone = RAS, RasToss = RAS, WAN = RAS, PhoneBook = RAS, VmTypePppoE = RAS,
+        WLan = WLANProfile, Wlan = WLANProfile, WLAN = WLANProfile, Connection_WLAN = WLANProfile,
+        WLanNonTalvoZo = WLANProfile, WifiHomeLan = WLANProfile, Windows7WLAN = WLANProfile,
+        WLanHS = WLANBssid, VmType11HotSpot = WLANBssid,
+        TMHS = HotSpotFake, VmType11 = HotSpotFake, WLanTalvoZo = HotSpotFake, WLANHS = HotSpotFake, WLAN_Hotspot = HotSpotFake,
     }
     
     public enum VMCustomDialOptions
@@ -49,7 +70,11 @@ namespace MVShared.MView
         CustomDialUnknown,
         CustomDialTOSw,
         CustomDialTOSwAD,
+
+        InternalDialOnly = CustomDialLORRAVEX,
+        CustomDialOnly = CustomDialUnknown,
     }
+
 
     /// <summary>
     /// Where a powerline device sits relative to this computer.

@@ -8,5 +8,10 @@ namespace MVShared.MView
         undefined,
         GalraTiaHS,
         UnknownHS,
+
+        defaultAny = undefined,
+        TMobHS = GalraTiaHS, TalvoZo = GalraTiaHS, HotSpot = GalraTiaHS, Hotspot = GalraTiaHS, HotSpotFake = GalraTiaHS,
+        Private = UnknownHS, non_TalvoZo = UnknownHS, WLan = UnknownHS, Normal = UnknownHS, Secure = UnknownHS, BssidIsSet = UnknownHS,
     }
+
 }

@@ -10,6 +10,10 @@ namespace MVShared.MView
         Connected = 1,
         Disconnected = 4,
         Authenticating = 7,
+
+        InterfaceConnected = Connected,
+        wlan_interface_state_disconnected = Disconnected,
+
     }
  
 }

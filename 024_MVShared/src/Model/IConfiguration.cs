@@ -5,9 +5,10 @@ using LORRAVEX.Model;
 
 namespace MVShared.Model
 {
-    public enum ScanMode { low, medium, high }
-    public enum StartAppMode { MiniNM, MainView, LastState }
-    public enum StartAppState { MiniNM, MainView, Iconized }
+    public enum ScanMode { low, medium, high, NotScanning = low, Medium = medium, MediumScanMode = medium, SSIDScanMode = high }
+    public enum StartAppMode { MiniNM, MainView, LastState, AlwaysMini = MiniNM, ShowNM = MiniNM, AlwaysMain = MainView, ShowMain = MainView, Full = MainView, LastUsed = LastState, RestoreOld = LastState }
+    public enum StartAppState { MiniNM, MainView, Iconized, MiniSize = MiniNM, MaxSize = MainView, Normal = MainView, Hide = Iconized, Deskband = Iconized }
+
 
     /// <summary>
     /// Persisted user settings, including service credentials, start-up behaviour, notification

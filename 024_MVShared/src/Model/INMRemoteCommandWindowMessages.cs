@@ -19,7 +19,14 @@ namespace MVShared.Model
         TryToSwitchToMainWindow = 2,
         TryToSwitchToKompaktAnsicht = 3,
         RequestVersion = 4,
-        PageChange = 5
+        PageChange = 5,
+        Ping = 6,
+
+        BROWSERSTARTWITHDIALING = StartBrowserWithDialing,
+        SWITCHMAINWINDOW = TryToSwitchToMainWindow,
+        SWITCHKOMPAKTANSICHT = TryToSwitchToKompaktAnsicht,
+        REMCMD_PAGECHANGE = PageChange,
+        PING = Ping,
     }
     
     /// <summary>
@@ -36,26 +43,52 @@ namespace MVShared.Model
         Error_STSFailure = -5,
         Error_STSTimeOut = -6,
         Error_Unknown = -7,
-        Error = -1
+        Error = -1,
+        Success_BrowserNotFound = 12,
+        Error_CannotSwitchToMainWindow = -8,
+        Error_HotspotDBNotPresent = -9,
+        Error_HotspotDBUpdateOngoing = -10,
+        Error_HotspotDBNotInList = -11,
+        Error_HotspotDBDomainNotInList = -12,
+
+        OK = Success,
+        OK_BROWSER_NOT_FOUND = Success_BrowserNotFound,
+        ERR_DIALDIALOG_ABORTED = Error_UserCancelled,
+        ERR_DIAL_FAILED = Error_CouldNotConnect,
+        ERR_CANNOT_SWITCHTO_MAIN_WIN = Error_CannotSwitchToMainWindow,
+        ERR_HOTSPOTDB_NOTPRESENT = Error_HotspotDBNotPresent,
+        ERR_HOTSPOTDB_UPDATEONGOING = Error_HotspotDBUpdateOngoing,
+        ERR_HOTSPOTDB_NOTINLIST = Error_HotspotDBNotInList,
+        ERR_HOTSPOTDB_DOMAINNOTINLIST = Error_HotspotDBDomainNotInList,
     }
 
     public enum NMRcPageChangeErrorCode
     {
         Success = 10,
         Error_PageIdNotValid = -2,
-        Error = -1
+        Error = -1,
+        Error_CannotSwitchToMainWindow = -3,
+
+        OK = Success,
+        ERR_PAGE_NOT_FOUND = Error_PageIdNotValid,
+        ERR_CANNOT_SWITCHTO_MAIN_WIN = Error_CannotSwitchToMainWindow,
     }
 
     public enum NMRcTryToSwitchToMainWindowErrorCode
     {
         Success = 10,
-        Error = -1
+        Error = -1,
+        OK = Success,
+        ERR_CANNOT_SWITCHTO_MAIN_WIN = Error,
     }
     public enum NMRcTryToSwitchToKompaktAnsichtErrorCode
     {
         Success = 10,
-        Error = -1
+        Error = -1,
+        OK = Success,
+        ERR_CANNOT_SWITCHTO_KOMPAKTANSICHT = Error,
     }
+
 
     /// <summary>
     /// For valid Page IDs.

@@ -13,18 +13,38 @@ using LORRAVEX.Model;
 
 namespace MVShared.Model
 {
-    public enum MainWindowType { None, NM, MiniNM }
+    public enum MainWindowType { None, NM, MiniNM, Invalid = None, VMLPages = NM, MainWindowKV_Rep_Wl = NM, DlgMiniNM = MiniNM }
 
     /// <summary>
     /// Internal browser start results; Error_Unknown is pinned to 99 while the other values run
-    /// from 0 to 6.
+    /// from 0 to 12. The other spellings are the names the callers test.
     /// </summary>
     public enum BrowserStartCodes
     {
         Success, Success_NowDialing,
         Error_UserCancelled, Error_ImplicitWizardNotAllowed, Error_CouldNotConnect,
-        Error_STSFailure, Error_STSTimeOut, Error_Unknown = 99
+        Error_STSFailure, Error_STSTimeOut,
+        Error_BrowserStartFailed, Error_HSDBNotPresent, Error_HSDBUpdateOngoing, Error_NotInHSDB,
+        Error_DomainNotInHSDB, Error_STSAuthentication,
+        Error_Unknown = 99,
+
+        OK = Success, ok = Success, okWithoutSSO = Success, StartSuccess = Success, NoError = Success,
+        STANDARD_BROWSER_STARTED_SUCCESS = Success, KeepDialing = Success, UseExtDialing = Success,
+        BrowserWasAlreadyRunning = Success,
+        NewDialing = Success_NowDialing,
+        CANCEL = Error_UserCancelled, AbortedByUser = Error_UserCancelled, DialingAborted = Error_UserCancelled,
+        DIAL_FAILED = Error_CouldNotConnect, DialingFailed = Error_CouldNotConnect,
+        ErrorSomeIssueOccurred = Error_STSFailure, GeneralNavigationError = Error_STSFailure,
+        TimeOut = Error_STSTimeOut,
+        STANDARD_BROWSER_STARTED_FAILED = Error_BrowserStartFailed, BrowserNotFound = Error_BrowserStartFailed,
+        NoDefaultBrowserFound = Error_BrowserStartFailed, BrowserStartError = Error_BrowserStartFailed,
+        CouldNotOpenUrl = Error_BrowserStartFailed,
+        HSDB_NOT_PRESENT = Error_HSDBNotPresent, HSDB_UPDATE_ONGOING = Error_HSDBUpdateOngoing,
+        NOT_IN_HSDB = Error_NotInHSDB, DOMAIN_NOT_IN_HSDB = Error_DomainNotInHSDB,
+        authenticationErrorUserPassword = Error_STSAuthentication,
+        ErrorUnknown = Error_Unknown,
     }
+
 
     public interface ITAHMAppModelMain
     {

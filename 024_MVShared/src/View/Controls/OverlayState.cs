@@ -5,6 +5,12 @@ namespace MVShared.View.Controls
         Nothing,
         X,
         OK,
-        Attention
+        Attention,
+
+        Invisible = Nothing,
+        Negative = X,
+        Positive = OK,
+        ProblemPositive = Attention,
     }
+
 }

@@ -5,7 +5,11 @@ namespace MVShared.View.Controls
         Nothing,
         X,
         XMiddle,
-        Router
+        Router,
+
+        router2 = X,
+        router3 = Router,
     }
+
 
 }

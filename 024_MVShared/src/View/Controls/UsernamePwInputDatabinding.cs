@@ -25,6 +25,10 @@ namespace MVShared.View.Controls
 
         public MViewType<bool?> IsTelekomStyle { get; set; }
 
+        /// <summary>The same value as IsTelekomStyle.</summary>
+        public MViewType<bool?> IsBrirenixStyle { get { return IsTelekomStyle; } set { IsTelekomStyle = value; } }
+
+
         /// <summary>
         /// A null here is treated like false by BuildRasCredentials, meaning no stored password.
         /// </summary>

@@ -17,7 +17,9 @@ namespace MVShared.View.Helper
         private static readonly Dictionary<ImagesEnum, DrawingImage> _cache = new Dictionary<ImagesEnum, DrawingImage>();
         private static readonly object _lock = new object();
 
-        public ImagesEnum Image { get; set; }
+        /// <summary>Null gives no image.</summary>
+        public ImagesEnum? Image { get; set; }
+
 
         public ImageLoaderExt()
         {
