@@ -1,0 +1,12 @@
+using System.ServiceModel;
+
+namespace Welvetro.MInfraIS2
+{
+    /// <summary>
+    /// The HomePlug agent: finds the powerline adapters of a network.
+    /// </summary>
+    [ServiceContract(Namespace = "Welvetro.MInfraIS2", CallbackContract = typeof(IAgentHomePlugCallback))]
+    public interface IAgentHomePlug : IAgentBase
+    {
+    }
+}

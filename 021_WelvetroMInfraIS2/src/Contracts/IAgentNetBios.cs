@@ -1,0 +1,12 @@
+using System.ServiceModel;
+
+namespace Welvetro.MInfraIS2
+{
+    /// <summary>
+    /// The NetBIOS agent: reads names, server info and shares of a host.
+    /// </summary>
+    [ServiceContract(Namespace = "Welvetro.MInfraIS2", CallbackContract = typeof(IAgentNetBiosCallback))]
+    public interface IAgentNetBios : IAgentBase
+    {
+    }
+}
