@@ -360,7 +360,7 @@ namespace Welvetro.MInfraIS2.Info
             lock (this.Network_RefList.SyncRoot)
             {
                 // Limit Enumerator scope
-                var Enumerator = this.Network_RefList.GetNetworkEnumerator();
+                var Enumerator = this.Network_RefList.GetRunTimeDictionaryEnumarator();
                 while (Enumerator.MoveNext())
                 {
                     var KVP = Enumerator.Current;

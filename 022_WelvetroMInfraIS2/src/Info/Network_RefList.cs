@@ -292,6 +292,17 @@ namespace Welvetro.MInfraIS2.Info
 		}
 
 		/// <summary>
+		/// Like GetNetworkEnumerator, but a null list stays null, so reading does not turn into a
+		/// change for the next Merge.
+		/// </summary>
+		internal List<KeyValuePair<string, Network_Ref>>.Enumerator GetRunTimeDictionaryEnumarator()
+		{
+			lock( SyncRoot ) {
+				return ( networks ?? new List<KeyValuePair<string, Network_Ref>>() ).GetEnumerator();
+			}
+		}
+
+		/// <summary>
 		/// The enumerator is returned after the lock is released, so the list must not change while
 		/// it is in use; a null list is replaced by an empty one first.
 		/// </summary>

@@ -5,6 +5,7 @@ namespace Welvetro.MSystemHlp.Ras
     /// </summary>
     public enum RasEntryTypes : uint
     {
+        Undefined = 0,
         RASET_Phone = 1,
         ISDNMODEM = RASET_Phone,
         RASET_VPN = 2,

@@ -5,5 +5,6 @@ namespace Welvetro.MSystemHlp.Ras
     /// </summary>
     public enum RasModemType : uint
     {
+        Undefined = 0,
     }
 }

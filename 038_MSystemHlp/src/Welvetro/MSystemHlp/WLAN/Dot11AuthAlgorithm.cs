@@ -6,6 +6,7 @@ namespace Welvetro.MSystemHlp.WLAN
     /// </summary>
     public enum Dot11AuthAlgorithm
     {
+        Undefined = 0,
         DOT11_AUTH_ALGO_80211_OPEN = 1,
         OPEN = DOT11_AUTH_ALGO_80211_OPEN,
         NONE = DOT11_AUTH_ALGO_80211_OPEN,

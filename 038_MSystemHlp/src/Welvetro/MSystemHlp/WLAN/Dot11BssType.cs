@@ -5,6 +5,7 @@ namespace Welvetro.MSystemHlp.WLAN
     /// </summary>
     public enum Dot11BssType
     {
+        Undefined = 0,
         BSS_INFRASTRUCTURE = 1,
         Infrastructure = BSS_INFRASTRUCTURE,
     }

@@ -6,5 +6,6 @@ namespace Welvetro.MSystemHlp.WLAN
     /// </summary>
     public enum WLanKeyType
     {
+        Undefined = 0,
     }
 }
