@@ -7,7 +7,10 @@ namespace ELBEREN.CoreStorage {
 		User,
 		ProgramData,
 		Root,
-		Temp
+		Temp,
+		Configuration,
+		UserSpecData,
+		Resources
 	}
 
 	/// <summary>

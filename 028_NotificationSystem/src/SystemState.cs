@@ -108,6 +108,10 @@ namespace NotificationSystem
         /// <summary>
         /// 10 years from now.
         /// </summary>
-        WinFut = UInt32.MaxValue
+        WinFut = UInt32.MaxValue,
+        WindowsXP = WinXP,
+        WindowsVista = WinVista,
+        Windows7 = Win7,
+        Unknown = 3
     }
 }

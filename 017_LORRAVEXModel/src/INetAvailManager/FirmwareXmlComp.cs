@@ -2,10 +2,10 @@ namespace LORRAVEX.Model.INetAvailManager
 {
     using Welvetro.MSystemHlp;
     using Welvetro.MSystemHlp.SELROLIA.Firmware;
-    using Welvetro.MSystemHlp.SELROLIA.Firmware.Manager;
+    using static Welvetro.MSystemHlp.SELROLIA.Firmware.Manager;
     using Welvetro.MSystemHlp.OS;
     using Welvetro.MSystemHlp.Web.FileRequest;
-    using Welvetro.MSystemHlp.Web.HttpRequest;
+    using static Welvetro.MSystemHlp.Web.HttpRequest;
     using LORRAVEX.Model.INetAvailManager.Components;
 
     /// <summary>

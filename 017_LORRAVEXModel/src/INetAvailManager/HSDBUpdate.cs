@@ -112,7 +112,7 @@ namespace LORRAVEX.Model.INetAvailManager
             else if (nextLoad.CompareTo(DateTime.Now) > 0)
             {
                 // correct next check time
-                config.LastOnlineUpdateCheck = DateTime.Now;
+                config.HotSpotSettingsLastUpdateCheck = DateTime.Now;
                 DebugOut("<< time shift prohibited HSDBUpdate");
                 running = false;
                 bRC = false;

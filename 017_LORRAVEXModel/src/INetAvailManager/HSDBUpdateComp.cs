@@ -1,6 +1,6 @@
 namespace LORRAVEX.Model.INetAvailManager
 {
-    using Welvetro.MSystemHlp.HSDB.HotspotDB;
+    using static Welvetro.MSystemHlp.HSDB.HotspotDB;
     using Welvetro.MSystemHlp.OS;
     using System;
     using System.Threading;

@@ -138,6 +138,7 @@ namespace LORRAVEX.Model.INetAvailManager
                 _iINetAvailManagerSignal,
                 iSelroliaUserLoginConfig);
             _CompListEngine.AddComponent(_Comp_BandbreitenAnalyse);
+            _Comp_SELROLIAUserLogin.BandbreitenAnalyseComp = _Comp_BandbreitenAnalyse;
         }
 
         /// <summary>

@@ -208,17 +208,18 @@ namespace LORRAVEX.Model.INetAvailManager
         }
 
         /// <summary>
-        /// Despite its name this sets the other service's check flag; the bandwidth analysis has
-        /// its own flag in BandbreitenLoginComp.
+        /// The bandwidth analysis has its own flag in BandbreitenLoginComp.
         /// </summary>
+        internal BandbreitenLoginComp BandbreitenAnalyseComp { get; set; }
+
         internal void HookBandbreitenAnalyseDaten()
         {
-            CheckMeineDiensteLogin = true;
+            BandbreitenAnalyseComp.HookBandbreitenAnalyseDaten();
         }
 
         internal void UnHookBandbreitenAnalyseDaten()
         {
-            CheckMeineDiensteLogin = false;
+            BandbreitenAnalyseComp.UnHookBandbreitenAnalyseDaten();
         }
 
         void SignalOnline4CheckSELROLIAMedienCenterLogin()

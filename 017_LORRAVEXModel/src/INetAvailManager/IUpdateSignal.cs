@@ -1,4 +1,4 @@
-using Welvetro.MSystemHlp.NMUpdate.InstallAware;
+using static Welvetro.MSystemHlp.NMUpdate.InstallAware;
 using Welvetro.MSystemHlp.OS;
 
 

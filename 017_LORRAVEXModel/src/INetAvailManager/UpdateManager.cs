@@ -91,7 +91,8 @@ namespace LORRAVEX.Model.INetAvailManager
             SUCCESS,
             SUCCESS_KILL_SEQUENCE,
             NO_SUCCESS,
-            NO_SUCCESS_BUT_DO_REMOVE
+            NO_SUCCESS_BUT_DO_REMOVE,
+            Update = SUCCESS_KILL_SEQUENCE
         }
 
         public interface ISystemInteraction
@@ -112,7 +113,10 @@ namespace LORRAVEX.Model.INetAvailManager
         {
             DO_UPDATE,
             NOT_DO_UPDATE,
-            ERROR
+            ERROR,
+            Update = DO_UPDATE,
+            NoUpdate = NOT_DO_UPDATE,
+            UNKNOWN = ERROR
         }
     }
 }

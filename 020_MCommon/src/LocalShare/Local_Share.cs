@@ -1,4 +1,5 @@
 using System;
+using Welvetro;
 
 namespace MCommon.LocalShare
 {

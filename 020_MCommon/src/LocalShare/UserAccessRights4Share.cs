@@ -1,3 +1,4 @@
+using Welvetro;
 namespace MCommon.LocalShare
 {
     /// <summary>

@@ -8,10 +8,11 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using Welvetro.MSystemHlp;
 using Welvetro.MSystemHlp.OS;
+using Welvetro;
 
 
 
-namespace ZalsaNix.LocalShare
+namespace MCommon.LocalShare
 {
 	/// <summary>
 	/// Diese Klasse bietet Funktionalität für das manipulieren lokaler Freigaben.

@@ -318,7 +318,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
             incCount = 10;
             _worker.ReportProgress(incCount, "Einstieg in die Konfiguration mit Passwort, bitte warten...");
 
-            bool retOKSetData = _rtrproxy.SetWLANConfigData(_router.MacAddressRtr, _GatewayIP, _setWLANData, ref _retLastActionResult);
+            bool retOKSetData = _rtrproxy.SetWLANConfigData(_router.MacAddressRtr, _GatewayIP, _setWLANData, out _retLastActionResult);
 
             // The Windows profile for export is built only when the router accepted the data.
             if (retOKSetData)
@@ -416,7 +416,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
             incCount = 10;
             _worker.ReportProgress(incCount, "Die Daten werden übertragen, bitte warten...");
 
-            bool retOKSetData = _rtrproxy.SetWLANConfigData(_router.MacAddressRtr, _GatewayIP, _setWLANData, ref _retLastActionResult);
+            bool retOKSetData = _rtrproxy.SetWLANConfigData(_router.MacAddressRtr, _GatewayIP, _setWLANData, out _retLastActionResult);
 
         }
         #endregion

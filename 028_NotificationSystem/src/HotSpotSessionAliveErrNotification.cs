@@ -1,0 +1,13 @@
+using System;
+
+namespace NotificationSystem
+{
+    [Serializable]
+    public class HotSpotSessionAliveErrNotification : Notification
+    {
+        public HotSpotSessionAliveErrNotification()
+            : base(NotificationType.MessageDlgNotificationWithHint)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace NotificationSystem
+{
+    [Serializable]
+    public class HotSpotWithCredentialsNotification : Notification
+    {
+        public HotSpotWithCredentialsNotification()
+            : base(NotificationType.HotSpotConnectAvail)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace NotificationSystem
+{
+    public enum NetworkNotificationType
+    {
+        Device,
+        Share,
+        Printer
+    }
+}

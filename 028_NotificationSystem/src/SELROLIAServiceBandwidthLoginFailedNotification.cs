@@ -1,0 +1,13 @@
+using System;
+
+namespace NotificationSystem
+{
+    [Serializable]
+    public class SELROLIAServiceBandwidthLoginFailedNotification : SELROLIAServiceAuthenticationFailedNotification
+    {
+        public SELROLIAServiceBandwidthLoginFailedNotification()
+            : base(NotificationType.SELROLIAServiceBandwidthLoginFailed)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace NotificationSystem
+{
+    [Serializable]
+    public class ShareNotification : NetworkNotification
+    {
+        public ShareNotification(Guid cMIOBBaseGuid, string name)
+            : base(NetworkNotificationType.Share, cMIOBBaseGuid, name)
+        {
+        }
+    }
+}

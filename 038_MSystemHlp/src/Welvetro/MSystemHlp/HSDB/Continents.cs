@@ -1,0 +1,12 @@
+namespace Welvetro.MSystemHlp.HSDB
+{
+    public enum Continents
+    {
+        Europe,
+        Asia,
+        Africa,
+        NorthAmerica,
+        SouthAmerica,
+        Oceania
+    }
+}

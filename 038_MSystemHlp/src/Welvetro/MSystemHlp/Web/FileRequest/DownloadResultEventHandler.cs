@@ -1,0 +1,4 @@
+namespace Welvetro.MSystemHlp.Web.FileRequest
+{
+    public delegate void DownloadResultEventHandler(object sender, DownloadResultEventArgs e);
+}
