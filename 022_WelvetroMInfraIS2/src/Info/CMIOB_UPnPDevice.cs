@@ -2,10 +2,8 @@ using System;
 using System.Runtime.Serialization;
 using System.Diagnostics;
 using System.ComponentModel.DataAnnotations;
-using Welvetro.MSystemHlp.SELROLIA.UPnP;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Welvetro.MInfraIS2.Abstract;
 using Welvetro.MInfraIS2.Info;
 
 namespace Welvetro.MInfraIS2.Info
