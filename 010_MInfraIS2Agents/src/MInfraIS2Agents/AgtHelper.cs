@@ -45,7 +45,7 @@ namespace MInfraIS2Agents
 										{
 											// An entry is used only if it is ALLOWED, signaled,
 											// and connected on this adapter.
-											if (CMIOB_VisibilityBaseObEnum.ALLOWED != ipMac.Visibility)
+											if (Visibility.ALLOWED != ipMac.Visibility)
 												continue;
 											if (false == ipMac.isSignaled)
 												continue;
@@ -53,7 +53,7 @@ namespace MInfraIS2Agents
 											Adapter_Ref data = ipMac.Adapter_RefList.Find(AdapterDeviceID);
 											if (null != data)
 											{
-												if (Adapter_Ref.AggregatedStatusOnAdapterEnum.Connected == data.IPMacVisibilityOnAdapter)
+												if (Visibility.Connected == data.IPMacVisibilityOnAdapter)
 												{
 													// The first matching entry wins; later matches are
 													// ignored.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Welvetro.MInfraIS2;
-using Welvetro.MSystemIF;
 
 namespace MInfraIS2Agents
 {

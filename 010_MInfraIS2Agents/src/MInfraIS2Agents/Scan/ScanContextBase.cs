@@ -1,7 +1,6 @@
 #define DEBUG_OUT
 
 using System;
-using Welvetro.TDM;
 using Welvetro.MInfraIS2;
 using Welvetro.MSystemHlp;
 using System.Threading;
