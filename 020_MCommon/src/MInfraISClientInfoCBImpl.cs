@@ -5,7 +5,6 @@ using System.ServiceModel;
 using Microsoft.Win32;
 using Welvetro.MInfraIS2;
 using Welvetro.MInfraIS2.Info;
-using Welvetro.MInfraIS2.Common2;
 using Welvetro.MSystemHlp.Container;
 using Welvetro.MSystemHlp.Process;
 using Welvetro.MSystemHlp.OS;

@@ -1,4 +1,5 @@
 #define DEBUGOUT_EXCEPTION
+using Welvetro;
 using Welvetro.MInfraIS2;
 using Welvetro.MInfraIS2.Info;
 using Welvetro.MSystemHlp;
@@ -1906,7 +1907,7 @@ namespace MCommon
       _client = new MInfraISClientInfo(cbImpl, this);
       // The callback object needs the client reference before any callback can arrive through it.
       cbImpl.ClientInfoClient = _client;
-      IClientInfoMain ps = _client.Info;
+      IClientInfo ps = _client.Info;
     }
     public void Disconnect()
     {

@@ -92,8 +92,8 @@ namespace MCommon
             EventHandler<ServiceStateEventArgs> handler = this.ServiceStateChanged;
             if (handler != null)
             {
-                // SignalTyp is never set here, so receivers get its default value.
-                handler(this, new ServiceStateEventArgs());
+                // Raised when the service no longer answers, so the model is disconnected.
+                handler(this, new ServiceStateEventArgs { SignalTyp = Welvetro.MInfraIS2.SignalTyp.DisconnectedModel });
             }
         }
 

@@ -101,7 +101,7 @@ namespace Welvetro.MSystemHlp.NMUpdate
                 args += " /s";
             try
             {
-                Process.Start(client, args);
+                System.Diagnostics.Process.Start(client, args);
                 return RegistryError.REGERR_OK;
             }
             catch (Exception)

@@ -1,0 +1,11 @@
+namespace Welvetro.MSystemHlp.UPnP
+{
+    public enum UPnPDeviceType
+    {
+        Unknown,
+        Router,
+        Printer,
+        MediaRenderer,
+        MediaServer
+    }
+}
