@@ -793,7 +793,7 @@ namespace MCommon
       }
       return retVal;
     }
-    public CMIOB_Adapter GetAdapter4ID(string DeviceID, bool foundOnly)
+    public CMIOB_Adapter GetAdapter4ID(string DeviceID, bool foundOnly = true)
     {
       CMIOB_Adapter retVal = null;
       // An empty id returns null at once. With foundOnly, stopped adapters are skipped, but
@@ -1197,7 +1197,7 @@ namespace MCommon
       }
       return conns;
     }
-    public CMIOB_WLanBssid GetStrongestHotSpot(CMIOB_WLanBssid[] bssids)
+    public CMIOB_WLanBssid GetStrongestHotSpot(CMIOB_WLanBssid[] bssids = null)
     {
       CMIOB_WLanBssid greatestHotSpot = null;
       CMIOB_WLanBssid hotspot = null;

@@ -1669,7 +1669,7 @@ namespace BELVOLIA {
                     MConnection single = null;
                     // single is filled by reference; the question is built only when exactly one
                     // connection is found and it is a hotspot or RAS, or when there are several.
-                    int count = this._modelMain.CountOfDisconnectableConnections(established, ref single);
+                    int count = this._modelMain.CountOfDisconnectableConnections(established, out single);
                     // With no disconnectable connection, or when the user says No, the result
                     // stays true and shutdown goes on with the connections left up.
                     if (count > 0) {
