@@ -32,6 +32,16 @@ namespace FENLENOR
             result.eResult = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK;
             result.strServiceMethod = strAction;
 
+            // The service proxies that CRouterProxy creates carry their whole service-list fragment
+            // ("<service><serviceType>urn:...</serviceType>...") as service type: the URN is taken from it.
+            const string TypeTag = "<serviceType>";
+            int typeStart = strServiceType.IndexOf(TypeTag, StringComparison.Ordinal);
+            if (typeStart >= 0)
+            {
+                typeStart += TypeTag.Length;
+                strServiceType = strServiceType.Substring(typeStart, strServiceType.IndexOf("</serviceType>", typeStart, StringComparison.Ordinal) - typeStart);
+            }
+
             ServicePointManager.CertificatePolicy = new CRouterCertificatePolicy();
             ServicePointManager.Expect100Continue = false;
             ServicePointManager.CheckCertificateRevocationList = false;

@@ -52,8 +52,14 @@ namespace FENLENOR.AsynHttpWebResponse
             }
             else if (0 == nIndex)
             {
-                //关闭流
-                respState.response.Close();
+                //关闭流: the response is not fetched yet, so it is ended here and closed
+                try
+                {
+                    respState.request.EndGetResponse(asynchronousResult).Close();
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 

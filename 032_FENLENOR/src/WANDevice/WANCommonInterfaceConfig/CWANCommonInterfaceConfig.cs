@@ -222,7 +222,7 @@ namespace FENLENOR.WANDevice.WANCommonInterfaceConfig
 				astrInput = new StringCollection();
 				// Spelled with a lower-case r, like the response property it fills. The string is
 				// sent exactly as written.
-				astrInput.Add("NewTotalBytesreceived");
+				astrInput.Add("NewTotalBytesReceived");
 
 				// Prepare OUTPUT fields
 				astrOutput = new StringCollection();
