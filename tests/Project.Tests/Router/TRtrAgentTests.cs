@@ -149,6 +149,28 @@ namespace Project.Tests.Router
         }
 
         [Fact]
+        public void VoipDataEndsWhenAPhoneJackCannotBeRead()
+        {
+            TRtrAgent agent = NewAgent();
+            EventCatcher<TRtrAgenTVoIPWANGetDataEventArgs> voip = new EventCatcher<TRtrAgenTVoIPWANGetDataEventArgs>();
+            agent.m_TRtrAgenTVoIPWANGetDataEventHandler += voip.Handler;
+            m_router.FaultActions["GetUsedOutbound"] = 501;
+            int before = m_router.Received("https X_VoIP#GetUsedOutbound");
+            try
+            {
+                Assert.True(agent.GetVoIPData(Mac, Gateway, Refer, Password));
+                TVoIPWANGetData result = voip.Wait().m_retTVoIPWANGetDataResult;
+
+                Assert.Equal(0, result.m_NumberOfPhoneJacks);
+                Assert.Equal(before + 1, m_router.Received("https X_VoIP#GetUsedOutbound"));
+            }
+            finally
+            {
+                m_router.FaultActions.Remove("GetUsedOutbound");
+            }
+        }
+
+        [Fact]
         public void ExistingNumbersAreSplitIntoVoipAndFixedLine()
         {
             TRtrAgent agent = NewAgent();

@@ -613,7 +613,7 @@ namespace Welvetro.RtrAgent
 
                         }
                         else
-                    if (pCWANPPPConnection.NewLastConnectionError.Equals("ERROR_ERROR_ISP_TIME_OUT"))
+                    if (pCWANPPPConnection.NewLastConnectionError.Equals("ERROR_ISP_TIME_OUT"))
                         {
                             pWANGetData.m_LastConnetionError = E_PPP_LAST_CONNECTION_ERROR.ERROR_ISP_TIME_OUT;
 
@@ -683,7 +683,7 @@ namespace Welvetro.RtrAgent
 
                         }
                         else
-                    if (pCWANPPPConnection.NewLastConnectionError.Equals("ERROR_ACCOUNT_DSIABLED"))
+                    if (pCWANPPPConnection.NewLastConnectionError.Equals("ERROR_ACCOUNT_DISABLED"))
                         {
                             pWANGetData.m_LastConnetionError = E_PPP_LAST_CONNECTION_ERROR.ERROR_ACCOUNT_DISABLED;
 
@@ -811,9 +811,8 @@ namespace Welvetro.RtrAgent
 
                         uint i = 0;
                         // Reads the used outbound numbers of at most three jacks, indices 0 to 2.
-                        // Stops on TR-064 error 713 or 702 or after the third jack. A failed call
-                        // that returns some other code leaves i unchanged and repeats the same
-                        // index.
+                        // Stops on the first failed call (TR-064 error 713 or 702 after the last jack)
+                        // or after the third jack.
                         do
                         {
                             GetUsedOutboundResponse pUsedVoipEntris = null;
@@ -843,7 +842,7 @@ namespace Welvetro.RtrAgent
                                 i++;
                             }
                         }
-                        while ((713 != (int)ret.ulTR64Errorcode) && ((702 != (int)ret.ulTR64Errorcode)) && (2 >= i));
+                        while ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == ret.eResult && (713 != (int)ret.ulTR64Errorcode) && ((702 != (int)ret.ulTR64Errorcode)) && (2 >= i));
 
                         // The jack count is the number of successful reads. Example: jacks 0 and 1
                         // succeed and index 2 returns 713, giving 2.
