@@ -1,4 +1,5 @@
 #define DEBUGOUT_EXCEPTION
+using Welvetro;
 using Welvetro.MInfraIS2;
 using Welvetro.MInfraIS2.Info;
 using Welvetro.MSystemHlp;
@@ -792,7 +793,7 @@ namespace MCommon
       }
       return retVal;
     }
-    public CMIOB_Adapter GetAdapter4ID(string DeviceID, bool foundOnly)
+    public CMIOB_Adapter GetAdapter4ID(string DeviceID, bool foundOnly = true)
     {
       CMIOB_Adapter retVal = null;
       // An empty id returns null at once. With foundOnly, stopped adapters are skipped, but
@@ -1196,7 +1197,7 @@ namespace MCommon
       }
       return conns;
     }
-    public CMIOB_WLanBssid GetStrongestHotSpot(CMIOB_WLanBssid[] bssids)
+    public CMIOB_WLanBssid GetStrongestHotSpot(CMIOB_WLanBssid[] bssids = null)
     {
       CMIOB_WLanBssid greatestHotSpot = null;
       CMIOB_WLanBssid hotspot = null;
@@ -1906,7 +1907,7 @@ namespace MCommon
       _client = new MInfraISClientInfo(cbImpl, this);
       // The callback object needs the client reference before any callback can arrive through it.
       cbImpl.ClientInfoClient = _client;
-      IClientInfoMain ps = _client.Info;
+      IClientInfo ps = _client.Info;
     }
     public void Disconnect()
     {
