@@ -2,7 +2,7 @@ using System.Collections;
 
 namespace App.NetworkShares
 {
-	internal static class ShareCommandLine
+	internal static partial class ShareCommandLine
 	{
 		/// <summary>
 		/// Callers pass these exact switch texts, leading slash included, so changing one breaks

@@ -93,7 +93,36 @@ namespace  MCommon.Dialer
         IFT_E_DIAL_TALVOZO_OTHER    = 162,
         IFT_E_WLANAPI_CONNECTIONATTEMPTFAIL    = 165,
         IFT_E_DIAL_TALVOZONOTBESTROUTE    = 166,
-        IFT_E_DIAL_WLANPROFILENOTFOUND    = 167
+        IFT_E_DIAL_WLANPROFILENOTFOUND    = 167,
+        IFT_E_DIAL_ALREADY_CONNECTED = 168,
+        IFT_E_DIAL_WBM_ALREADYASSOCIATED = 169,
+        IFT_E_DIAL_WEP_NOT_CONFIGURED = 170,
+        IFT_E_DIAL_WLANPROFINVALID = 171,
+        IFT_E_DIAL_WLANPROFREADERR = 172,
+        IFT_E_WEBVIEW_REDIRECT_ERROR = 173,
+        IFT_E_WLANPROVIDER_UNCONFIGURED = 174,
+
+        // other spellings used by the callers
+        eNoError = S_OK,
+        mbNoError = S_OK,
+        DialError_none = S_OK,
+        eUserCanceled = IFT_E_DIAL_BREAKREQUEST,
+        DialError_alreadyConnected = IFT_E_DIAL_ALREADY_CONNECTED,
+        DialError_WISP_Authentication_Failure = IFT_E_DIAL_TALVOZO_ACCESSNOTGRANTED,
+        DialError_WISP_InvalidWISPr_Message = IFT_E_DIAL_PARSING,
+        eConnectionUnknown = 200,
+        TR064OrAVMPlugin = 201,
+        DialError_WISP_Account_Disabled = 210,
+        DialError_WISP_Session_Limit_Exceeded = 211,
+        DialError_WISP_Exceeded_Days_Limit = 212,
+        DialError_WISP_Exceeded_Minutes_Limit = 213,
+        DialError_WISP_Access_bDenied_NoFunds = 214,
+        DialError_WISP_User_Not_Approved_Subscription = 215,
+        DialError_WISP_Site_doesNot_Support_Mobility = 216,
+        DialError_WISP_NAS_doesNot_Support_Multiple_Logins = 217,
+        DialError_WISP_ServiceType_Does_NOt_Match_SubscriptionPlan = 218,
+        DialError_WISP_Reply_Message_Timeout_Exception = 219,
+        DialError_WISP_Unknown_Access_Field = 220,
     }
 
 }

@@ -275,7 +275,7 @@ namespace MCommon.Dialer
 
             this._callback = callback;
 
-            // forDial is false here, so a Ras hangup does not need the mail credentials or hotspot
+            // forDial is false here, so a hotspot hangup does not need the mail credentials or hotspot
             // authentication that dialing needs.
             if (this.CheckParameter4Type(param, this._type, false) == SystemErrorCodes.ERROR_SUCCESS)
             {
@@ -511,15 +511,15 @@ namespace MCommon.Dialer
             else
             {
                 // for WLanProfiles we need also the GUID for RasEntry
-                if ((DialerEngineType.WLanHS == this._type) && (!param.WLanGuid.HasValue || !param.WLanGuid.HasValue))
+                if ((DialerEngineType.WLanHS == this._type) && !param.WLanGuid.HasValue)
                 {
                     bRet = false;
                 }
-                else if ((DialerEngineType.Ras == this._type) && (!param.WLanGuid.HasValue || !param.WLanGuid.HasValue))
+                else if ((DialerEngineType.TalvoZoHS == this._type) && !param.WLanGuid.HasValue)
                 {
                     bRet = false;
                 }
-                else if ((DialerEngineType.Ras == this._type) && (forDial))
+                else if ((DialerEngineType.TalvoZoHS == this._type) && (forDial))
                 {
                     if (string.IsNullOrEmpty(param.EMailUser) || string.IsNullOrEmpty(param.EMailKennwort))
                     {

@@ -8,6 +8,18 @@ namespace MCommon.Dialer
         TalvoZoHS,
         WLanHS,
         Ras,
-        invalid
+        invalid,
+
+        // other spellings used by the callers
+        TALVOZOHS = TalvoZoHS,
+        WelcomeDialer = TalvoZoHS,
+        NMInternal = TalvoZoHS,
+        WLAN = WLanHS,
+        WLanDialer = WLanHS,
+        WLanEx = WLanHS,
+        RAS = Ras,
+        RasDialer = Ras,
+        NoDialer = invalid,
+        Config = invalid,
     }
 }

@@ -4,9 +4,6 @@ using System.Diagnostics;
 using System.Runtime;
 using System.ServiceModel;
 using Welvetro.MSystemHlp.OS;
-using Welvetro.MSystemHlp.Timing;
-using Welvetro.MSystemHlp.Net;
-using Welvetro.MSystemHlp.Net.Firewall;
 using Welvetro.MSystemHlp.Ras;
 
 
@@ -595,7 +592,7 @@ namespace MCommon.Dialer
         /////////////////////////////////////////////////////////////////////
         private void SignalSetError(RasError error)
         {
-            _master.SetError(_type, error);
+            _master.SetError(_type, (SystemErrorCodes)error);
             Debugout("<<SignalSetError: " + error.ToString());
         }
 
@@ -735,7 +732,7 @@ namespace MCommon.Dialer
                         cdialer_SetDialCOMError(eRet);
                     }
 
-                    SignalSetError(eRet);
+                    SignalSetError(m_lLastConnectionError);
 
                     // The last stored RAS error is reported along with the DialError, so the
                     // controlling component sees both the category and the raw code.

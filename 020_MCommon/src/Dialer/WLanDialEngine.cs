@@ -15,7 +15,7 @@ namespace MCommon.Dialer
 
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "old code")]
     [SuppressMessage("Microsoft.Maintainability", "CA1500:VariableNamesShouldNotMatchFieldNames", Justification = "old code")]
-    internal class WLanDialEngine : BaseDialEngine, IDialerEngine, IWLanNotifY
+    internal partial class WLanDialEngine : BaseDialEngine, IDialerEngine, IWLanNotifY
     {
         private Guid _guid = Guid.Empty;
         #region fields

@@ -9,7 +9,7 @@ namespace MCommon.Dialer.HSSession
     /// Result of one hotspot page request; the getters return their values only after IsFinished is
     /// set.
     /// </summary>
-    public class HttpFile
+    public partial class HttpFile
     {
         /// <summary>
         /// A new instance counts as unfinished, so every getter starts out returning its empty

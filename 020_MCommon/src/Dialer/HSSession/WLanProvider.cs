@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.Threading;
 using Welvetro.MInfraIS2.Info;
-using Welvetro.MSystemHlp.Utils;
 using Welvetro.MSystemHlp.WLAN;
 
 namespace MCommon.Dialer.HSSession

@@ -2,7 +2,6 @@
 
 using System;
 using Welvetro.MSystemHlp;
-using Welvetro.MSystemHlp.Tickers;
 using Welvetro.MSystemHlp.WLAN;
 using Welvetro.MSystemHlp.Web;
 

@@ -227,6 +227,9 @@ namespace Welvetro.MSystemHlp.WLAN
                 WlanConnectionAttributes a = new WlanConnectionAttributes();
                 a.isState = (WlanInterfaceState)Marshal.ReadInt32(data, 0);
                 a.strProfileName = Marshal.PtrToStringUni(IntPtr.Add(data, 8));
+                // wlanAssociationAttributes follow the profile name: SSID (36 bytes), BSS type, BSSID
+                a.dot11Bssid = new byte[6];
+                Marshal.Copy(IntPtr.Add(data, 560), a.dot11Bssid, 0, 6);
                 attributes = a;
                 WlanFreeMemory(data);
             }
