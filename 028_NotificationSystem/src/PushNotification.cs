@@ -14,6 +14,8 @@ namespace NotificationSystem
         {
             Id = id;
             QueuePrio = 20;
+            // A more urgent notification sends a shown push notification back into the queue.
+            ReenqueuePrioThreshold = 19;
         }
 
         public string Id { get; private set; }
