@@ -1,12 +1,7 @@
 using System.Windows;
 using DlgManagerNS.Shared.MView;
 using DlgManagerNS.Shared.Model;
-using RasPPPoEIF;
-using UMTSIf;
-using StaticParameters;
 using Welvetro.MSystemHlp.WLAN;
-using ProcessMetaDataIF;
-using HotSpotEmbedded;
 
 namespace DlgManagerNS
 {

@@ -8,11 +8,8 @@ using MVShared.View.BaseClasses;
 
 
 using System.Windows;
-using ProcessMetaDataIF;
-using StaticParameters;
 
 
-using HotSpotEmbedded;
 
 
 using DlgManagerNS.MainMiniNM;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 
 using Welvetro.MInfraIS2.Info;
 
-using Res = MVShared.View.Base.Resources;
 using MVShared.Model;
 using DlgManagerNS.Shared.MView;
 using DlgManagerNS.Shared.Model;

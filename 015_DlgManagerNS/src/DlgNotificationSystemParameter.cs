@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using DlgManagerNS.Shared.MView;
 using DlgManagerNS.Shared.Model;
 using System.Windows.Threading;
-using Res = MVShared.View.Base.Resources;
 using MVShared.Model;
 
 namespace DlgManagerNS

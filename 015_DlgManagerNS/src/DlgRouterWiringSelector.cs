@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Threading;
 
 
-using Res = MVShared.View.Base.Resources;
 using DlgManagerNS.Shared.MView;
 using DlgManagerNS.Shared.Model;
 using DlgManagerNS.Main;

@@ -4,17 +4,14 @@ using System.ComponentModel;
 
 using MVShared.MView;
 using MVShared.MView.Helper;
-using MVShared.View.Resources;
 using MVShared.View.Interfaces;
 using MVShared.View.BaseClasses;
 using MVShared.View.Controls;
 using MVShared.View.Helper;
 using MVShared.MView.BaseClasses;
 
-using BandwidthInformation;
 
 using DlgManagerNS.Shared.View.Helper;
-using DlgManagerNS.Shared.View.Resources;
 
 
 namespace DlgManagerNS
@@ -172,73 +169,73 @@ namespace DlgManagerNS
                 // enum member.
                 case PageIDDlgManager.PageDlgPassword:
                     {
-                        page = new PageDlgPassword.VPageDlgPassword(vm);
+                        page = new Pages.PageDlgPassword.VPageDlgPassword(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgErrorMessage:
                     {
-                        page = new PageDlgErrorMessage.VPageDlgErrorMessage(vm);
+                        page = new Pages.PageDlgErrorMessage.VPageDlgErrorMessage(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgTemplate:
                     {
-                        page = new PageDlgTemplate.VPageDlgTemplate(vm);
+                        page = new Pages.PageDlgTemplate.VPageDlgTemplate(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgSolveWlanProblems:
                     {
-                        page = new PageDlgSolveWlanProblems.VPageDlgSolveWlanProblems(vm);
+                        page = new Pages.PageDlgSolveWlanProblems.VPageDlgSolveWlanProblems(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgSolveOwnSharesProblems:
                     {
-                        page = new PageDlgSolveOwnSharesProblems.VPageDlgSolveOwnSharesProblems(vm);
+                        page = new Pages.PageDlgSolveOwnSharesProblems.VPageDlgSolveOwnSharesProblems(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgCreateOwnShare:
                     {
-                        page = new PageDlgCreateOwnShare.VPageDlgCreateOwnShare(vm);
+                        page = new Pages.PageDlgCreateOwnShare.VPageDlgCreateOwnShare(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgEditNetworkDevice:
                     {
-                        page = new PageDlgEditNetworkDevice.VPageDlgEditNetworkDevice(vm);
+                        page = new Pages.PageDlgEditNetworkDevice.VPageDlgEditNetworkDevice(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgDialConnection:
                     {
-                        page = new PageDlgDialConnection.VPageDlgDialConnection(vm);
+                        page = new Pages.PageDlgDialConnection.VPageDlgDialConnection(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgMessageRouterCnfWLAN:
                     {
-                        page = new PageDlgMessageRouterCnfWLAN.VPageDlgMessageRouterCnfWLAN(vm);
+                        page = new Pages.PageDlgMessageRouterCnfWLAN.VPageDlgMessageRouterCnfWLAN(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgHotSpotSettings:
                     {
-                        page = new PageDlgHotSpotSettings.VPageDlgHotSpotSettings(vm);
+                        page = new Pages.PageDlgHotSpotSettings.VPageDlgHotSpotSettings(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgMiniNM:
                     {
-                        page = new PageDlgMiniNM.VPageDlgMiniNM(vm);
+                        page = new Pages.PageDlgMiniNM.VPageDlgMiniNM(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgNotificationSystem:
                     {
-                        page = new PageDlgNotificationSystem.VPageDlgNotificationSystem(vm);
+                        page = new Pages.PageDlgNotificationSystem.VPageDlgNotificationSystem(vm);
                         break;
                     }
 
@@ -246,31 +243,31 @@ namespace DlgManagerNS
                 // namespace.
                 case PageIDDlgManager.PageDlgMiniNMSettings:
                     {
-                        page = new PageDlgMiniNM.VPageDlgMiniNMSettings(vm);
+                        page = new Pages.PageDlgMiniNM.VPageDlgMiniNMSettings(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgMiniNMOffline:
                     {
-                        page = new PageDlgMiniNM.VPageDlgMiniNMOffline(vm);
+                        page = new Pages.PageDlgMiniNM.VPageDlgMiniNMOffline(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgConnectionStatistics:
                     {
-                        page = new PageDlgConnectionStatistics.VPageDlgConnectionStatistics(vm);
+                        page = new Pages.PageDlgConnectionStatistics.VPageDlgConnectionStatistics(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgRouterWiringSelector:
                     {
-                        page = new PageDlgRouterWiringSelector.VPageDlgRouterWiringSelector(vm);
+                        page = new Pages.PageDlgRouterWiringSelector.VPageDlgRouterWiringSelector(vm);
                         break;
                     }
 
                 case PageIDDlgManager.PageDlgRouterWiringImages:
                     {
-                        page = new PageDlgRouterWiringImages.VPageDlgRouterWiringImages(vm);
+                        page = new Pages.PageDlgRouterWiringImages.VPageDlgRouterWiringImages(vm);
                         break;
                     }
                      

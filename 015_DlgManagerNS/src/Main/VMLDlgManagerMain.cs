@@ -5,7 +5,6 @@ using DlgManagerNS.Shared.Model;
 using DlgManagerNS.Main;
 using System.Windows;
 using MVShared.Model;
-using MVShared.View.Background;
 using DlgManagerNS.Shared.MView;
 using DlgManagerNS.Shared.View.Helper;
 using MVShared.MView.Helper;

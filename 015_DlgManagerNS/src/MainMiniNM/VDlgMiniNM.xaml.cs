@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using MVShared.View.Resources._8_1_;
 using System.ComponentModel;
 using MVShared.View.BaseClasses;
 using MVShared.MView.Helper;
@@ -120,7 +119,7 @@ namespace DlgManagerNS.MainMiniNM
 			WINDOWPLACEMENT placement = new WINDOWPLACEMENT();
 			if (_config != null)
 			{
-                bool rc = WindowPlacementHelper.GetWindowPlacement(this, ref placement);
+                bool rc = WindowPlacementHelper.GetWindowPlacement(this, out placement);
 				if (rc == true && _config != null)
 				{
 					_config.MiniNMWndPlacement = new WINDOWPLACEMENTWrapper(placement);

@@ -5,20 +5,10 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using MVShared.MView.BaseClasses;
-using MVShared.MView.Events;
-using MVShared.MView.Interface;
-using MVShared.ViewModel.ActionHandler;
-using MVShared.View.ElementHelper;
 using MVShared.View.Helper;
-using MVShared.Misc;
 
 using DlgManagerNS.Shared;
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
-using DlgManagerNS.Shared.MViewController;
-using DlgManagerNS.MainConnection;
-using DlgManagerNS.ConnectionInformation;
-using DlgManagerNS.DlgSystemMessage;
-using DlgManagerNS.ViewElement.AppBarControl;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
 
 
 namespace DlgManagerNS.MainNotificationSystem

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Windows;
+using MVShared.MView.DatabindingHelper;
 using MVShared.MView.BaseClasses;
-using MCommon.Monitoring.Common;
-using Welvetro.MSystemHlp.WMI;
 using MWindowsFormsHlp;
 using MVShared.MView;
 using DlgMisc;

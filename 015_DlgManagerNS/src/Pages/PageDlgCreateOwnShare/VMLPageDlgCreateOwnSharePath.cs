@@ -2,6 +2,7 @@ using System;
 using MVShared.MView.BaseClasses;
 using System.IO;
 using MCommon.LocalShare;
+using Welvetro;
 using System.Windows;
 using MWindowsFormsHlp;
 using DlgMisc;

@@ -4,11 +4,8 @@ using MVShared.View.Controls;
 using DlgManagerNS.Shared.MView;
 using System.Windows;
 using System.Windows.Controls;
-using StaticParameters;
-using Welvetro.CommonHlp;
 using MVShared.MView.BaseClasses;
-using DlgManagerNS.Model;
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
 
 namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
 {

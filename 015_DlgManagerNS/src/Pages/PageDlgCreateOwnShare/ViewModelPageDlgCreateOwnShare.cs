@@ -1,5 +1,5 @@
 using DlgManagerNS.Shared.MView;
-using Welvetro.MSystemHlp.WMI;
+using MCommon.LocalShare;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
 using MVShared.MView.Helper;
@@ -258,7 +258,7 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
         public void FillFromLocal_Printer(Local_Printer localprinter)
         {
             if (localprinter == null) return;
-            this.DefaultPrinter = localprinter._DefaultPrinter;
+            this.DefaultPrinter = localprinter._DefaultPtrinter;
             this.DeviceID = localprinter._DeviceID;
             this.DriverName = localprinter._DriverName;
             this.Local = localprinter._Local;

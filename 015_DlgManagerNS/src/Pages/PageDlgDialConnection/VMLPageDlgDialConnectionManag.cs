@@ -4,7 +4,6 @@ using MVShared.MView.BaseClasses;
 using DlgManagerNS.Shared.MView;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
-using DlgManagerNS.Pages.PageDlgDialConnection.Parameter;
 using MVShared.MView.DatabindingHelper;
 using System.Windows;
 

@@ -1,7 +1,6 @@
 using System;
 using MVShared.MView.BaseClasses;
 using MVShared.MView;
-using MVShared.MView.Resources;
 using MVShared.MView.DatabindingHelper;
 using System.Windows.Input;
 using System.Windows;

@@ -34,7 +34,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
 
             VMLPageDlgEditNetworkDevice page1 = new VMLPageDlgEditNetworkDevice();
             page1._PM = this;
-            base.AddPage(page1, (int)PageIDDlgManager.DlgEditNetworkDevice);
+            base.AddPage(page1, (int)PageIDDlgManager.PageDlgEditNetworkDevice);
 
 
             // The as-cast yields null for any other parameter type. In that case no buttons are
@@ -62,7 +62,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
 
             }
 
-            retVal = base.SetActivePage((int)PageIDDlgManager.DlgEditNetworkDevice);
+            retVal = base.SetActivePage((int)PageIDDlgManager.PageDlgEditNetworkDevice);
 
 
             return retVal;

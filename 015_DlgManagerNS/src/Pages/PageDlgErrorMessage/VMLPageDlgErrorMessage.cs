@@ -3,7 +3,6 @@ using System.Windows;
 using MVShared.MView;
 using MVShared.MView.Helper;
 using MVShared.MView.BaseClasses;
-using DlgManagerNS.Shared.View.Resources;
 
 namespace DlgManagerNS.Pages.PageDlgErrorMessage
 {

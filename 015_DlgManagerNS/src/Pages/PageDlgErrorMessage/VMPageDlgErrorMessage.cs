@@ -5,7 +5,6 @@ using System.Windows.Media.Effects;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
 using MView = MVShared.MView;
-using Res = MVShared.View.Base.Resources;
 using MVShared.View.Helper;
 using MVShared.Model;
 

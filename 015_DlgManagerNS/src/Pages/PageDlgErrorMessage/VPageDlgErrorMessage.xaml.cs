@@ -2,13 +2,10 @@ using System.Windows;
 using System.Windows.Controls;
 
 using MVShared.MView.BaseClasses;
-using MVShared.MView.Events;
-using MVShared.MView.Helper.FileImage;
 using MVShared.View.Controls;
-using MResourceManager;
 using MVShared.Model;
 
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using DlgManagerVMStatic = DlgManagerNS.Shared.MView.DlgManagerVMStatic;
 
 namespace DlgManagerNS.Pages.PageDlgErrorMessage
 {

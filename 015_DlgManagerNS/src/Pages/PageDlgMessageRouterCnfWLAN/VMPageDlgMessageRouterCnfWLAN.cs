@@ -6,7 +6,6 @@ using System.Windows.Input;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
 using MView = MVShared.MView;
-using Res = MVShared.View.Base.Resources;
 using MVShared.View.Helper;
 using MVShared.Model;
 

@@ -18,7 +18,7 @@ using Welvetro.CommonUtils;
 using Welvetro.MInfraIS2.Info;
 using Welvetro.MSystemHlp;
 using Welvetro.Transferrate;
-using Res = MVShared.View.Base.Resources;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgMiniNM
 {
@@ -373,7 +373,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
 
         internal void OpenSettings()
         {
-            _PM.SetActivePage((int)DlgManagerNS.PageID.DlgSettingsGeneralPage, false, true);
+            _PM.SetActivePage((int)PageIDDlgManager.PageDlgMiniNMSettings, false, true);
         }
 
         internal void CloseMiniNM()

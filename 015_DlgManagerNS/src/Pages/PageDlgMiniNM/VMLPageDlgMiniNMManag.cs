@@ -3,15 +3,14 @@ using System.Collections.Generic;
 using System.Windows;
 
 using MVShared.MView.BaseClasses;
-using MVShared.ViewModel.ActionHandler;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
 using System.Windows.Threading;
 using MVShared.Model;
 using MCommon;
 
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
-using DlgManagerNS.MainConnection;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using DlgManagerNS.Shared.View.Helper;
 
 
 
@@ -61,17 +60,17 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
             // create the page for Online
             VMLPageDlgMiniNM newPage = new VMLPageDlgMiniNM();
             newPage._PM = this;
-            AddPage(newPage, (int)DlgMiniNM_PageID.ONLINE);
+            AddPage(newPage, (int)PageIDDlgManager.PageDlgMiniNM);
 
             // create the page for Settings
             VMLPageDlgMiniNMSettings newPageSettings = new VMLPageDlgMiniNMSettings();
             newPageSettings._PM = this;
-            AddPage(newPageSettings, (int)DlgMiniNM_PageID.SETTINGS);
+            AddPage(newPageSettings, (int)PageIDDlgManager.PageDlgMiniNMSettings);
 
             // create the page for Offline
             VMLPageDlgMiniNMOffline newPageOffline = new VMLPageDlgMiniNMOffline();
             newPageOffline._PM = this;
-            AddPage(newPageOffline, (int)DlgMiniNM_PageID.OFFLINE);
+            AddPage(newPageOffline, (int)PageIDDlgManager.PageDlgMiniNMOffline);
 
             // get the parameter for the different pages.
             DlgMiniNMParameter paraLocal = _ivmFactory.GetParameter() as DlgMiniNMParameter;
@@ -182,7 +181,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
                 int? pageID = GetActivePageID();
                 if (null != pageID)
                 {
-                    if ((int)DlgMiniNM_PageID.SETTINGS == pageID && null != pageID)
+                    if ((int)PageIDDlgManager.PageDlgMiniNMSettings == pageID && null != pageID)
                     {
                         return tbRes;
                     }
@@ -191,17 +190,17 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
   
             if (null == onlineState)
             {
-                tbRes = SetActivePage((int)DlgMiniNM_PageID.OFFLINE);
+                tbRes = SetActivePage((int)PageIDDlgManager.PageDlgMiniNMOffline);
             }
             else
             {
                 if (true == onlineState && null != onlineState)
                 {
-                        tbRes = SetActivePage((int)DlgMiniNM_PageID.ONLINE);
+                        tbRes = SetActivePage((int)PageIDDlgManager.PageDlgMiniNM);
                 }
                 else if (false == onlineState && null != onlineState)
                 {
-                        tbRes = SetActivePage((int)DlgMiniNM_PageID.OFFLINE);
+                        tbRes = SetActivePage((int)PageIDDlgManager.PageDlgMiniNMOffline);
                 }
             }
 

@@ -1,7 +1,6 @@
 using System;
 using MVShared.MView.BaseClasses;
 using MVShared.MView;
-using MVShared.MView.Resources;
 using MCommon;
 using System.Windows;
 using System.Windows.Threading;
@@ -9,9 +8,8 @@ using MVShared.MView.Helper;
 using MVShared.Model;
 using NotificationSystem;
 using Common;
-using ConnectionStatistics;
 using MWindowsFormsHlp;
-using MVShared.Properties;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgMiniNM
 {
@@ -140,7 +138,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
         }
         internal void OpenSettings()
         {
-            _PM.SetActivePage(PageEnum.Page_Settings, false, true);
+            _PM.SetActivePage((int)PageIDDlgManager.PageDlgMiniNMSettings, false, true);
         }
         internal void CloseMiniNM()
         {

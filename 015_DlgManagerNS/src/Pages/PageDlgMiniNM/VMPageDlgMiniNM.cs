@@ -9,7 +9,6 @@ using MVShared.View.Controls;
 using Welvetro.CommonUtils;
 using MVShared.View.Helper;
 using System.Windows.Media;
-using MMiniNM;
 
 namespace DlgManagerNS.Pages.PageDlgMiniNM
 {

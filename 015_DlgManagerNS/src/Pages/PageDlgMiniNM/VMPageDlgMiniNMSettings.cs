@@ -1,5 +1,4 @@
 #region Using
-using DlgManagerNS.Pages.PageDlgMiniNM.Parameter;
 using System.Windows;
 using System.Windows.Input;
 

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
  
 using MVShared.MView;
-using DlgManagerNS.Shared.View.Resources;
 
 using NotificationSystem;
 

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using MVShared.MView.BaseClasses;
 using DlgManagerNS.Shared.MView;
-using DlgManagerNS.Shared.MView.DlgManagerVM;
 
 namespace DlgManagerNS.Pages.PageDlgNotificationSystem
 {

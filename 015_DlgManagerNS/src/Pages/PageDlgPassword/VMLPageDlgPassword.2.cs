@@ -1,9 +1,6 @@
 using MVShared.MView.BaseClasses;
 using MVShared.MView;
-using MVShared.MView.Resources;
 using MVShared.MView.Helper;
-using MVShared.View.Resources;
-using MVShared.View.Resources._8_1_;
 
 namespace DlgManagerNS.Pages.PageDlgPassword
 {

@@ -3,6 +3,7 @@ using System.Windows;
 
 using MVShared.MView.Helper;
 using MVShared.MView.BaseClasses;
+using DlgManagerNS.Shared.View.Helper;
 
 
 namespace DlgManagerNS.Pages.PageDlgPassword
@@ -31,7 +32,7 @@ namespace DlgManagerNS.Pages.PageDlgPassword
 
             VMLPageDlgPassword pageVML = new VMLPageDlgPassword();
             pageVML._PM = this;
-            AddPage(pageVML, GUIPage.DlgPassword);
+            AddPage(pageVML, (int)PageIDDlgManager.PageDlgPassword);
 
             #region Parameter
 
@@ -55,7 +56,7 @@ namespace DlgManagerNS.Pages.PageDlgPassword
             #endregion
 
             // The page must be added before it can be activated.
-            bRes = this.SetActivePage(GUIPage.DlgPassword, false);
+            bRes = this.SetActivePage((int)PageIDDlgManager.PageDlgPassword, false);
 
             return bRes;
         }

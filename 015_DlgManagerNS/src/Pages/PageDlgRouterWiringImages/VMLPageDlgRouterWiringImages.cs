@@ -1,11 +1,9 @@
 using System;
 using MVShared.MView.BaseClasses;
 using MVShared.MView;
-using MVShared.MView.Resources;
 using MVShared.MView.Helper;
 using System.Windows.Media.Imaging;
 using System.Windows;
-using MVShared.Properties;
 using MWindowsFormsHlp;
 using System.IO;
 

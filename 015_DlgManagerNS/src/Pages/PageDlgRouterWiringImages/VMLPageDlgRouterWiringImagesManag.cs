@@ -4,6 +4,7 @@ using System.Windows;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgRouterWiringImages
 {
@@ -22,7 +23,7 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringImages
 
       VMLPageDlgRouterWiringImages vmlPage = new VMLPageDlgRouterWiringImages();
       vmlPage._PM = this;
-      AddPage(vmlPage, (int)Pages.DlgRouterWiringImages);
+      AddPage(vmlPage, (int)PageIDDlgManager.PageDlgRouterWiringImages);
 
       _para = _ivmFactory.GetParameter() as DlgRouterWiringImagesParameter;
 
@@ -31,7 +32,7 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringImages
       if(_para != null)
         ConfigureButtons();
 
-      result = SetActivePage((int)Pages.DlgRouterWiringImages, false);
+      result = SetActivePage((int)PageIDDlgManager.PageDlgRouterWiringImages, false);
 
       return result;
     }

@@ -6,8 +6,7 @@ using MVShared.View.BaseClasses;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using System.Windows.Interop;
-using Welvetro.CommonHlp;
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
 
 namespace DlgManagerNS.Pages.PageDlgRouterWiringImages
 {

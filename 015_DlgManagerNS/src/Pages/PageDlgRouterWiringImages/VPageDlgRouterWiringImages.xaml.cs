@@ -4,10 +4,8 @@ using MVShared.View.Controls;
 using DlgManagerNS.Shared.MView;
 using System.Windows;
 using System.Windows.Controls;
-using Welvetro.CommonHlp;
 using MVShared.MView.BaseClasses;
-using MginfraisifNS.Model.TCPSLMessage.Types;
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
 
 namespace DlgManagerNS.Pages.PageDlgRouterWiringImages
 {

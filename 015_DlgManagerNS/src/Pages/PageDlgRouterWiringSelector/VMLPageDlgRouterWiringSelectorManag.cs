@@ -4,7 +4,8 @@ using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
 
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using DlgManagerNS.Shared.View.Helper;
 
 
 namespace DlgManagerNS.Pages.PageDlgRouterWiringSelector
@@ -48,7 +49,7 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringSelector
             // create the page
             VMLPageDlgRouterWiringSelector newPage = new VMLPageDlgRouterWiringSelector();
             newPage._PM = this;
-            AddPage(newPage, (int)DlgRouterWiringSelector_PageID.START);
+            AddPage(newPage, (int)PageIDDlgManager.PageDlgRouterWiringSelector);
 
             // get the parameter for the different pages.
             DlgRouterWiringSelectorParameter paraLocal = _ivmFactory.GetParameter() as DlgRouterWiringSelectorParameter;
@@ -63,7 +64,7 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringSelector
             }
 
             // check at the end for the start screen
-            tbSuccess = SetActivePage((int)DlgRouterWiringSelector_PageID.START);
+            tbSuccess = SetActivePage((int)PageIDDlgManager.PageDlgRouterWiringSelector);
 
             return tbSuccess;
         }

@@ -3,10 +3,9 @@ using System.Windows.Controls;
 
 using MVShared.View.Helper;
 using MVShared.View.Controls;
-using MVShared.View.Resources;
 using MVShared.MView.BaseClasses;
 
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
 
 namespace DlgManagerNS.Pages.PageDlgRouterWiringSelector
 {

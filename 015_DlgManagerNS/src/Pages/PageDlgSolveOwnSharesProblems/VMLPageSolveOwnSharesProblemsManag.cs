@@ -11,11 +11,12 @@ using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
 using MVShared.MView.Helper;
 using MView = MVShared.MView;
-using Res = MVShared.View.Base.Resources;
 using MVShared.View.Helper;
 using Welvetro.MSystemHlp;
 using MVShared.View.ValueConverter;
 using MVShared.Model;
+using Visibility = System.Windows.Visibility;
+using DlgManagerNS.Shared.View.Helper;
 namespace DlgManagerNS.Pages.PageDlgSolveOwnSharesProblems
 {
     #region Manager-Klasse
@@ -50,7 +51,7 @@ namespace DlgManagerNS.Pages.PageDlgSolveOwnSharesProblems
 
             page = new VMLPageDlgSolveOwnSharesProblems();
             page._PM = this;
-            AddPage(page, (int)DlgSolveOwnSharesProblemsPageState.OK);
+            AddPage(page, (int)PageIDDlgManager.PageDlgSolveOwnSharesProblems);
 
             DlgSolveOwnSharesProblemsParameter para = _ivmFactory.GetParameter() as DlgSolveOwnSharesProblemsParameter;
             _para = para;
@@ -59,7 +60,7 @@ namespace DlgManagerNS.Pages.PageDlgSolveOwnSharesProblems
                 ConfigureButtons();
             }
 
-            result = SetActivePage((int)DlgSolveOwnSharesProblemsPageState.OK);
+            result = SetActivePage((int)PageIDDlgManager.PageDlgSolveOwnSharesProblems);
 
             return result;
         }

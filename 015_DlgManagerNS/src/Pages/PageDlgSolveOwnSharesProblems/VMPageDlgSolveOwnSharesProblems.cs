@@ -1,27 +1,16 @@
 using System;
 using System.Windows;
 
-using MInfraIS2IF.Repository;
 using MInfraIS2IF;
-using MSystem;
-using MSystem.Repository;
-using MSystem.Clients.ExtApps;
-using MSystem.Financial;
-using MSystem.Net;
-using MSystem.User;
 
 using MCommon;
-using MCommon.FolderBrowser;
-using MSharedIS2IF.Appearance;
-using MSharedIS2IF.Net;
 
 using MVShared.MView;
 using MVShared.MView.Helper;
 using MVShared.MView.BaseClasses;
 
 using DlgManagerNS.Shared.View.Helper;
-using DlgManagerNS.Shared.View.Resources;
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
 
 namespace DlgManagerNS.Pages.PageDlgSolveOwnSharesProblems
 {

@@ -8,7 +8,6 @@ using MVShared.MView.BaseClasses;
 using MVShared.View.Helper;
 
 using DlgManagerNS.Shared.View.Helper;
-using DlgManagerNS.Shared.View.Resources;
 
 namespace DlgManagerNS.Pages.PageDlgSolveWlanProblems
 {

@@ -1,5 +1,4 @@
 #region Using
-using DlgManagerNS.Pages.PageDlgSolveWlanProblems.Parameter;
 using System.Windows;
 using System.Windows.Input;
 

@@ -1,11 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
 
 using MVShared.View.Helper;
 using MVShared.View.Controls;
-using MVShared.View.Resources;
 using MVShared.MView.BaseClasses;
 
 namespace DlgManagerNS.Pages.PageDlgSolveWlanProblems

@@ -3,6 +3,7 @@ using System.Windows;
 
 using MVShared.MView.Helper;
 using MVShared.MView.BaseClasses;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgTemplate
 {
@@ -32,7 +33,7 @@ namespace DlgManagerNS.Pages.PageDlgTemplate
             // class.
             VMLPageDlgTemplate pageVML = new VMLPageDlgTemplate();
             pageVML._PM = this;
-            AddPage(pageVML, GUIPage.DlgTemplate);
+            AddPage(pageVML, (int)PageIDDlgManager.PageDlgTemplate);
 
             #region Parameter
 
@@ -47,7 +48,7 @@ namespace DlgManagerNS.Pages.PageDlgTemplate
             #endregion
 
             // The page must be added before it can be activated.
-            bRes = this.SetActivePage(GUIPage.DlgTemplate, false);
+            bRes = this.SetActivePage((int)PageIDDlgManager.PageDlgTemplate, false);
 
             return bRes;
         }

@@ -1,7 +1,5 @@
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
-using MVShared.View.MView_WPF.BaseClasses;
-using MginfraisifNS.Model.TCPSLMessage.Types;
 using System.Windows;
 
 

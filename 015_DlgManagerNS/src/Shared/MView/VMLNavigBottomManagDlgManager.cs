@@ -1,6 +1,7 @@
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Shared.MView
 {
@@ -28,9 +29,9 @@ namespace DlgManagerNS.Shared.MView
       DlgManagerNS.NavigBottom.VMLNavigBottom page = new DlgManagerNS.NavigBottom.VMLNavigBottom();
 
       page._PM = this;
-      this.AddPage(page, (int)Pages.NavigBottom);
+      this.AddPage(page, (int)PageIDDlgManager.NavigBottom);
 
-      result = this.SetActivePage((int)Pages.NavigBottom, false);
+      result = this.SetActivePage((int)PageIDDlgManager.NavigBottom, false);
 
       return result;
     }

@@ -1,7 +1,6 @@
 using MVShared.MView.BaseClasses;
 using MVShared.View.Helper;
 using MVShared.MView.DatabindingHelper;
-using DlgManagerNS.Shared.View.Controls;
 using DlgManagerNS.Shared.View;
 using DlgManagerNS.NavigTop;
 using MVShared.MView;

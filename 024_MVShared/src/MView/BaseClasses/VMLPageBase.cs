@@ -8,13 +8,8 @@ namespace MVShared.MView.BaseClasses
     /// OnShowPage, OnKillActive, OnHidePage, OnCleanupPage and the navigation hooks); the
     /// PageCalledOn... forwarders hand each hook on to the page manager set in _PM.
     /// </summary>
-    public class VMLPageBase
+    public class VMLPageBase : VMLPage2ManagWrapper
     {
-        /// <summary>
-        /// The page manager that owns this page; set by the manager's Create before AddPage.
-        /// </summary>
-        public VMLPageManagBase _PM;
-
         /// <summary>
         /// Dispatcher of the thread that created the page logic (the GUI thread).
         /// </summary>

@@ -1,5 +1,6 @@
 using MVShared.MView.Helper;
 using MVShared.MView.DatabindingHelper;
+using MVShared.View.Helper;
 using System.Diagnostics.CodeAnalysis;
 
 namespace DlgManagerNS.Shared.View.Helper
