@@ -109,7 +109,7 @@ namespace Agents.Internal {
   /// <summary>
   /// All members are static, so one watcher state is shared across the whole process.
   /// </summary>
-  internal static class LocalShareMonitor {
+  internal static partial class LocalShareMonitor {
     private static GenericEventHandler<LocalSharesEventArgs> ShareChangedData;
     static bool watcherActive;
     static Thread processorThread = null;

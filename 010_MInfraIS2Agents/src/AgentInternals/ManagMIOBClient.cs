@@ -5,7 +5,6 @@ using System.ServiceModel;
 using System.ServiceModel.Description;
 
 using Welvetro.MInfraIS2;
-using Welvetro.MSystemIF;
 
 namespace AgentInternals
 {
@@ -13,7 +12,7 @@ namespace AgentInternals
     /// Client of the management host; it rebuilds its data and signal proxies whenever the host
     /// channel is found faulted or closed.
     /// </summary>
-    internal sealed class ManagMIOBClient : IManagMIOBDatabase, IManagMIOBDatabaseCallback, IManagMIOBSignals, IManagMIOBSignalsCallback
+    internal sealed partial class ManagMIOBClient : IManagMIOBDatabase, IManagMIOBDatabaseCallback, IManagMIOBSignals, IManagMIOBSignalsCallback
     {
         #region Members
 

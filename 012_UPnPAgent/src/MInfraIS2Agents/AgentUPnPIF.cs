@@ -226,7 +226,7 @@ namespace MInfraIS2Agents
 		{
 			try
 			{
-				ctrl.ForceRefresh();
+				ctrl.ForceRefresh(GetAbortTimeout());
 			}
 			catch (Exception ex)
 			{

@@ -5,7 +5,6 @@ using System.Management;
 
 using Welvetro.MInfraIS2;
 using Welvetro.MInfraIS2.Info;
-using Welvetro.MInfraIS2.Manag;
 
 using MInfraIS2Agents;
 using System.Resources;

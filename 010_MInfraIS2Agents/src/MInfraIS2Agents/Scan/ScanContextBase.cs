@@ -346,7 +346,7 @@ namespace MInfraIS2Agents.Scan
             return ret;
         }
 
-        protected bool ForceRefresh(int iTimeout)
+        protected internal bool ForceRefresh(int iTimeout)
         {
             bool ok = false;
 
