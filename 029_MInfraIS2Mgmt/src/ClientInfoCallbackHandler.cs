@@ -51,7 +51,7 @@ namespace MInfraIS2Mgmt
 
 		/// <summary>
 		/// Each queued guid leaves both the local Callbacks map and the server-side signal
-		/// registration, tagged "Send fails". Removing a guid already absent from Callbacks does
+		/// registration of this session. Removing a guid already absent from Callbacks does
 		/// not throw, but a duplicate entry still reaches UnRegister again.
 		/// </summary>
 		private void Unregister()
@@ -61,7 +61,7 @@ namespace MInfraIS2Mgmt
 				foreach (Guid guid in m_lUnregister)
 				{
 					Callbacks.Remove(guid);
-					Managers.SrvManagSignals.UnRegister(guid, this, "Send fails");
+					Managers.SrvManagSignals.UnRegister(guid, this, m_ShortSessionID);
 				}
 				// Clearing under the same lock means guids queued by other threads wait for the
 				// next call rather than being lost mid-loop.

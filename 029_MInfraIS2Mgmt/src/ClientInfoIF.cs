@@ -5,7 +5,6 @@ namespace MInfraIS2Mgmt
     using EmbeddedAssemblies;
     using Welvetro.MInfraIS2;
     using Welvetro.MInfraIS2.Info;
-    using Welvetro.MInfraIS2.Signal;
     using Welvetro.MSystemHlp;
     using Welvetro.MSystemHlp.Container;
     using Welvetro.MSystemHlp.Web;
@@ -38,9 +37,9 @@ namespace MInfraIS2Mgmt
         /// <summary>
         /// Captured once, when the per-session instance is created inside the first call of the
         /// session. SetStarter later uses this stored identity, not the identity of the thread
-        /// running that call.
+        /// running that call. Null where the call has no security context (no transport security).
         /// </summary>
-        private WindowsIdentity _WindowsIdentity=System.ServiceModel.ServiceSecurityContext.Current.WindowsIdentity;
+        private WindowsIdentity _WindowsIdentity=System.ServiceModel.ServiceSecurityContext.Current==null?null:System.ServiceModel.ServiceSecurityContext.Current.WindowsIdentity;
 
         protected 
         override

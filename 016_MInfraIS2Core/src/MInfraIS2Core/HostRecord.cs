@@ -1,5 +1,4 @@
 using MInfraIS2Core;
-using MInfraIS2Managers;
 using System.ServiceModel;
 using System.ServiceModel.Configuration;
 

@@ -1,7 +1,7 @@
 namespace MInfraIS2Mgmt.MIOBDatabase
 {
     using Welvetro.MInfraIS2.Info;
-    using Welvetro.MSystemHlp;
+    using Welvetro.CommonUtils;
     using System;
     using System.IO;
     using System.Runtime.Serialization;
@@ -16,7 +16,7 @@ namespace MInfraIS2Mgmt.MIOBDatabase
 
         public EncryptedBinarySerializer(string cryptoKey)
         {
-            ProgrammerErrorHelper.TestStringArgumentsOnNullOrEmpty(cryptoKey);
+            ParameterTester.TestStringArgumentsOnNullOrEmpty(cryptoKey);
             this.formatter = new BinaryFormatter();
             this.rdisp = new DESCryptoServiceProvider();
             this.rdisp.Key = Encoding.ASCII.GetBytes(cryptoKey);
@@ -30,8 +30,8 @@ namespace MInfraIS2Mgmt.MIOBDatabase
 
         public void EncryptedSave<T>(T objectToSave, string Path) where T: CMIOB_BaseOb
         {
-            ProgrammerErrorHelper.TestObjectArgumentsOnNull(objectToSave);
-            ProgrammerErrorHelper.TestStringArgumentsOnNullOrEmpty(Path);
+            ParameterTester.TestObjectArgumentsOnNull(objectToSave);
+            ParameterTester.TestStringArgumentsOnNullOrEmpty(Path);
             try
             {
                 using (FileStream stream = new FileStream(Path, FileMode.Create, FileAccess.Write))
@@ -49,7 +49,7 @@ namespace MInfraIS2Mgmt.MIOBDatabase
         public T EncryptedGet<T>(string Path) where T: CMIOB_BaseOb,new()
         {
             T objectToGet = default(T);
-            ProgrammerErrorHelper.TestStringArgumentsOnNullOrEmpty(Path);
+            ParameterTester.TestStringArgumentsOnNullOrEmpty(Path);
             try
             {
                 FileInfo info = new FileInfo(Path);

@@ -93,7 +93,8 @@ namespace MInfraIS2Mgmt.MIOBDatabase
                     {
 
                         string bystring = this._serializer._filename.Replace(".xml", "");
-                        string rbcstring = bystring.Replace(":", "");
+                        // Only the file name loses its colons; a drive letter in the folder stays.
+                        string rbcstring = Path.Combine(Path.GetDirectoryName(bystring), Path.GetFileName(bystring).Replace(":", ""));
                         string newname = DecodeXMLName2BinaryName(rbcstring);
 
                         if (string.IsNullOrEmpty(newname))

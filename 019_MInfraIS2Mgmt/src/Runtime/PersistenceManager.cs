@@ -6,7 +6,7 @@ using MInfraIS2Mgmt.MIOBDatabase;
 namespace MInfraIS2Mgmt.Runtime
 {
     #region PersistenceManager
-    internal sealed class PersistenceManager
+    internal sealed partial class PersistenceManager : IMioDatabase4Signal
     {
         private Boolean _isdebug = false;
 

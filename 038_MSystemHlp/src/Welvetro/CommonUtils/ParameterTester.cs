@@ -19,6 +19,20 @@ namespace Welvetro.CommonUtils
         }
 
         /// <summary>
+        /// Throws ArgumentException naming the position of the first null or empty string.
+        /// </summary>
+        public static void TestStringArgumentsOnNullOrEmpty(params string[] args)
+        {
+            if (args == null)
+                throw new ArgumentNullException("args");
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (string.IsNullOrEmpty(args[i]))
+                    throw new ArgumentException("argument " + i + " is null or empty");
+            }
+        }
+
+        /// <summary>
         /// Wraps the exception in an ApplicationException with the message and throws it when
         /// doThrow is set; otherwise only writes it to the debug output.
         /// </summary>
