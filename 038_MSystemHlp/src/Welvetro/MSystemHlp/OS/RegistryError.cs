@@ -10,6 +10,8 @@ namespace Welvetro.MSystemHlp.OS
         Success = REGERR_OK,
         REGERR_NOFIND = 1,
         Error_MediaPlayerNotInstalled = 2,
-        Error_OpenClassesSectionOfRegistryCannotBeOpend = 3
+        Error_OpenClassesSectionOfRegistryCannotBeOpend = 3,
+        /// <summary>The value could not be written (no right to the key).</summary>
+        REGERR_ACCESSDENIED = 4
     }
 }

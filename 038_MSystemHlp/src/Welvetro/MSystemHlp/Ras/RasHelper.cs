@@ -4,6 +4,8 @@ using System.IO;
 using System.Net;
 using System.Runtime.InteropServices;
 using System.Threading;
+using Microsoft.Win32;
+using Welvetro.MSystemHlp.OS;
 
 namespace Welvetro.MSystemHlp.Ras
 {
@@ -35,6 +37,9 @@ namespace Welvetro.MSystemHlp.Ras
         private const int RASP_PppIp = 0x8021;
         private const string PppoeDeviceType = "PPPoE";
         private const string TapiNetworkDevicePrefix = "WAN Miniport";
+        private const string RemoteAccessKey = "RemoteAccess";
+        private const string DefaultConnectionValue = "InternetProfile";
+        private const string InternetSettingsKey = @"Software\Microsoft\Windows\CurrentVersion\Internet Settings";
 
         /// <summary>
         /// RasDial notifier type 2: called for each state change of an asynchronous dial. The return
@@ -460,11 +465,89 @@ namespace Welvetro.MSystemHlp.Ras
         {
             // The user's default Internet connection (Internet Explorer: "always dial the default
             // connection") is kept in the RemoteAccess key.
-            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("RemoteAccess"))
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RemoteAccessKey))
             {
-                entryName = key == null ? null : key.GetValue("InternetProfile") as string;
+                entryName = key == null ? null : key.GetValue(DefaultConnectionValue) as string;
             }
             return !string.IsNullOrEmpty(entryName);
+        }
+
+        /// <summary>
+        /// Makes the entry the user's default Internet connection (the one the Internet options
+        /// dial). XP and later Windows keep it in the same value of the RemoteAccess key.
+        /// </summary>
+        public static RegistryError InetSetDefaultConnection(bool isXP, string entryName)
+        {
+            return SetUserValue(RemoteAccessKey, DefaultConnectionValue, entryName, RegistryValueKind.String);
+        }
+
+        /// <summary>
+        /// Removes the user's default Internet connection.
+        /// </summary>
+        public static RegistryError InetRemoveDefaultConnection(bool isXP)
+        {
+            try
+            {
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RemoteAccessKey, true))
+                {
+                    if (key != null)
+                    {
+                        key.DeleteValue(DefaultConnectionValue, false);
+                    }
+                }
+                return RegistryError.OK;
+            }
+            catch (Exception ex) when (ex is UnauthorizedAccessException || ex is System.Security.SecurityException)
+            {
+                return RegistryError.REGERR_ACCESSDENIED;
+            }
+        }
+
+        /// <summary>
+        /// The user's dial setting: EnableAutodial 0 is NEVER; with EnableAutodial 1, NoNetAutodial 1
+        /// is ONLY and 0 is ALWAYS.
+        /// </summary>
+        public static RegistryError InetGetCUAutodialEnabled(out InetAutodialOptions option)
+        {
+            option = InetAutodialOptions.NEVER;
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(InternetSettingsKey))
+            {
+                if (key == null)
+                {
+                    return RegistryError.REGERR_NOFIND;
+                }
+                if (Convert.ToInt32(key.GetValue("EnableAutodial", 0)) != 0)
+                {
+                    option = Convert.ToInt32(key.GetValue("NoNetAutodial", 0)) != 0 ? InetAutodialOptions.ONLY : InetAutodialOptions.ALWAYS;
+                }
+            }
+            return RegistryError.OK;
+        }
+
+        public static RegistryError InetSetCUAutodialEnabled(InetAutodialOptions option)
+        {
+            RegistryError err = SetUserValue(InternetSettingsKey, "EnableAutodial", option == InetAutodialOptions.NEVER ? 0 : 1, RegistryValueKind.DWord);
+            if (err == RegistryError.OK && option != InetAutodialOptions.NEVER)
+            {
+                err = SetUserValue(InternetSettingsKey, "NoNetAutodial", option == InetAutodialOptions.ONLY ? 1 : 0, RegistryValueKind.DWord);
+            }
+            return err;
+        }
+
+        private static RegistryError SetUserValue(string keyName, string valueName, object value, RegistryValueKind kind)
+        {
+            try
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(keyName))
+                {
+                    key.SetValue(valueName, value, kind);
+                }
+                return RegistryError.OK;
+            }
+            catch (Exception ex) when (ex is UnauthorizedAccessException || ex is System.Security.SecurityException)
+            {
+                return RegistryError.REGERR_ACCESSDENIED;
+            }
         }
 
         /// <summary>
