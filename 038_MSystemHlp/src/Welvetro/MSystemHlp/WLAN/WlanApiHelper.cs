@@ -10,7 +10,7 @@ namespace Welvetro.MSystemHlp.WLAN
     /// the current connection, and the notifications of all interfaces as events. Calls return the
     /// Win32 error code.
     /// </summary>
-    public class WlanApiHelper
+    public partial class WlanApiHelper
     {
         private const int SourceNone = 0;
         private const int OpcodeCurrentConnection = 7;
