@@ -1782,7 +1782,7 @@ namespace MCommon.Dialer
                 // DialError and DialResult
                 if (MCommon.Dialer.DialError.IFT_E_DIAL_MSDUNAUTHFAILS != DialError)
                 {
-                    if (DialENgine != null && DialENgine.DialerEngineType == DialerEngineType.Ras)
+                    if (DialENgine != null && DialENgine.DialerEngineType == DialerEngineType.TalvoZoHS)
                     {
                         switch (DialError)
                         {
