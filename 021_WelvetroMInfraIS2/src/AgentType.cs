@@ -12,5 +12,7 @@ namespace Welvetro.MInfraIS2
         Router = 4,
         UPnPScanner = 5,
         WLan = 6,
+        AgentRas = 7,
+        SystemNetwork = 8,
     }
 }

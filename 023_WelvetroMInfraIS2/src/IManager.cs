@@ -95,6 +95,15 @@ namespace Welvetro.MInfraIS2
                                             AdapterActionModeParams ActionModeParams,
                                             Boolean MasterSetNotInSync);
 
+        /// <summary>
+        /// Progress and result of a LEA firmware upgrade started with StartLEASpeedportFWUpgrade.
+        /// </summary>
+        [OperationContract(IsOneWay = true)]
+        void LEASpeedportFWUpgrade(MSystemHlp.SELROLIA.Firmware.HomeplugUpgradeProgress progress,
+                                   MSystemHlp.OS.SystemErrorCodes ec,
+                                   MSystemHlp.SELROLIA.Firmware.LEAUpgradeResult res,
+                                   MACAddress mac);
+
 
 
 

@@ -12,7 +12,7 @@ using MInfraIS2Agents;
 
 namespace AdapterSupport
 {
-    internal sealed class InfoCache : IDisposable
+    internal sealed partial class InfoCache : IDisposable
     {
         private volatile bool disposed;
         private DBCMIOBWorker dbWorker;

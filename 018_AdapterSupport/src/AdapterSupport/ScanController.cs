@@ -12,7 +12,7 @@ using MInfraIS2Agents;
 
 namespace AdapterSupport
 {
-    internal sealed class ScanController : IDisposable
+    internal sealed partial class ScanController : IDisposable
     {
         private volatile bool disposed;
         private IManagAdapterCallback managCallback;

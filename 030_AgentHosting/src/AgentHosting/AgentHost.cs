@@ -3,8 +3,6 @@ using System.Security.Permissions;
 using System.Diagnostics;
 using MInfraIS2Core;
 using Welvetro.MInfraIS2;
-using Welvetro.MInfraIS2.Helper;
-using Welvetro.MInfraIS2.ServiceHandling;
 using Welvetro.MSystemHlp;
 using System.ServiceModel;
 

@@ -2,13 +2,10 @@ using System;
 using System.Security.Permissions;
 using MInfraIS2Core;
 using Welvetro.MInfraIS2;
-using Welvetro.MInfraIS2.Helper;
-using Welvetro.MInfraIS2.ServiceHandling;
 using MInfraIS2Mgmt.MIOBDatabase;
 using MInfraIS2Mgmt;
 using MInfraIS2Mgmt.MIOBSignals;
 using MInfraIS2Agents;
-using MSystemHlp;
 
 namespace AgentHosting
 {

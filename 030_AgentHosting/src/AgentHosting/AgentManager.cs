@@ -5,22 +5,13 @@ using System.Timers;
 using System.Windows.Forms;
 using System.Security.Permissions;
 using Welvetro.MInfraIS2;
-using Welvetro.MInfraIS2.Config;
-using Welvetro.MInfraIS2.Helper;
-using Welvetro.MInfraIS2.ServiceHandling;
-using Welvetro.MInfraIS2.TraceProtocol;
-using Welvetro.MInfraIS2.Web;
 using MInfraIS2Agents;
 using MInfraIS2Core;
 using MInfraIS2Mgmt;
-using MInfraIS2Mgmt.ManagAdapter;
-using MInfraIS2Mgmt.MIOBData;
 using MInfraIS2Mgmt.MIOBDatabase;
 using MInfraIS2Mgmt.MIOBSignals;
-using Welvetro.MSystemHlp.Traces;
 using Welvetro.MSystemHlp.Web;
 using SrvManager.Config;
-using MInfraIS2Mgmt.BL.Impl.MIOBData.DbContext;
 
 namespace AgentHosting
 {

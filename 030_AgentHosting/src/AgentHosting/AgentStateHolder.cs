@@ -1,16 +1,9 @@
 using Welvetro.MInfraIS2;
-using Welvetro.MInfraIS2.Config;
-using Welvetro.MInfraIS2.Helper;
-using Welvetro.MInfraIS2.TraceProtocol;
-using Welvetro.MInfraIS2.Web;
 using Welvetro.MSystemHlp;
-using Welvetro.MSystemHlp.Traces;
 using Welvetro.MSystemHlp.Web;
 using MInfraIS2Agents;
 using MInfraIS2Core;
 using MInfraIS2Mgmt;
-using MInfraIS2Mgmt.ManagAdapter;
-using MInfraIS2Mgmt.MIOBData;
 using MInfraIS2Mgmt.MIOBDatabase;
 using MInfraIS2Mgmt.MIOBSignals;
 using SrvManager.Config;

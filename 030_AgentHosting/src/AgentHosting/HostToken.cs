@@ -4,13 +4,8 @@ using Welvetro.MInfraIS2;
 using Welvetro.MSystemHlp;
 using MInfraIS2Mgmt.MIOBDatabase;
 using MInfraIS2Agents;
-using Welvetro.MInfraIS2.Web;
-using MInfraIS2Mgmt.MIOBData;
-using MInfraIS2Mgmt.ManagAdapter;
 using MInfraIS2Mgmt.MIOBSignals;
-using Welvetro.MSystemHlp.Traces;
 using Welvetro.MSystemHlp.Web;
-using Welvetro.MInfraIS2.TraceProtocol;
 using SrvManager.Config;
 using MInfraIS2Mgmt;
 

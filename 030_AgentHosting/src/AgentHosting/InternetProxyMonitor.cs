@@ -1,6 +1,5 @@
 using System;
 using Welvetro.MInfraIS2;
-using Welvetro.MInfraIS2.Web;
 using Welvetro.MSystemHlp.Web;
 
 namespace AgentHosting

@@ -6,9 +6,6 @@ using MInfraIS2Core;
 using Welvetro.MInfraIS2;
 using MInfraIS2Mgmt.MIOBSignals;
 using MInfraIS2Mgmt.MIOBDatabase;
-using MInfraIS2Mgmt.MIOBData;
-using Welvetro.MInfraIS2.Helper;
-using Welvetro.MSystemHlp.Traces;
 using System.Runtime.CompilerServices;
 
 namespace AgentHosting

@@ -1,16 +1,11 @@
 using System.Security.Permissions;
 using MInfraIS2Core;
 using Welvetro.MInfraIS2;
-using Welvetro.MInfraIS2.Helper;
-using Welvetro.MInfraIS2.ServiceHandling;
 using MInfraIS2Mgmt.MIOBDatabase;
 using MInfraIS2Mgmt;
 using MInfraIS2Mgmt.MIOBSignals;
 using MInfraIS2Agents;
-using MSystemHlp;
 using System.Windows.Forms;
-using Welvetro.MInfraIS2.Config;
-using Welvetro.MSystemHlp.Traces;
 
 namespace AgentHosting
 {

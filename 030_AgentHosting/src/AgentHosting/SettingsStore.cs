@@ -58,5 +58,21 @@ namespace AgentHosting
             }
         }
 
+        /// <summary>
+        /// Writes the document to the settings file, creating its folder; false when that fails.
+        /// </summary>
+        public bool Save()
+        {
+            try
+            {
+                settingsFile.Directory.Create();
+                Document.Save( settingsFile.FullName );
+                return true;
+            }
+            catch ( Exception )
+            {
+                return false;
+            }
+        }
     }
 }

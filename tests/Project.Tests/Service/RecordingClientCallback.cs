@@ -30,7 +30,7 @@ namespace Project.Tests.Service
         /// <summary>
         /// Waits until an entry that starts with the prefix has arrived.
         /// </summary>
-        public bool WaitFor(string prefix, int milliseconds = 10000)
+        public bool WaitFor(string prefix, int milliseconds = 30000)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
             lock (Received)

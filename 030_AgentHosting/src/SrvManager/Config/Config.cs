@@ -26,9 +26,7 @@ namespace SrvManager.Config
             int lTraceOn = 0;
             XmlDocument xmlDoc = store.Document;
 
-            // SelectSingleNode on the document matches only a root element named Trace, not a
-            // child of the USSlib root.
-            XmlNode newNode = xmlDoc.SelectSingleNode("Trace");
+            XmlNode newNode = xmlDoc.SelectSingleNode("USSlib/Trace");
 
             if (newNode != null)
             {
@@ -46,7 +44,7 @@ namespace SrvManager.Config
             int lStartScan = 0;
 
             XmlDocument xmlDoc = store.Document;
-            XmlNode newNode = xmlDoc.SelectSingleNode("StartScan");
+            XmlNode newNode = xmlDoc.SelectSingleNode("USSlib/StartScan");
 
             if (newNode != null)
             {
@@ -67,7 +65,7 @@ namespace SrvManager.Config
         {
             XmlDocument xmlDoc = store.Document;
 
-            XmlNode newNode = xmlDoc.SelectSingleNode("StartScan");
+            XmlNode newNode = xmlDoc.SelectSingleNode("USSlib/StartScan");
             if (newNode != null)
             {
                 newNode.InnerText = value.ToString();
@@ -87,9 +85,8 @@ namespace SrvManager.Config
                     XmlNode newElem = node.AppendChild(xmlDoc.CreateElement("StartScan"));
                 }
 
-                // Searched again because the lookup is relative to the document root, so a
-                // StartScan placed under USSlib is not found here.
-                newNode = xmlDoc.SelectSingleNode("StartScan");
+                // Searched again to reach the element just appended.
+                newNode = xmlDoc.SelectSingleNode("USSlib/StartScan");
                 if (newNode != null)
                 {
                     newNode.InnerText = value.ToString();

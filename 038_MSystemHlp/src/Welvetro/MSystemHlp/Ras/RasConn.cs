@@ -20,7 +20,7 @@ namespace Welvetro.MSystemHlp.Ras
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = RasHelper.MAX_PATH)]
         internal string szPhonebook;
         internal int dwSubEntry;
-        internal Guid guidEntry;
+        public Guid guidEntry;
         internal int dwFlags;
         internal long luid;
         internal Guid guidCorrelationId;

@@ -55,10 +55,10 @@ namespace Welvetro.MSystemHlp.Ras
         internal int dwHangUpExtraPercent;
         internal int dwHangUpExtraSampleSeconds;
         internal int dwIdleDisconnectSeconds;
-        internal RasEntryTypes dwType;
+        public RasEntryTypes dwType;
         internal int dwEncryptionType;
         internal int dwCustomAuthKey;
-        internal Guid guidId;
+        public Guid guidId;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = RasHelper.MAX_PATH)]
         public string szCustomDialDll;
         internal int dwVpnStrategy;

@@ -109,6 +109,20 @@ namespace Welvetro.MSystemHlp.Ras
         private static extern int NativeRasGetEntryProperties(string lpszPhonebook, string lpszEntry, IntPtr lpRasEntry,
                                                                ref int lpdwEntryInfoSize, IntPtr lpbDeviceInfo, IntPtr lpdwDeviceInfoSize);
 
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 4)]
+        private struct RASENTRYNAME
+        {
+            public int dwSize;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = RAS_MaxEntryName + 1)]
+            public string szEntryName;
+            public int dwFlags;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_PATH + 1)]
+            public string szPhonebookPath;
+        }
+
+        [DllImport("rasapi32.dll", CharSet = CharSet.Unicode, EntryPoint = "RasEnumEntriesW")]
+        private static extern int NativeRasEnumEntries(string reserved, string lpszPhonebook, [In, Out] RASENTRYNAME[] lprasentryname, ref int lpcb, out int lpcEntries);
+
         [DllImport("rasapi32.dll", CharSet = CharSet.Unicode, EntryPoint = "RasEnumConnectionsW")]
         private static extern int NativeRasEnumConnections([In, Out] RasConn[] lprasconn, ref int lpcb, out int lpcConnections);
 
@@ -262,6 +276,37 @@ namespace Welvetro.MSystemHlp.Ras
             finally
             {
                 Marshal.FreeHGlobal(buffer);
+            }
+            return err;
+        }
+
+        /// <summary>
+        /// Lists the entries of the phonebook (null: all phonebooks) with their phonebook files and
+        /// whether they belong to all users.
+        /// </summary>
+        public static RasError RasEnumEntries(string phonebook, out string[] entryNames, out string[] phonebookPaths, out bool[] allUsers)
+        {
+            int structSize = Marshal.SizeOf(typeof(RASENTRYNAME));
+            RASENTRYNAME[] buffer = new RASENTRYNAME[1];
+            buffer[0].dwSize = structSize;
+            int size = structSize;
+            int count;
+            RasError err = (RasError)NativeRasEnumEntries(null, phonebook, buffer, ref size, out count);
+            if (err == RasError.ERROR_BUFFER_TOO_SMALL)
+            {
+                buffer = new RASENTRYNAME[size / structSize];
+                buffer[0].dwSize = structSize;
+                err = (RasError)NativeRasEnumEntries(null, phonebook, buffer, ref size, out count);
+            }
+            count = err == RasError.ERROR_SUCCESS ? count : 0;
+            entryNames = new string[count];
+            phonebookPaths = new string[count];
+            allUsers = new bool[count];
+            for (int i = 0; i < count; i++)
+            {
+                entryNames[i] = buffer[i].szEntryName;
+                phonebookPaths[i] = buffer[i].szPhonebookPath;
+                allUsers[i] = (buffer[i].dwFlags & 1) != 0;
             }
             return err;
         }

@@ -9,5 +9,12 @@ namespace Welvetro.MSystemHlp.SystemNetwork
     public enum AdapterInfoChanges
     {
         None = 0,
+        Added = 1,
+        Removed = 2,
+        State = 4,
+        IPAddress = 8,
+        Gateway = 16,
+        DNSServer = 32,
+        Name = 64,
     }
 }

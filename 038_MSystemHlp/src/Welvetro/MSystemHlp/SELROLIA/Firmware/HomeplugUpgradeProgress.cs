@@ -6,5 +6,7 @@ namespace Welvetro.MSystemHlp.SELROLIA.Firmware
     public enum HomeplugUpgradeProgress
     {
         None = 0,
+        Started = 1,
+        Finished = 2,
     }
 }
