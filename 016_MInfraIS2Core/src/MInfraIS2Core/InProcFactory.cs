@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.ServiceModel;
 
 namespace MInfraIS2Core
@@ -9,14 +13,17 @@ namespace MInfraIS2Core
     /// <summary>
     /// Hosts a service class in this process and hands out proxies to it. The loopback binding is
     /// net.tcp on 127.0.0.1 without transport security: it runs on Windows and on Mono, which has
-    /// no duplex net.pipe. Each host listens on a port of its own that the system picks.
+    /// no duplex net.pipe. Each host listens on a port of its own that the system picks. The proxies
+    /// close their channel within the binding's CloseTimeout and abort it when the close does not
+    /// finish in time: Mono never completes the close of a duplex tcp session and would otherwise
+    /// block each Close for a minute.
     /// </summary>
     public static class InProcFactory
     {
         private const string LoopbackAddress = "net.tcp://127.0.0.1";
         private static readonly object syncRoot = new object();
         /// <summary>
-        /// Proxy → the channel factory that made it and, for GenerateHostWithProxy, the host made
+        /// Channel → the channel factory that made it and, for GenerateHostWithProxy, the host made
         /// for it; CloseProxy closes both.
         /// </summary>
         private static readonly Dictionary<object, KeyValuePair<ChannelFactory, ServiceHost>> proxies =
@@ -36,6 +43,7 @@ namespace MInfraIS2Core
                         binding = new NetTcpBinding(SecurityMode.None);
                         binding.ReceiveTimeout = TimeSpan.MaxValue;
                         binding.SendTimeout = TimeSpan.FromMinutes(5);
+                        binding.CloseTimeout = TimeSpan.FromMilliseconds(500);
                         binding.MaxReceivedMessageSize = 64L * 1024L * 1024L;
                         binding.MaxBufferSize = 64 * 1024 * 1024;
                         binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
@@ -93,20 +101,23 @@ namespace MInfraIS2Core
         }
 
         /// <summary>
-        /// Closes the proxy, its factory and a host made for it. Closing a faulted channel throws
-        /// CommunicationObjectFaultedException after the factory and host are released.
+        /// Closes the proxy, its factory and a host made for it; a channel that does not close in
+        /// time is aborted. Closing a faulted channel throws CommunicationObjectFaultedException
+        /// after the factory and host are released.
         /// </summary>
         public static void CloseProxy<T>(T proxy)
             where T : class
         {
             if (proxy == null)
                 return;
+            LoopbackChannel loopback = RemotingServices.IsTransparentProxy(proxy) ? RemotingServices.GetRealProxy(proxy) as LoopbackChannel : null;
+            object channel = loopback != null ? loopback.Channel : proxy;
             KeyValuePair<ChannelFactory, ServiceHost> owners;
             bool known;
             lock (syncRoot)
             {
-                known = proxies.TryGetValue(proxy, out owners);
-                proxies.Remove(proxy);
+                known = proxies.TryGetValue(channel, out owners);
+                proxies.Remove(channel);
             }
             try
             {
@@ -114,8 +125,12 @@ namespace MInfraIS2Core
             }
             catch (CommunicationObjectFaultedException)
             {
-                ((ICommunicationObject)proxy).Abort();
+                ((ICommunicationObject)channel).Abort();
                 throw;
+            }
+            catch (CommunicationException)
+            {
+                ((ICommunicationObject)channel).Abort();
             }
             finally
             {
@@ -136,13 +151,74 @@ namespace MInfraIS2Core
                 factory = new DuplexChannelFactory<I>(new InstanceContext(callback), Binding, endpoint);
             else
                 factory = new ChannelFactory<I>(Binding, endpoint);
-            I proxy = factory.CreateChannel();
-            ((ICommunicationObject)proxy).Open();
+            I channel = factory.CreateChannel();
+            ((ICommunicationObject)channel).Open();
             lock (syncRoot)
             {
-                proxies[proxy] = new KeyValuePair<ChannelFactory, ServiceHost>(factory, ownHost);
+                proxies[channel] = new KeyValuePair<ChannelFactory, ServiceHost>(factory, ownHost);
             }
-            return proxy;
+            return (I)new LoopbackChannel(typeof(I), channel).GetTransparentProxy();
+        }
+
+        /// <summary>
+        /// Hands every call to the channel; Close() closes within the binding's CloseTimeout and
+        /// aborts the channel when that runs out.
+        /// </summary>
+        private sealed class LoopbackChannel : RealProxy, IRemotingTypeInfo
+        {
+            internal readonly object Channel;
+
+            internal LoopbackChannel(Type contract, object channel)
+                : base(contract)
+            {
+                Channel = channel;
+            }
+
+            public string TypeName { get; set; }
+
+            public bool CanCastTo(Type fromType, object o)
+            {
+                return fromType.IsInstanceOfType(Channel);
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)msg;
+                try
+                {
+                    object result;
+                    if (call.MethodBase.DeclaringType == typeof(ICommunicationObject) && call.MethodName == "Close" && call.ArgCount == 0)
+                    {
+                        ICommunicationObject communication = (ICommunicationObject)Channel;
+                        try
+                        {
+                            communication.Close(Binding.CloseTimeout);
+                        }
+                        catch (TimeoutException)
+                        {
+                            communication.Abort();
+                        }
+                        result = null;
+                    }
+                    else if (call.MethodBase.DeclaringType == typeof(object) && call.MethodName == "Equals")
+                    {
+                        result = ReferenceEquals(GetTransparentProxy(), call.Args[0]);
+                    }
+                    else
+                    {
+                        result = call.MethodBase.Invoke(Channel, call.Args);
+                    }
+                    return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+                }
+                catch (TargetInvocationException ex)
+                {
+                    return new ReturnMessage(ex.InnerException, call);
+                }
+                catch (Exception ex)
+                {
+                    return new ReturnMessage(ex, call);
+                }
+            }
         }
 
         private static void Release(ICommunicationObject owner)

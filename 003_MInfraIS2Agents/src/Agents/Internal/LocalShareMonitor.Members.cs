@@ -80,6 +80,8 @@ namespace Agents.Internal {
         } catch (ManagementException) {
         } catch (COMException) {
         } catch (UnauthorizedAccessException) {
+        } catch (NotImplementedException) {
+          // no WMI (Mono)
         }
       }
     }

@@ -1,0 +1,190 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.ServiceModel;
+using System.ServiceProcess;
+using MInfraIS2Mgmt;
+using NMInfraIS2Svc;
+using Welvetro.MInfraIS2;
+using Welvetro.MInfraIS2.Info;
+using Xunit;
+
+namespace Project.Tests.Service
+{
+    /// <summary>
+    /// The service as the SCM runs it (WinSrvHost → SrvManag), with a data folder of its own and
+    /// a desktop client over the TCP host that command 164 opens.
+    /// </summary>
+    public class ServiceTests : IDisposable
+    {
+        private const string TcpAddress = "net.tcp://localhost:8732/BrirenixACM";
+
+        private sealed class Service : WinSrvHost
+        {
+            public void Start() { OnStart(new string[0]); }
+            public void Command(int command) { OnCustomCommand(command); }
+            public void Power(PowerBroadcastStatus status) { OnPowerEvent(status); }
+            public void Halt() { OnStop(); }
+        }
+
+        private sealed class AgentSignalsCallback : IManagMIOBSignalsCallback
+        {
+            public void IsInited(ManagerState State) { }
+            public void IsAlive() { }
+        }
+
+        private readonly string root = Path.Combine(Path.GetTempPath(), "srvmanag-" + Guid.NewGuid().ToString("N"));
+        private readonly Service service = new Service();
+
+        public ServiceTests()
+        {
+            SrvManager.MInfraIS2Server.SrvManag.DataRootPath = root;
+        }
+
+        public void Dispose()
+        {
+            service.Halt();
+            Directory.Delete(root, true);
+        }
+
+        private static IClientInfo Connect(RecordingClientCallback callback)
+        {
+            DuplexChannelFactory<IClientInfo> factory = new DuplexChannelFactory<IClientInfo>(
+                new InstanceContext(callback), ServiceBindings.TcpBinding, new EndpointAddress(TcpAddress));
+            return factory.CreateChannel();
+        }
+
+        private static void Drop(IClientInfo client)
+        {
+            ((ICommunicationObject)client).Abort();
+        }
+
+        [Fact]
+        public void ClientOverTcpRegistersScansReadsInventoriesAndGetsPushedChanges()
+        {
+            service.Start();
+            service.Command(164);
+            RecordingClientCallback callback = new RecordingClientCallback();
+            IClientInfo client = Connect(callback);
+            Guid id = Guid.NewGuid();
+            try
+            {
+                Assert.Empty(client.GetCMIOB_UPnPDeviceList());
+                Assert.Equal(ClientRegisterReturn.Success, client.Register(id, ClientType.UI, "1.0", "user"));
+                Assert.Equal(CommonReturn.CommonReturn_OK, client.SelectMask(id, CMIOBObjectMask.All));
+
+                client.StartScan(id, 1, new StartScanParams { ClientDataRootPath = root });
+                Assert.True(callback.WaitFor("ServiceState Changed True"));
+                Assert.True(client.GetServiceState(id).ScanActive);
+                Assert.Equal(1, client.GetServiceState(id).ClientCount);
+
+                // An agent reports a device over its own in-process channel, as the agents do.
+                IManagMIOBSignals agent = Managers.IProxyFactory.GenerateProxy4Host<IManagMIOBSignals>(new AgentSignalsCallback());
+                CMIOB_UPnPDevice device = new CMIOB_UPnPDevice("uuid:router-1");
+                device.IPAddress = "127.0.0.1";
+                agent.InfoCMIOB_UPnPDeviceChange(device);
+                Assert.True(callback.WaitFor("UPnPDevice NewData uuid:router-1"));
+                Assert.Equal("127.0.0.1", client.GetCMIOB_UPnPDeviceList().Single(d => d.UDN == "uuid:router-1").IPAddress);
+
+                client.StopScan(id);
+                Assert.True(callback.WaitFor("ServiceState Changed False"));
+                client.UnRegister(id);
+                Assert.Empty(client.GetCMIOB_UPnPDeviceList());
+            }
+            finally
+            {
+                Drop(client);
+            }
+        }
+
+        [Fact]
+        public void AutoScanIsKeptInTheSettingsAndScansAtTheNextStart()
+        {
+            service.Start();
+            service.Command(164);
+            RecordingClientCallback callback = new RecordingClientCallback();
+            IClientInfo client = Connect(callback);
+            Guid id = Guid.NewGuid();
+            try
+            {
+                client.Register(id, ClientType.UI, "1.0", "user");
+                client.AutoScan(id, true);
+                Assert.True(client.GetServiceState(id).AutoScan);
+            }
+            finally
+            {
+                Drop(client);
+            }
+            service.Halt();
+            Assert.Contains("<StartScan>1</StartScan>", File.ReadAllText(Path.Combine(root, "SrvManag.xml")));
+
+            service.Start();
+            service.Command(164);
+            client = Connect(callback);
+            try
+            {
+                client.Register(id, ClientType.UI, "1.0", "user");
+                ServiceState state = client.GetServiceState(id);
+                Assert.True(state.AutoScan);
+                Assert.True(state.ScanActive);
+            }
+            finally
+            {
+                Drop(client);
+            }
+        }
+
+        [Fact]
+        public void SuspendStopsTheScanOfTheClients()
+        {
+            service.Start();
+            service.Command(164);
+            RecordingClientCallback callback = new RecordingClientCallback();
+            IClientInfo client = Connect(callback);
+            Guid id = Guid.NewGuid();
+            try
+            {
+                client.Register(id, ClientType.UI, "1.0", "user");
+                client.StartScan(id, 1, null);
+                Assert.True(callback.WaitFor("ServiceState Changed True"));
+                service.Power(PowerBroadcastStatus.Suspend);
+                Assert.True(callback.WaitFor("ServiceState Changed False"));
+                Assert.False(client.GetServiceState(id).ScanActive);
+            }
+            finally
+            {
+                Drop(client);
+            }
+        }
+
+        [Fact]
+        public void ClientThatCannotBeReachedIsUnregistered()
+        {
+            service.Start();
+            service.Command(164);
+            RecordingClientCallback gone = new RecordingClientCallback();
+            RecordingClientCallback staying = new RecordingClientCallback();
+            IClientInfo goneClient = Connect(gone);
+            IClientInfo stayingClient = Connect(staying);
+            Guid stayingId = Guid.NewGuid();
+            try
+            {
+                goneClient.Register(Guid.NewGuid(), ClientType.UI, "1.0", "a");
+                stayingClient.Register(stayingId, ClientType.UI, "1.0", "b");
+                Assert.Equal(2, stayingClient.GetServiceState(stayingId).ClientCount);
+
+                Drop(goneClient);
+                Managers.MioDatabase4Signal.GetOrCreateCMIOB_TR64Router("SN-1");
+                Assert.True(staying.WaitFor("TR64Router NewData SN-1"));
+                DateTime end = DateTime.Now.AddSeconds(10);
+                while (stayingClient.GetServiceState(stayingId).ClientCount != 1 && DateTime.Now < end)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Equal(1, stayingClient.GetServiceState(stayingId).ClientCount);
+            }
+            finally
+            {
+                Drop(stayingClient);
+            }
+        }
+    }
+}
