@@ -5,7 +5,7 @@ namespace AgentInternal
   /// <summary>
   /// Step handler bound to HttpState.Port8080; it also keeps the worker typed as HttpWorker.
   /// </summary>
-  internal sealed class Port8080Probe : StepHandlerBase<ProbeBase<HttpState>, HttpState>
+  internal sealed partial class Port8080Probe : StepHandlerBase<ProbeBase<HttpState>, HttpState>
   {
     private HttpWorker worker;
 

@@ -6,7 +6,7 @@ namespace AgentInternal
   /// Step for the Identify state of special-device detection. The constants hold the status path,
   /// the device-info query and the expected number of result fields.
   /// </summary>
-  internal sealed class SpecialDeviceProbe : StepHandlerBase<ProbeBase<SpecialDeviceDetectionState>, SpecialDeviceDetectionState>
+  internal sealed partial class SpecialDeviceProbe : StepHandlerBase<ProbeBase<SpecialDeviceDetectionState>, SpecialDeviceDetectionState>
   {
     private const string StatusPath = "/html/getstatus.cgi";
     private const string DeviceInfoQuery = "InternetGatewayDevice.DeviceInfo,SoftwareVersion|SerialNumber|ModelName";

@@ -5,7 +5,7 @@ namespace AgentInternal
   /// <summary>
   /// Step handler bound to HttpState.StartRequest; it also keeps the worker typed as HttpWorker.
   /// </summary>
-  internal sealed class StartRequestProbe : StepHandlerBase<ProbeBase<HttpState>, HttpState>
+  internal sealed partial class StartRequestProbe : StepHandlerBase<ProbeBase<HttpState>, HttpState>
   {
     private HttpWorker worker;
 

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Xml.Serialization;
 
 using Welvetro.MInfraIS2;
-using Welvetro.MInfraIS2.Management;
 using Welvetro.RtrAgent;
 using MInfraIS2Agents;
 
