@@ -9,6 +9,10 @@ namespace MVShared.MView
         None=0,
         Active=1,
         Validated=2,
-        NotValidated=3
+        NotValidated=3,
+        ConnectionName=4,
+        NetworkDevices=5,
+        MobileDevices=6
     }
+
 }

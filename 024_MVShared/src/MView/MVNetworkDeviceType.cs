@@ -13,6 +13,30 @@ namespace MVShared.MView
         Unknown,
         GWNotKnown,
         HomePlug,
-        WLanBridge
+        WLanBridge,
+        DynIPv4Address,
+        Printer,
+        Ethernet,
+        FritzBox,
+        Fritz_V1,
+        Fritz_V2,
+        AVM_HAN_FUN,
+        Speedport,
+        SpeedphoneAndOther,
+        Repeater,
+        BaseStation,
+        Cable,
+        Dial,
+        Device,
+        DeviceWithText,
+        OwnDeviceWithText,
+        Text,
+        OwnText,
+        Incognito,
+
+        Homeplug = HomePlug,
+        Self = ComputerExtended,
+        TELEKOM_Router = TR064Router,
     }
+
 }

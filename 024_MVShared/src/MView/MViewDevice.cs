@@ -5,8 +5,6 @@ using Welvetro.MInfraIS2.Info;
 using MCommon.Helper;
 using System.Windows;
 using Welvetro.CommonUtils;
-using Welvetro.Networking.Communication.ISAccessInterface;
-using Welvetro.CommonUtils.VerboseControl;
 
 namespace MVShared.MView
 {

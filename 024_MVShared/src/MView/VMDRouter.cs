@@ -5,7 +5,6 @@ using Welvetro.MInfraIS2.Info;
 using MVShared.View.ValueConverter;
 using System.Globalization;
 using Welvetro.MInfraIS2;
-using Welvetro.MSystemHlp.Convert;
 
 
 namespace MVShared.MView

@@ -84,6 +84,10 @@ namespace MVShared.MView
         UnreachableDevice,
         LocalDevice,
         RemoteDevice,
+        Unknown,
+        Error,
+
+        Unpaired = UnreachableDevice,
     }
 
     public enum MVNetworkDeviceHTTPDeviceType
@@ -93,6 +97,12 @@ namespace MVShared.MView
         Speedport_W_100_Bridge_RouterAdapter,
         Speedport_W_100_Bridge_MediaReceiverAdapter,
         Speedport_Router,
-        FRITZ_Box
+        FRITZ_Box,
+        SpeedportLTE,
+
+        Unknown = none,
+        Speedport = Speedport_Router,
+        TelekomRouter = Speedport_Router,
     }
+
 }

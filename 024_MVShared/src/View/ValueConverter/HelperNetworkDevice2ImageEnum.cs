@@ -2,6 +2,7 @@ using System;
 using MVShared.MView;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
+using MVTR064RouterType = MVShared.View.Helper.TR64RouterType;
 
 namespace MVShared.View.ValueConverter
 {

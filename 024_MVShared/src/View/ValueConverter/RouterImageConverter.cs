@@ -1,10 +1,10 @@
 using System;
 using System.Windows.Data;
 using Welvetro.MInfraIS2.Info;
-using Welvetro.MSystemHlp.Convert;
 using MCommon;
 using MVShared.MView;
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 
 namespace MVShared.View.ValueConverter
 {
