@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 
-namespace Welvetro.MSystemHlp
+namespace Welvetro.MSystemHlp.WMI
 {
     /// <summary>
     /// Security state of the system: the Windows firewall switch (registry) and the health of the

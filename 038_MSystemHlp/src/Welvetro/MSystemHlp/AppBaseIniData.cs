@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Welvetro.MSystemHlp.OS;
+
+namespace Welvetro.MSystemHlp
+{
+    /// <summary>
+    /// The installer's record of the installed program (AppBase.ini, section [AppBase], key=value
+    /// lines): version, title, company, install date and time, folders, command line, codes,
+    /// language and the silent/upgrade install flags. Loaded once; a missing file leaves every
+    /// value empty.
+    /// </summary>
+    public static class AppBaseIniData
+    {
+        private static Dictionary<string, string> _values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        public static bool IsInit { get; private set; }
+
+        public static string Version { get { return Get("Version"); } }
+        public static string Title { get { return Get("Title"); } }
+        public static string Company { get { return Get("Company"); } }
+        public static string Date { get { return Get("Date"); } }
+        public static string Time { get { return Get("Time"); } }
+        public static string SupportDir { get { return Get("SupportDir"); } }
+        public static string UnInstallLink { get { return Get("UnInstallLink"); } }
+        public static string CmdLine { get { return Get("CmdLine"); } }
+        public static string ProductCode { get { return Get("ProductCode"); } }
+        public static string RevisionCode { get { return Get("RevisionCode"); } }
+        public static string Language { get { return Get("Language"); } }
+        public static string EngineCache { get { return Get("EngineCache"); } }
+        public static string Silent { get { return Get("Silent"); } }
+        public static string Upgrade { get { return Get("Upgrade"); } }
+
+        private static string Get(string key)
+        {
+            string value;
+            return _values.TryGetValue(key, out value) ? value : string.Empty;
+        }
+
+        public static SystemErrorCodes Load(string fileName)
+        {
+            IsInit = true;
+            return IniFile.Read(fileName, out _values);
+        }
+    }
+
+    /// <summary>Reads the key=value lines of an ini file (sections and ; comments are skipped).</summary>
+    internal static class IniFile
+    {
+        public static SystemErrorCodes Read(string fileName, out Dictionary<string, string> values)
+        {
+            values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            try
+            {
+                if (!File.Exists(fileName)) return SystemErrorCodes.ERROR_FILE_NOT_FOUND;
+                foreach (string raw in File.ReadAllLines(fileName))
+                {
+                    string line = raw.Trim();
+                    if (line.Length == 0 || line.StartsWith(";") || line.StartsWith("[")) continue;
+                    int eq = line.IndexOf('=');
+                    if (eq <= 0) continue;
+                    values[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
+                }
+                return SystemErrorCodes.ERROR_SUCCESS;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return SystemErrorCodes.ERROR_ACCESS_DENIED;
+            }
+            catch (IOException)
+            {
+                return SystemErrorCodes.ERROR_GEN_FAILURE;
+            }
+        }
+    }
+}
