@@ -59,5 +59,107 @@ namespace Welvetro.MSystemHlp
                 return false;
             }
         }
+
+        /// <summary>Raised when a network printer was installed (ConnectToPrinterDlg).</summary>
+        public static readonly GenericEventHandlerList<PrinterInstallFinishedEventArgs> PrinterInstallFinishedEvent = new GenericEventHandlerList<PrinterInstallFinishedEventArgs>();
+
+        [System.Runtime.InteropServices.DllImport("winspool.drv", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true)]
+        private static extern bool GetDefaultPrinter(System.Text.StringBuilder buffer, ref int size);
+
+        [System.Runtime.InteropServices.DllImport("winspool.drv", EntryPoint = "SetDefaultPrinterW", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true)]
+        private static extern bool SetDefaultPrinterNative(string name);
+
+        [System.Runtime.InteropServices.DllImport("winspool.drv", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true)]
+        private static extern bool AddPrinterConnection(string name);
+
+        /// <summary>True when a printer of this name or path (\\server\printer) is installed; name4APIs gets its installed name.</summary>
+        public static bool IsPrinterInstalled(string path, ref string name4APIs)
+        {
+            if (string.IsNullOrEmpty(path)) return false;
+            try
+            {
+                foreach (string installed in PrinterSettings.InstalledPrinters)
+                {
+                    if (string.Equals(installed, path, StringComparison.OrdinalIgnoreCase))
+                    {
+                        name4APIs = installed;
+                        return true;
+                    }
+                }
+            }
+            catch (Exception exc)
+            {
+                OutputHelper.WriteLine("PrinterHelper.IsPrinterInstalled: {0}", exc.Message);
+            }
+            return false;
+        }
+
+        /// <summary>True when a printer of this name is installed on this computer (not a connection to another computer's printer).</summary>
+        public static bool IsLocalPrinter(string name, ref string name4APIs)
+        {
+            if (string.IsNullOrEmpty(name) || name.StartsWith(@"\\")) return false;
+            return IsPrinterInstalled(name, ref name4APIs);
+        }
+
+        public static OS.SystemErrorCodes GetDefaultPrinter(ref string name)
+        {
+            try
+            {
+                int size = 0;
+                GetDefaultPrinter(null, ref size);
+                if (size == 0) return (OS.SystemErrorCodes)System.Runtime.InteropServices.Marshal.GetLastWin32Error();
+                var buffer = new System.Text.StringBuilder(size);
+                if (!GetDefaultPrinter(buffer, ref size)) return (OS.SystemErrorCodes)System.Runtime.InteropServices.Marshal.GetLastWin32Error();
+                name = buffer.ToString();
+                return OS.SystemErrorCodes.ERROR_SUCCESS;
+            }
+            catch (Exception)
+            {
+                return OS.SystemErrorCodes.ERROR_NOT_SUPPORTED;
+            }
+        }
+
+        public static OS.SystemErrorCodes SetDefaultPrinter(string name)
+        {
+            try
+            {
+                return SetDefaultPrinterNative(name) ? OS.SystemErrorCodes.ERROR_SUCCESS : (OS.SystemErrorCodes)System.Runtime.InteropServices.Marshal.GetLastWin32Error();
+            }
+            catch (Exception)
+            {
+                return OS.SystemErrorCodes.ERROR_NOT_SUPPORTED;
+            }
+        }
+
+        /// <summary>Installs the network printer at path (a connection); on success PrinterInstallFinishedEvent is raised.</summary>
+        public static OS.SystemErrorCodes ConnectToPrinterDlg(IntPtr owner, string path)
+        {
+            if (string.IsNullOrEmpty(path)) return OS.SystemErrorCodes.ERROR_INVALID_PARAMETER;
+            try
+            {
+                if (!AddPrinterConnection(path)) return (OS.SystemErrorCodes)System.Runtime.InteropServices.Marshal.GetLastWin32Error();
+            }
+            catch (Exception)
+            {
+                return OS.SystemErrorCodes.ERROR_NOT_SUPPORTED;
+            }
+            PrinterInstallFinishedEvent.RaiseGenericEvent(null, new PrinterInstallFinishedEventArgs(path));
+            return OS.SystemErrorCodes.ERROR_SUCCESS;
+        }
+
+        /// <summary>Opens the Windows print queue of the printer.</summary>
+        public static OS.SystemErrorCodes PrintJobQueueDlg(IntPtr owner, string printerName)
+        {
+            if (string.IsNullOrEmpty(printerName)) return OS.SystemErrorCodes.ERROR_INVALID_PARAMETER;
+            try
+            {
+                System.Diagnostics.Process.Start("rundll32.exe", "printui.dll,PrintUIEntry /o /n \"" + printerName + "\"");
+                return OS.SystemErrorCodes.ERROR_SUCCESS;
+            }
+            catch (Exception)
+            {
+                return OS.SystemErrorCodes.ERROR_FILE_NOT_FOUND;
+            }
+        }
     }
 }

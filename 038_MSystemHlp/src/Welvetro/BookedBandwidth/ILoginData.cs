@@ -1,0 +1,11 @@
+using System;
+
+namespace Welvetro.BookedBandwidth
+{
+    /// <summary>Credentials for the provider's bandwidth service.</summary>
+    public interface ILoginData
+    {
+        string UserName { get; }
+        string Password { get; }
+    }
+}

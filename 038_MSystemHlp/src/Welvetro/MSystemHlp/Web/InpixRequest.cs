@@ -1,0 +1,101 @@
+using System;
+using System.Net;
+using System.Threading;
+
+namespace Welvetro.MSystemHlp.Web
+{
+    /// <summary>
+    /// One usage report (a tracking-pixel request): an HTTP GET of the report address in a worker
+    /// thread, answered when the response has the expected content type. The result is raised
+    /// as InpixResult, also on failure. No report is sent over a dial-up connection (it would
+    /// keep the line busy); that counts as failed.
+    /// </summary>
+    public class InpixRequest
+    {
+        public delegate void InpixResultEventHandler(object sender, InpixResultEventArgs e);
+
+        public class InpixResultEventArgs : EventArgs
+        {
+            public string Category { get; private set; }
+            public bool Success { get; private set; }
+            public Exception Error { get; private set; }
+
+            public InpixResultEventArgs(string category, bool success, Exception error)
+            {
+                Category = category;
+                Success = success;
+                Error = error;
+            }
+        }
+
+        private HttpWebRequest _request;
+        private volatile bool _stopped;
+
+        public event InpixResultEventHandler InpixResult;
+
+        /// <summary>Seconds the request may take.</summary>
+        public int ReadTimeout { get; set; }
+
+        public InternetProxySettings UserProxySettings { get; set; }
+
+        public InpixRequest()
+        {
+            ReadTimeout = 25;
+        }
+
+        public void Start(IInpixRequestCB callback, Uri uri, string category, string answerType)
+        {
+            _stopped = false;
+            var thread = new Thread(() => Send(callback, uri, category, answerType));
+            thread.IsBackground = true;
+            thread.Name = "InpixRequest";
+            thread.Start();
+        }
+
+        public void Stop()
+        {
+            _stopped = true;
+            HttpWebRequest request = _request;
+            if (request != null) request.Abort();
+        }
+
+        private void Send(IInpixRequestCB callback, Uri uri, string category, string answerType)
+        {
+            bool success = false;
+            Exception error = null;
+            try
+            {
+                if (callback != null && callback.IsRasOnline())
+                {
+                    throw new InvalidOperationException("dial-up connection online");
+                }
+                var request = (HttpWebRequest)WebRequest.Create(uri);
+                request.Timeout = ReadTimeout * 1000;
+                request.ReadWriteTimeout = ReadTimeout * 1000;
+                InternetProxySettings proxy = UserProxySettings;
+                if (proxy != null && !string.IsNullOrEmpty(proxy.ProxyServer))
+                {
+                    request.Proxy = new WebProxy(proxy.ProxyServer, true,
+                        string.IsNullOrEmpty(proxy.ProxyBypass) ? null : proxy.ProxyBypass.Split(';'));
+                }
+                _request = request;
+                using (WebResponse response = request.GetResponse())
+                {
+                    success = string.IsNullOrEmpty(answerType) ||
+                        (response.ContentType ?? string.Empty).StartsWith(answerType, StringComparison.OrdinalIgnoreCase);
+                }
+            }
+            catch (Exception e)
+            {
+                error = e;
+            }
+            finally
+            {
+                _request = null;
+            }
+            if (_stopped) return;
+            InpixResultEventHandler handler = InpixResult;
+            if (handler != null) handler(this, new InpixResultEventArgs(category, success, error));
+        }
+    }
+}
