@@ -8,6 +8,11 @@ namespace WizFWUpdateNS.Shared.MView
         undefined,
         Ok,
         Error,
-        ErrorMessageBoxShown
+        ErrorMessageBoxShown,
+        Null = undefined,
+        Success = Ok,
+        SUCCESS = Ok,
+        InternalError,
+        NoUpdateFound
     }
 }

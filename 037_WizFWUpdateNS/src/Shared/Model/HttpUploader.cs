@@ -154,9 +154,7 @@ namespace WizFWUpdateNS.Shared.Model
 
 					OutputHelper.WriteLine(" WebResponse HaveResponse? {0}", webrequest.HaveResponse);
 
-					// A response is read only when HaveResponse is already true here; otherwise a
-					// fixed message is returned and GetResponse is never called.
-					if(webrequest.HaveResponse)
+					// The device's answer is read; HaveResponse is still false before GetResponse.
 					{
 						try
 						{
@@ -214,8 +212,6 @@ namespace WizFWUpdateNS.Shared.Model
 							throw ex; // pass up to caller, throw only by there
 						}
 				}
-				else
-					sResponse = "no response, as expected"; // simply GetResponse
 
 		}
 		catch(Exception ex)
