@@ -1,7 +1,6 @@
 #define DEBUG_OUT
 
 using System;
-using Welvetro.TDM;
 using Welvetro.MInfraIS2;
 using Welvetro.MSystemHlp;
 using System.Threading;
@@ -347,7 +346,7 @@ namespace MInfraIS2Agents.Scan
             return ret;
         }
 
-        protected bool ForceRefresh(int iTimeout)
+        protected internal bool ForceRefresh(int iTimeout)
         {
             bool ok = false;
 
