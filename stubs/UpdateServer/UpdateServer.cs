@@ -1,7 +1,8 @@
 // Stand-in for the program's update server, listening on 127.0.0.1: it answers GET requests
 // below /netzmanager/ with the files of the "files" folder beside it (update.ini, HotspotDB.xml,
-// PushNotifications.xml) and 404 for anything else. The program reaches it through its setting
-// UpdateServerUri (default http://127.0.0.1:8733/netzmanager/).
+// PushNotifications.xml, the repeater firmware W100_1.1.0.bin) and 404 for anything else. The
+// program reaches it through its setting UpdateServerUri (default http://127.0.0.1:8733/netzmanager/).
+// update.ini also carries the firmware information (one section per product class and model).
 // Start: UpdateServer.exe [port] [folder]
 using System;
 using System.IO;
