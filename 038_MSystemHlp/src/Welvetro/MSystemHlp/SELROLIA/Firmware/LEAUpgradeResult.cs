@@ -1,20 +1,19 @@
 namespace Welvetro.MSystemHlp.SELROLIA.Firmware
 {
     /// <summary>
-    /// Outcome of a HomePlug (LEA) firmware upgrade, reported from the service to the client with
-    /// HomeplugUpgradeProgress.Ended (None before). The errors are named as FlashResultCodes names
-    /// them.
+    /// Outcome of a HomePlug (LEA) firmware upgrade, reported from the service to the client.
     /// </summary>
     public enum LEAUpgradeResult
     {
         None = 0,
-        Success,
-        Error_Generic,
-        Error_TargetDeviceLost,
-        Error_TargetDeviceNotResponding,
-        Error_PowerCycleRequired,
-        Error_FileTransferErrorOrTimeout,
-        Error_BASFirmwareDontMatch,
-        Error_AnotherFlashProcessIsRunning
+        Success = 1,
+        Canceled = 2,
+        NetworkError = 3,
+        NetworkTimeout = 4,
+        NmkMismatch = 5,
+        MacMismatch = 6,
+        DakMismatch = 7,
+        VersionMismatch = 8,
+        UnknownError = 9,
     }
 }

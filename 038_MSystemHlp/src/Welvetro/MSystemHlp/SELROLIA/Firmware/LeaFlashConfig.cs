@@ -35,15 +35,13 @@ namespace Welvetro.MSystemHlp.SELROLIA.Firmware
         {
             if (e.MacAddress != null && !e.MacAddress.Equals(PlcMac) && !e.MacAddress.Equals(EthernetMac))
                 return;
-            if (e.Progress == HomeplugUpgradeProgress.Ended)
+            if (e.Progress == HomeplugUpgradeProgress.Started)
+                FlashProgressReport?.Invoke(FlashProgress.FlashStarted);
+            else if (e.Progress == HomeplugUpgradeProgress.Finished)
             {
                 _end = e;
                 _ended.Set();
-                return;
             }
-            FlashProgress step;
-            if (Enum.TryParse(e.Progress.ToString(), out step))
-                FlashProgressReport?.Invoke(step);
         }
 
         /// <summary>

@@ -6,8 +6,8 @@ namespace Welvetro.MSystemHlp.SELROLIA.Firmware
 {
     /// <summary>
     /// Updates a powerline (HomePlug) adapter: the firmware comes packed (zip) and is unpacked into
-    /// a folder, which the service flashes to the adapter (LeaFlashConfig); its last report gives
-    /// the FlashResultCodes value.
+    /// a folder, which the service flashes to the adapter (LeaFlashConfig); its last report
+    /// (Finished) gives the result.
     /// </summary>
     public class LeaUpdateHandler : UpdateHandlerBase
     {
@@ -33,10 +33,27 @@ namespace Welvetro.MSystemHlp.SELROLIA.Firmware
             postFlashProgress?.Invoke(PostFlashProgress.Started);
             postFlashProgress?.Invoke(PostFlashProgress.Ended);
 
-            FlashResultCodes code;
-            if (end.Result == LEAUpgradeResult.None || !Enum.TryParse(end.Result.ToString(), out code))
-                code = FlashResultCodes.Error_Generic;
-            return new FlashResult(code);
+            return new FlashResult(ToFlashResult(end.Result));
+        }
+
+        static FlashResultCodes ToFlashResult(LEAUpgradeResult result)
+        {
+            switch (result)
+            {
+                case LEAUpgradeResult.Success:
+                    return FlashResultCodes.OK;
+                case LEAUpgradeResult.NetworkError:
+                case LEAUpgradeResult.NmkMismatch:
+                case LEAUpgradeResult.MacMismatch:
+                case LEAUpgradeResult.DakMismatch:
+                    return FlashResultCodes.Error_TargetDeviceLost;
+                case LEAUpgradeResult.NetworkTimeout:
+                    return FlashResultCodes.Error_TargetDeviceNotResponding;
+                case LEAUpgradeResult.VersionMismatch:
+                    return FlashResultCodes.Error_BASFirmwareDontMatch;
+                default:
+                    return FlashResultCodes.Error_Generic;
+            }
         }
 
         protected override DownloadResultCode Unpack(DownloadResult result, Action<PostDownloadProgress> postDownloadProgress)
