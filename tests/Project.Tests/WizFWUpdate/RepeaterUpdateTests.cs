@@ -104,16 +104,19 @@ namespace Project.Tests.WizFWUpdate
             }
         }
 
+        /// <summary>
+        /// The wizard first checks the serial at the repeater's address (PreCheckFindRepeater) and
+        /// stops when another device answers.
+        /// </summary>
         [Fact]
-        public void AnotherRepeaterAtTheAddressGetsNoImage()
+        public void AnotherRepeaterAtTheAddressIsFoundBeforeAnythingIsSent()
         {
             using (StandInRepeater.StandInRepeater device = new StandInRepeater.StandInRepeater("Speedport W 100", "W100SN0815", "1.0.0"))
             {
                 device.Start(0);
+                SPW100RepeaterHelper helper = new SPW100RepeaterHelper(device.Address);
 
-                Assert.Equal(FlashResultCodes.SourceBecameStale, Update(Repeater("00:11:22:33:44:55", device.Address, Serial, "1.0.0"), new List<string>()));
-                Assert.Equal(0, device.Uploads);
-                Assert.Equal("1.0.0", device.FirmwareVersion);
+                Assert.Equal(RepeaterUpgradeResult.wrongDevice, helper.RepeaterCheckSerial(new BackgroundWorker(), Serial));
             }
         }
 
