@@ -7,5 +7,7 @@ namespace DlgManagerNS
     {
         None,
         OK,
+
+        Aborted = None,
     }
 }

@@ -4,6 +4,8 @@ namespace DlgManagerNS
     {
         None,
         Dial,
-        Cancel
+        Cancel,
+
+        Connect = Dial,
     }
 }

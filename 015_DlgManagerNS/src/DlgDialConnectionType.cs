@@ -6,6 +6,11 @@ namespace DlgManagerNS
         WLAN,
         RASPPPoE,
         RASISDNMODEM,
-        UMTS
+        UMTS,
+        VPN,
+
+        APSelectorWLAN = WLAN,
+        APSelectorDSL = RASPPPoE,
+        RAS = RASISDNMODEM,
     }
 }

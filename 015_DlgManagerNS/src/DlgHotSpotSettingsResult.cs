@@ -4,6 +4,8 @@ namespace DlgManagerNS
     {
         None = 0,
         OK,
-        Cancel
+        Cancel,
+
+        Ok = OK,
     }
 }

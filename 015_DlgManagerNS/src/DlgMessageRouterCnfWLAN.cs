@@ -40,7 +40,7 @@ namespace DlgManagerNS
             _parameter._windowTitle = title;
         }
 
-        public void SetErrorMessage(string title, string message, MessageBoxButton msgBoxButton, MessageBoxImage msgBoxImage, WlanTOnlineProfile profileToWrite)
+        public void SetErrorMessage(string title, string message, MessageBoxButton msgBoxButton, MessageBoxImage msgBoxImage, WlanObleNorProfile profileToWrite)
         {
             SetErrorMessage(title, message);
             _parameter.MsgBoxButton = msgBoxButton;
@@ -52,7 +52,7 @@ namespace DlgManagerNS
         /// Runs the whole life cycle: create, configure, Init, show modally, Cleanup. The return
         /// value of Init is ignored, so the dialog is shown even when Init fails.
         /// </summary>
-        public static MessageBoxResult Show(Window owner, string title, string message, MessageBoxButton msgBoxButton, MessageBoxImage msgBoxImage, WlanTOnlineProfile profileToWrite)
+        public static MessageBoxResult Show(Window owner, string title, string message, MessageBoxButton msgBoxButton, MessageBoxImage msgBoxImage, WlanObleNorProfile profileToWrite)
         {
             MessageBoxResult result = MessageBoxResult.None;
 

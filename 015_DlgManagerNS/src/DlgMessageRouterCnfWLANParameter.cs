@@ -18,7 +18,7 @@ namespace DlgManagerNS
 
         public MessageBoxResult MsgBoxResult { get; set; }
 
-        public WlanTOnlineProfile ProfileToWrite { get; set; }
+        public WlanObleNorProfile ProfileToWrite { get; set; }
 
         // Konstruktor
         public DlgMessageRouterCnfWLANParameter()

@@ -7,6 +7,11 @@ namespace DlgManagerNS
         /// </summary>
         None = 0,
         Continue,
-        Abort
+        Abort,
+
+        // 035 ShowGrafic: no picture chosen changes nothing; Continue (rewired by the picture)
+        // diagnoses again; closing the picture leaves the diagnosis as it is.
+        NOSELECTION = None,
+        PROBLEMSOLVED = Abort,
     }
 }

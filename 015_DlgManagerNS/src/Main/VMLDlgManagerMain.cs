@@ -167,7 +167,7 @@ namespace DlgManagerNS.Main
                 _currentVMLPageManag = new VMLPageSolveOwnSharesProblemsManag();
                 _currentVMLNavigbottomManag = new VMLNavigBottomManagDlgManager();
             }
-            else if (param._startMode == DlgManagerStartMode.DlgCreateOwnShare)
+            else if (param._startMode == DlgManagerStartMode.DlgCreateOwnShare || param._startMode == DlgManagerStartMode.DlgCreatePathShare || param._startMode == DlgManagerStartMode.DlgCreateDeviceShare)
             {
                 _currentVMLPageManag = new VMLPageCreateOwnShareManag();
                 _currentVMLNavigbottomManag = new VMLNavigBottomManagDlgManager();
@@ -216,6 +216,11 @@ namespace DlgManagerNS.Main
                 _currentVMLNavigbottomManag = new VMLNavigBottomManagDlgManager();
             }
 
+            // A start mode without a dialog (New) has no page manager: initialisation fails.
+            if (_currentVMLPageManag == null)
+            {
+                return false;
+            }
             _currentVMLPageManag.SetVMLMainBase(this);
             _currentVMLPageManag.SetVMFactory(_ivmFactory);
             base.AddPageManager(_currentVMLPageManag);

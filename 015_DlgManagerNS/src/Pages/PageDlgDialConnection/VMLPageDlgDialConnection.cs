@@ -343,7 +343,7 @@ namespace DlgManagerNS.Pages.PageDlgDialConnection
                     }
                 }
             }
-            else if (conn.eConnectionType == ConnectionType.WAN)
+            else if (conn.eConnectionType == ConnectionType.RAS)
             {
                 if (entry.Type == VMConnectionType.WAN)
                 {

@@ -190,7 +190,7 @@ namespace DlgManagerNS.Pages.PageDlgMessageRouterCnfWLAN
 
             // A cancelled dialog or an empty file name ends the export silently, without an error
             // message.
-            if (MWindowsFormsHlp.SaveFileDialog.Show(strTitle, strInitDir, out strFilename, strFilter) == false || string.IsNullOrEmpty(strFilename))
+            if (MWindowsFormsHlp.SaveFileDialog.Show(strTitle, strInitDir, ref strFilename, strFilter) == false || string.IsNullOrEmpty(strFilename))
                 return;
 
             // Writes the profile to the chosen file and returns a system error code; only

@@ -79,7 +79,7 @@ namespace DlgManagerNS.Pages.PageDlgSolveWlanProblems
             var invisible = new NavigBottomParameter(null, Visibility.Collapsed, false, false, false);
             var visible = new NavigBottomParameter("OK", Visibility.Visible, true, true, false);
 
-            OnRealizeBottomButton(NavigBottomBtnID.Next, visible);
+            OnRealizeBottomButton(NavigBottomBtnID.OK, visible);
             OnRealizeBottomButton(NavigBottomBtnID.ExtraButton, invisible);
             OnRealizeBottomButton(NavigBottomBtnID.Help, invisible);
             OnRealizeBottomButton(NavigBottomBtnID.Cancel, invisible);

@@ -4,7 +4,8 @@ namespace MVShared.View.Helper
     /// Buttons of the bottom navigation bar. The bar (VNavigBottom) sends NavAbort, NavPrev,
     /// NavNext, NavFinish and NavCommit; the other spellings name the same buttons in the
     /// dialogs and wizards that set or test them (the window's close sends NavAbort, which the
-    /// main logics test as Cancel).
+    /// main logics test as Cancel). 015's message dialogs put "Nein" on the finish slot (BACK,
+    /// _1btnNaviApply), which their managers read as No.
     /// </summary>
     public enum NavigBottomBtnID
     {
@@ -52,10 +53,10 @@ namespace MVShared.View.Helper
         Finish = NavFinish,
         finish = NavFinish,
         BACK = NavFinish,
+        _1btnNaviApply = NavFinish,
 
         Apply = NavCommit,
         btnApply = NavCommit,
-        _1btnNaviApply = NavCommit,
         _6btnNaviCommit = NavCommit,
         continueBtn = NavCommit,
         OK = NavCommit,
