@@ -11,7 +11,7 @@ namespace Welvetro.MInfraIS2.Info
         TR64_W724_VTB = 2,
         InfoRouterType_HybridRouter = 3,
         RTR_TYPE_HYBRID_BONDING = InfoRouterType_HybridRouter,
-        RouterPrivat = 4,
+        RouterPrivat = InfoRouterType_HybridRouter,
         NonSpeedportRouter = 5,
         OtherVendorRouter = 6,
         FRT_BICORERouter = 7,

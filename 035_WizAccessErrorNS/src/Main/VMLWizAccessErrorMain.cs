@@ -1,9 +1,7 @@
 using System.Windows;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
-using MVShared.MView.Modal.HotlineCall;
 using MVShared.View.Helper;
-using WizAccessErrorNS.Shared.Base;
 using WizAccessErrorNS.Shared.MView;
 using WizAccessErrorNS.Shared.View.Helper;
 

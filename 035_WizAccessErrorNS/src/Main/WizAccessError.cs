@@ -146,10 +146,14 @@ namespace WizAccessErrorNS.Main
             }
             bool result = false;
             _DialogAlreadyActive = true;
-            result = base.ShowDialog();
-            // If base.ShowDialog throws, this line is skipped and the flag stays true, blocking
-            // every later call.
-            _DialogAlreadyActive = false;
+            try
+            {
+                result = base.ShowDialog();
+            }
+            finally
+            {
+                _DialogAlreadyActive = false;
+            }
             return result;
         }
     }

@@ -1,6 +1,5 @@
 using MCommon;
 using Welvetro.MInfraIS2.Info;
-using MVShared.Helper;
 using MVShared.Model;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;

@@ -8,11 +8,9 @@ using System.Threading;
 using DlgManagerNS;
 using Welvetro.MInfraIS2;
 using Welvetro.MInfraIS2.Info;
-using Welvetro.MInfraIS2.Misc;
 using MCommon;
 using MCommon.NMNetwAdaptAdminHelper;
 using DlgMisc;
-using MSystemHlp;
 using MVShared;
 using MVShared.Model;
 using MVShared.MView;
@@ -94,10 +92,8 @@ namespace WizAccessErrorNS.PageSolution
 
                 // Ausgabedirectory für den gelesenen Gescheiterten Servie - Calls ist das Verzeichnis wo auch die Ergebnisdatei liegt
                 string pathActFehlerAssistentErrorLog = _lorravexAppModelMain.GetErrorAssistentErrorLogPath();
-                // The service-call results are stored in the directory of the error log file. The
-                // path must contain a backslash, or Substring fails with a -1 length.
-                int slashIndex = pathActFehlerAssistentErrorLog.LastIndexOf(@"\");
-                string pathStoreServieCallResults = pathActFehlerAssistentErrorLog.Substring(0, slashIndex);
+                // The service-call results are stored in the directory of the error log file.
+                string pathStoreServieCallResults = System.IO.Path.GetDirectoryName(pathActFehlerAssistentErrorLog);
 
                 _persErrorList = new PersistentErrorList<ErrorCode>(50, _lorravexAppModelMain.GetErrorAssistentErrorLogPath(), pathStoreServieCallResults);
                 _lorravexAppModelMain.GetIInPixReporting().EnqueueInPixFollowRedirects(
@@ -145,7 +141,7 @@ namespace WizAccessErrorNS.PageSolution
         }
         public void BtnBacktoResult()
         {
-            _PM.SetActivePage((int)VMLPageManagWizAccessError.VMLPageManagWizAccessErrorPageId.ShowSolutionResult, false, true);
+            _PM.SetActivePage((int)PageIDWizAccessError.PageResult, false, true);
         }
 
         public override void OnShowPage()
@@ -221,7 +217,7 @@ namespace WizAccessErrorNS.PageSolution
 
         public override bool OnBack()
         {
-            _PM.SetActivePage((int)VMLPageManagWizAccessError.VMLPageManagWizAccessErrorPageId.ShowSolutionResult,false,true);
+            _PM.SetActivePage((int)PageIDWizAccessError.PageResult,false,true);
             return PageCalledOnBack(this);
         }
 
@@ -351,7 +347,7 @@ namespace WizAccessErrorNS.PageSolution
                     {
                         dlg.Owner = null;
                         dlg = null;
-                        _PM.SetActivePage((int)VMLPageManagWizAccessError.VMLPageManagWizAccessErrorPageId.WizSrvCall__DataSent2CC, false, true);
+                        _PM.SetActivePage((int)PageIDWizAccessError.PageHotlineCall, false, true);
                         return true;
                     }
                 }

@@ -75,12 +75,13 @@ namespace MVShared.MView.BaseClasses
             Flag_Cancel = wbuttNone, CancelOnly = wbuttNone, OnlyBKENActive = wbuttNone, InternalCMDActive = wbuttNone,
             Back = wbuttBack, Previous = wbuttBack, ePrevious = wbuttBack, Flag_Back = wbuttBack,
             WIZBUTTON_BACK = wbuttBack, PSWIZB_BACK = wbuttBack, PageMWBOnly_Back = wbuttBack,
-            Next = wbuttNext, eNext = wbuttNext, ENABLE_NEXT = wbuttNext, WIZARD_NEXT = wbuttNext,
+            Next = wbuttNext, eNext = wbuttNext, WIZARD_NEXT = wbuttNext,
             NextButtonEnabled = wbuttNext, ButtonNext = wbuttNext, Button_next = wbuttNext, PSWIZB_NEXT = wbuttNext,
             NextButtonDisabled = wbuttDisabledNext,
             Finish = wbuttFinish, eFinish = wbuttFinish, FINISH = wbuttFinish, Button_finish = wbuttFinish, ButtonLast = wbuttFinish,
             eDisabledFinish = wbuttDisabledFinish,
             CancelOK = wbuttFinishOK,
+            ENABLE_NEXT = wbuttFinishWizzClose,   // 035 fault page: its one button ends the wizard
             All2 = wbuttBack | wbuttNext,
         }
 

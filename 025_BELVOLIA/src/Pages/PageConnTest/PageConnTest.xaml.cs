@@ -20,19 +20,6 @@ using NotificationSystem.Helper;
 namespace BELVOLIA.Pages.PageConnTest
 {
     /// <summary>
-    /// Explicit values 0 to 4 map incoming provisioning codes directly, so a cast from an unlisted
-    /// integer yields an unnamed value.
-    /// </summary>
-    public enum TR64ProvisioningCodeAccessCode
-    {
-        NOT_CONFIGURED = 0,
-        TR69_CONFIGURATION_ERROR_OR_REDIRECT_ACTIVE = 1,
-        FEATURE_NOT_BOOKED = 2,
-        MANUALLY_CONFIGURED = 3,
-        AUTOMATICALLY_CONFIGURED = 4
-    }
-
-    /// <summary>
     /// Order gives the implicit values 0, 1, 2; reordering changes any stored or cast integer.
     /// </summary>
     public enum ConnTestAdapterErrorStates { NOTConnected, Disabled,

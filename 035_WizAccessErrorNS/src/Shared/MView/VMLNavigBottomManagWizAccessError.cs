@@ -2,7 +2,6 @@ using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
 using WizAccessErrorNS.NavigBottom;
-using WizAccessErrorNS.Shared.Base;
 using WizAccessErrorNS.Shared.View.Helper;
 
 namespace WizAccessErrorNS.Shared.MView

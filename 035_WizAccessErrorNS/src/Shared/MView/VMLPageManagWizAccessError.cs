@@ -1,9 +1,7 @@
 using System.Windows;
 using MCommon;
 using Welvetro.MInfraIS2.Info;
-using MCommon.ChangeReport;
 using MVShared.Model;
-using Welvetro.Tools;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
@@ -15,7 +13,6 @@ using WizAccessErrorNS.PageResult;
 using WizAccessErrorNS.PageSolution;
 using WizAccessErrorNS.Shared.View.Helper;
 using System.Windows.Controls;
-using MVShared.MView.Attribute;
 
 namespace WizAccessErrorNS.Shared.MView
 {
@@ -92,17 +89,19 @@ namespace WizAccessErrorNS.Shared.MView
       _misMain.GetActiveDefaultGatewayInfo(out Gateway, out adapter, out defaultGateway, out ipmac, out gwnowipv6);
       CMIOB_TR64Router speedportrouter = _misMain.GetActiveTR64Router4RouterTyp(InfoRouterType.InfoRouterType_HybridRouter);
       // A readable hybrid router seen on the active gateway's adapter starts on the solution page.
-      // A router that is missing or not readable starts on the result page. If the router is
-      // readable but on another adapter, no page is activated, and the method returns the result
-      // of base.Create.
+      // Every other case (no router, not readable, no gateway adapter or another one) starts on
+      // the result page.
       if (speedportrouter != null)
       {
         if (speedportrouter._Visibility == Welvetro.MInfraIS2.Info.Visibility.readable)
         {
-          // `adapter` comes from the out parameter and is used without a null check.
-          if (adapter.DeviceID == speedportrouter.DeviceIDAdapterLastSeen_Ref)
+          if (adapter != null && adapter.DeviceID == speedportrouter.DeviceIDAdapterLastSeen_Ref)
           {
             bhr = SetActivePage((int)PageIDWizAccessError.PageSolution, false);
+          }
+          else
+          {
+            bhr = SetActivePage((int)PageIDWizAccessError.PageResult, false);
           }
         }
         else

@@ -32,7 +32,7 @@ namespace WizAccessErrorNS.Shared.Model
         private static string _PPPoETestProfile = "NetzmanagerConnectTestProfil";
 
         // Shared Objects for Location aware error diagnosis
-        private readonly ITAHMAppModelMain _lorravexAppModelMain;
+        private readonly IAccessErrorDiagnosisAppModel _lorravexAppModelMain;
         private readonly MCommon.MInfraISClientInfoMain _misMain;
 
         // Error Diagnosis List - all devices are inserted here with an error dignosis
@@ -58,12 +58,17 @@ namespace WizAccessErrorNS.Shared.Model
         #region ctor
 
         public AccessErrorDiagnosisLogic()
+            : this(AccessErrorDiagnosisAppModel.Create(System.Windows.Application.Current as ITAHMAppModelMain))
+        {
+        }
+
+        internal AccessErrorDiagnosisLogic(IAccessErrorDiagnosisAppModel appModelMain)
         {
             _IsNoSolutionAvailable = false;
             _FADiagnosisErrorList = new ArrayList();
             // This is null when the running application does not implement ITAHMAppModelMain.
             // _misMain then stays null, and every diagnosis and getter that uses it throws.
-            _lorravexAppModelMain = System.Windows.Application.Current as ITAHMAppModelMain;
+            _lorravexAppModelMain = appModelMain;
             if (_lorravexAppModelMain != null)
             {
                 _misMain = _lorravexAppModelMain.GetMInfraISClientInfoMain();
@@ -627,7 +632,7 @@ namespace WizAccessErrorNS.Shared.Model
                         }
                         isLTEError = true;
                     }
-                    else if (String.IsNullOrEmpty(item.LTE_Data.SIMIMSI) && item.LTE_Data.SIMIMSI.Length < 6 && String.IsNullOrEmpty(item.LTE_Data.SIM_GroupID))
+                    else if ((String.IsNullOrEmpty(item.LTE_Data.SIMIMSI) || item.LTE_Data.SIMIMSI.Length < 6) && String.IsNullOrEmpty(item.LTE_Data.SIM_GroupID))
                     {
                         //We Know This Value is not a Hybrid Access Id this Allows Us to Presume Blocking by OperatorSIMCard
                         if (item.Tunnel_Data.Status != "Online" && item.Tunnel_Data.LastErrorInfo == "NoHybridAccessSupportforSIMCard")
@@ -1211,7 +1216,7 @@ namespace WizAccessErrorNS.Shared.Model
                     // The second argument asks for a fresh read. The refreshed adapter replaces
                     // item below, so every later state and IP check uses the newest snapshot.
                     refreshedAda = _misMain.GetAdapter4ID(item.DeviceID, true);
-                    if (refreshedAda.AdapterState != AdapterStateValues.mbmbUp && IsDNSandGatewayIPAvailable(item))
+                    if (refreshedAda != null && refreshedAda.AdapterState != AdapterStateValues.mbmbUp && IsDNSandGatewayIPAvailable(refreshedAda))
                     {
                         break;
                     }

@@ -249,9 +249,9 @@ namespace WizAccessErrorNS.Shared.View.Helper
 
             #region AccessErrorControlState
             string tailAcecState = string.Empty;
-            // Any additional code other than L0000, W0000 included, switches the control state to
-            // the fixed H0010 key.
-            if( addicode != ErrorCode.L0000 ){    // wenn es Zweitverbindungsprobleme gibt => nicht ExceptionText aus Liste einlesen, da er zu spezifisch wäre
+            // An additional code (set, not INIT, and other than L0000) switches the control state
+            // to the fixed H0010 key.
+            if( addicode != ErrorCode.L0000 && addicode != ErrorCode.INIT ){    // wenn es Zweitverbindungsprobleme gibt => nicht ExceptionText aus Liste einlesen, da er zu spezifisch wäre
                 tailAcecState = "H0010_AccessErrorControlState";
             }else{
                 tailAcecState = code.ToString() + _accessErrorControlStateTail;
@@ -315,9 +315,9 @@ namespace WizAccessErrorNS.Shared.View.Helper
 
             #region Solution Title and Text and Image
             string tailSolHeaderAndText = string.Empty;
-            // Same test as for the control state: any additional code other than L0000 takes the
-            // H0010 header and text.
-            if (addicode != ErrorCode.L0000)
+            // Same test as for the control state: an additional code takes the H0010 header and
+            // text.
+            if (addicode != ErrorCode.L0000 && addicode != ErrorCode.INIT)
             {    // wenn es Zweitverbindungsprobleme gibt => nicht ExceptionText aus Liste einlesen, da er zu spezifisch wäre
                 tailSolHeaderAndText = "H0010";
             }
