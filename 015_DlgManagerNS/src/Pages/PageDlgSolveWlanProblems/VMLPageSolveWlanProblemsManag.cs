@@ -8,7 +8,6 @@ using MVShared.MView.BaseClasses;
 using MVShared.View.Helper;
 
 using DlgManagerNS.Shared.View.Helper;
-using DlgManagerNS.Shared.View.Resources;
 
 namespace DlgManagerNS.Pages.PageDlgSolveWlanProblems
 {
@@ -80,7 +79,7 @@ namespace DlgManagerNS.Pages.PageDlgSolveWlanProblems
             var invisible = new NavigBottomParameter(null, Visibility.Collapsed, false, false, false);
             var visible = new NavigBottomParameter("OK", Visibility.Visible, true, true, false);
 
-            OnRealizeBottomButton(NavigBottomBtnID.Next, visible);
+            OnRealizeBottomButton(NavigBottomBtnID.OK, visible);
             OnRealizeBottomButton(NavigBottomBtnID.ExtraButton, invisible);
             OnRealizeBottomButton(NavigBottomBtnID.Help, invisible);
             OnRealizeBottomButton(NavigBottomBtnID.Cancel, invisible);
