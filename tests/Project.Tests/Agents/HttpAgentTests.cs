@@ -39,7 +39,7 @@ namespace Project.Tests.Agents
                 HttpCallback cb = new HttpCallback();
                 IAgentHttp agent = InProcFactory.GenerateHostWithProxy<AgentHttpIF, IAgentHttp>(cb);
                 Assert.Equal(AgentReturn.OK, agent.Init());
-                Assert.Equal(AgentReturn.OK, agent.StartGetMainPage(IPAddress.Loopback));
+                Assert.Equal(AgentReturn.OK, agent.StartGetMainPage(IPAddress.Parse("127.0.0.1")));
                 Assert.True(cb.Done.WaitOne(30000));
                 Assert.Equal(HttpReqResult.OK, cb.Page.HttpReqResult);
                 Assert.Equal(HTTPDeviceType.FRITZ_Box, cb.Page.HTTPType);
@@ -62,7 +62,7 @@ namespace Project.Tests.Agents
                 HttpCallback cb = new HttpCallback();
                 IAgentHttp agent = InProcFactory.GenerateHostWithProxy<AgentHttpIF, IAgentHttp>(cb);
                 agent.Init();
-                agent.StartGetSpecialPage(IPAddress.Loopback, HTTPSpecialDetectType.Repeater);
+                agent.StartGetSpecialPage(IPAddress.Parse("127.0.0.1"), HTTPSpecialDetectType.Repeater);
                 Assert.True(cb.Done.WaitOne(30000));
                 Assert.Equal("POST /html/getstatus.cgi InternetGatewayDevice.DeviceInfo,SoftwareVersion|SerialNumber|ModelName", query);
                 Assert.Equal(HttpReqResult.OK, cb.Device.HttpReqResult);
