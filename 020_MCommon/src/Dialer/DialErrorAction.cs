@@ -10,10 +10,13 @@ namespace MCommon.Dialer
     public enum ErrorActionFlags : uint
     {
         NONE = 0,
+        eNone = NONE,
+        no_action = NONE,
         RETRY       = 1 << 0,
         CONFIG      = 1 << 1,
         WLANCONFIG  = 1 << 2,
         ErrorWIzzard = 1 << 3,
+        start_wizaccerr = ErrorWIzzard,
     }
 
     /// <summary>
@@ -22,7 +25,8 @@ namespace MCommon.Dialer
     public enum ErrorType : uint
     {
         NONE = 0,
-        CONFIG,
+        eEmpty = NONE,
+        CONFIG = 1,
         ACCESSDATA,
         INSTALL
     }

@@ -15,6 +15,12 @@ namespace MVShared.MView.BaseClasses
         /// </summary>
         protected Dispatcher _guiDispatcher;
 
+        /// <summary>True on the page's GUI thread.</summary>
+        protected bool CheckAccess()
+        {
+            return _guiDispatcher == null || _guiDispatcher.CheckAccess();
+        }
+
         private VMPageBase _vm;
         private ParameterBase _param;
 

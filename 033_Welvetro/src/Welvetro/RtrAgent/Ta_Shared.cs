@@ -91,6 +91,9 @@ namespace Welvetro.RtrAgent
 			/// </summary>
 			OK = 0,
 			SUCCESS = OK,
+			/// <summary>Spellings of the router page: the router refused the password; the router answered with a TR-064 error code.</summary>
+			CFGMANAGER_ERROR = AUTHORIZATION_ERROR,
+			E_FATAL_ERROR = CPEERROR,
 		}
 
 	/// <summary>

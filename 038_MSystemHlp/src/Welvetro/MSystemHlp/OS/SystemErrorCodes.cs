@@ -19,6 +19,7 @@ namespace Welvetro.MSystemHlp.OS
         ERROR_INVALID_FUNCTION = 1,
         ERROR_FILE_NOT_FOUND = 2,
         FILE_NOT_FOUND = ERROR_FILE_NOT_FOUND,
+        ERROR_PATH_NOT_FOUND = 3,
         ERROR_ACCESS_DENIED = 5,
         ERROR_INVALID_HANDLE = 6,
         ERROR_INVALID_DATA = 13,
