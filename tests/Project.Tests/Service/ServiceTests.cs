@@ -12,16 +12,26 @@ using Xunit;
 namespace Project.Tests.Service
 {
     /// <summary>
-    /// The service as the SCM runs it (WinSrvHost → SrvManag), with a data folder of its own and
-    /// a desktop client over the TCP host that command 164 opens.
+    /// The service core as WinSrvHost starts it (SrvManag Init and Start, here on a free port so
+    /// runs side by side do not collide), driven through WinSrvHost's commands, with a data folder
+    /// of its own and a desktop client over the TCP host that command 164 opens.
     /// </summary>
     public class ServiceTests : IDisposable
     {
-        private const string TcpAddress = "net.tcp://localhost:8732/BrirenixACM";
 
         private sealed class Service : WinSrvHost
         {
-            public void Start() { OnStart(new string[0]); }
+            public readonly int Port = FreePort();
+
+            /// <summary>
+            /// What OnStart does, with the port of this test.
+            /// </summary>
+            public void Start()
+            {
+                SrvManager.MInfraIS2Server.SrvManag.Init(Port.ToString());
+                SrvManager.MInfraIS2Server.SrvManag.Start();
+            }
+
             public void Command(int command) { OnCustomCommand(command); }
             public void Power(PowerBroadcastStatus status) { OnPowerEvent(status); }
             public void Halt() { OnStop(); }
@@ -47,10 +57,19 @@ namespace Project.Tests.Service
             Directory.Delete(root, true);
         }
 
-        private static IClientInfo Connect(RecordingClientCallback callback)
+        private static int FreePort()
+        {
+            System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private IClientInfo Connect(RecordingClientCallback callback)
         {
             DuplexChannelFactory<IClientInfo> factory = new DuplexChannelFactory<IClientInfo>(
-                new InstanceContext(callback), ServiceBindings.TcpBinding, new EndpointAddress(TcpAddress));
+                new InstanceContext(callback), ServiceBindings.TcpBinding, new EndpointAddress("net.tcp://localhost:" + service.Port + "/BrirenixACM"));
             return factory.CreateChannel();
         }
 
