@@ -1,7 +1,3 @@
-using System;
-using System.Windows;
-using System.Windows.Interop;
-
 namespace MWindowsFormsHlp
 {
     /// <summary>
@@ -10,10 +6,10 @@ namespace MWindowsFormsHlp
     public static class OpenFileDialog
     {
         /// <summary>
-        /// Shows the dialog over owner (null: no owner) starting at initialDirectory with fileName
+        /// Shows the dialog starting at initialDirectory (null: the last one used) with fileName
         /// proposed; true and the chosen path in fileName when the user confirmed.
         /// </summary>
-        public static bool ShowWithOwner(Window owner, string filter, string initialDirectory, ref string fileName, string title)
+        public static bool Show(string title, string initialDirectory, ref string fileName, string filter)
         {
             using (System.Windows.Forms.OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog())
             {
@@ -24,27 +20,11 @@ namespace MWindowsFormsHlp
                     dlg.InitialDirectory = initialDirectory;
                 if (!string.IsNullOrEmpty(fileName))
                     dlg.FileName = fileName;
-                System.Windows.Forms.DialogResult result;
-                IntPtr handle = owner == null ? IntPtr.Zero : new WindowInteropHelper(owner).Handle;
-                if (handle != IntPtr.Zero)
-                    result = dlg.ShowDialog(new OwnerWindow(handle));
-                else
-                    result = dlg.ShowDialog();
-                if (result != System.Windows.Forms.DialogResult.OK)
+                if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                     return false;
                 fileName = dlg.FileName;
                 return true;
             }
-        }
-
-        private class OwnerWindow : System.Windows.Forms.IWin32Window
-        {
-            public OwnerWindow(IntPtr handle)
-            {
-                Handle = handle;
-            }
-
-            public IntPtr Handle { get; private set; }
         }
     }
 }
