@@ -620,7 +620,8 @@ namespace WizAccessErrorNS.PageSolution
             DlgProgressSettings dlgProgressSettings = (DlgProgressSettings)e.Argument;
 
             MInfraISClientInfoMain misMain = _lorravexAppModelMain.GetMInfraISClientInfoMain();
-            CMIOB_Adapter actAdapter = misMain.GetAdapter4ID(this._actDeviceID, true);
+            // The adapter to enable is a disabled one, which the found-only lookup skips.
+            CMIOB_Adapter actAdapter = misMain.GetAdapter4ID(this._actDeviceID, false);
             bool set = true;
             _retActivateNetwAdapter = NMNetwAdaptAdminHelper.EnableNWAdapter(set, actAdapter.wmiGUID.ToString());
             if (_retActivateNetwAdapter == NMNetwAdaptAdmin_ReturnValues.eNA_OK)
