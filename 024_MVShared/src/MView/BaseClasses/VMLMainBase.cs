@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Interop;
+using MCommon;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
 
@@ -59,9 +63,23 @@ namespace MVShared.MView.BaseClasses
         {
         }
 
+        /// <summary>Help file of the program (compiled HTML help), next to the program.</summary>
+        protected virtual string HelpFileName
+        {
+            get { return @".\TAHMNZ_SA6_Help_03.chm"; }
+        }
+
+        /// <summary>
+        /// Opens the topic in the program's help file over the window; without a topic the start
+        /// page of the help.
+        /// </summary>
         public virtual void HelpCMD(uint? helpTopic)
         {
+            Window owner = _ivmFactory != null ? _ivmFactory.GetWindow() : null;
+            IntPtr hwnd = owner != null ? new WindowInteropHelper(owner).Handle : IntPtr.Zero;
+            new CHMHelp().ShowHelp(hwnd, HelpFileName, helpTopic ?? (uint)HelpTopic.MTopicTop);
         }
+
 
         public virtual void WizBtnCMD(NavigBottomBtnID? btnID)
         {

@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
 using MVShared.Model;
+using MVShared.View.Helper;
 
 namespace MVShared.View.BaseClasses
 {
@@ -20,6 +21,10 @@ namespace MVShared.View.BaseClasses
 
         private uint _wmRemoteCommand;
         private uint _wmTaskbarButtonCreated;
+        private const int WM_DWMCOMPOSITIONCHANGED = 0x031E;
+
+        private FrameworkElement _glasControl;
+        private HelperAeroGlass _aeroGlass;
 
         [DllImport("user32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         private static extern uint RegisterWindowMessage(string lpString);
@@ -44,6 +49,49 @@ namespace MVShared.View.BaseClasses
             {
                 source.AddHook(WndProc);
             }
+            ApplyGlas();
+        }
+
+        /// <summary>
+        /// Extends the glass frame of the window from the top edge down to the bottom of the given
+        /// control (the window's top area). With desktop composition the control's background is
+        /// made transparent, without it the normal background is kept; this is repeated when
+        /// composition is switched.
+        /// </summary>
+        protected void SetGlasControl(FrameworkElement glasControl)
+        {
+            _glasControl = glasControl;
+            if (_glasControl != null)
+            {
+                _glasControl.SizeChanged += (s, e) => ApplyGlas();
+            }
+            ApplyGlas();
+        }
+
+        private void ApplyGlas()
+        {
+            if (_glasControl == null || _hwnd.Handle == IntPtr.Zero)
+            {
+                return;
+            }
+            if (_aeroGlass == null)
+            {
+                _aeroGlass = new HelperAeroGlass(this, _hwnd);
+            }
+            if (Win32ApiAeroGlass.DwmIsCompositionEnabled())
+            {
+                double bottom = _glasControl.IsLoaded
+                    ? _glasControl.TranslatePoint(new Point(0, _glasControl.ActualHeight), this).Y
+                    : _glasControl.ActualHeight;
+                double scale = GetDpiY() / 96.0;
+                _aeroGlass.ExtendAeroGlassFrame(new Thickness(0, bottom * scale, 0, 0));
+                RestoreTransparentBackground();
+            }
+            else
+            {
+                _aeroGlass.ExtendAeroGlassFrame(new Thickness(0));
+                RestoreNormalBackground();
+            }
         }
 
         private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
@@ -57,6 +105,11 @@ namespace MVShared.View.BaseClasses
             {
                 ReceivedWMTaskbarButtonCreated();
             }
+            if (msg == WM_DWMCOMPOSITIONCHANGED)
+            {
+                ApplyGlas();
+            }
+
             return IntPtr.Zero;
         }
 

@@ -12,6 +12,13 @@ namespace MVShared.View.Controls
         {
             // Loads the XAML markup; named child elements are null until this runs.
             InitializeComponent();
+            // Every indicator shows the application's one internet-availability state.
+            MVShared.Model.ITAHMAppModelMain app = Application.Current as MVShared.Model.ITAHMAppModelMain;
+            if (app != null)
+            {
+                DataContext = app.GetINetAvailabilityIndicatorState();
+            }
+
         }
     }
 }
