@@ -146,50 +146,6 @@ namespace MVShared.View.BaseClasses
             return 96f;
         }
 
-        private FrameworkElement _glasControl;
-
-        /// <summary>
-        /// The control at the window's top that shows the glass frame (Vista and later, with desktop
-        /// composition): the frame is extended over its height. Without composition the window keeps
-        /// its normal background.
-        /// </summary>
-        protected void SetGlasControl(FrameworkElement control)
-        {
-            _glasControl = control;
-            if (control == null) return;
-            control.SizeChanged += (s, e) => ApplyGlas();
-            if (_hwnd.Handle != IntPtr.Zero) ApplyGlas();
-            else SourceInitialized += (s, e) => ApplyGlas();
-        }
-
-        private void ApplyGlas()
-        {
-            if (_glasControl == null || _hwnd.Handle == IntPtr.Zero) return;
-            try
-            {
-                if (!MVShared.View.Helper.Win32ApiAeroGlass.DwmIsCompositionEnabled())
-                {
-                    RestoreNormalBackground();
-                    return;
-                }
-                var margins = new MVShared.View.Helper.Win32ApiAeroGlass.MARGINS
-                {
-                    Top = (int)(_glasControl.ActualHeight * GetDpiY() / 96.0)
-                };
-                MVShared.View.Helper.Win32ApiAeroGlass.DwmExtendFrameIntoClientArea(_hwnd.Handle, ref margins);
-                HwndSource source = HwndSource.FromHwnd(_hwnd.Handle);
-                if (source != null && source.CompositionTarget != null)
-                {
-                    source.CompositionTarget.BackgroundColor = System.Windows.Media.Colors.Transparent;
-                }
-                RestoreTransparentBackground();
-            }
-            catch (DllNotFoundException)
-            {
-                RestoreNormalBackground();
-            }
-        }
-
         /// <summary>The glass area is not available: the window shows its normal background.</summary>
         public virtual void RestoreNormalBackground()
         {
