@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using MVShared.View.BaseClasses;
 using MVShared.MView.BaseClasses;
 using MVShared.View.Interfaces;
-using MVShared.View.Misc;
 using MVShared.View.Helper;
 using MVShared.View.Controls;
 using WizFWUpdateNS.Shared.View.Helper;

@@ -80,7 +80,7 @@ namespace WizFWUpdateNS.Main
                 ((Window)this._vMain).Owner = null;
         }
 
-        public bool GetResultParameter(out WizFWUpdateParameter result)
+        public bool GetResultParameter(ref WizFWUpdateParameter result)
         {
             bool blnRet = false;
 

@@ -29,7 +29,7 @@ namespace WizFWUpdateNS.NavigTop
         }
 
         /// <summary>
-        /// Builds the breadcrumb bar: a back link to the start page and one visible title; slots 2
+        /// Builds the breadcrumb bar: a back link (back in the page stack) and one visible title; slots 2
         /// to 4 stay hidden.
         /// </summary>
         public override bool OnSetActive()
@@ -43,8 +43,8 @@ namespace WizFWUpdateNS.NavigTop
             // The back stack is kept so that leaving through the breadcrumb does not discard the
             // navigation history.
             pCMDBack.KillStack = false;                           // the Stack must be preserved
-            pCMDBack.TargetPage = (int)Pages.E_Pages.StartPage;
-            pCMDBack.SourcePage = (int)Pages.E_Pages.PageDownload;
+            pCMDBack.TargetPage = (int)WizFWUpdateNS.Shared.View.Helper.PageIDWizFWUpdate.NavTopBack;
+            pCMDBack.SourcePage = (int)WizFWUpdateNS.Shared.View.Helper.PageIDWizFWUpdate.NavigTop;
             vm.ParameterBack.Value = new NavBreadCrumbParameterObj()
             {
                 CMDParameter = pCMDBack,

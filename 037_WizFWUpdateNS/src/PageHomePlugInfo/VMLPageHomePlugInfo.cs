@@ -12,6 +12,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Threading;
 using WizFWUpdateNS.Shared.MView;
+using WizFWUpdateNS.Shared.View.Helper;
 
 namespace WizFWUpdateNS.PageHomePlugInfo
 {
@@ -118,11 +119,11 @@ namespace WizFWUpdateNS.PageHomePlugInfo
       switch (_updateProcessResult)
       {
         case UpdateProcesResult.DownloadError:
-          return (_PM.SetActivePage((int)WizFWCommandTargetHandler.NavInCallPages.Error, true, false));
+          return (_PM.SetActivePage((int)PageIDWizFWUpdate.PageHomePlugDownloadError, true, false));
         case UpdateProcesResult.UpdateError:
-          return (_PM.SetActivePage((int)WizFWCommandTargetHandler.NavInCallPages.ErrorFlash, true, false));
+          return (_PM.SetActivePage((int)PageIDWizFWUpdate.PageHomePlugUpdateError, true, false));
         case UpdateProcesResult.Success:
-          return (_PM.SetActivePage((int)WizFWCommandTargetHandler.NavInCallPages.Finished, false, true));
+          return (_PM.SetActivePage((int)PageIDWizFWUpdate.PageHomePlugSuccess, false, true));
       }
 
       return false;
@@ -316,7 +317,7 @@ namespace WizFWUpdateNS.PageHomePlugInfo
       if (_guiDispatcher != null)
         _guiDispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback(delegate
         {
-          _PM.SetActivePage((int)WizFWCommandTargetHandler.NavInCallPages.ErrorFlash, true, false);
+          _PM.SetActivePage((int)PageIDWizFWUpdate.PageHomePlugUpdateError, true, false);
           return null;
         }), null);
     }

@@ -24,7 +24,7 @@ namespace WizFWUpdateNS.PageHomePlugSuccess
         public override bool OnSetActive()
         {
             _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.PageMWBOnly_Back);
-            _PM.OnRealizeBottomButton(NavigBottomBtnID.BtnBottom4Abort, new NavigBottomParameter("Beenden", Visibility.Visible, within: true, isEnabled: false, setFocus: true));
+            _PM.OnRealizeBottomButton(NavigBottomBtnID.BtnBottom4Abort, new NavigBottomParameter("Beenden", Visibility.Visible, true, false, true));
             // CurrentUpdatingDevice must be set when this page activates; it is removed from the
             // pending list before the remaining-device check below.
             base.param.Device2UpdateSelector.RemoveUpdatedDevice(base.param.CurrentUpdatingDevice.MacAddress);

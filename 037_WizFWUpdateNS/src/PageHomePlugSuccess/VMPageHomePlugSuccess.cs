@@ -1,5 +1,4 @@
 using MVShared.MView.Helper;
-using ID.Common.ViewModel;
 using MVShared.MView;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
@@ -37,9 +36,8 @@ namespace WizFWUpdateNS.PageHomePlugSuccess
         /// </summary>
         private void CCTUpdateOtherHomeplugs_Executed(object sender, object parameter)
         {
-            // Jumps back to the HomePlug scan page so that another adapter can be picked and
-            // updated.
-            vml._PM.SetActivePage((int)Pages.E_Pages.PageHomePlugScan, false, true);
+            // Jumps back to the HomePlug info page, which updates the next adapter.
+            vml._PM.SetActivePage((int)WizFWUpdateNS.Shared.View.Helper.PageIDWizFWUpdate.PageHomePlugInfo, false, true);
         }
         #endregion
 

@@ -88,9 +88,9 @@ namespace WizFWUpdateNS.PageRepeaterDownloadError
 
         public override bool OnNext()
         {
-            // Retry goes straight back to the download page rather than to the next page in
-            // sequence.
-            return this._PM.SetActivePage((int)Pages.E_Pages.PageRepeaterDownload, false, true);
+            // Retry goes straight back to the info page, which downloads again, rather than to
+            // the next page in sequence.
+            return this._PM.SetActivePage((int)WizFWUpdateNS.Shared.View.Helper.PageIDWizFWUpdate.PageRepeaterInfo, false, true);
         }
 
         public override bool OnBack()

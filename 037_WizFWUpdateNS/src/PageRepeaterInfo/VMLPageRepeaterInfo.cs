@@ -11,6 +11,8 @@ using WizFWUpdateNS.Shared.Model;
 using System.IO;
 using Welvetro.MInfraIS2.Info;
 using System.Windows;
+using MyPageIDs = WizFWUpdateNS.Shared.View.Helper.PageIDWizFWUpdate;
+using DlgTProgressSettings = DlgMisc.DlgProgressSettings;
 
 namespace WizFWUpdateNS.PageRepeaterInfo
 {

@@ -84,7 +84,7 @@ namespace WizFWUpdateNS.PageRepeaterSuccess
 
                 if (res == MessageBoxResult.Yes)
                 {
-                    _PM.SetActivePage((int)Shared.MView.WizardPages.PageRepeaterInformation);
+                    _PM.SetActivePage((int)Shared.View.Helper.PageIDWizFWUpdate.PageRepeaterInformation);
                     return false;
                 }
             }

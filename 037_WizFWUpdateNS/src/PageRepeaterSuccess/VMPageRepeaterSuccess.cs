@@ -31,9 +31,8 @@ namespace WizFWUpdateNS.PageRepeaterSuccess
     #region eventhandling
     private void CCTUpdateOtherRepeater_Executed(object sender, object parameter)
     {
-      // Goes to the repeater page through WADCUCommandTargetHandler, not the WizFW page list used
-      // elsewhere.
-      vml._PM.SetActivePage((int)Shared.WADCUCommandTargetHandler.NavInCallPages.EditRepeaterFlare, false, true);
+      // Goes back to the repeater info page, which updates the next repeater.
+      vml._PM.SetActivePage((int)Shared.View.Helper.PageIDWizFWUpdate.PageRepeaterInfo, false, true);
     }
     #endregion eventhandling
 

@@ -1,5 +1,4 @@
 using MVShared.MView.Helper;
-using ID.Common.ViewModel;
 using MVShared.MView;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;

@@ -5,8 +5,8 @@ using Welvetro.MSystemHlp;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
-using VMLPageManagInfo = MVShared.MView.BaseClasses.VMLPageManagBase.PageManagInfo;
 using WizFWUpdateNS.NavigTop;
+using WizardPages = WizFWUpdateNS.Shared.View.Helper.PageIDWizFWUpdate;
 
 namespace WizFWUpdateNS.Shared.MView
 {

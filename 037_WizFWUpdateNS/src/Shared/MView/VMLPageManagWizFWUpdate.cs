@@ -1,6 +1,5 @@
 using System.IO;
 using System.Windows.Controls;
-using VMLPageManagInfo = MVShared.MView.BaseClasses.VMLPageManagBase.PageManagInfo;
 using WizFWUpdateNS.Shared.Model;
 using MVShared.MView;
 using MVShared.View.Helper;
@@ -8,6 +7,7 @@ using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using System.Collections.Generic;
 using _sVMLPageMan = MVShared.MView.BaseClasses.VMLPageManagBase;
+using WizardPages = WizFWUpdateNS.Shared.View.Helper.PageIDWizFWUpdate;
 
 
 
@@ -52,8 +52,8 @@ namespace WizFWUpdateNS.Shared.MView
         public override bool Create()
         {
             bool ret = false;
-            // With device type None no pages are created and Create returns false.
-            if (this.param.WorkingDeviceType == UpdateableDeviceTypes.None)
+            // With device type unknown no pages are created and Create returns false.
+            if (this.param.WorkingDeviceType == UpdateableDeviceTypes.unknown)
             {
                 return ret;
             }

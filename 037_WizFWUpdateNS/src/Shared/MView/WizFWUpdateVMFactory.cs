@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows;
 using Welvetro.MInfraIS2;
 using Welvetro.MInfraIS2.Info;
-using Welvetro.MInfraIS2.UpdateableDeviceInformation;
 using Welvetro.MSystemHlp.SELROLIA.Firmware;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;

@@ -23,6 +23,14 @@ namespace WizFWUpdateNS.Shared.View.Helper
         PageRepeaterDownloadError = 10,
         PageRepeaterInfo = 11,
         PageRepeaterSuccess = 12,
-        PageRepeaterUpdateError = 13
+        PageRepeaterUpdateError = 13,
+
+        // the other spellings of the pages of this wizard
+        PageNavigTop = NavigTop,
+        PageHomePlugInformation = PageHomePlugInfo,
+        PageRepeaterInformation = PageRepeaterInfo,
+        PAGEID_DOWNLOAD_FW_ERROR = PageRepeaterDownloadError,
+        PAGEID_UPDATE_FW_ERROR = PageRepeaterUpdateError,
+        PAGEID_UPDATE_FINISH = PageRepeaterSuccess
     }
 }
