@@ -177,6 +177,39 @@ namespace Project.Tests.Service
         }
 
         [Fact]
+        public void UserSettingsReachTheDatabaseAndTheServiceState()
+        {
+            service.Start();
+            service.Command(164);
+            RecordingClientCallback callback = new RecordingClientCallback();
+            IClientInfo client = Connect(callback);
+            Guid id = Guid.NewGuid();
+            try
+            {
+                client.Register(id, ClientType.UI, "1.0", "user");
+                client.SetMedienCenterInfos("anna", new Welvetro.MSystemHlp.WebDAVDriveInfo { DisplayName = "Anna", QuotaUsed = 5, wasSuccessful = true });
+                Assert.True(callback.WaitFor("MedienCenter Changed"));
+                CMIOB_MedienCenter center = client.GetCMIOB_MedienCenterList().Single();
+                Assert.Equal("Anna", center.displayName);
+                Assert.True(center.isValid);
+
+                client.SetUserInfos(id, center.ID, CMIOBObjectType.MedienCenter, new UserInfo { Description = "Annas Cloud" });
+                DateTime end = DateTime.Now.AddSeconds(30);
+                while (client.GetCMIOB_MedienCenterList().Single().UserInfo == null && DateTime.Now < end)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Equal("Annas Cloud", client.GetCMIOB_MedienCenterList().Single().UserInfo.Description);
+
+                client.SetOnlineCheckParams(id, "http://127.0.0.1/check", 30);
+                Assert.True(callback.WaitFor("ServiceState Changed False"));
+                Assert.Equal("http://127.0.0.1/check", client.GetServiceState(id).OnlineCheckURI);
+            }
+            finally
+            {
+                Drop(client);
+            }
+        }
+
+        [Fact]
         public void ClientThatCannotBeReachedIsUnregistered()
         {
             service.Start();
