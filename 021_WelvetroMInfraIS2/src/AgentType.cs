@@ -14,5 +14,9 @@ namespace Welvetro.MInfraIS2
         WLan = 6,
         AgentRas = 7,
         SystemNetwork = 8,
+        Arp = 9,
+        HomePlug = 10,
+        RouterI2 = 11,
+        NetBios = 12,
     }
 }

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Net;
 using MInfraIS2Agents;
 using MInfraIS2Agents.ARPLib;
-using MSystemHlp;
 using Welvetro.MInfraIS2.Arp;
 using System.Runtime.InteropServices;
 
