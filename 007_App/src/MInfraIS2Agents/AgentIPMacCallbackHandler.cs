@@ -2,7 +2,6 @@
 namespace MInfraIS2Agents
 {
     using Welvetro.MInfraIS2;
-    using Welvetro.MObjMchHlp;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;

@@ -1,7 +1,6 @@
 #define DEBUGOUT
 using App.Network;
 using Welvetro.MInfraIS2;
-using Welvetro.MManagMench;
 using Welvetro.MSystemHlp;
 using System;
 using System.Diagnostics;

@@ -8,5 +8,10 @@ namespace Welvetro.MInfraIS2
     [ServiceContract(Namespace = "Welvetro.MInfraIS2", CallbackContract = typeof(IAgentNetBiosCallback))]
     public interface IAgentNetBios : IAgentBase
     {
+        /// <summary>
+        /// Asks the host for its NetBIOS names; the answer comes with NameRequestFinished.
+        /// </summary>
+        [OperationContract]
+        AgentReturn StartNameRequest(System.Net.IPAddress address);
     }
 }

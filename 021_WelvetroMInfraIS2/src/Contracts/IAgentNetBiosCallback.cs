@@ -7,5 +7,10 @@ namespace Welvetro.MInfraIS2
     /// </summary>
     public interface IAgentNetBiosCallback : IAgentBaseCallback
     {
+        /// <summary>
+        /// The host's names (error 0), or the error of the request and null results.
+        /// </summary>
+        [OperationContract(IsOneWay = true)]
+        void NameRequestFinished(int error, NetBios.NBNRResult nbnrResult, NetBios.NameRequestResult nameResult);
     }
 }

@@ -5,7 +5,7 @@ namespace App.Network
     /// <summary>
     /// Holds the probe list and the lock meant to guard it.
     /// </summary>
-    internal sealed class CallbackRegistry
+    internal sealed partial class CallbackRegistry
     {
 
         private List<NetBiosProbe> _freeThreads;
