@@ -49,6 +49,11 @@ namespace AgentInternals
             }
         }
 
+        internal bool IsInitialized
+        {
+            get { return myAgentIsHostInitialized; }
+        }
+
         internal string GetStatistics()
         {
             return string.Format("{0} #{1} init={2} calls ini/get/set/cmd={3}/{4}/{5}/{6} exceptions={7} ({8}/{9}/{10}/{11}) reinits data/signal/full={12}/{13}/{14} cleanups={15}",

@@ -27,6 +27,14 @@ namespace MInfraIS2Agents
             client.StopManagMIOBs();
         }
 
+        /// <summary>
+        /// True once both channels to the host are open (or the host said it is initialised).
+        /// </summary>
+        public bool IsInited()
+        {
+            return client.IsInitialized;
+        }
+
         public string GetStatistics()
         {
             return client.GetStatistics();

@@ -8,5 +8,10 @@ namespace Welvetro.MInfraIS2
     [ServiceContract(Namespace = "Welvetro.MInfraIS2", CallbackContract = typeof(IAgentHomePlugCallback))]
     public interface IAgentHomePlug : IAgentBase
     {
+        /// <summary>
+        /// Starts the search for powerline devices behind the bridge adapter.
+        /// </summary>
+        [OperationContract]
+        AgentReturn StartHomePlugScan(AgentPrio prio, string bridgeAdapterDeviceID, string homePlugAdapterDeviceID, bool ignoreDisconnectStatus);
     }
 }

@@ -7,5 +7,10 @@ namespace Welvetro.MInfraIS2
     /// </summary>
     public interface IAgentHomePlugCallback : IAgentBaseCallback
     {
+        [OperationContract(IsOneWay = true)]
+        void HomePlugDeviceFound(HomePlug.HomePlugDevice device);
+
+        [OperationContract(IsOneWay = true)]
+        void HomePlugResultReceived(HomePlug.HomePlugResult result);
     }
 }

@@ -1,0 +1,76 @@
+using System;
+using MInfraIS2Agents;
+using MInfraIS2Agents.Scan;
+using Welvetro.MInfraIS2;
+using Welvetro.MInfraIS2.HomePlug;
+using Welvetro.MSystemHlp;
+
+namespace HomePlugScanAgent
+{
+    /// <summary>
+    /// Starts the HomePlug scanner thread for the HomePlug agent and sends what it finds to the
+    /// agent's clients.
+    /// </summary>
+    internal sealed partial class HomePlugScanContext
+    {
+        private const string Caller = "HomePlug";
+        private readonly DBCMIOBWorker m_Callback = new DBCMIOBWorker();
+        private readonly IManagMIOBDatabase m_SearchObjects;
+        private readonly FootprintMethodes footprints = new FootprintMethodes();
+        private string m_CMIOB_BridgeAdapter;
+        private string m_CMIOB_HomePlugAdapter;
+        private string m_CachedARP_destinationIPAddress;
+        private string m_CachedARP_destinationIPSubnet;
+        private string m_CachedARP_MAC_Address;
+        private string m_CachedARP_destinationAdapterId;
+
+        internal HomePlugScanContext(IAgentBaseMainProtected<IAgentHomePlugCallback> agent)
+            : base(agent, Caller)
+        {
+            m_SearchObjects = m_Callback;
+            agent.SetCapabilities(CapabilitiesFlags.Start | CapabilitiesFlags.Stop | CapabilitiesFlags.Abort);
+        }
+
+        protected override AgentReturn OnInit()
+        {
+            m_Callback.StartManagMIOBs(string.Format("{0}-WrkDbs[{1}]", Caller, ShortUUID));
+            return AgentReturn.OK;
+        }
+
+        protected override AgentReturn OnCleanup()
+        {
+            m_Callback.StopManagMIOBs();
+            return AgentReturn.OK;
+        }
+
+        internal AgentReturn StartHomePlugScan(AgentPrio prio, string bridgeAdapterDeviceID, string homePlugAdapterDeviceID, bool ignoreDisconnectStatus)
+        {
+            return Start(prio, new HomePlugStartParams(Caller, this, bridgeAdapterDeviceID, homePlugAdapterDeviceID, ignoreDisconnectStatus));
+        }
+
+        internal Footprint GetFootprintTable(int label)
+        {
+            return footprints.GetCompleteFootprint(label);
+        }
+
+        public void OnHomePlugDeviceFound(HomePlugDevice d)
+        {
+            IAgentBaseMainProtected<IAgentHomePlugCallback> agent = MainAgent;
+            if (agent != null)
+                agent.GetCallbackInstance().HomePlugDeviceFound(d);
+        }
+
+        public void OnHomePlugResultReceived(HomePlugResult r)
+        {
+            r.AdapterMac = m_CachedARP_MAC_Address;
+            IAgentBaseMainProtected<IAgentHomePlugCallback> agent = MainAgent;
+            if (agent != null)
+                agent.GetCallbackInstance().HomePlugResultReceived(r);
+        }
+
+        private void WriteLine(string message)
+        {
+            OutputHelper.WriteLine(Caller + " " + ShortUUID + ": " + message);
+        }
+    }
+}
