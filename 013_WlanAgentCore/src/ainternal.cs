@@ -21,7 +21,7 @@ namespace WlanAgentCore
 	/// Runs scans for one agent core and reports results through four events: errors, BSSID lists,
 	/// stored profiles and connection changes.
 	/// </summary>
-	internal sealed class WlanScanner
+	internal sealed partial class WlanScanner
 	{
 		internal WlanScanner(IWlanAgentCore agentCore)
 		{
@@ -133,7 +133,7 @@ namespace WlanAgentCore
 		}
 	}
 
-	internal sealed class ResourceLoader
+	internal sealed partial class ResourceLoader
 	{
 		internal static readonly byte[] ResourceBytes;
 
@@ -154,7 +154,7 @@ namespace WlanAgentCore
 		}
 	}
 
-	internal sealed class StreamUtil
+	internal sealed partial class StreamUtil
 	{
 	}
 
