@@ -26,8 +26,6 @@ namespace Agent {
         }
         #endregion
         #region Ccroes-refernce (Secundary) objects
-        // data member
-        IAgentRouterI2 router = null;
         // Sec Obj prop
         private IAgentRouterI2 RouterProxy {
             // Keeps the debugger from stepping into these accessors.

@@ -11,11 +11,10 @@ namespace Agent
 
 		public void Dispose()
 		{
-			this.disposed = true;
+			this.m_bDisposed = true;
 			Log("***** Dispose() *****");
 			((IAgentBase)this).ReleaseResources();
-			_hpAgent = null;
-			OriNode = null;
+			m_AgentHomePlug = null;
 		}
 
 		#endregion Dispose
@@ -29,20 +28,20 @@ namespace Agent
 			[System.Diagnostics.DebuggerNonUserCode]
 			get 
 			{
-				return _hpAgent; 
+				return m_AgentHomePlug; 
 			}
 			[System.Diagnostics.DebuggerNonUserCode]
 			set 
 			{
 				// Null closes the proxy; on a faulted channel the error is logged and the field
 				// keeps its value.
-				if(value == null && _hpAgent != null)
+				if(value == null && m_AgentHomePlug != null)
 				{
 					try
 					{
-						MInfraIS2Core.InProcFactory.CloseProxy<Welvetro.MInfraIS2.IAgentHomePlug>(_hpAgent);
+						MInfraIS2Core.InProcFactory.CloseProxy<Welvetro.MInfraIS2.IAgentHomePlug>(m_AgentHomePlug);
 						Log("***** CloseProxy(" + typeof(Welvetro.MInfraIS2.IAgentHomePlug).ToString());
-						_hpAgent = null;
+						m_AgentHomePlug = null;
 					}
 					catch(System.ServiceModel.CommunicationObjectFaultedException e)
 					{
@@ -56,7 +55,7 @@ namespace Agent
 				else
 				{
 					// A new proxy replaces the old one unclosed; null with no proxy does nothing.
-					_hpAgent = value;
+					m_AgentHomePlug = value;
 				}
 			}
 		}

@@ -10,22 +10,14 @@ namespace Agent
 		#region Dispose
 
 		/// <summary>
-		/// Marks the handler disposed before teardown, then releases the licensor, base resources
-		/// and proxy, and drops node references.
+		/// Marks the handler disposed before teardown, then releases base resources and the proxy.
 		/// </summary>
 		public void Dispose()
 		{
-			this.disposed = true;
+			this.m_bDisposed = true;
 			this.Log("***** Dispose() *****"); 
-			if (this.MetaDataLicensor != null )
-			{
-				MetaDataLicensor.Close();
-				MetaDataLicensor = null;
-			} 
-			this.TargetNode = null;
 			((IAgentBase)this).ReleaseResources();
-			_AgentIPMac = null;
-			OriNode = null;
+			m_AgentIPMac = null;
 		}
 
 		#endregion Dispose
@@ -39,20 +31,20 @@ namespace Agent
 			[System.Diagnostics.DebuggerNonUserCode]
 			get 
 			{
-				return _AgentIPMac; 
+				return m_AgentIPMac; 
 			}
 			[System.Diagnostics.DebuggerNonUserCode]
 			set 
 			{
 				// Assigning null closes the current proxy; the field is cleared only if the close
 				// succeeds, so a failed close leaves it set.
-				if(value == null && _AgentIPMac != null)
+				if(value == null && m_AgentIPMac != null)
 				{
 					try
 					{
-						MInfraIS2Core.InProcFactory.CloseProxy<Welvetro.MInfraIS2.IAgentIPMac>(_AgentIPMac);
+						MInfraIS2Core.InProcFactory.CloseProxy<Welvetro.MInfraIS2.IAgentIPMac>(m_AgentIPMac);
 						Log("***** CloseProxy(" + typeof(Welvetro.MInfraIS2.IAgentIPMac).ToString());
-						_AgentIPMac = null;
+						m_AgentIPMac = null;
 					}
 					catch(Exception e)
 					{
@@ -67,7 +59,7 @@ namespace Agent
 				{
 					// Any non-null value replaces the old proxy without closing it, and null on an
 					// empty field is a no-op.
-					_AgentIPMac = value;
+					m_AgentIPMac = value;
 				}
 			}
 		}

@@ -6,6 +6,8 @@ using Welvetro.MInfraIS2;
 using Welvetro.MSystemHlp;
 using MInfraIS2Core;
 using MInfraIS2Agents;
+using Info = Welvetro.MInfraIS2.Info;
+using SystemNetwork = Welvetro.MSystemHlp.SystemNetwork;
 
 namespace Agent
 {

@@ -9,16 +9,14 @@ namespace Agent
 		#region Dispose
 
 		/// <summary>
-		/// Sets the disposed flag first, then releases base resources before dropping the proxy and
-		/// node references.
+		/// Sets the disposed flag first, then releases base resources before dropping the proxy.
 		/// </summary>
 		public void Dispose()
 		{
-			this.disposed = true;
+			this.m_bDisposed = true;
 			Log("***** Dispose() *****");
 			((IAgentBase)this).ReleaseResources();
-			_ArpRules = null;
-			OriNode = null;
+			m_AgentRouter = null;
 		}
 
 		#endregion Dispose
@@ -36,18 +34,18 @@ namespace Agent
 			[System.Diagnostics.DebuggerNonUserCode]
 			get 
 			{
-				return _ArpRules; 
+				return m_AgentRouter; 
 			}
 			[System.Diagnostics.DebuggerNonUserCode]
 			set 
 			{
-				if (_ArpRules != null && value == null)
+				if (m_AgentRouter != null && value == null)
 				{	 
 					try
 					{
-						MInfraIS2Core.InProcFactory.CloseProxy<Welvetro.MInfraIS2.IAgentRouter>(_ArpRules);
+						MInfraIS2Core.InProcFactory.CloseProxy<Welvetro.MInfraIS2.IAgentRouter>(m_AgentRouter);
 						Log("***** CloseProxy(" + typeof(Welvetro.MInfraIS2.IAgentRouter).ToString());
-						_ArpRules = null;
+						m_AgentRouter = null;
 					}
 					catch(System.ServiceModel.CommunicationObjectFaultedException e)
 					{
@@ -62,7 +60,7 @@ namespace Agent
 				{
 					// A non-null value overwrites the stored proxy without closing the previous
 					// one.
-					_ArpRules = value;
+					m_AgentRouter = value;
 				}
 			}
 		}

@@ -30,7 +30,7 @@ namespace Agent
         {
 	        // The flag is raised before resources are released and the references dropped.
 	        m_bDisposed = true;
-            base.ReleaseResources();
+            ((IAgentBase)this).ReleaseResources();
             m_AgentWLan = null;
             m_Host = null;
         }

@@ -7,7 +7,7 @@ using Welvetro.MInfraIS2;
 namespace MInfraIS2Agents
 {
     //-------------------------------------------
-    public sealed class AgentAdapterCallbackHandler : AgentBaseCallbackHandler<Welvetro.MInfraIS2.IAgentAdapterCallback>, ICallbackHandler<Welvetro.MInfraIS2.IAgentAdapterCallback>
+    public sealed class AgentAdapterCallbackHandler : AgentBaseCallbackHandler<Welvetro.MInfraIS2.IAgentAdapterCallback>, ICallbackHandler<Welvetro.MInfraIS2.IAgentAdapterCallback>, IAgentAdapterCallback
     {
         private string myCallbackPrefix;
 
