@@ -445,9 +445,9 @@ namespace BELVOLIA.Shared
               (ret == WizConnectionResult.Success && ForceDailMode == ForceDialMode.Ras)
             )
             {
-            // This branch dials with the dial-up page's name, so RequestStartDSLDial and a forced
+            // This branch dials with the DSL page's name, so RequestStartDSLDial and a forced
             // Ras dial both reach it.
-            var ret2 = DialerWithDlg.Dial (owner, VMConnectionType.RAS, wizConnParam.VMDPageCnfDialUp.Name.Value, true);
+            var ret2 = DialerWithDlg.Dial (owner, VMConnectionType.RAS, wizConnParam.VMDPageCnfDSL.Name.Value, true);
             ret     = WizConnectionResult.Success;
             }
           else
@@ -455,7 +455,7 @@ namespace BELVOLIA.Shared
               (ret == WizConnectionResult.Success && ForceDailMode == ForceDialMode.Ras)
             )
             {
-            var ret2 = DialerWithDlg.Dial (owner, VMConnectionType.RAS, wizConnParam.VMDPageCnfDSL.Name.Value, true);
+            var ret2 = DialerWithDlg.Dial (owner, VMConnectionType.RAS, wizConnParam.VMDPageCnfDialUp.Name.Value, true);
             ret     = WizConnectionResult.Success;
             }
           else

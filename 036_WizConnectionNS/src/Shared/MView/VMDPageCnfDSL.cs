@@ -1,0 +1,9 @@
+namespace WizConnectionNS.Shared.MView
+{
+    /// <summary>
+    /// Data of the DSL (PPPoE) entry page.
+    /// </summary>
+    public class VMDPageCnfDSL : VMDPageCnfRAS
+    {
+    }
+}
