@@ -1,8 +1,5 @@
 using MVShared.View.Controls;
 using System.Windows.Controls;
-using Obsavo.Util.SISContainer;
-using Vip.Obsavo.Consumerproducts.Wiz.NetManager.MViewTypes;
-using WizConnectionNS.Pages.PageIPAddress;
 using WizConnectionNS.Shared.MView;
 using System.Windows;
 

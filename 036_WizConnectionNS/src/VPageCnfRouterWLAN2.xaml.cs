@@ -6,7 +6,6 @@ using System.Windows.Input;
 using WizConnectionNS.Pages.PageCnfRouterPwd;
 using WizConnectionNS.Pages.PageCnfRouterWLAN2;
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.MView.Resources;
 using MVShared.View.Controls;
 using MVShared.MView.BaseClasses;
 

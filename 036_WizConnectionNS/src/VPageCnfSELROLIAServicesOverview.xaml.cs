@@ -1,4 +1,3 @@
-using MDlgMisc.Yes3Wizard.Common;
 using WizConnectionNS.Pages.PageCnfSELROLIAServicesOverview;
 using MVShared.MView.BaseClasses;
 using System.Windows.Controls;

@@ -1,6 +1,4 @@
-using Obsavo.Util.SISContainer;
 using MVShared.View.Controls;
-using Vip.Obsavo.Consumerproducts.Wiz.NetManager.MViewTypes;
 using WizConnectionNS.Shared.MView;
 using System.Windows.Controls;
 using System.Windows;

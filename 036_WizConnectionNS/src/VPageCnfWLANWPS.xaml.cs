@@ -1,12 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using MSystemHlp;
-using MVShared.ViewModel;
 using MVShared.MView.BaseClasses;
-using MVShared.Commands;
-using MSystemHlp.OS;
-using TRtrAgent;
 using MCommon;
 using MVShared.View;
 using MVShared.MView;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using WizConnectionNS.Pages.PageWLANHSList;
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.MView.Resources;
 using MVShared.View.Controls;
 using MVShared.View.Helper;
 using MVShared.MView.BaseClasses;

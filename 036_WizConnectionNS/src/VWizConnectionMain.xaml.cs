@@ -13,7 +13,6 @@ using MVShared.MView.Helper;
 using MVShared.View.BaseClasses;
 using MVShared.View.Interfaces;
 
-using MInfraIS2IF.Model;
 
 namespace WizConnectionNS
 {

@@ -470,7 +470,7 @@ namespace BELVOLIA.Shared
             var cwpGuid     = new System.Nullable<System.Guid> (cwp.WLanDevSel.Value.InterfaceGuid.Value);
             var ret3        = DialerWithDlg.ConnectTalvoZoHS (owner, VMConnectionType.WLANHS,
                                                               cwp.ProfileName.Value, cwpGuid, cwp.WLanDevSel.Value.InterfaceDescription.Value,
-                                                              scm.EMailUser, scm.EMailKennwort, scm.StartTMobVPN, true, cwp.HotspotAuth);
+                                                              scm.EMailUser, scm.EMailKennwort, scm.StartGalraTiaVPN, true, cwp.HotspotAuth);
             ret     = WizConnectionResult.Success;
             }
           else

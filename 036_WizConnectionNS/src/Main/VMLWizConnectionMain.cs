@@ -85,7 +85,7 @@ namespace WizConnectionNS.Main
 			HelperOverlayHelp overlayHelp = new HelperOverlayHelp(this, lorravexAppModelMain);
 			overlayHelp.ShowLocalizedOverlayHelp<PageIDWizConnection>(
                 cmdPara: cmdPara, 
-                langDictSourceProvider: WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager);
+                languageResourceManager: WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager);
 
             base.OverlayHelpCMD(cmdPara);
         }

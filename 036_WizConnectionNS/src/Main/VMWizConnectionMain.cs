@@ -2,9 +2,7 @@ using System.Windows;
 
 using LORRAVEX.Model;
 using MVShared.Model;
-using MVShared.Ctrl;
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.Ctrl;
 using MVShared.MView.DatabindingHelper;
 using MVShared.MView.BaseClasses;
 

@@ -1,12 +1,9 @@
 using System.Windows;
 using MVShared;
-using MSystemHlp.Reporting;
-using MVShared.Ribbon;
 using MVShared.Model;
 using MVShared.MView;
 using WizConnectionNS.Shared.MView;
 using MVShared.MView.Helper.BaseClasses;
-using PageMgrWizNS1;
 using WizConnectionNS.Main;
 
 

@@ -7,6 +7,7 @@ namespace Welvetro.RtrAgent
 	    public CTOTR64ActionResult m_retTActionResultSetWLANConfigResult;
 		public string m_Actionname;
 		public bool m_configready;
+		public ErrorType m_retErrorType;
 
     	/// <summary>
     	/// m_configready carries the caller's flag unchanged. The action result is kept as given

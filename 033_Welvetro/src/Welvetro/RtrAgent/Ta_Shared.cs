@@ -91,6 +91,7 @@ namespace Welvetro.RtrAgent
 			/// </summary>
 			OK = 0,
 			SUCCESS = OK,
+			ACTIONRESULT_SUCCESS = OK,
 		}
 
 	/// <summary>
@@ -289,7 +290,12 @@ namespace Welvetro.RtrAgent
 			/// <summary>
 			/// No configuration will be done.
 			/// </summary>
-			NOTHING                 = 1
+			NOTHING                 = 1,
+			// Spellings of the wizard's router pages.
+			ConfigurationFinished = START_END_CONFIGURATION, Enable = SET_ENABLE, BeaconAdvertisement = SET_BEACONADVERTISEMENT,
+			SecurityKeys = SET_SECURITYKEYS, BeaconType = SET_BEACONTYPE, SSID = SET_SSID,
+			RTR_CFG_ACTION_ENABLE = SET_ENABLE, RTR_CFG_ACTION_BEACON_ADVERTISEMENT = SET_BEACONADVERTISEMENT, RTR_CFG_ACTION_SSID = SET_SSID,
+			RTR_CFG_ACTION_BEACON_TYPE = SET_BEACONTYPE, RTR_CFG_ACTION_SECURITY_PROPERTIES = SET_BEACONTYPE, RTR_CFG_ACTION_ENCRYPTION_KEY = SET_SECURITYKEYS,
 		}
 	/// <summary>
 	/// Options of wireless encryption which the router supports.
@@ -321,6 +327,12 @@ namespace Welvetro.RtrAgent
 			/// <summary>
 			/// No secure wireless connection, data is not encrypted.
 			/// </summary>
-			NONE      = 0
+			NONE      = 0,
+			// Spellings of the wizard's router pages.
+			BEACON_TYPE_WLAN_OFF = NONE, RTR2_WLAN_BCT_NONE = NONE,
+			Basic = BASIC, WEP = BASIC, BEACON_TYPE_WLAN_WEP128 = BASIC, RTR2_WLAN_BCT_BASIC = BASIC,
+			WPA_PSK = WPA,
+			WPA2_PSK = WPA2_11i, BEACON_TYPE_WLAN_WPA2 = WPA2_11i, BEACON_TYPE_WLAN_WPA2_GUEST = WPA2_11i, RTR2_WLAN_BCT_WPA2ONLY = WPA2_11i,
+			WPA_WPA2 = WPAand11i, BEACON_TYPE_WLAN_WPA_WPA2 = WPAand11i, RTR2_WLAN_BCT_WPAEITHER = WPAand11i,
 		}
 }

@@ -3,18 +3,13 @@ using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
 using MVShared.MView.Helper;
 using MVShared.Model;
-using Vip.Obsavo.Consumerproducts.Wiz.NetManager.MViewTypes;
-using Vip.Obsavo.Consumerproducts.Wiz.NetManager.Util.Localizer;
-using WizConnectionNS.Pages.PageMyWLAN;
 using WizConnectionNS.Shared.MView;
 using Welvetro.MInfraIS2.Info;
-using WizConnectionTracking;
 using System.Windows;
 using DlgManagerNS;
 using DlgMisc;
-using MInfraISErrnoValuesCommon = MInfraIS2.Model.MInfraISErrnoValuesCommon;
 using MVShared.MView;
-using TOTRN;
+using MCommon;
 
 namespace WizConnectionNS.Pages.PageCheckWLANConnection
 {

@@ -6,7 +6,6 @@ using MVShared;
 using MVShared.MView.Helper;
 using MVShared.MView.BaseClasses;            // VMLPageBase
 using MVShared.Model;
-using MVShared.View.Views;
 using WizConnectionNS.Shared.MView;
 using MVShared.View.Helper;
 using LORRAVEX.Model;
@@ -370,7 +369,7 @@ namespace WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin
                 // After saving, going back is no longer offered; when the wizard was started only
                 // for this login it closes here.
                 _PM.ClearBackStack();
-                if (_param._startMode == WizConnectionStartMode.CnfBandbreitenAnalyse)
+                if (param._startMode == WizConnectionStartMode.CnfBandbreitenAnalyse)
                     _PM.CloseWizWithCleanup(WizCloseState.WCS_Ok);
                 return PageCalledOnNext(this);
             }

@@ -7,7 +7,6 @@ using MVShared.MView.Helper;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.MView.Resources;
 using MVShared.View.Helper;
 using MVShared.Model;
 

@@ -1,22 +1,13 @@
 using System;
 using System.Windows;
 using MCommon;
-using MSystemHlp;
-using MSystemHlp.Lang;
-using MSystemHlp.Collections;
 using MVShared.MView.BaseClasses;
 using MVShared.MView;
-using MVShared.MViewDlgs;
-using MVShared.View.Diagrams;
-using MVShared.ViewModel;
 using MWindowsFormsHlp;
-using MVShared.View.Wnd;
 using Welvetro.MInfraIS2;
-using AAKHlp;
 using WizConnectionNS.Shared.MView;
 using Welvetro.MSystemHlp.Ras;
 using Welvetro.MSystemHlp.OS;
-using Welvetro.MDialIns.Proxy;
 using System.Windows.Controls;
 
 

@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
 using MVShared.MView;
+using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
 using MVShared.MView.Helper;
 using MVShared.View.Controls;

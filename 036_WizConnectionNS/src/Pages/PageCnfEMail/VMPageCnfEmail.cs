@@ -6,7 +6,6 @@ using MVShared.MView.Helper;
 using MVShared.View.Controls;
 using MVShared.View.Helper;
 using WizConnectionNS.Shared.MView;
-using MEncrDecr = Welvetro.CommonUtils.MCrypt.Opaque.EncrDecr;
 
 
 
@@ -115,7 +114,7 @@ namespace WizConnectionNS.Pages.PageCnfEMail
 
 		    // ----- VM defaults for controll 'EMailUser' -----
 		    EMailUser = new MViewType<string>(
-			    defaultval: string.Empty
+			    value: string.Empty
 		    );
 
 		    #region Path Secret

@@ -1,21 +1,12 @@
 using System.Windows;
 
 using MCommon;
-using MSystemHlp;
-using MSystemHlp.Lang;
-using MSystemHlp.Collections;
 using MVShared.MView.BaseClasses;
 using MVShared.MView;
-using MVShared.MViewDlgs;
-using MVShared.View.Diagrams;
-using MVShared.ViewModel;
 using MWindowsFormsHlp;
-using MVShared.View.Wnd;
 using Welvetro.MInfraIS2;
-using AAKHlp;
 using WizConnectionNS.Shared.MView;
 using ActiproSoftware.Windows;
-using DlgMan;
 
 
 namespace  WizConnectionNS.Pages.PageCnfRouterAAKBrowser

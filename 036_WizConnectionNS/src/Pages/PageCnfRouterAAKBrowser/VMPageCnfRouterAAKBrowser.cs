@@ -1,6 +1,5 @@
 using MVShared.MView.BaseClasses;
 using MVShared.MView;
-using MVShared.MView.Class;
 
 using WizConnectionNS.Shared.MView;
 

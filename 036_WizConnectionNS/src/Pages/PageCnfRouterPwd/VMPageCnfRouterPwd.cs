@@ -4,7 +4,6 @@ using MVShared.MView.Helper;
 using MVShared.MView.DatabindingHelper;
 using WizConnectionNS.Shared.MView;
 using MVShared.View.Helper;
-using MVShared.View.Views;
 using MVShared.View.Controls;
 using DlgManagerNS;
 

@@ -11,7 +11,7 @@ using Welvetro.MInfraIS2.Info;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
-using MCommon.Helper.WlanHelper;
+using static MCommon.Helper.WlanHelper;
 using MWindowsFormsHlp;
 using MCommon.Router;
 using DlgManagerNS;

@@ -13,7 +13,6 @@ using DlgManagerNS;
 using MWindowsFormsHlp;
 using DlgMisc;
 
-using WizConnectionNS.Pages.PageCnfRouterDSL;
 using MCommon.Router;
 using Welvetro.MInfraIS2.Info;
 using MVShared.Model;
@@ -23,10 +22,8 @@ using Welvetro.MSystemHlp.OS;
 using MCommon.Helper;
 using MVShared.View.ValueConverter;
 
-using MVShared.MView.TypeDef;
 using WizConnectionNS.Shared.MView;
 using MVShared.MView;
-using WizConnectionNS.Pages.PageReqInfo;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using FENLENOR;
@@ -309,7 +306,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
                 if (!ValidateInputWithErrMsgBoxCreateOutput(ref netzwerkschluessel))
                     return false;
 
-                WlanObleNorProfile existingWlanProfile = _misMain.GetWLanProfile4Ssid(base.param.VMDPageCnfRouterWLAN.Ssid.Value);
+                CMIOB_WLanProfile existingWlanProfile = _misMain.GetWLanProfile4Ssid(base.param.VMDPageCnfRouterWLAN.Ssid.Value, true);
 
                 if (existingWlanProfile != null)
                 {
@@ -881,6 +878,9 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
             _rtrproxy.m_trtAgent.m_TRtrAgentSetWLANConfigEventHandler += new TRtrAgent.TRtrAgentSetWLANConfigEventHandler(OnRtrProxyWLANSetData);
 
             _WorkerActive = true;
+
+            CTOTR64ActionResult lastActionResult;
+            _rtrproxy.SetWLANConfigData(_router.MacAddressRtr, _router.LocalIPAddr, _newRouterWlanData, out lastActionResult);
 
             _WorkerActive = false;
 

@@ -14,7 +14,6 @@ using MCommon.Helper;
 using MVShared;
 using MVShared.MView;
 using MVShared.MView.BaseClasses;
-using MVShared.MView.Class;
 using MWindowsFormsHlp;
 using DlgManagerNS;
 
@@ -341,11 +340,11 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 
 				// Vorhandenes WLAN-Profil zur gewählten SSID suchen
 				CMIOB_WLanProfile wlanProfile = _misMain.GetWLanProfile4Ssid(param.VMDPageCnfRouterWLAN.Ssid.Value, true);
+				string englOnly;
 				if (wlanProfile != null )
 				{
 					// Nachfrage: vorhandenes Profil an der SSID ändern?
 					// Ansonsten Default Quit
-					string englOnly;
 					englOnly = String.Format("Für den gewählten Netzwerknamen \"{0}\" existiert bereits ein " +
 											"WLAN Verbindungsprofil auf Ihrem Rechner." +
 											"\n\nWollen Sie die vorhandenen Verbindungseinstellung entsprechend Ihrer" +
@@ -614,7 +613,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 
                     // A file only counts as imported when the call returns OK and yields a
                     // profile; anything else shows the error code.
-                    scRetVal = WlanApiHelper.WlanGetObleNorProfile(fileToLoad, ref impPro);
+                    scRetVal = WlanApiHelper.WlanGetObleNorProfile(fileToLoad, out impPro);
 
                     if ((SystemErrorCodes.E_SYSTEMERRORCODE_OK == scRetVal) &&
                         (null != impPro))

@@ -10,10 +10,9 @@ using MVShared.MView.Helper;
 using MVShared.View.Controls;
 using MVShared.View.Helper;
 using WizConnectionNS.Shared.MView;
-using MInfraClient = Welvetro.MInfraIS2.Client;
+using WizConnectionNS.Shared.View.Helper;
 using Welvetro.MInfraIS2.Info;
-using MInfraClientPageServices = Welvetro.MInfraIS2.ClientPageServices;
-using Welvetro.MInfraIS2.Helpers;
+using Visibility = System.Windows.Visibility;
 
 
 namespace WizConnectionNS.Pages.PageCnfRouterWLANSwitch
@@ -72,17 +71,17 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLANSwitch
 
         // ----- VM defaults for controll 'TextLinkCMDSwitchRouterWLANMViewType' -----
         TextLinkCMDSwitchRouterWLANMViewType = new MViewType<string>(
-            defaultval: _CMDSwitchRouterWLANOFF
+            value: _CMDSwitchRouterWLANOFF
         );
               
         // ----- VM defaults for controll 'VisibilityLinkCMDOFF' -----
         VisibilityLinkCMDOFF = new MViewType<Visibility>(
-            defaultval: Visibility.Collapsed
+            value: Visibility.Collapsed
         );
               
         // ----- VM defaults for controll 'VisibilityLinkCMDON' -----
         VisibilityLinkCMDON = new MViewType<Visibility>(
-            defaultval: Visibility.Visible
+            value: Visibility.Visible
         );
               
 		#endregion
@@ -108,7 +107,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLANSwitch
 
             _PM.SetActivePage(
                 (int)PageIDWizConnection.CnfRouterWLAN,
-                killstack: true, quitThisPageFirst: false);
+                addPrevPage2Stack: false, clearPageStack: true);
         }
 
 	    /// <summary>
@@ -127,7 +126,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLANSwitch
 
                 _PM.SetActivePage(
                     (int)PageIDWizConnection.CnfRouterWLANResult,
-                    killstack: true, quitThisPageFirst: false);
+                    addPrevPage2Stack: false, clearPageStack: true);
             }
             else
             {
@@ -138,7 +137,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLANSwitch
 
                 _PM.SetActivePage(
                     (int)PageIDWizConnection.CnfRouterWLANSwitchON,
-                    killstack: true, quitThisPageFirst: false);
+                    addPrevPage2Stack: false, clearPageStack: true);
 	        }	        
 	    }
 

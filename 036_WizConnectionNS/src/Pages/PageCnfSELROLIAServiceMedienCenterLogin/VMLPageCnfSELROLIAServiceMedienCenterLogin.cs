@@ -11,6 +11,8 @@ using MVShared.View.Helper;
 using MVShared.Model;
 
 using WizConnectionNS.Shared.MView;
+using WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin;
+using OS = Welvetro.MSystemHlp.OS;
 
 using DlgMisc;
 using LORRAVEX.Model;
@@ -19,7 +21,6 @@ using Welvetro.CommonUtils;
 using Welvetro.MSystemHlp;
 using Welvetro.MSystemHlp.OS;
 using DlgManagerNS;
-using DlgManagerNS.Helper;
 
 
 namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
@@ -37,8 +38,8 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
 		private string 					_MedienCenterLoginPassword = null;
 		private bool                    _is_matched_terminally = false;
 
-		public ITAHMAppModelMain		_lorravexAppModelMain =  App.Current as ITAHMAppModelMain;
-		private IDTAGServicesAccess			_selroliaServicesAccess = App.Current as IDTAGServicesAccess;
+		public ITAHMAppModelMain		_lorravexAppModelMain =  Application.Current as ITAHMAppModelMain;
+		private IDTAGServicesAccess			_selroliaServicesAccess = Application.Current as IDTAGServicesAccess;
 		private SELROLIAServicesLoginVerificationStatus		_MedienCenterLoginValidity = SELROLIAServicesLoginVerificationStatus.UnknownCurrentlyNoInetAvailable;
 
 		private string MedienCenterLoginUser
@@ -570,7 +571,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
 				// if the application should start with the CnfSELROLIAServicesMedienCenter then
 				// we have to close the wizard here. Thats ugly because everything is wired
 				// up automatically in PM Model/Page already just not for a clean router close
-				if (WizConnectionStartMode.CnfSELROLIAServicesMedienCenter == _param._startMode)
+				if (WizConnectionStartMode.CnfSELROLIAServicesMedienCenter == param._startMode)
 				{
 					// In this start mode the wizard closes instead of going to the next page, and
 					// OnNext returns false.

@@ -3,19 +3,16 @@ using System.Diagnostics.CodeAnalysis;
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Vip.Obsavo.Consumerproducts.Wiz.NetManager.DlgManager;
-using Obsavo.Util.SISContainer;
-using Vip.Obsavo.Consumerproducts.Wiz.NetManager.MViewTypes;
 using WizConnectionNS.Shared.MView;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
 using MVShared.View.Helper;
 using MVShared.Model;
-using MVShared.SIS;
 using System.Windows.Media;
 using System.Windows.Controls;
 using System.Net;
 using LORRAVEX.Model;
+using WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin;
 
 
 namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin

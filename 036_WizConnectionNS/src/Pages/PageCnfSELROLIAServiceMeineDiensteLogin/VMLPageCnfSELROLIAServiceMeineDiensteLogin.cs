@@ -14,6 +14,7 @@ using DlgMisc;
 using LORRAVEX.Model;
 
 using WizConnectionNS.Shared.MView;
+using WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin;
 
 
 namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin

@@ -5,7 +5,6 @@ using MVShared.Model;
 using MVShared.MView.BaseClasses;
 using LORRAVEX.Model;
 
-using MVShared.Ctrl;
 using WizConnectionNS.Shared.MView;
 
 using MVShared.MView.DatabindingHelper;

@@ -15,6 +15,7 @@ using MVShared.MView;
 
 using WizConnectionNS.Shared.MView;
 using MVShared.MView.BaseClasses;
+using Visibility = System.Windows.Visibility;
 
 
 
@@ -139,22 +140,22 @@ namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
 					// existing profile.
 					if (!String.IsNullOrEmpty(vm.VMDPageCnfTalvoZoHS.ProfileName.Value))
 					{
-						tmoSsidProfile = mInfraIS.GetWLanProfile4ProfName(adapterGuid, vm.VMDPageCnfTalvoZoHS.ProfileName.Value);
+						tmoSsidProfile = mInfraIS.GetWLanProfile4ProfName(adapterGuid, vm.VMDPageCnfTalvoZoHS.ProfileName.Value, true);
 					}
 					else
 					{
-						tmoSsidProfile = mInfraIS.GetWLanProfile4Ssid(adapterGuid, vm.VMDPageCnfTalvoZoHS.Ssid.Value);
+						tmoSsidProfile = mInfraIS.GetWLanProfile4Ssid(adapterGuid, vm.VMDPageCnfTalvoZoHS.Ssid.Value, true);
 					}
 				}
 				else
 				{
 					if (!String.IsNullOrEmpty(vm.VMDPageCnfTalvoZoHS.ProfileName.Value))
 					{
-						tmoSsidProfile  = mInfraIS.GetWLanProfile4ProfName(vm.VMDPageCnfTalvoZoHS.ProfileName.Value);
+						tmoSsidProfile  = mInfraIS.GetWLanProfile4ProfName(vm.VMDPageCnfTalvoZoHS.ProfileName.Value, true);
 					}
 					else
 					{
-						tmoSsidProfile  = mInfraIS.GetWLanProfile4Ssid(vm.VMDPageCnfTalvoZoHS.Ssid.Value);
+						tmoSsidProfile  = mInfraIS.GetWLanProfile4Ssid(vm.VMDPageCnfTalvoZoHS.Ssid.Value, true);
 					}
 				}
 
@@ -190,7 +191,7 @@ namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
                 // then writes a newly typed one even if the box does not flag it as changed.
                 EMailKennwortWasEmptyForceWrite                 = param.VMDPageCnfTalvoZoHS.EMailKennwort.Length == 0;
 
-				param.VMDPageCnfTalvoZoHS.StartTMobVPN.Value    = configuration.StartTMobVPN;
+				param.VMDPageCnfTalvoZoHS.StartTMobVPN.Value    = configuration.StartGalraTiaVPN;
 			}
 
 			if (_wlanAvailability )
@@ -394,7 +395,7 @@ namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
 
                     // Settings are written only after every validation above has passed, so a
                     // rejected input leaves the stored configuration unchanged.
-                    configuration.StartTMobVPN = param.VMDPageCnfTalvoZoHS.StartTMobVPN.Value;
+                    configuration.StartGalraTiaVPN = param.VMDPageCnfTalvoZoHS.StartTMobVPN.Value;
                     configuration.EMailUser = param.VMDPageCnfTalvoZoHS.EMailUser.Value;
                     
                     if (null != vm.PasswordBoxDB.Passwd.Value)

@@ -10,6 +10,8 @@ using MVShared.View.Helper;
 using System.Windows.Input;
 using WizConnectionNS.Shared.MView;
 using MVShared.MView.BaseClasses;
+using Visibility = System.Windows.Visibility;
+using DatabindingHelper = MVShared.MView.DatabindingHelper;
 
 
 namespace WizConnectionNS.Pages.PageCnfTalvoZoHS

@@ -1,10 +1,6 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
-using Vip.Obsavo.Consumerproducts.Wiz.NetManager.DlgManager;
-using Obsavo.Util.SISContainer;
-using Vip.Obsavo.Consumerproducts.Wiz.NetManager.MViewTypes;
-using WizConnectionNS.Pages.PageMyFritz;
 using WizConnectionNS.Shared.MView;
 using MVShared.View.Helper;
 using MVShared.View.Controls;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using Welvetro.MInfraIS2.Info;
-using MCommon.Helper.WlanHelper;
+using static MCommon.Helper.WlanHelper;
 using Welvetro.MSystemHlp.OS;
 using Welvetro.MSystemHlp.WLAN;
 using MVShared.MView;
@@ -9,6 +9,7 @@ using MVShared.MView.BaseClasses;
 using MVShared.Model;
 using MVShared.View.Helper;
 using WizConnectionNS.Shared.MView;
+using Visibility = System.Windows.Visibility;
 
 namespace WizConnectionNS.Pages.PageCnfWLANProfileManual
 {

@@ -12,8 +12,9 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Markup;
-using WizConnectionNS.Shared.MStatus;
 using WizConnectionNS.Shared.MView;
+using Visibility = System.Windows.Visibility;
+using DatabindingHelper = MVShared.MView.DatabindingHelper;
 
 namespace WizConnectionNS.Pages.PageCnfWLANProfileManual
 {

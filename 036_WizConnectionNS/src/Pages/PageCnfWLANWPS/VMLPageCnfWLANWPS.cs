@@ -15,7 +15,6 @@ using DlgMisc;
 
 namespace WizConnectionNS.Pages.PageCnfWLANWPS
 {
-    using ParameterNotifications = Welvetro.CommonUtils.ControlWindowEvents.ParameterNotifications;
 
     /// <summary>
     /// Wizard page that waits for the router's push button, discovers the access point for the
@@ -424,7 +423,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
 
         private void EstablishWPSLinkErrorHandler(HRESULT hResult)
         {
-            switch (hResult)
+            switch (hResult.Value)
             {
                 case HRESULT.of_enum.E_FAIL:
                     throw new VMLPageCnfWLANWPS.WPSConfigException(VMDPageCnfWLANWPS.WPSResult.Error_ConfigFail);

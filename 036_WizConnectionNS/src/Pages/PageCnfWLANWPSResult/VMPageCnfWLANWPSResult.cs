@@ -8,13 +8,10 @@ using MVShared.MView.Helper;
 using MVShared.View.Helper;
 using Welvetro.CommonUtils;
 using Welvetro.MSystemHlp.OS;
-using Welvetro.MSystemHlp.SystemInfo;
 using Welvetro.MSystemHlp.WLAN;
 using CommonModel = Welvetro.MInfraIS2.Common; //avoid name convlicts with xxxCommon classes in namespace WizConnectionNS.Shared.MView
 using Welvetro.MInfraIS2.Info;
-using Welvetro.MInfraIS2.Network.NetAvailManager;
 using Welvetro.MSystemHlp;
-using MinfraClient = Welvetro.MInfraIS2.Client;
 using MVShared.Model;
 using WizConnectionNS.Shared.MView;
 using MCommon;
@@ -51,17 +48,17 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPSResult
                   
             // ----- VM defaults for controll 'Description' -----
             Description = new MViewType<string>(
-                defaultval: "Ihr eingerichtetes Funknetzwerk hat den Netzwerknamen (SSID): <Bezeichnung Netzwerk>."
+                value: "Ihr eingerichtetes Funknetzwerk hat den Netzwerknamen (SSID): <Bezeichnung Netzwerk>."
             );
                   
             // ----- VM defaults for controll 'AutoConnectWhenAvailable' -----
             AutoConnectWhenAvailable = new MViewType<bool?>(
-                defaultval: true
+                value: true
             );
                   
             // ----- VM defaults for controll 'ProfileName' -----
             ProfileName = new MViewType<string>(
-                defaultval: ""
+                value: ""
             );
                   
         #endregion
@@ -154,18 +151,16 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPSResult
             _PM.OnRealizeBottomButton(
               NavigBottomBtnID.Cancel,
               new NavigBottomParameter(
-                  visibility: System.Windows.Visibility.Collapsed,
-                  textOverride: null,
-                  changePropsImmed: false
+                  null,
+                  System.Windows.Visibility.Collapsed
                   )
               );
 
             _PM.OnRealizeBottomButton(
                 NavigBottomBtnID.Finish,
                 new NavigBottomParameter(
-                    visibility: System.Windows.Visibility.Visible, 
-                    textOverride: "Fertigstellen",
-                    changePropsImmed: true
+                    "Fertigstellen",
+                    System.Windows.Visibility.Visible
                     )
                 );
             

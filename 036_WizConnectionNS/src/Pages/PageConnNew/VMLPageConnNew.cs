@@ -6,10 +6,7 @@ using MVShared.MView.BaseClasses;
 using MVShared.MView;
 using MVShared.MView.Helper;
 using MVShared.MView.DatabindingHelper;
-using MVShared.Controler;
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.Model;
-using WizConnectionNS.Shared.MView.Helper;
 
 using Welvetro.MSystemHlp;
 using Welvetro.MSystemHlp.WLAN;
@@ -306,7 +303,7 @@ namespace WizConnectionNS.Pages.PageConnNew
                 {
                     if (_mis != null)
                     {
-                        unkownDefaultGWFound = _mis.GetActiveDefaultGatewayInfo(ref unkGW, ref adapterofdevice, ref unkonnConnectedConn, ref unkonnConnectedIPMac, ref unkownDefaultGWIsFritzBox);
+                        unkownDefaultGWFound = _mis.GetActiveDefaultGatewayInfo(out unkGW, out adapterofdevice, out unkonnConnectedConn, out unkonnConnectedIPMac, out unkownDefaultGWIsFritzBox);
                     }
                 }
             }

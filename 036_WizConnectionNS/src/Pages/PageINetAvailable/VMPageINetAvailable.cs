@@ -2,13 +2,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using MVShared.Logging;
 using MVShared.MView.Helper;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.MView.Resources;
-using MVShared.MView.Events;
 using MVShared.View.Helper;
 
 namespace WizConnectionNS.Pages.PageINetAvailable

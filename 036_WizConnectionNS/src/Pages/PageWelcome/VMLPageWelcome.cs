@@ -1,10 +1,6 @@
 using MVShared.MView.BaseClasses;
 using MVShared.MView;
-using MVShared.MViewDlgs;
 using MWindowsFormsHlp;
-using MSystemHlp.Lang;
-using MSystemHlp.Collections;
-using MVShared.Commands;
 using WizConnectionNS.Shared.MView;
 using System.Windows;
 using MCommon;

@@ -1,7 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Input;
-using Obsavo.Util.SISContainer;
-using MInfraIS2.Model;
 using WizConnectionNS.Shared.MView;
 using MVShared.View.Helper;
 using System.Windows;

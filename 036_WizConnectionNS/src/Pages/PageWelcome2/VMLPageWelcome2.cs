@@ -1,5 +1,4 @@
 using System;
-using Vip.Obsavo.Consumerproducts.Wiz.NetManager.MViewTypes;
 using WizConnectionNS.Shared.MView;
 using MVShared.View.Controls;
 using MVShared.MView.BaseClasses;
@@ -8,11 +7,9 @@ using MVShared.View.Helper;
 using DlgMisc;
 using Welvetro.MInfraIS2.Info;
 using MVShared.Model;
-using MInfraISErrnoValuesCommon = MInfraIS2.Model.MInfraISErrnoValuesCommon;
 using MCommon;
 using MVShared.MView;
 using System.Threading;
-using TOTRN;
 
 namespace WizConnectionNS.Pages.PageWelcome2
 {

@@ -45,10 +45,10 @@ namespace WizConnectionNS.Shared.MView
             myPage._PM = this;
             // The single bottom page is registered under the navigBottom id; SetActivePage must
             // use the same id or no page becomes active.
-            base.AddPage(myPage, (int)MVShared.View.Helper.NavigBottomBtnID.navigBottom);
+            base.AddPage(myPage, (int)WizConnectionNS.Shared.View.Helper.PageIDWizConnection.NavigBottom);
 
             // Set active page
-            ret = base.SetActivePage((int)MVShared.View.Helper.NavigBottomBtnID.navigBottom, false);
+            ret = base.SetActivePage((int)WizConnectionNS.Shared.View.Helper.PageIDWizConnection.NavigBottom, false);
 
             return ret;
         }

@@ -9,7 +9,6 @@ namespace WizConnectionNS.Shared.MView
   using System.Windows.Controls;
   using System.IO;
 
-  using Welvetro.Common.Helper;
   using DlgManagerNS;
 
   using MVShared.MView;
@@ -18,6 +17,7 @@ namespace WizConnectionNS.Shared.MView
   using MVShared.MView.BaseClasses;
   using Welvetro.MSystemHlp;
   using Welvetro.MSystemHlp.WLAN;
+  using WLanTOnlineEncryption = Welvetro.MSystemHlp.WLAN.WLanObleNorEncryption;
   using WizConnectionNS.Shared.View;
   using WizConnectionNS.Shared.View.Helper;
   using WizConnectionNS.Pages.PageConnNew;
@@ -33,7 +33,6 @@ namespace WizConnectionNS.Shared.MView
   using WizConnectionNS.Pages.PageCnfWLANProfileHS;
   using WizConnectionNS.Pages.PageWLANHSList;
   using WizConnectionNS.Pages.PageWelcome;
-  using Welvetro.Proxy.Tr64;
   using WizConnectionNS.Pages.PageINetAvailability;
 
 

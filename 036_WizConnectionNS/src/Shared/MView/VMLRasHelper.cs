@@ -185,7 +185,7 @@ namespace WizConnectionNS.Shared.MView
             // Credentials are checked and built first, so any input error stops the save before an
             // entry is renamed or written.
             DialerHelper.BuildRasCredReturn BuildRasCredRet
-                = DialerHelper.BuildRasCredentials(InOutCredentials, out _RasCredentials);
+                = DialerHelper.BuildRasCredentials(InOutCredentials, ref _RasCredentials);
             if (BuildRasCredRet != DialerHelper.BuildRasCredReturn.Ok)
             {
                 string Msg = "";
