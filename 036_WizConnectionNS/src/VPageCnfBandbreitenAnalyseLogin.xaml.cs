@@ -83,7 +83,7 @@ namespace WizConnectionNS
         /// </summary>
         private void usernameBox_IsMatchedTerminallyChanged(object sender, BooleanPropertyChangedRoutedEventArgs e)
         {
-            vm.vml.matched_terminally = e.NewValue;
+            vm.vml.set_matched_terminally(e.NewValue);
         }
         #endregion
     }

@@ -88,7 +88,7 @@ namespace WizConnectionNS
 		{
 			// The masked input reports whether the entry is fully matched; the view model keeps
 			// that state for its own checks.
-			vm.vml.matched_terminally = e.NewValue;
+			vm.vml.set_matched_terminally(e.NewValue);
 		}
 
 		private void HyperLinkClicked(string tag)

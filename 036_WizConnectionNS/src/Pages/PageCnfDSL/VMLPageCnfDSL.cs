@@ -69,7 +69,7 @@ namespace  WizConnectionNS.Pages.PageCnfDSL
             // button setting for start from WizardHost or in case of :WelcomePage from ???? (which ?!)
             if (this.param._startMode == WizConnectionStartMode.CnfDSL)
             {
-                this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Flag_Cancel);
+                this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Finish);
             }
             // #1.3.30.1
             else if (this.param._startMode == WizConnectionStartMode.Welcome_InitalConfig)

@@ -5,7 +5,7 @@ namespace WizConnectionNS.Shared.View.Helper
     /// <summary>
     /// IDs of the connection wizard's pages and frames (the page manager's, the view model
     /// factory's and the view factories' key; the pages look up their language resources by the
-    /// number). The navigation IDs take their shared values; the router page spellings without
+    /// number; pages that are no longer in the wizard kept theirs, hence the gaps). The navigation IDs take their shared values; the router page spellings without
     /// the PageID prefix are aliases.
     /// </summary>
     public enum PageIDWizConnection
@@ -29,11 +29,11 @@ namespace WizConnectionNS.Shared.View.Helper
         PageCnfRouterWLAN = 15,
         PageCnfRouterAAKBrowser = 16,
         PageCnfEMail = 17,
-        PageCnfSELROLIAServicesOverview = 18,
-        PageCnfSELROLIAServiceMedienCenterLogin = 19,
-        PageCnfSELROLIAServiceMeineDiensteLogin = 20,
-        NavigTop = 21,
-        NavigBottom = 22,
+        PageCnfSELROLIAServicesOverview = 20,
+        PageCnfSELROLIAServiceMedienCenterLogin = 21,
+        PageCnfSELROLIAServiceMeineDiensteLogin = 22,
+        NavigTop = 31,
+        NavigBottom = 33,
         PageIDCnfRouterWLANSwitch = 23,
         PageIDCnfRouterPwd = 24,
         PageIDCnfRouterHint = 25,
@@ -42,7 +42,7 @@ namespace WizConnectionNS.Shared.View.Helper
         PageCnfWLANWPS = 28,
         PageCnfWLANWPSResult = 29,
         PageCnfWLANChannel = 30,
-        WinMain = 31,
+        WinMain = 34,
         PageCnfBandbreitenAnalyseLogin = 32,
 
         /// <summary>The router WLAN settings page of the router WLAN start mode.</summary>
