@@ -92,6 +92,9 @@ namespace Welvetro.RtrAgent
 			OK = 0,
 			SUCCESS = OK,
 			ACTIONRESULT_SUCCESS = OK,
+			/// <summary>Spellings of the router page: the router refused the password; the router answered with a TR-064 error code.</summary>
+			CFGMANAGER_ERROR = AUTHORIZATION_ERROR,
+			E_FATAL_ERROR = CPEERROR,
 		}
 
 	/// <summary>
