@@ -159,6 +159,11 @@ namespace DlgMisc
             return Dispatcher.Invoke(method);
         }
 
+        public object Invoke(Delegate method, DispatcherPriority priority)
+        {
+            return Dispatcher.Invoke(method, priority);
+        }
+
         public DispatcherOperation BeginInvoke(Delegate method, DispatcherPriority priority)
         {
             return Dispatcher.BeginInvoke(method, priority);

@@ -375,7 +375,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
             dlgText = String.Format("Um die Daten zu übernehmen, geben Sie hier das Gerätepasswort Ihres {0} Routers ein.\nDas Gerätepasswort finden Sie auf der Rückseite Ihres Gerätes oder im Benutzerhandbuch.", _ModelName);
             // The entered device password is written directly into the transfer data through ref,
             // and the router agent sends it along.
-            if (DlgPassword.Show(base.SafeOwner(), "Passworteingabe", dlgText, ref _newRouterWlanData.m_RouterConfigPwd) != DlgPasswordResult.OK)
+            if (DlgPassword.Show(base.SafeOwner(), "Passworteingabe", dlgText, out _newRouterWlanData.m_RouterConfigPwd) != DlgPasswordResult.OK)
                 return false;
             
 

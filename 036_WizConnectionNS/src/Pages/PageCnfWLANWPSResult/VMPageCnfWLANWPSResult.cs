@@ -347,10 +347,10 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPSResult
 
             var msgResult = DlgManagerNS.MessageBox.Show(
                 owner: SafeOwner(),
-                caption: "Netzmanager",
-                messageBoxText: "Ihre Änderungen gehen verloren, wenn Sie den Dialog verlassen." + Environment.NewLine + Environment.NewLine + "Wollen Sie wirklich abbrechen?",
-                button: MessageBoxButton.YesNo,
-                icon: MessageBoxImage.Question);
+                title: "Netzmanager",
+                message: "Ihre Änderungen gehen verloren, wenn Sie den Dialog verlassen." + Environment.NewLine + Environment.NewLine + "Wollen Sie wirklich abbrechen?",
+                msgBoxButton: MessageBoxButton.YesNo,
+                msgBoxImage: MessageBoxImage.Question);
 
             if (msgResult == MessageBoxResult.Yes)
             {

@@ -17,9 +17,9 @@ namespace Welvetro.MSystemHlp.WLAN
         WPA_String_TooLong = TooLong,
         KeyTooLong = TooLong,
         KeyAsciiTooLong = TooLong,
-        /// <summary>More than 64 hex digits.</summary>
-        WrongLength,
-        KeyHexTooLong = WrongLength,
+        /// <summary>More than 64 hex digits is too long as well (the WLAN helper knows only TooLong).</summary>
+        WrongLength = TooLong,
+        KeyHexTooLong = TooLong,
         InvalidChars,
         WPA_InvalidChars = InvalidChars,
         KeyInvalid = InvalidChars,

@@ -23,7 +23,7 @@ namespace Welvetro.MSystemHlp.WLAN
             }
             if (key.Length > 64)
             {
-                return IsHex(key) ? WPAWPA2KeyValidationState.WrongLength : WPAWPA2KeyValidationState.TooLong;
+                return WPAWPA2KeyValidationState.TooLong;
             }
             return IsPrintable(key) ? WPAWPA2KeyValidationState.Valid : WPAWPA2KeyValidationState.InvalidChars;
         }

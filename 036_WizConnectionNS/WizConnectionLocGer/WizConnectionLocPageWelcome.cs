@@ -1,0 +1,15 @@
+using System.Windows;
+
+namespace WizConnectionLocGer
+{
+    /// <summary>
+    /// Dictionary "PageWelcome": Startseite des Assistenten.
+    /// </summary>
+    public class WizConnectionLocPageWelcome : ResourceDictionary
+    {
+        public WizConnectionLocPageWelcome()
+        {
+            this["StackTitle"] = "Willkommen";
+        }
+    }
+}
