@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Data;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -49,7 +49,11 @@ namespace Welvetro.MSystemHlp
             try
             {
                 if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-                table.RemotingFormat = SerializationFormat.Binary;
+                // A table in a data set takes the set's format (a different one on the table throws).
+                if (table.DataSet != null)
+                    table.DataSet.RemotingFormat = SerializationFormat.Binary;
+                else
+                    table.RemotingFormat = SerializationFormat.Binary;
                 using (FileStream fs = File.Create(Path.Combine(dir ?? string.Empty, file)))
                 {
                     new BinaryFormatter().Serialize(fs, table);
