@@ -1,4 +1,4 @@
-#define DEBUGOUT
+﻿#define DEBUGOUT
 
 using System;
 using System.IO;
@@ -37,6 +37,7 @@ using Welvetro.Transferrate;
 using Welvetro.Statistics.ConnectionsDatabase;
 using Welvetro.Deskband;
 using Welvetro.DeskbandUtilities;
+using Adaptors = Welvetro.Deskband.Adaptors;
 using Welvetro.MSystemHlp;
 using Welvetro.MSystemHlp.OS;
 using Welvetro.MSystemHlp.WMI;
@@ -1932,7 +1933,9 @@ namespace BELVOLIA {
                 _modelMain.AddConnectedConnectionFromNM(conn);
 
                 IInPixReporting reporting = ((ITAHMAppModelMain)this).GetIInPixReporting();
-                if (reporting != null) { bool reportNow = reporting.SendNow($"TalvoZo_AutomaticOffers", "<Hotspot/>"); }
+                // The call passed the category as the address ("TalvoZo_AutomaticOffers", which SendNow
+                // cannot make a Uri of) and "<Hotspot/>" as the category; it now sends the report's address.
+                if (reporting != null) { bool reportNow = reporting.SendNow(Program.InPixUriTalvoZoAutomaticOffers, Program.CategoryTalvoZoAutomaticOffers); }
             }
         }
 

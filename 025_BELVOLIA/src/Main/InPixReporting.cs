@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Text;
 using System.IO;
 using MVShared.Model;
@@ -10,7 +10,6 @@ using Welvetro.MSystemHlp.Web;
 using System.Xml;
 using System.Threading;
 using MCommon;
-using MInfraIS2IF.Model;
 using System.Diagnostics;
 
 namespace BELVOLIA.Main
@@ -18,7 +17,7 @@ namespace BELVOLIA.Main
     internal class InPixReporting : IInpixRequestCB, IInPixReporting
     {
         #region private fields
-        private const string FileNameReports = "\\InPix{0}Reports.xml";
+        private const string FileNameReports = "InPix{0}Reports.xml";  // no leading separator: Path.Combine would take a rooted name for the drive root
         private const string LabelReportList = "Reports";
         private const string LabelReport = "Report";
         private const string LabelTime = "Time";
@@ -32,6 +31,7 @@ namespace BELVOLIA.Main
         private InpixRequest _ProgramUsedInPixer = null;
         private IConfiguration _config = null;
         private ITAHMAppModelMain _lorravexApp = null;
+        private Func<bool?> _isINetAvailable = null;
         private ManualResetEvent _heventTerminateThread = null;
         private ManualResetEvent InPixallDone = null;
         private Thread sendingReportsThread = null;
@@ -123,6 +123,22 @@ namespace BELVOLIA.Main
 
         public void Start(IConfiguration config, ITAHMAppModelMain lorravexApp)
         {
+            _lorravexApp = lorravexApp;
+            Start(config, lorravexApp == null ? (Func<bool?>)null : AvailabilityOf(lorravexApp));
+        }
+
+        private static Func<bool?> AvailabilityOf(ITAHMAppModelMain app)
+        {
+            return () => app.IsINetAvailable();
+        }
+
+        /// <summary>
+        /// Starts with the internet availability taken from isINetAvailable (reports are sent only
+        /// while it answers true).
+        /// </summary>
+        internal void Start(IConfiguration config, Func<bool?> isINetAvailable)
+        {
+            _isINetAvailable = isINetAvailable;
             _heventTerminateThread = new ManualResetEvent(false);
             bool rcTerminate = _heventTerminateThread.Reset();
 
@@ -130,7 +146,6 @@ namespace BELVOLIA.Main
             bool voidallDone = InPixallDone.Reset();
 
             _config = config;
-            _lorravexApp = lorravexApp;
             isSystemShuttingDown = false;
             transmissionQueue = new Queue<InPixCommand>();
 
@@ -153,6 +168,7 @@ namespace BELVOLIA.Main
 
             _config = null;
             _lorravexApp = null;
+            _isINetAvailable = null;
             isSystemShuttingDown = true;
             if (null != stateTimer)
             {
@@ -475,9 +491,9 @@ namespace BELVOLIA.Main
             {
                 isINetAvailable = false;
                 bool? resINetAvailable = null;
-                if (null != _lorravexApp)
+                if (null != _isINetAvailable)
                 {
-                    resINetAvailable = _lorravexApp.IsINetAvailable();
+                    resINetAvailable = _isINetAvailable();
                     if (resINetAvailable != null)
                     {
                         isINetAvailable = (bool)resINetAvailable;

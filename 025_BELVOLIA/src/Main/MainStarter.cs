@@ -9,7 +9,6 @@ using System.Diagnostics;
 using System.Windows.Threading;
 using Welvetro.CommonUtils;
 using Welvetro.MSystemHlp;
-using NotificationSystemNS;
 using Welvetro.MSystemHlp.OS;
 using Welvetro.MSystemHlp.NMUpdate;
 using MVShared.Model;
@@ -22,9 +21,7 @@ using BELVOLIA.Shared;
 using BELVOLIA.Shared.Model;
 using BELVOLIA.Shared.MView;
 using BELVOLIA.Shared.View.Helper;
-using BELVOLIA.Shared.Transfer;
 using BELVOLIA.Shared.View;
-using BELVOLIA.Shared.View.Controls;
 using BELVOLIA.Shared.Settings;
 using BELVOLIA.Shared.SELROLIA;
 

@@ -3,7 +3,7 @@ using System.Windows.Input;
 
 using MVShared.Model;
 
-using BELVOLIA.Shared.MView.TAHMVMStatic;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 
 namespace BELVOLIA.NavigLeft
 {

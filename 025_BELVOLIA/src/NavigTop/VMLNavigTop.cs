@@ -1,8 +1,6 @@
 using System.Windows;
 using MVShared.MView.BaseClasses;
 using TAHMVMStatic = BELVOLIA.Shared.MView.TAHMVMStatic;
-using BELVOLIA.Pages.PageWelcome;
-using BELVOLIA.Pages.PageAccount;
 using BELVOLIA.Pages.PageStatusCheck;
 using BELVOLIA.Pages.PageSystemDiag;
 using MVShared.MView.Helper;

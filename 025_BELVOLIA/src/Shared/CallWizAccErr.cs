@@ -1,8 +1,9 @@
-using System.Windows;
+﻿using System.Windows;
 using Common;
 using Welvetro.MInfraIS2.Info;
 using Welvetro.MSystemHlp.OS;
 using MCommon;
+using MCommon.Dialer;
 using MVShared.Model;
 using DlgManagerNS;
 using MVShared.MView.Helper;
@@ -139,8 +140,8 @@ namespace BELVOLIA.Shared
                             // GUID and connection ID pick the interface to dial on.
                             CMIOB_Adapter adapterDiaEntry = infisc_main.GetAdapter4ID(retWAErrParam._Current_DeviceID);
 
-                            DialResult retDialRes = DialerWithDlg.Dial(TAHMVMStatic.ViewModelFactory.MainWnd, VMConnectionType.Windows7WLAN,
-                                retWAErrParam._bestAvailableWLANProflileName, null, adapterDiaEntry.wmiGUID, adapterDiaEntry.NetConnectionID, true);
+                            DialResult retDialRes = DialerWithDlg.Dial(TAHMVMStatic.ViewModelFactory.MainWnd, VMConnectionType.Windows7WLAN, VMWLanBssidType.Normal,
+                                retWAErrParam._bestAvailableWLANProflileName, adapterDiaEntry.wmiGUID, adapterDiaEntry.NetConnectionID, true);
                         }
                     }
                     else if (retWAErrParam._icountWLANProflile > 1)

@@ -1,4 +1,4 @@
-#region usings
+﻿#region usings
 
 using System;
 using System.Windows;
@@ -6,26 +6,18 @@ using Common;
 using DlgManagerNS;
 using MCommon;
 using MCommon.Dialer;
-using MISCommon;
 using Welvetro.MInfraIS2.Info;
-using MInfraIS2.Msg;
-using MInfraISClientData.Impl;
-using MInfraISClientData.Impl.Connection;
 using Welvetro.MSystemHlp.WLAN;
 using Welvetro.MSystemHlp.WLAN.WiFiProtectedSetup;
 using MVShared.MView;
 using MVShared.MView.Helper;
 using MVShared.MView.Helper.BaseClasses;
 using MVShared.Model;
-using BELVOLIA.Shared.Class;
 using BELVOLIA.Shared.Model;
-using BELVOLIA.Shared.MView.TAHMVMStatic;
-using LORRAVEXStatisticsAdaptor;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 using WizConnectionNS.Main;
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.MView.ConditionData;
-using WLANmanagerNS.Shared.MView;
-using Shell = Common.Shell;
+using Visibility = System.Windows.Visibility;
 #endregion
 
 

@@ -14,7 +14,7 @@ using MCommon.Helper;
 using BELVOLIA.Shared.Model;
 using BELVOLIA.Shared.MView;
 using MCommon;
-using SELROLIA = Welvetro.MSystemHlp.SELROLIA;
+using SelroliaFirmware = Welvetro.MSystemHlp.SELROLIA.Firmware;
 namespace BELVOLIA.Shared
 {
     /// <summary>
@@ -48,7 +48,7 @@ namespace BELVOLIA.Shared
             /// Es kann für folgende Device-Hardwareklassen geupdatet werden:
             /// Repeater, Homeplugs, SpeedyBoxen/Home<2009, Home 403(W100 Repeater-optimiert), Home 503 (W300 Repeater-optimiert). 
             /// Zunächst wird für den zu aktualisierenden Repeater das jeweils zugehörige Firmware-Descriptor-Objekt abgefragt. 
-            SELROLIA.Firmware.Manager manager = CreateFWUpdateManager(lorravexAppModelMain);   // WIZ-FW-Update-Manager instantiieren
+            SelroliaFirmware.Manager manager = CreateFWUpdateManager(lorravexAppModelMain);   // WIZ-FW-Update-Manager instantiieren
             Firmware deviceFW2Update = null;                                                                                        // Initialisierung des Deviceupdates
             // Null covers a missing manager or descriptor, no update being available, or an
             // exception inside the manager; all of them end in the same "no update found" message.
@@ -180,7 +180,7 @@ namespace BELVOLIA.Shared
             CMIOB_IPMac homePlug2Update = mIS.GetAvailableHomePlugIPMac4Mac(selectedHomePlug);
             List<CMIOB_IPMac> allUpdateabeHomePlugs = mIS.GetAvailableUpdateableHomeplugs();
             /// Am Anfang Ermittlung des erforderlichen Firmwareupdates, um so die verbundenen Devices zu ermitteln
-            SELROLIA.Firmware.Manager manager = CreateFWUpdateManager(lorravexAppModelMain);
+            SelroliaFirmware.Manager manager = CreateFWUpdateManager(lorravexAppModelMain);
             Firmware deviceFW2Update = null;                                                                                        // Initialisierung des Deviceupdates
             deviceFW2Update = GetFirmware4DeviceDescripton(manager, homePlug2Update.HomePlugInfo);                                  // ermittelt über die HttpInfo-Referenz den zugehörigen FW-Descriptor
             if(deviceFW2Update == null)                                                                                             // falls das initialisierte Device-Firmware-Objekt nicht gefunden wird
@@ -267,7 +267,7 @@ namespace BELVOLIA.Shared
         /// Returns the firmware object only when hasFirmwareUpdate reports true; file and ini paths
         /// are thrown away, and exceptions become null.
         /// </summary>
-        private static Firmware GetFirmware4DeviceDescripton(SELROLIA.Firmware.Manager manager, IFirmwareDescriptor desc)
+        private static Firmware GetFirmware4DeviceDescripton(SelroliaFirmware.Manager manager, IFirmwareDescriptor desc)
         {
             if((manager == null) || (desc == null))
                 return null;
@@ -285,12 +285,12 @@ namespace BELVOLIA.Shared
             return FW2Update;
         }
 
-        private static SELROLIA.Firmware.Manager CreateFWUpdateManager(ITAHMAppModelMain lorravexAppModelMain)
+        private static SelroliaFirmware.Manager CreateFWUpdateManager(ITAHMAppModelMain lorravexAppModelMain)
         {
-            SELROLIA.Firmware.Manager manager = null;                                                                                   // Instantiieren des FWUpdate-Managers
+            SelroliaFirmware.Manager manager = null;                                                                                   // Instantiieren des FWUpdate-Managers
             // Firmware files are looked up under the program data path from the app model.
-            SELROLIA.Firmware.Manager.Locations locations = new SELROLIA.Firmware.Manager.Locations(lorravexAppModelMain.GetNMProgramDataPath());   // erstellen des Locationobjektes
-            manager = new SELROLIA.Firmware.Manager(SELROLIA.Firmware.Manager.CreateDefaultFactory(), locations);
+            SelroliaFirmware.Manager.Locations locations = new SelroliaFirmware.Manager.Locations(lorravexAppModelMain.GetNMProgramDataPath());   // erstellen des Locationobjektes
+            manager = new SelroliaFirmware.Manager(SelroliaFirmware.Manager.CreateDefaultFactory(), locations);
             return manager;
         }
 

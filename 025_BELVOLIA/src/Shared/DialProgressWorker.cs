@@ -12,7 +12,6 @@ using MCommon.Dialer;
 using Welvetro.MSystemHlp;
 using Welvetro.MSystemHlp.Ras;
 using Welvetro.MSystemHlp.OS;
-using Welvetro.MSystemHlp.Interop.Helpers;
 
 namespace BELVOLIA.Shared
 {

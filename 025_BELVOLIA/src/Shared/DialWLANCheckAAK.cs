@@ -7,12 +7,9 @@ using System.Diagnostics;
 using MCommon;
 using MCommon.Dialer;
 using Welvetro.MInfraIS2.Info;
-using Welvetro.MSystemHlp.Cntrl;
 using Welvetro.MSystemHlp.OS;
 using DlgMisc;
 using MVShared.MView;
-using DeskbandUtilitiesShell;
-using Welvetro.MWindowsFormsHlp;
 using MVShared.Model;
 
 namespace BELVOLIA.Shared

@@ -12,7 +12,6 @@ using System.ComponentModel;
 using DlgManagerNS;
 using DlgMisc;
 
-using BELVOLIA.Shared.Messages;
 using BELVOLIA.Shared.Settings;
 
 using MCommon;

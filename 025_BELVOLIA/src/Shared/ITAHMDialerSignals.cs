@@ -1,5 +1,4 @@
 using System;
-using MinfraIS2IF;
 using MVShared.MView;
 using Welvetro.MSystemHlp.Container;
 using System.Windows;

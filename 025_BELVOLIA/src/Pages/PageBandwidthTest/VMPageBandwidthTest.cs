@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using MVShared.MController.EventArgs;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
 using MVShared.MView.Helper;

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Windows.Threading;
 
-using Welvetro.Pager;
 
 using MVShared.MView.BaseClasses;
 using MVShared.Model;
@@ -12,9 +11,8 @@ using Welvetro.Transferrate;
 using Welvetro.BookedBandwidth;
 
 using Welvetro.LORRAVEX.BookedBandwidthAdaptor;
-using Welvetro.LORRAVEX.Helper;
 
-using BELVOLIA.Shared.MView.TAHMVMStatic;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 using BELVOLIA.Shared.MView;
 
 using DlgManagerNS;
@@ -246,7 +244,7 @@ namespace BELVOLIA.Pages.PageBandwidthTest
 				this.BwInfoHandler, this._tFactory.GetDebugTracer(),
 				this.NormTokBitperSecond,
 				this.NormTokBitperSecond,
-				this.ExceptionCaught,
+				ExceptionCaught,
 				"gui");
 		}
 		/// <summary>

@@ -5,13 +5,12 @@ using MCommon;
 using Welvetro.MInfraIS2.Info;
 using Welvetro.MSystemHlp.OS;
 using MInfraIS2IF;
-using MInfraIS2IF.Event;
-using MInfraIS2IF.IS2;
 using MVShared.Model;
 using MVShared.MView;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
+using Visibility = System.Windows.Visibility;
 
 namespace BELVOLIA.Pages.PageCnfConnHomeLAN
 {

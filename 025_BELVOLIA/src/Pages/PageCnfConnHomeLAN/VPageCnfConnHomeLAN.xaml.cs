@@ -3,7 +3,6 @@ using System.Windows.Controls.Primitives;
 using MVShared.MView.BaseClasses;
 using MVShared.View.Helper;
 using MVShared.MView.DatabindingHelper;
-using BELVOLIA.Base.CoreStorage.StorageCore;
 using MVShared.MView;
 using System.Windows;
 

@@ -20,8 +20,6 @@ using Welvetro.MSystemHlp.WLAN;
 using MCommon.Container;
 using MCommon.Helper;
 using MCommon.LocalShare;
-using LORRAVEXCommonBind;
-using LORRAVEXLicence.MView;
 
 namespace BELVOLIA.Pages.PageConnCnfNetw2
 {

@@ -3,22 +3,12 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Net.Sockets;
 
-using Welvetro.MCommon;
-using Welvetro.MWindowsFormsHlp;
 using MVShared.MView;
-using INetAvailManager;
-using TSv3.Hellium;
+using LORRAVEX.Model.INetAvailManager;
 
-using BELVOLIA.View;
 using BELVOLIA.Shared;
-using LORRAVEXStatisticsAdaptor;
-using BELVOLIA.Communicate;
-using BELVOLIA.Model;
-using BELVOLIA.Model.Type;
 using BELVOLIA.Shared.View;
 using BELVOLIA.Shared.View.Helper;
-using BELVOLIA.SharedTypes;
-using BELVOLIA.Shared.Model.TAHMAPCHilfe;
 using BELVOLIA.Shared.Model;
 using BELVOLIA.Pages.PageShares;
 

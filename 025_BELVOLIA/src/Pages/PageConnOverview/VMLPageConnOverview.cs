@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using MVShared.MView.BaseClasses;
 using MCommon;
-using BELVOLIA.Shared.VolumeRule;
 using BELVOLIA.Shared.MView;
 using System.Diagnostics;
 using MCommon.Container;
@@ -13,6 +12,7 @@ using MVShared.View.Helper;
 using Welvetro.MInfraIS2.Info;
 using MInfraIS2 = Welvetro.MInfraIS2;
 using MSystemHlp = Welvetro.MSystemHlp;
+using Visibility = System.Windows.Visibility;
 
 namespace BELVOLIA.Pages.PageConnOverview
 {

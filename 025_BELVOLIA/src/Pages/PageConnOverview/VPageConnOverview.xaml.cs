@@ -4,20 +4,12 @@ using System.Windows;
 using System.Windows.Controls;
 
 using MVShared.MView.BaseClasses;
-using MVShared.MView.Convertors;
 using MVShared.MView.DatabindingHelper;
 using MVShared.MView.Helper;
 using MVShared.MView;
 using MVShared.View.Controls;
 
 using BELVOLIA;
-using BELVOLIA.MPages.Content;
-using BELVOLIA.SSteps.GuideSheet.Data;
-using BELVOLIA.SSteps.GuideSheet.SSheet.GSSheet;
-using BELVOLIA.Shared.Controls;
-using MVShared.View.Sync;
-using BELVOLIA.Shared.NS.Data;
-using MVShared.SSteps.SSheet;
 
 #endregion //Using directives
 

@@ -20,7 +20,6 @@ using System.Windows;
 using System.Windows.Interop;
 using System.Xml;
 using BELVOLIA.Pages.PageSystemDiag;
-using BELVOLIA.Pages.Resources;
 using BELVOLIA.Shared;
 using BELVOLIA.Main;
 using System.Collections.ObjectModel;
@@ -920,7 +919,7 @@ namespace BELVOLIA.Pages.PageConnTest
                     // b_ret is true only when an active default gateway was found. It is used
                     // further down to tell "unknown router present" apart from "no router" when no
                     // TR-064 router was detected.
-                    b_ret = i_MInfraISClientInfoMain.GetActiveDefaultGatewayInfo(ref i_Url_Default_Route, ref adapter, ref con, ref mac, ref b_route_table_lookup_result);
+                    b_ret = i_MInfraISClientInfoMain.GetActiveDefaultGatewayInfo(out i_Url_Default_Route, out adapter, out con, out mac, out b_route_table_lookup_result);
                     if (b_ret == true)
                     {
                         strDefaultIPGateway = i_Url_Default_Route;

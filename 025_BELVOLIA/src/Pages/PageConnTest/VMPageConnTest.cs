@@ -6,8 +6,6 @@ using MVShared.MView.BaseClasses;
 using System.Windows;
 using MCommon;
 using BELVOLIA.Pages.PageSystemDiag;
-using BELVOLIA.PageHost;
-using BELVOLIA.UnsortedStuff;
 
 namespace BELVOLIA.Pages.PageConnTest
 {

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using MVShared.View.TAHMVMGeneratedResMan;
 using TAHMVMStatic = BELVOLIA.Shared.MView.TAHMVMStatic;
 using MVShared.MView.Helper;
 

@@ -1,14 +1,11 @@
 using System.Windows;
 using System.Windows.Input;
-using MCommand;
-using MVShared.MModel;
 using MVShared.Model;
 using MVShared.MView;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
-using MVShared.View.Helper.MMenu.Entries;
 
 namespace BELVOLIA.Pages.PageHelpErrorDiag
 {

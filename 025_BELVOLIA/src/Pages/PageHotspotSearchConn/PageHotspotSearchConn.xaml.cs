@@ -7,19 +7,13 @@ using MVShared.MView;
 using Microsoft.Win32;
 using System.Windows.Forms;
 
-using BELVOLIA.View;
 using BELVOLIA.Shared;
 using BELVOLIA.Shared.Model;
 
-using LORRAVEXStatisticsAdaptor;
 
 using BELVOLIA.Shared.View.Helper;
-using INetAvailManager;
-using Welvetro.MSystemHlp.Impersonation;
-using BELVOLIA.SharedTypes;
+using LORRAVEX.Model.INetAvailManager;
 
-using BELVOLIA.Model;
-using BELVOLIA.Model.Type;
 using NotificationSystem;
 using DlgMisc;
 

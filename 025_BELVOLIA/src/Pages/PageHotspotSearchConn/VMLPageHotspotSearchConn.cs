@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Linq;
 using System.Text;
 
@@ -273,10 +273,10 @@ namespace BELVOLIA.Pages.PageHotspotSearchConn
             // DefaultView row selected below is the nearest hotspot.
             if (distanceSearch)
             {
-                vm.InvokeDistanceColumnSort(System.ComponentModel.ListSortDirection.Ascending);
+                vm.InvokeDistanceColumnSort.Invoke(System.ComponentModel.ListSortDirection.Ascending);
             }
 
-            vm.ForceViewRefreshSort(null);
+            vm.ForceViewRefreshSort.Invoke(null);
 
             // The database error code is cast into the shared SystemErrorCodes space, so this
             // check must come before the ERROR_SUCCESS branch and the generic error branch.
@@ -1222,8 +1222,9 @@ namespace BELVOLIA.Pages.PageHotspotSearchConn
                 }
             }
 
-            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer DisconnectExistingAndConnectToHS(Window parentWindow)
+            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer DisconnectExistingAndConnectToHS(object owner)
             {
+                Window parentWindow = owner as Window;
                  MessageBoxResult res = DlgManagerNS.MessageBox.Show(parentWindow,
                     A.Q.B(189),
                     A.Q.B(56079)
@@ -1233,8 +1234,9 @@ namespace BELVOLIA.Pages.PageHotspotSearchConn
                 return FromMessageBoxResult(res);
             }
 
-            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer AlreadyOnlineConnectToHSAnyway(CMIOB_Connection con, Window parentWindow)
+            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer AlreadyOnlineConnectToHSAnyway(CMIOB_Connection con, object owner)
             {
+                Window parentWindow = owner as Window;
                 MessageBoxResult res = DlgManagerNS.MessageBox.Show(parentWindow,
                     A.Q.B(189),
                     string.Format(A.Q.B(56391)
@@ -1245,8 +1247,9 @@ namespace BELVOLIA.Pages.PageHotspotSearchConn
                 return FromMessageBoxResult(res);
             }
 
-            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer PossibilityToConnectExists(Window parentWindow)
+            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer PossibilityToConnectExists(object owner)
             {
+                Window parentWindow = owner as Window;
                 MessageBoxResult res = DlgManagerNS.MessageBox.Show(parentWindow,
                     A.Q.B(189),
                     A.Q.B(56627)

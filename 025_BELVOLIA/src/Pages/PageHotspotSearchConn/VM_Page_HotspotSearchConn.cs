@@ -12,7 +12,6 @@ using MVShared.View.Controls;
 using MVShared.View.Helper;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.DatabindingHelper;
-using BELVOLIA.Shared.Model.SymonAccess.Connection;
 
 using Welvetro.MSystemHlp.HSDB;
 

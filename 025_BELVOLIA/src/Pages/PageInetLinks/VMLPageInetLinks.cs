@@ -9,10 +9,6 @@ using MVShared.View.Helper;
 using MVShared.MView.BaseClasses;
 using MVShared.Model;
 using System.Windows;
-using CommonNS.Shared;
-using SELROLIA.Produit.Lorravex.Debug.Model;
-using ConnectionStatistics.View.PageOwnerAccessStatistics;
-using GalraTiaProduct.Produit.GalraTiaAgent;
 
 namespace BELVOLIA.Pages.PageInetLinks
 {

@@ -10,14 +10,8 @@ using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using MVShared.View.Controls;
 
-using MVShared.Common.Interfaces;
-using MVShared.Common.Helper;
-using MVShared.Common.BaseClasses;
 
 using BELVOLIA.Shared.View.Helper;
-using BELVOLIA.Shared.Common.Interfaces;
-using BELVOLIA.Shared.Common.Helper;
-using BELVOLIA.Shared.Common.BaseClasses;
 
 
 namespace BELVOLIA.Pages.PageInetLinks

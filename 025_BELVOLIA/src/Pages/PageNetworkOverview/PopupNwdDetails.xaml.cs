@@ -17,6 +17,12 @@ namespace BELVOLIA.Pages.PageNetworkOverview
 
 		private void ButtonClose_Click(object sender, RoutedEventArgs e)
 		{
+			// Closes the popup the control sits in, if any.
+			System.Windows.Controls.Primitives.Popup popup = this.Parent as System.Windows.Controls.Primitives.Popup;
+			if (popup != null)
+				popup.IsOpen = false;
+			else
+				this.Visibility = Visibility.Collapsed;
 		}
 	}
 }

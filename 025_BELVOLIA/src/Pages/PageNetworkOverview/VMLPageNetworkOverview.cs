@@ -9,7 +9,6 @@ using DlgManagerNS.Shared.Model;
 using MCommon;
 using MVShared.MView;
 using MVShared.MView.DatabindingHelper;
-using MVShared.MView.VMDProp;
 using MVShared.Model;
 using MVShared.View.Helper;
 using LORRAVEX.Model;

@@ -9,17 +9,12 @@ using System.Windows.Threading;
 using System.Threading;
 using MVShared.MView.BaseClasses;
 using MVShared.MView;
-using MCommon.FormattingHelper;
 using MVShared.MView.DatabindingHelper;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
-using MCommon.DeviceService;
 using MCommon;
 using MVShared;
 using MVShared.Resources;
-using BELVOLIA.Controls.CustomCommandLink;
-using BELVOLIA.VMLocator;
-using BELVOLIA.VMProperties;
 
 namespace BELVOLIA.Pages.PageNetworkOverview
 {

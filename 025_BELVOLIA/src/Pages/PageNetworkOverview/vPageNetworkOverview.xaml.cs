@@ -5,19 +5,11 @@ using MVShared.MView.BaseClasses;
 using Welvetro.CommonUtils;
 using MVShared.MView.DatabindingHelper;
 using BELVOLIA.Shared.MView;
-using BELVOLIA.Shared.MView.TAHMVMStatic;
-using Welvetro.LORRAVEX;
-using Welvetro.LORRAVEX.Helper.IPMacHelper;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 using BELVOLIA.Shared.Model;
-using MVShared.MicroViewModel;
 using Welvetro.MInfraIS2.Info;
-using Welvetro.MInfraIS2.Infra;
 using MVShared.View.Helper;
-using Welvetro.LORRAVEX.Helper;
-using Welvetro.LORRAVEX.MisScanData;
-using Welvetro.LORRAVEX.MMcMinMryr;
 using DlgManagerNS;
-using BELVOLIA.AddOn.UDENetworkdevices;
 
 
 namespace BELVOLIA.Pages.PageNetworkOverview

@@ -1,4 +1,3 @@
-using A = Global.Lang.Messages;
 using Visibility = System.Windows.Visibility;
 using System;
 using System.Collections.Generic;
@@ -9,7 +8,6 @@ using MVShared;
 using MVShared.MView;
 using MVShared.MView.BaseClasses;
 using WizConnectionNS.Shared.MView;
-using WizardMgrNS;
 
 //custom namespaces start
 using Welvetro.MSystemHlp.Container;
@@ -17,18 +15,14 @@ using MCommon;
 using Welvetro.MSystemHlp.OS;
 using Welvetro.MInfraIS2.Info;
 using MVShared.Model;
-using BELVOLIA.Pages.PageOverview;
 using System.ComponentModel;
 using DlgMisc;
 using Welvetro.RtrAgent;
 using System.Windows.Forms;
 using Welvetro.MInfraIS2;
-using Welvetro.Lorravex.CCL.GuiUIF.MInfra;
-using Welvetro.Lorravex.CCL.Guiuif2.MInfra;
 using MCommon.Router;
 using MVShared.MView.DatabindingHelper;
 using BELVOLIA.Shared;
-using WizConnectionNS.Shared.BaseClasses;
 using MCommon.Helper;
 using System.Windows.Controls;
 
@@ -244,7 +238,7 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
             if (lorravexAppModelMain != null)
             {
                 MInfraISClientInfoMain misMain = lorravexAppModelMain.GetMInfraISClientInfoMain();
-                hasActiveGatewayInfo = misMain.GetActiveDefaultGatewayInfo(ref defaultGateway, ref eAdapter, ref eConnection, ref eIPMac, ref defaultGWRouter);
+                hasActiveGatewayInfo = misMain.GetActiveDefaultGatewayInfo(out defaultGateway, out eAdapter, out eConnection, out eIPMac, out defaultGWRouter);
                 if(hasActiveGatewayInfo)
                 {
                     // The first known gateway address is only recorded. When the address changes

@@ -13,16 +13,9 @@ using MVShared.MView.DatabindingHelper;
 using MVShared.MView.Helper;
 using MVShared.MView;
 
-using BELVOLIA.Shared.Data.NS;
-using BELVOLIA.Shared.Data.NS.Data;
 
 using BELVOLIA;
-using MVShared.Log;
-using BELVOLIA.Forms;
-using BELVOLIA.SSteps.SSheet.Controls;
 using BELVOLIA.Shared;
-using MVShared.Win32;
-using MVShared.Base;
 using System.ComponentModel;
 
 #endregion

@@ -11,8 +11,6 @@ using MVShared.View.Controls;
 
 using BELVOLIA;
 using BELVOLIA.Pages;
-using BELVOLIA.Shared.Data.NS.Data;
-using BELVOLIA.Forms;
 
 
 

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using TAHMVMStatic;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 
 namespace BELVOLIA.Pages.PageSecure
 {

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 
 using System.Text;
 
-using DesktopIntegrator;
 
 using MVShared.MView.Helper;
 using MVShared.Model;

@@ -4,7 +4,6 @@ using BELVOLIA.Shared;
 using BELVOLIA.Shared.View;
 using BELVOLIA.Shared.View.Helper;
 using MVShared.MView;
-using NotificationSystem.Helper;
 using System.Windows.Media.Animation;
 
 

@@ -16,7 +16,7 @@ using MCommon;
 using MVShared.MView.DatabindingHelper;
 using Microsoft.Win32;
 using Welvetro.MSystemHlp.OS;
-using TRtrUIntNS.Shared.View;
+using DatabindingHelper = MVShared.MView.DatabindingHelper;
 
 namespace BELVOLIA.Pages.PageSettings
 {

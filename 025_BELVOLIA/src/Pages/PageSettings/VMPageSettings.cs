@@ -9,7 +9,6 @@ using MVShared.MView.Helper;
 using WizConnectionNS.Shared.MView;
 using MWindowsFormsHlp;
 using LORRAVEX.Model;
-using BELVOLIA.Pages.PageForeign;
 
 
 namespace BELVOLIA.Pages.PageSettings
@@ -217,7 +216,7 @@ namespace BELVOLIA.Pages.PageSettings
                 string filter = "Programme|*.exe";
                 // initialPath is passed by ref and comes back holding the chosen file. The path is
                 // only taken when the dialog returns true, so cancelling keeps the old value.
-                if ( OpenFileDialog.ShowWithOwner(vml._PM.wndOwnable, filter, startPath, ref initialPath, "Programmoualog") )
+                if ( OpenFileDialogWithOwner.Show(vml._PM.wndOwnable, filter, startPath, ref initialPath, "Programmoualog") )
                 {
                     CustomProgramExecutionPath.Value = initialPath;
                     // ForcePropertyUpdate follows the assignment so that bindings hear about the

@@ -2,11 +2,12 @@ using System;
 using MVShared;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
-using MVShared.ViewModel;
 using Welvetro.MInfraIS2.Info;
 using System.Windows;
 using System.Windows.Data;
 using System.Globalization;
+using Welvetro;
+using Visibility = System.Windows.Visibility;
 
 namespace BELVOLIA.Pages.PageShares
 {
@@ -262,9 +263,9 @@ namespace BELVOLIA.Pages.PageShares
             }
 
 
-            if (value is MView.VMDNetworkShare)
+            if (value is BELVOLIA.Shared.VMDNetworkShare)
             {
-                MView.VMDNetworkShare mvf = (MView.VMDNetworkShare)value;
+                BELVOLIA.Shared.VMDNetworkShare mvf = (BELVOLIA.Shared.VMDNetworkShare)value;
                 MVShared.View.Helper.ImageLoaderExt il = new MVShared.View.Helper.ImageLoaderExt();
 
                 // Mounted share elements are decided here alone and never reach the printer checks
@@ -273,7 +274,7 @@ namespace BELVOLIA.Pages.PageShares
                 {
                     // A signaled and enabled mounted share needs no state image; every other
                     // mounted state shows Attention.
-                    if (mvf.IsSignaled && (mvf.VisibilityState == MView.MVNetworkDeviceVisibility.Enabled))
+                    if (mvf.IsSignaled && (mvf.VisibilityState == MVShared.MView.MVNetworkDeviceVisibility.Enabled))
                     {
                         return null; //no image
                     }
@@ -338,9 +339,9 @@ namespace BELVOLIA.Pages.PageShares
                 return null;
             }
 
-            if (value is MView.VMDNetworkShare)
+            if (value is BELVOLIA.Shared.VMDNetworkShare)
             {
-                MView.VMDNetworkShare ni = (MView.VMDNetworkShare)value;
+                BELVOLIA.Shared.VMDNetworkShare ni = (BELVOLIA.Shared.VMDNetworkShare)value;
                 MVShared.View.Helper.ImageLoaderExt il = new MVShared.View.Helper.ImageLoaderExt();
 
                 // Anything not a printer, including mounted shares, gets the default share image.
@@ -385,9 +386,9 @@ namespace BELVOLIA.Pages.PageShares
                 return Visibility.Collapsed;
             }
 
-            if (value is MView.VMDNetworkShare)
+            if (value is BELVOLIA.Shared.VMDNetworkShare)
             {
-                MView.VMDNetworkShare nd = (MView.VMDNetworkShare)value;
+                BELVOLIA.Shared.VMDNetworkShare nd = (BELVOLIA.Shared.VMDNetworkShare)value;
                 // Size is shown only for shares not mounted locally and only when a size text
                 // exists; null or empty text hides it.
                 if ((!nd.IsLocallyMounted) && (!string.IsNullOrEmpty(nd.ShareSizeString)))

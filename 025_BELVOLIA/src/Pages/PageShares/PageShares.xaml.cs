@@ -3,19 +3,11 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 
 using WindowMessages;
-using Communicate.View;
-using BELVOLIA.View;
 using MVShared.MView;
 using MCommon;
-using MCommon.Validation;
 
-using BELVOLIA.Model.Type;
-using BELVOLIA.SharedTypes;
 using BELVOLIA.Shared;
-using BELVOLIA.Shared.Model.TAHMAPCHilfe;
 using BELVOLIA.Shared.View.Helper;
-using BELVOLIA.Communicate;
-using BookedBandwidthAt;
 
 namespace BELVOLIA.Pages.PageShares
 {

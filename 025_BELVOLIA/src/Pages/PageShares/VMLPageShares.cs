@@ -12,6 +12,8 @@ using MCommon.LocalShare;
 using MCommon;
 using Welvetro.MInfraIS2.Info;
 using Welvetro.MSystemHlp;
+using Welvetro;
+using Local_Share = Welvetro.MInfraIS2.Info.Local_Share;
 
 using DlgManagerNS;
 using DlgMisc;
@@ -26,7 +28,6 @@ using MVShared;
 using MVShared.MView;
 using MVShared.MView.DatabindingHelper;
 using MVShared.MView.Helper;
-using MVShared.MView.View;
 using MVShared.MView.BaseClasses;
 using MVShared.Model;
 using MVShared.View.Helper;
@@ -1403,7 +1404,7 @@ namespace BELVOLIA.Pages.PageShares
                 this._isFirewallActive = LocalShareHelper.IsWindowsFirewallEnabledXP() ?? false;
 
                 this._isXPDefaultShareEnabled = false;
-                LocalShareHelper_ReturnValues returncode = LocalShareHelper.IsXPDefaultShareEnabled(ref _isXPDefaultShareEnabled);
+                LocalShareHelper_ReturnValues returncode = LocalShareHelper.IsXPDefaultShareEnabled(out _isXPDefaultShareEnabled);
             }
             else
             {

@@ -11,12 +11,10 @@ using MVShared.MView.Helper;
 using MVShared.View.Helper;
 using LORRAVEX.Model;
 using BELVOLIA.Shared;
-using CSharpHlp.System.WindowsXP;
 using MVShared.View;
 using Welvetro.MSystemHlp.OS;
 using DlgMisc;
 using BELVOLIA.Pages.PageSettings;
-using LORRAVEX.mvvm.Models;
 
 namespace BELVOLIA.Pages.PageShares
 {

@@ -1,10 +1,5 @@
 using MVShared.MView.BaseClasses;
-using MVShared.MView.Backbone;
 using MVShared.MView.DatabindingHelper;
-using Welvetro.MCommon.Helper;
-using Welvetro.MCommon.Notification.Service;
-using Welvetro.MCommon;
-using MVShared.MView.VMDGenericMessages.TextMessage;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
 

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using MVShared.MView.BaseClasses;
 using LORRAVEX.Model;
 using MVShared.View.Helper;
-using LORRAVEX.View.Pages.PageStatusCheck;
 using BELVOLIA.Shared;
 
 

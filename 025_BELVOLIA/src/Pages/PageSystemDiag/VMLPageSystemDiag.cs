@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using MVShared.MView.BaseClasses;
-using BELVOLIA.Helper;
 using System.Net;
 using LORRAVEX.Model;
 using MVShared.MView.Helper;
@@ -12,7 +11,6 @@ using DlgMisc;
 using BELVOLIA;
 using Welvetro.MSystemHlp;
 using Welvetro.MSystemHlp.OS;
-using WinApp1.Helper;
 using System.Collections.ObjectModel;
 using MVShared.View.ValueConverter;
 
@@ -22,33 +20,23 @@ using DlgManagerNS;
 
 
 using Welvetro.MInfraIS2.Info;
-using Welvetro.MRtr64Agent;
 using MVShared.MView.DatabindingHelper;
-using MVShared.Model.ConfigurationStore;
 using Welvetro.MSystemHlp.WMI;
 using MVShared.Model;
-using LORRAVEX.Model.ql;
 using System.Threading;
 using System.ComponentModel;
 
-using LORRAVEX.DlgInfo1;
-using LORRAVEX.Pages.PageAutoConfigurate;
 using Welvetro.MSystemHlp.Ras;
-using MInfraIS2.TR64;
 
-using WizFWUpdateNS.ViewModel;
 
 using System.Security.Principal;
 
 using WizAccessErrorNS.Shared.View.Helper;
 
 using MCommon;
-using MCommon.BandwidthHelperPort.Shared;
 
-using LORRAVEX.Pages.PageNetzcheck;
-using LORRAVEX.WizLeitungstest;
-using MCommon.TLKHelperPort;
-using DlgManagerNS.Forms;
+
+using OS = Welvetro.MSystemHlp.OS;
 
 namespace BELVOLIA.Pages.PageSystemDiag
 {

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Input;
 using System.Windows;
 using TAHMVMStatic = BELVOLIA.Shared.MView.TAHMVMStatic;
-using LORRAVEX.View.LanguageResourceDictionary;
 using MVShared.MView.Helper;
 
 namespace BELVOLIA.Pages.PageSystemDiag

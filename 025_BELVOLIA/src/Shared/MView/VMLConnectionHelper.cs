@@ -13,7 +13,7 @@ using Welvetro.MSystemHlp.Ras;
 using Welvetro.MSystemHlp.WLAN;
 using Welvetro.MInfraIS2.Info;
 using BELVOLIA.Shared.Model;
-using TAHMVMStatic;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 using WizConnectionNS.Shared.MView;
 using MessageBox = DlgManagerNS.MessageBox;
 
@@ -889,7 +889,7 @@ namespace BELVOLIA.Shared.MView
                         // overwrite is true, so an existing profile with the same name is
                         // replaced. Only a successful write is recorded as user-created, which
                         // lets DeleteWLanProfile remove it from the list later.
-                        err = api.WlanSetProfile(DeviceGuid, profile, overwrite, ref rc);
+                        err = api.WlanSetProfile(DeviceGuid, profile, overwrite, out rc);
                         if (err == SystemErrorCodes.ERROR_SUCCESS)
                         {
                             WlanHelper.AddUserCreatedProfile(DeviceGuid, profile.Name);
@@ -947,7 +947,7 @@ namespace BELVOLIA.Shared.MView
                             , DeviceName
                             , conf.EMailUser
                             , conf.EMailKennwort
-                            , conf.StartTMobVPN
+                            , conf.StartGalraTiaVPN
                             , allowTriggerAfterDialAction
                             , HotspotAuth
                             );

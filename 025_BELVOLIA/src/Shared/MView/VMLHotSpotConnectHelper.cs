@@ -1,7 +1,7 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
-using BELVOLIA.Statistics;
-using Welvetro.MSystemHlp.OutputHelper;
+using Welvetro.MSystemHlp;
+using static Welvetro.MSystemHlp.OutputHelper;
 using Welvetro.CommonUtils;
 using Welvetro.MInfraIS2.Info;
 using MVShared.Model;
@@ -35,11 +35,15 @@ namespace BELVOLIA.Shared.MView
 			CMIOB_WLanBssid GetNearestHotSpot();
 		}
 
+		/// <summary>
+		/// The questions to the user. The owner is the window the questions belong to (a WPF Window,
+		/// passed through as object so the decision itself does not need WPF).
+		/// </summary>
 		public interface IHSConnectUserInteraction
 		{
-			UserAnswer DisconnectExistingAndConnectToHS(Window parentWindow);
-			UserAnswer AlreadyOnlineConnectToHSAnyway(CMIOB_Connection con, Window parentWindow);
-			UserAnswer PossibilityToConnectExists(Window parentWindow);
+			UserAnswer DisconnectExistingAndConnectToHS(object parentWindow);
+			UserAnswer AlreadyOnlineConnectToHSAnyway(CMIOB_Connection con, object parentWindow);
+			UserAnswer PossibilityToConnectExists(object parentWindow);
 		}
 
 		/// <summary>
@@ -126,7 +130,7 @@ namespace BELVOLIA.Shared.MView
 				}
 				else
 				{
-					throw new ApplicationException(WizAccessError.GetTranslation(TransIDWizAccess.TransIDWizAccess_WrongConnection2));
+					throw new ApplicationException(WizAccessErrorTexts.GetTranslation(TransIDWizAccess.TransIDWizAccess_WrongConnection2));
 				}
 				if (profileName.Length == 0)
 				{
@@ -237,7 +241,7 @@ namespace BELVOLIA.Shared.MView
 		/// checked only after the user agreed, so a No or Cancel answer always yields
 		/// Error_Canceled.
 		/// </summary>
-		public HotspotConnectResult GetNearestHotspotConnectionWithUserInteraction(Window owner)
+		public HotspotConnectResult GetNearestHotspotConnectionWithUserInteraction(object owner)
 		{
 			try
 			{

@@ -7,8 +7,7 @@ using MVShared.MView.BaseClasses;
 using MVShared.View.Helper;
 using BELVOLIA.Shared.Model;
 using BELVOLIA.Shared.MView;
-using BELVOLIA.Shared.ViewModel;
-using TAHMVMStatic;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 
 namespace BELVOLIA.Shared.MView
 {

@@ -3,7 +3,6 @@ using System;
 using System.Windows;
 using Welvetro.MSystemHlp;
 using BELVOLIA.Shared.SELROLIA;
-using MVShared.Model.BrowserOptions;
 
 using System.Windows.Threading;
 using DlgMisc;
@@ -109,7 +108,7 @@ namespace BELVOLIA.Shared.MView
             SSOUrl = string.Empty;
             try
             {
-                SSOUrl = SELROLIAServicesAccess.GetSSOUrlFromBrirenixServer(URI, userEmail, password);
+                SSOUrl = SELROLIAServicesAccess.GetSSOUrlFromTelekomServer(URI, userEmail, password);
                 // An empty answer from the server is treated as a failure, not as success.
                 if (string.IsNullOrEmpty(SSOUrl))
                 {
@@ -125,7 +124,7 @@ namespace BELVOLIA.Shared.MView
                 OutputHelper.WriteLine(Localization.Strings.S_STS_Exception, e.Message);
                 ret = BrowserStartCodes.ErrorSomeIssueOccurred;
             }
-            catch (com.brirenix.idm.sts.library.AuthenticationFailure)
+            catch (com.telekom.idm.sts.library.AuthenticationFailure)
             {
                 OutputHelper.AssertAndWriteLine(Localization.Strings.S_MVML_userinpcheck09);
                 ret = BrowserStartCodes.ErrorSomeIssueOccurred;

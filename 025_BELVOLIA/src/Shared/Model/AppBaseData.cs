@@ -11,6 +11,9 @@ namespace BELVOLIA.Shared.Model
 	{
         static string _Filename;
 
+        /// <summary>Value of the Silent and Upgrade install flags that means no action.</summary>
+        public const string LORRAVEX_INIT_VALUE_UPDATE_ACTION_NONE = "none";
+
         #region Properties
 
         public static string Version 

@@ -1,7 +1,6 @@
 using System;
 
 using Welvetro.CommonUtils;
-using Welvetro.LORRAVEX.Helper;
 using Welvetro.MInfraIS2.Info;
 using MCommon;
 using MCommon.Helper;

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using Welvetro.MSystemHlp;
 using Welvetro.MSystemHlp.OS;
 
-using MVShared.Common;
 
 namespace BELVOLIA.Shared.Settings
 {

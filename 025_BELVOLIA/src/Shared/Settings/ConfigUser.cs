@@ -5,7 +5,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using MVShared.Model;
 using MVShared.View.Helper;
 using ELBEREN.CoreStorage;
-using ELBEREN.Shared;
 using LORRAVEX.Model;
 using BELVOLIA.Pages;
 using BELVOLIA.Shared.View.Helper;
@@ -730,15 +729,15 @@ namespace BELVOLIA.Shared.Settings
 
 
 
-    public static PageConnCnfNetw2.VisualStateConnCnfNetw2 VisualStateConnCnfNetw2
+    public static Pages.PageConnCnfNetw2.VisualStateConnCnfNetw2 VisualStateConnCnfNetw2
     {
       get
       {
         byte[] props = GetUserConfigData("VisualStateConnCnfNetw2");
         if (props != null)
         {
-          PageConnCnfNetw2.VisualStateConnCnfNetw2 visPage = null;
-          visPage = ByteArrayToObject(props) as PageConnCnfNetw2.VisualStateConnCnfNetw2;
+          Pages.PageConnCnfNetw2.VisualStateConnCnfNetw2 visPage = null;
+          visPage = ByteArrayToObject(props) as Pages.PageConnCnfNetw2.VisualStateConnCnfNetw2;
           return visPage;
         }
         return null;
@@ -757,15 +756,15 @@ namespace BELVOLIA.Shared.Settings
       }
     }
 
-    public static PageNetworkOverview.VisualStateNetworkOverview VisualStateNetworkOverview
+    public static Pages.PageNetworkOverview.VisualStateNetworkOverview VisualStateNetworkOverview
     {
       get
       {
         byte[] props = GetUserConfigData("VisualStateNetworkOverview");
         if (props != null)
         {
-          PageNetworkOverview.VisualStateNetworkOverview visPage = null;
-          visPage = ByteArrayToObject(props) as PageNetworkOverview.VisualStateNetworkOverview;
+          Pages.PageNetworkOverview.VisualStateNetworkOverview visPage = null;
+          visPage = ByteArrayToObject(props) as Pages.PageNetworkOverview.VisualStateNetworkOverview;
           return visPage;
         }
         return null;
@@ -784,15 +783,15 @@ namespace BELVOLIA.Shared.Settings
       }
     }
 
-    public static PageShares.VisualStateShares VisualStateShares
+    public static Pages.PageShares.VisualStateShares VisualStateShares
     {
       get
       {
         byte[] props = GetUserConfigData("VisualStateShares");
         if (props != null)
         {
-          PageShares.VisualStateShares visPage = null;
-          visPage = ByteArrayToObject(props) as PageShares.VisualStateShares;
+          Pages.PageShares.VisualStateShares visPage = null;
+          visPage = ByteArrayToObject(props) as Pages.PageShares.VisualStateShares;
           return visPage;
         }
         return null;
@@ -902,7 +901,7 @@ namespace BELVOLIA.Shared.Settings
 
         if (File4UserNameMigration)
         {
-          GetOldName GetOldFilename = () => name + "User" + Environment.UserName + ".xml";
+          GetOldName GetOldFilename = () => name + "User" + System.Environment.UserName + ".xml";
           bool mitagIt = RepairFile(location, fileName, GetOldFilename);
         }
         
@@ -1018,7 +1017,7 @@ namespace BELVOLIA.Shared.Settings
       get
       {
         if (_File4UserNameMigration == null)
-          _File4UserNameMigration = Environment.UserName.Contains("-");
+          _File4UserNameMigration = System.Environment.UserName.Contains("-");
 
         return _File4UserNameMigration.Value;
       }
@@ -1034,7 +1033,7 @@ namespace BELVOLIA.Shared.Settings
       {
         if (_NormalizedUserName == null)
         {
-          _NormalizedUserName = "User" + Environment.UserName.ToLower();
+          _NormalizedUserName = "User" + System.Environment.UserName.ToLower();
 
           _NormalizedUserName = _NormalizedUserName.Replace('.', '_');
 
@@ -1056,7 +1055,7 @@ namespace BELVOLIA.Shared.Settings
         const ELBERENStorageLocation location = ELBERENStorageLocation.Configuration;
         string fileName = ELBERENCoreStorage.GetConfigFilename(NormalizedUserName);
 
-        GetOldName GetOldFilename = () => ELBERENCoreStorage.GetConfigFilename("User" + Environment.UserName);
+        GetOldName GetOldFilename = () => ELBERENCoreStorage.GetConfigFilename("User" + System.Environment.UserName);
                   
         bool mitagIt = RepairFile(location, fileName, GetOldFilename);
       }

@@ -1,8 +1,7 @@
 using System;
-using Welvetro.MSystemHlp.OutputHelper;
+using Welvetro.MSystemHlp;
 using BELVOLIA.Shared;
 using ELBEREN.CoreStorage;
-using BELVOLIA.Statistics;
 
 
 namespace BELVOLIA.Shared.Settings

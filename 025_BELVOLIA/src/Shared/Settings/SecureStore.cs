@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
-using Welvetro.MSystemHlp.OutputHelper;
+using Welvetro.MSystemHlp;
 using System.Xml;
 using System.Security.Cryptography;
 using ELBEREN.CoreStorage;

@@ -4,7 +4,7 @@ namespace BELVOLIA.Shared.View.Helper
 	/// Language resource container holding the resource dictionaries
 	/// and the translation of enum values to resource property names.
 	/// </summary>
-	public class LORRAVEXLanguageResourceContainer : MVShared.MView.Helper.BaseLanguageResourceContainer
+	public partial class LORRAVEXLanguageResourceContainer : MVShared.MView.Helper.BaseLanguageResourceContainer
 	{
         /// <summary>
         /// Keys are enum values cast to int from several enums in one dictionary, so two enums

@@ -54,6 +54,23 @@ namespace BELVOLIA.Shared.View.Helper
         PageBandwidthTest = 22,
 
         /// <summary>
+        /// Spellings of the application's calls for the pages above.
+        /// </summary>
+        Mainview = PageConnOverview,
+        Devices = PageNetworkOverview,
+        Shares = PageShares,
+        Settings = PageSettings,
+
+        /// <summary>
+        /// Sub-views of pages that have their own texts in the language resources.
+        /// </summary>
+        ResultPageConnOvrview = 30,
+        ResultPageBandwidthTestStart = 31,
+        ResultPageBandwidthTestMedium = 32,
+        ResultPageBandwidthTestStop = 33,
+
+
+        /// <summary>
         /// 50 separates the main window from the pages below it.
         /// </summary>
         WindowMain = 50,

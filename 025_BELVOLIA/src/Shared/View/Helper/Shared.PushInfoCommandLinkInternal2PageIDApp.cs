@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using MVShared.MView;
-using MVShared.Wpf.Model.Base;
-using MVShared.MView.Pages;
 
 namespace BELVOLIA.Shared.View.Helper
 {

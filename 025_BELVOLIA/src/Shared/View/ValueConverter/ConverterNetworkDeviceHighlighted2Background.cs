@@ -5,10 +5,7 @@ using System.Windows.Media;
 using System.Windows;
 using MVShared.MView;
 using MVShared.View.Helper;
-using Welvetro.MJoHlp;
 using Welvetro.MSystemHlp.Library;
-using Welvetro.MWindowsHlp;
-using Welvetro.MSystemHlp.Library.MsVersion;
 
 namespace BELVOLIA.Shared.View.ValueConverter
 {

@@ -4,10 +4,7 @@ using System.Globalization;
 using System.Windows;
 using MVShared.MView;
 using MVShared.View.Helper;
-using Welvetro.MJoHlp;
 using Welvetro.MSystemHlp.Library;
-using Welvetro.MWindowsHlp;
-using Welvetro.MSystemHlp.Library.MsVersion;
 
 namespace BELVOLIA.Shared.View.ValueConverter
 {

@@ -23,22 +23,22 @@ namespace BELVOLIA.Shared.View.ValueConverter {
             if (value == null) {
                 return null;
             }
-            if (value is MView.VMDNetworkShare) {
-                MView.VMDNetworkShare oVMDNetworkShare = (MView.VMDNetworkShare)value;
+            if (value is VMDNetworkShare) {
+                VMDNetworkShare oVMDNetworkShare = (VMDNetworkShare)value;
                 var oImageLoaderExt = new ImageLoaderExt();
 
                 // In every branch the signal check comes first, so an entry without connection
                 // shows the no-connection icon whatever its visibility. Any visibility other than
                 // Shared shows the secret icon. Any type not matched by the first three branches,
                 // including a new enum value, gets the NAT box icon.
-                if (oVMDNetworkShare.Type == MView.MVNetworkDeviceType.DeviceWithText || oVMDNetworkShare.Type == MView.MVNetworkDeviceType.OwnDeviceWithText) {  
+                if (oVMDNetworkShare.Type == MVShared.MView.MVNetworkDeviceType.DeviceWithText || oVMDNetworkShare.Type == MVShared.MView.MVNetworkDeviceType.OwnDeviceWithText) {  
                     // DWT
 
                     if (oVMDNetworkShare.IsSignaled == false) {                                                    
                         // no Kommunikation
                         oImageLoaderExt.Image = ImagesEnum.TEA_DeviceWithText_noComm;
                     }
-                    else if (oVMDNetworkShare.VisibilityState == MView.MVNetworkDeviceVisibility.Shared) { 
+                    else if (oVMDNetworkShare.VisibilityState == MVShared.MView.MVNetworkDeviceVisibility.Shared) { 
                        // Shared
                         oImageLoaderExt.Image = ImagesEnum.TEA_DeviceWithText_shared;
                     }
@@ -47,14 +47,14 @@ namespace BELVOLIA.Shared.View.ValueConverter {
                         oImageLoaderExt.Image = ImagesEnum.TEA_DeviceWithText_secret;
                     }
                 }
-                else if (oVMDNetworkShare.Type == MView.MVNetworkDeviceType.Text || oVMDNetworkShare.Type == MView.MVNetworkDeviceType.OwnText) { 
+                else if (oVMDNetworkShare.Type == MVShared.MView.MVNetworkDeviceType.Text || oVMDNetworkShare.Type == MVShared.MView.MVNetworkDeviceType.OwnText) { 
                  
                     // Text 
                     if (oVMDNetworkShare.IsSignaled == false) {
                         // no Kommunikation
                         oImageLoaderExt.Image = ImagesEnum.TEA_Text_noComm;
                     }
-                    else if (oVMDNetworkShare.VisibilityState == MView.MVNetworkDeviceVisibility.Shared) {
+                    else if (oVMDNetworkShare.VisibilityState == MVShared.MView.MVNetworkDeviceVisibility.Shared) {
                         // Shared                        
                         oImageLoaderExt.Image = ImagesEnum.TEA_Text_shared;
                     }
@@ -63,13 +63,13 @@ namespace BELVOLIA.Shared.View.ValueConverter {
                         oImageLoaderExt.Image = ImagesEnum.TEA_Text_secret;
                     }
                 }
-                else if (oVMDNetworkShare.Type == MView.MVNetworkDeviceType.Device) {
+                else if (oVMDNetworkShare.Type == MVShared.MView.MVNetworkDeviceType.Device) {
                     // Device
                     if (oVMDNetworkShare.IsSignaled == false) {
                         // no Kommunikation
                         oImageLoaderExt.Image = ImagesEnum.TEA_Device_noComm;
                     }
-                    else if (oVMDNetworkShare.VisibilityState == MView.MVNetworkDeviceVisibility.Shared) {
+                    else if (oVMDNetworkShare.VisibilityState == MVShared.MView.MVNetworkDeviceVisibility.Shared) {
                         // Shared                            
                         oImageLoaderExt.Image = ImagesEnum.TEA_Device_shared;
                     }
@@ -84,7 +84,7 @@ namespace BELVOLIA.Shared.View.ValueConverter {
                         // no Kommunikation
                         oImageLoaderExt.Image = ImagesEnum.TEA_NATBox_noComm;
                     }
-                    else if (oVMDNetworkShare.VisibilityState == MView.MVNetworkDeviceVisibility.Shared) {
+                    else if (oVMDNetworkShare.VisibilityState == MVShared.MView.MVNetworkDeviceVisibility.Shared) {
                         // Shared
                         oImageLoaderExt.Image = ImagesEnum.TEA_NATBox_shared;
                     }

@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Xml;
+using BELVOLIA.Pages.PageShares;
+using BELVOLIA.Shared.Model;
+using BELVOLIA.Shared.Settings;
+using BELVOLIA.Shared.View.Helper;
+using ELBEREN.CoreStorage;
+using MVShared.Model;
+using Project.Tests.MCommonTests;
+using Xunit;
+
+namespace Project.Tests.App
+{
+    /// <summary>
+    /// The program's per-user settings: attributes of the user's configuration document (and the
+    /// login data document), binary view states beside it, written through on every change.
+    /// </summary>
+    [Collection("ProgramSettings")]
+    public class SettingsStoreTests
+    {
+        static string UserFile
+        {
+            get { return "User" + System.Environment.UserName.ToLower().Replace('.', '_').Trim() + "Config.xml"; }
+        }
+
+        static void ForgetCachedDocuments()
+        {
+            ConfigUser.UserConfig = null;
+            SecureStore.UserConfig = null;
+        }
+
+        [Fact]
+        public void ChangedSettingsAreWrittenToTheUsersConfigurationAtOnce()
+        {
+            using (new TempAppData())
+            {
+                ForgetCachedDocuments();
+                Configuration config = new Configuration();
+
+                config.StartAppMode = StartAppMode.MiniNM;
+                config.ServiceScanMode = ScanMode.high;
+                config.MinimizeOnClose = true;
+                ConfigUser.NumberOfNetzmanagerStarts = 3;
+                ConfigUser.LastActivePageIDAppStack = new[] { PageIDApp.PageConnOverview, PageIDApp.PageSettings };
+
+                XmlDocument stored = ELBERENCoreStorage.ReadDocument(ELBERENStorageLocation.Configuration, UserFile);
+                Assert.NotNull(stored);
+                XmlElement root = stored.DocumentElement;
+                Assert.Equal("ConfigUser", root.Name);
+                Assert.Equal(StartAppMode.MiniNM, (StartAppMode)Enum.Parse(typeof(StartAppMode), root.GetAttribute("StartAppMode")));
+                Assert.Equal(ScanMode.high, (ScanMode)Enum.Parse(typeof(ScanMode), root.GetAttribute("ServiceScanMode")));
+                Assert.Equal("True", root.GetAttribute("MinimizeOnClose"));
+                Assert.Equal("3", root.GetAttribute("NumberOfNetzmanagerStarts"));
+                XmlNodeList pages = root.SelectNodes("PageIDApps/PageIDApp");
+                Assert.Equal(2, pages.Count);
+                Assert.Equal(PageIDApp.PageConnOverview, (PageIDApp)Enum.Parse(typeof(PageIDApp), pages[0].InnerText, true));
+
+                Assert.Equal(StartAppMode.MiniNM, config.StartAppMode);
+                Assert.Equal(ScanMode.high, config.ServiceScanMode);
+                Assert.True(config.MinimizeOnClose);
+                Assert.Equal(3u, ConfigUser.NumberOfNetzmanagerStarts);
+                Assert.Equal(new[] { PageIDApp.PageConnOverview, PageIDApp.PageSettings }, ConfigUser.LastActivePageIDAppStack);
+            }
+        }
+
+        [Fact]
+        public void MissingOrUnknownValuesGiveTheDefaults()
+        {
+            using (new TempAppData())
+            {
+                ForgetCachedDocuments();
+                Assert.Equal(StartAppMode.Full, ConfigUser.StartAppMode);
+                Assert.Equal(ScanMode.NotScanning, ConfigUser.ServiceScanMode);
+                Assert.Equal(0u, ConfigUser.NumberOfNetzmanagerStarts);
+                Assert.True(ConfigUser.MiniNMVisibility);
+
+                ConfigUser.UserConfig.DocumentElement.SetAttribute("StartAppMode", "SomethingElse");
+                Assert.Equal(StartAppMode.Full, ConfigUser.StartAppMode);
+            }
+        }
+
+        [Fact]
+        public void LoginDataAndViewStatesSurviveAFreshRead()
+        {
+            using (TempAppData dir = new TempAppData())
+            {
+                ForgetCachedDocuments();
+                Configuration config = new Configuration();
+                config.EMailUser = "hotspot@example.invalid";
+                config.StartGalraTiaVPN = true;
+                ConfigUser.VisualStateShares = new VisualStateShares { ExpanderOwnSharesIsExpanded = true, ViewSelectorNetworkShares = 2 };
+
+                ForgetCachedDocuments();
+                Assert.Equal("hotspot@example.invalid", config.EMailUser);
+                Assert.True(config.StartGalraTiaVPN);
+                VisualStateShares state = ConfigUser.VisualStateShares;
+                Assert.NotNull(state);
+                Assert.True(state.ExpanderOwnSharesIsExpanded);
+                Assert.Equal(2u, state.ViewSelectorNetworkShares);
+            }
+        }
+    }
+}
