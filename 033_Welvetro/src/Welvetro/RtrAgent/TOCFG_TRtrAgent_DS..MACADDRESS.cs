@@ -3,7 +3,8 @@ using System;
 namespace Welvetro.RtrAgent
 {
     /// <summary>
-    /// Hardware address compared without regard to case, so "aa-bb" equals "AA-BB". Null and empty
+    /// Hardware address compared without regard to case or separator, so "aa-bb" equals "AA:BB"
+    /// (discovery and the program's MACAddress write them differently). Null and empty
     /// strings count as the same address.
     /// </summary>
     public sealed class MacAddress: IEquatable<MacAddress>
@@ -58,7 +59,7 @@ namespace Welvetro.RtrAgent
 			{
 				ret = false;
 			} 
-			else if (this.m_macstring.ToUpperInvariant() == other.m_macstring.ToUpperInvariant()) 
+			else if (Normalized(this.m_macstring) == Normalized(other.m_macstring)) 
 			{
 				ret = true;
 			}
@@ -69,11 +70,16 @@ namespace Welvetro.RtrAgent
 			return ret;
 		}
 
+		private static string Normalized(string mac)
+		{
+			return mac.ToUpperInvariant().Replace(':', '-');
+		}
+
 		public override int GetHashCode()
 		{
 			// The hash uses the same upper-case form as Equals, so equal addresses always give the
 			// same hash. Unset addresses hash to 0.
-			int ret = string.IsNullOrEmpty(m_macstring) ? 0 : m_macstring.ToUpperInvariant().GetHashCode();
+			int ret = string.IsNullOrEmpty(m_macstring) ? 0 : Normalized(m_macstring).GetHashCode();
 			return ret;
 		}
 
