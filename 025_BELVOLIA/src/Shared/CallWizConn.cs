@@ -1,4 +1,4 @@
-#region usings
+﻿#region usings
 
 using System;
 using System.Windows;
@@ -6,26 +6,18 @@ using Common;
 using DlgManagerNS;
 using MCommon;
 using MCommon.Dialer;
-using MISCommon;
 using Welvetro.MInfraIS2.Info;
-using MInfraIS2.Msg;
-using MInfraISClientData.Impl;
-using MInfraISClientData.Impl.Connection;
 using Welvetro.MSystemHlp.WLAN;
 using Welvetro.MSystemHlp.WLAN.WiFiProtectedSetup;
 using MVShared.MView;
 using MVShared.MView.Helper;
 using MVShared.MView.Helper.BaseClasses;
 using MVShared.Model;
-using BELVOLIA.Shared.Class;
 using BELVOLIA.Shared.Model;
-using BELVOLIA.Shared.MView.TAHMVMStatic;
-using LORRAVEXStatisticsAdaptor;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 using WizConnectionNS.Main;
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.MView.ConditionData;
-using WLANmanagerNS.Shared.MView;
-using Shell = Common.Shell;
+using Visibility = System.Windows.Visibility;
 #endregion
 
 
@@ -445,9 +437,9 @@ namespace BELVOLIA.Shared
               (ret == WizConnectionResult.Success && ForceDailMode == ForceDialMode.Ras)
             )
             {
-            // This branch dials with the dial-up page's name, so RequestStartDSLDial and a forced
+            // This branch dials with the DSL page's name, so RequestStartDSLDial and a forced
             // Ras dial both reach it.
-            var ret2 = DialerWithDlg.Dial (owner, VMConnectionType.RAS, wizConnParam.VMDPageCnfDialUp.Name.Value, true);
+            var ret2 = DialerWithDlg.Dial (owner, VMConnectionType.RAS, wizConnParam.VMDPageCnfDSL.Name.Value, true);
             ret     = WizConnectionResult.Success;
             }
           else
@@ -455,7 +447,7 @@ namespace BELVOLIA.Shared
               (ret == WizConnectionResult.Success && ForceDailMode == ForceDialMode.Ras)
             )
             {
-            var ret2 = DialerWithDlg.Dial (owner, VMConnectionType.RAS, wizConnParam.VMDPageCnfDSL.Name.Value, true);
+            var ret2 = DialerWithDlg.Dial (owner, VMConnectionType.RAS, wizConnParam.VMDPageCnfDialUp.Name.Value, true);
             ret     = WizConnectionResult.Success;
             }
           else
@@ -470,7 +462,7 @@ namespace BELVOLIA.Shared
             var cwpGuid     = new System.Nullable<System.Guid> (cwp.WLanDevSel.Value.InterfaceGuid.Value);
             var ret3        = DialerWithDlg.ConnectTalvoZoHS (owner, VMConnectionType.WLANHS,
                                                               cwp.ProfileName.Value, cwpGuid, cwp.WLanDevSel.Value.InterfaceDescription.Value,
-                                                              scm.EMailUser, scm.EMailKennwort, scm.StartTMobVPN, true, cwp.HotspotAuth);
+                                                              scm.EMailUser, scm.EMailKennwort, scm.StartGalraTiaVPN, true, cwp.HotspotAuth);
             ret     = WizConnectionResult.Success;
             }
           else
