@@ -25,7 +25,7 @@ namespace BELVOLIA.Properties
         }
 
         [ApplicationScopedSetting]
-        [DefaultSettingValue("http://127.0.0.1:8735/inpix/")]
+        [DefaultSettingValue("http://127.0.0.1:8736/inpix/")]
         public string InPixServer
         {
             get { return (string)this["InPixServer"]; }
@@ -39,14 +39,14 @@ namespace BELVOLIA.Properties
         }
 
         [ApplicationScopedSetting]
-        [DefaultSettingValue("http://127.0.0.1:8737/bandwidth")]
+        [DefaultSettingValue("http://127.0.0.1:8736/bandwidth")]
         public string BandwidthServiceUrl
         {
             get { return (string)this["BandwidthServiceUrl"]; }
         }
 
         [ApplicationScopedSetting]
-        [DefaultSettingValue("http://127.0.0.1:8738/webdav/")]
+        [DefaultSettingValue("http://127.0.0.1:8736/webdav/")]
         public string WebDAVServerUrl
         {
             get { return (string)this["WebDAVServerUrl"]; }
