@@ -32,7 +32,7 @@ namespace WizAccessErrorNS.PageFault
 
     public override bool OnSetActive()
     {
-      // Only Next is enabled on this page, and the cancel button is collapsed with the call below.
+      // Only the button that ends the wizard (OnFinish) is enabled here, and the cancel button is collapsed with the call below.
       _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.ENABLE_NEXT);
       _PM.OnRealizeBottomButton(NavigBottomBtnID.cancel, new NavigBottomParameter(null, System.Windows.Visibility.Collapsed, false, false, false));  // user specific unless required now
 

@@ -70,6 +70,9 @@ namespace WizConnectionNS.Main
 					return; 
 			} else if (btnID == NavigBottomBtnID.Finish && btnID != null ) {
 				_vmlPageManag.ImformCmdReqFinish();
+			} else if (btnID == NavigBottomBtnID.NavPrev) {
+				// the pages' Back flag shows the bottom bar's back button: same as the top bar's back link
+				_vmlPageManag.ImformCmdReqBack();
 			}
 
 		}

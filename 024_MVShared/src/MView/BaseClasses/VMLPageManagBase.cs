@@ -72,7 +72,10 @@ namespace MVShared.MView.BaseClasses
 
             // Spellings of the pages; Abort is always shown, so a cancel flag sets no bit.
             None = wbuttNone, Flag_none = wbuttNone, Cancel = wbuttNone, WIZARD_CANCEL = wbuttNone,
-            Flag_Cancel = wbuttNone, CancelOnly = wbuttNone, OnlyBKENActive = wbuttNone, InternalCMDActive = wbuttNone,
+            Flag_Cancel = wbuttNone, InternalCMDActive = wbuttNone,
+            OnlyBKENActive = wbuttNext,           // 036 welcome page: it goes on only through OnNext
+            CancelOK = wbuttNext,                 // 036 WPS page: OnNext starts the push-button set-up
+            CancelOnly = wbuttFinish,             // 036 dial-up/WLAN pages inside the new-connection run: OnFinish saves
             Back = wbuttBack, Previous = wbuttBack, ePrevious = wbuttBack, Flag_Back = wbuttBack,
             WIZBUTTON_BACK = wbuttBack, PSWIZB_BACK = wbuttBack, PageMWBOnly_Back = wbuttBack,
             Next = wbuttNext, eNext = wbuttNext, WIZARD_NEXT = wbuttNext,
@@ -80,7 +83,6 @@ namespace MVShared.MView.BaseClasses
             NextButtonDisabled = wbuttDisabledNext,
             Finish = wbuttFinish, eFinish = wbuttFinish, FINISH = wbuttFinish, Button_finish = wbuttFinish, ButtonLast = wbuttFinish,
             eDisabledFinish = wbuttDisabledFinish,
-            CancelOK = wbuttFinishOK,
             ENABLE_NEXT = wbuttFinishWizzClose,   // 035 fault page: its one button ends the wizard
             All2 = wbuttBack | wbuttNext,
         }

@@ -5,7 +5,9 @@ namespace MVShared.View.Helper
     /// NavNext, NavFinish and NavCommit; the other spellings name the same buttons in the
     /// dialogs and wizards that set or test them (the window's close sends NavAbort, which the
     /// main logics test as Cancel). 015's message dialogs put "Nein" on the finish slot (BACK,
-    /// _1btnNaviApply), which their managers read as No.
+    /// _1btnNaviApply), which their managers read as No. 015's dialogs hide the slots they don't
+    /// use by their own names (Back, Help, ExtraButton ...), so those name the bar's slots too; the
+    /// wizards' back button is NavPrev.
     /// </summary>
     public enum NavigBottomBtnID
     {
@@ -15,8 +17,6 @@ namespace MVShared.View.Helper
         NavNext,
         NavFinish,
         NavCommit,
-        Help,
-        ExtraButton,
         Export,
         Button_1,
         WizBtnGoToCompactView,
@@ -36,10 +36,6 @@ namespace MVShared.View.Helper
         BackBtnID = NavAbort,
         KennenLernen = NavAbort,
 
-        Back = NavPrev,
-        BtnBack = NavPrev,
-        btnBack = NavPrev,
-
         Next = NavNext,
         NEXT = NavNext,
         next = NavNext,
@@ -49,11 +45,16 @@ namespace MVShared.View.Helper
         OK_Bottom = NavNext,
         EBTN_RIGHT = NavNext,
         BTN_LEFT = NavNext,
+        Help = NavNext,
 
         Finish = NavFinish,
         finish = NavFinish,
         BACK = NavFinish,
         _1btnNaviApply = NavFinish,
+        Back = NavFinish,
+        BtnBack = NavFinish,
+        btnBack = NavFinish,
+        ExtraButton = NavFinish,
 
         Apply = NavCommit,
         btnApply = NavCommit,

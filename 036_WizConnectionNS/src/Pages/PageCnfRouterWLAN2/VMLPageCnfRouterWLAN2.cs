@@ -125,7 +125,8 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 		/// <see cref="VMLPageBaseEx.OnSetActive"/>
 		public override Boolean OnSetActive()
 		{
-			_PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.FINISH);
+			// Next: the settings reach the router on the result page after the hint (GetNextPage)
+			_PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Next);
 			vm.VMDPageCnfRouterWLAN = param.VMDPageCnfRouterWLAN;
 			vm.PasswordBoxDB = param.VMDPageCnfRouterWLAN.InOutSecret;
 			// Any change to the password clears the error state so the next check starts fresh.
