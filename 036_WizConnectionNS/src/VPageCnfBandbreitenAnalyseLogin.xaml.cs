@@ -1,12 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using MSystemHlp;
-using MVShared.ViewModel;
 using MVShared.MView.BaseClasses;
-using MVShared.Commands;
-using MSystemHlp.OS;
-using TRtrAgent;
 using MCommon;
 using MVShared.View;
 using MVShared.MView;
@@ -88,7 +83,7 @@ namespace WizConnectionNS
         /// </summary>
         private void usernameBox_IsMatchedTerminallyChanged(object sender, BooleanPropertyChangedRoutedEventArgs e)
         {
-            vm.vml.matched_terminally = e.NewValue;
+            vm.vml.set_matched_terminally(e.NewValue);
         }
         #endregion
     }

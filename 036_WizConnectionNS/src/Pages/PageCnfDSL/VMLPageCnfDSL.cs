@@ -1,22 +1,13 @@
 using System;
 using System.Windows;
 using MCommon;
-using MSystemHlp;
-using MSystemHlp.Lang;
-using MSystemHlp.Collections;
 using MVShared.MView.BaseClasses;
 using MVShared.MView;
-using MVShared.MViewDlgs;
-using MVShared.View.Diagrams;
-using MVShared.ViewModel;
 using MWindowsFormsHlp;
-using MVShared.View.Wnd;
 using Welvetro.MInfraIS2;
-using AAKHlp;
 using WizConnectionNS.Shared.MView;
 using Welvetro.MSystemHlp.Ras;
 using Welvetro.MSystemHlp.OS;
-using Welvetro.MDialIns.Proxy;
 using System.Windows.Controls;
 
 
@@ -78,7 +69,7 @@ namespace  WizConnectionNS.Pages.PageCnfDSL
             // button setting for start from WizardHost or in case of :WelcomePage from ???? (which ?!)
             if (this.param._startMode == WizConnectionStartMode.CnfDSL)
             {
-                this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Flag_Cancel);
+                this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Finish);
             }
             // #1.3.30.1
             else if (this.param._startMode == WizConnectionStartMode.Welcome_InitalConfig)
