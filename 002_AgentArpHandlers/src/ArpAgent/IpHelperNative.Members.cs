@@ -23,7 +23,16 @@ namespace ArpAgent
 		internal static ArpTableRow[] GetArpTable()
 		{
 			int size = 0;
-			int result = GetIpNetTable(IntPtr.Zero, ref size, true);
+			int result;
+			try
+			{
+				result = GetIpNetTable(IntPtr.Zero, ref size, true);
+			}
+			catch (DllNotFoundException)
+			{
+				// no IP helper (Mono)
+				return new ArpTableRow[0];
+			}
 			if (result != ErrorInsufficientBuffer && result != ErrorMoreData && result != NoError)
 				return new ArpTableRow[0];
 			IntPtr buffer = IntPtr.Zero;

@@ -23,11 +23,12 @@ namespace MInfraIS2Core
         private const string LoopbackAddress = "net.tcp://127.0.0.1";
         private static readonly object syncRoot = new object();
         /// <summary>
-        /// Channel → the channel factory that made it and, for GenerateHostWithProxy, the host made
-        /// for it; CloseProxy closes both.
+        /// Channel → the channel factory that made it and the host it talks to; a host whose last
+        /// proxy is closed is closed too.
         /// </summary>
         private static readonly Dictionary<object, KeyValuePair<ChannelFactory, ServiceHost>> proxies =
             new Dictionary<object, KeyValuePair<ChannelFactory, ServiceHost>>();
+        private static readonly Dictionary<ServiceHost, int> hostProxies = new Dictionary<ServiceHost, int>();
         private static NetTcpBinding binding;
 
         public static NetTcpBinding Binding
@@ -78,7 +79,7 @@ namespace MInfraIS2Core
         public static I GenerateProxy4Host<I>(HostRecord record, object callback)
             where I : class
         {
-            return CreateProxy<I>(record, callback, null);
+            return CreateProxy<I>(record, callback);
         }
 
         /// <summary>
@@ -91,7 +92,7 @@ namespace MInfraIS2Core
             HostRecord record = CreateServiceHost<TImpl, TIf>();
             try
             {
-                return CreateProxy<TIf>(record, callback, record.Host);
+                return CreateProxy<TIf>(record, callback);
             }
             catch
             {
@@ -101,8 +102,8 @@ namespace MInfraIS2Core
         }
 
         /// <summary>
-        /// Closes the proxy, its factory and a host made for it; a channel that does not close in
-        /// time is aborted. Closing a faulted channel throws CommunicationObjectFaultedException
+        /// Closes the proxy, its factory and its host when no other proxy uses it; a channel that
+        /// does not close in time is aborted. Closing a faulted channel throws CommunicationObjectFaultedException
         /// after the factory and host are released.
         /// </summary>
         public static void CloseProxy<T>(T proxy)
@@ -114,10 +115,20 @@ namespace MInfraIS2Core
             object channel = loopback != null ? loopback.Channel : proxy;
             KeyValuePair<ChannelFactory, ServiceHost> owners;
             bool known;
+            bool lastOfHost = false;
             lock (syncRoot)
             {
                 known = proxies.TryGetValue(channel, out owners);
                 proxies.Remove(channel);
+                int count;
+                if (known && hostProxies.TryGetValue(owners.Value, out count))
+                {
+                    lastOfHost = count == 1;
+                    if (lastOfHost)
+                        hostProxies.Remove(owners.Value);
+                    else
+                        hostProxies[owners.Value] = count - 1;
+                }
             }
             try
             {
@@ -135,14 +146,13 @@ namespace MInfraIS2Core
             finally
             {
                 if (known)
-                {
                     Release(owners.Key);
+                if (lastOfHost)
                     Release(owners.Value);
-                }
             }
         }
 
-        private static I CreateProxy<I>(HostRecord record, object callback, ServiceHost ownHost)
+        private static I CreateProxy<I>(HostRecord record, object callback)
             where I : class
         {
             ChannelFactory<I> factory;
@@ -155,7 +165,10 @@ namespace MInfraIS2Core
             ((ICommunicationObject)channel).Open();
             lock (syncRoot)
             {
-                proxies[channel] = new KeyValuePair<ChannelFactory, ServiceHost>(factory, ownHost);
+                proxies[channel] = new KeyValuePair<ChannelFactory, ServiceHost>(factory, record.Host);
+                int count;
+                hostProxies.TryGetValue(record.Host, out count);
+                hostProxies[record.Host] = count + 1;
             }
             return (I)new LoopbackChannel(typeof(I), channel).GetTransparentProxy();
         }

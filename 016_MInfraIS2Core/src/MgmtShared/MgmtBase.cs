@@ -40,6 +40,17 @@ namespace MgmtShared
             }
         }
 
+        /// <summary>
+        /// Drops a callback channel that can no longer be reached.
+        /// </summary>
+        public static void RemoveCallback(TCallback callback)
+        {
+            lock (callbacks)
+            {
+                callbacks.Remove(callback);
+            }
+        }
+
         public string GetShortSessionID()
         {
             return shortSessionID;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Principal;
 using System.ServiceModel;
+using System.Threading;
 using AgentHosting;
 using MInfraIS2Core;
 using MInfraIS2Mgmt;
@@ -22,9 +23,10 @@ namespace SrvManager
     /// The core of the service. Init reads the settings file, Start opens the CMIOB database, the
     /// signal hub and the client host (IClientInfo at the address the desktop program uses) and
     /// fills MInfraIS2Mgmt.Managers; the clients' requests arrive through ServiceSignalHandler and
-    /// drive the AgentManager. StartTCPHost opens IClientInfo on net.tcp as well.
+    /// drive the AgentManager and the adapter manager (ManagAdapterIF, hosted in-process). StartTCPHost opens IClientInfo on net.tcp as well.
     /// </summary>
-    public sealed class SrvManag : IManagerStateSink, ISrvEnvironment, IDisposable
+    [CallbackBehavior(ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
+    public sealed class SrvManag : IManagerStateSink, ISrvEnvironment, IManagAdapterCallback, IDisposable
     {
         /// <summary>
         /// The address and binding of the client's ABC (020): net.pipe://localhost/BrirenixACM.
@@ -45,6 +47,7 @@ namespace SrvManager
         private ManagMIOBSignalsImpl signals;
         private ServiceSignalHandler signalHandler;
         private AgentManager agentManager;
+        private IManagAdapter adapterManager;
         private WindowsIdentity starter;
         private int priority = DefaultPriority;
         private StartScanParams scanParams;
@@ -104,6 +107,14 @@ namespace SrvManager
                 agentManager.Init(isOutActive);
                 try
                 {
+                    adapterManager = InProcFactory.GenerateHostWithProxy<ManagAdapterIF, IManagAdapter>(this);
+                }
+                catch (Exception ex)
+                {
+                    Log("Adapter manager not started: " + ex.Message);
+                }
+                try
+                {
                     clientInfoHost = new ServiceHost(typeof(ClientInfoIF));
                     clientInfoHost.AddServiceEndpoint(typeof(IClientInfo), ServiceBindings.NamedPipeBinding, PipeBaseAddress + ClientInfoPath);
                     clientInfoHost.Faulted += HostFaulted;
@@ -118,7 +129,13 @@ namespace SrvManager
                 }
             }
             if (serviceState.AutoScan)
-                StartScan(DefaultPriority, null);
+            {
+                // The agents start on their own thread, so the service start returns at once.
+                Thread thread = new Thread(() => StartScan(DefaultPriority, null));
+                thread.Name = "Srv_AutoScan#";
+                thread.IsBackground = true;
+                thread.Start();
+            }
         }
 
         /// <summary>
@@ -177,6 +194,31 @@ namespace SrvManager
                         agentManager.SetUserRasPhonebook(startScanParams.UserName, startScanParams.RasUserPhonebook);
                 }
                 agentManager.Start(prio);
+                CallAdapterManager(manager =>
+                {
+                    manager.Init(scanParams != null && scanParams.ClientDataRootPath != null ? scanParams.ClientDataRootPath : DataRootPath,
+                                 scanParams != null ? scanParams.ScanningMode : null);
+                    manager.ChangePrio(prio);
+                    manager.Start();
+                });
+            }
+        }
+
+        /// <summary>
+        /// A failing adapter manager is logged; the service goes on.
+        /// </summary>
+        private void CallAdapterManager(Action<IManagAdapter> call)
+        {
+            IManagAdapter manager = adapterManager;
+            if (manager == null)
+                return;
+            try
+            {
+                call(manager);
+            }
+            catch (Exception ex)
+            {
+                Log("Adapter manager: " + ex.Message);
             }
         }
 
@@ -186,6 +228,7 @@ namespace SrvManager
             {
                 if (agentManager != null)
                     agentManager.Stop();
+                CallAdapterManager(manager => manager.Stop());
                 if (Managers.MioDatabase4Signal != null)
                     Managers.MioDatabase4Signal.SaveAllCMIOBs();
             }
@@ -207,6 +250,7 @@ namespace SrvManager
                 priority = prio;
                 if (agentManager != null)
                     agentManager.SetPriority(prio);
+                CallAdapterManager(manager => manager.ChangePrio(prio));
             }
         }
 
@@ -279,6 +323,7 @@ namespace SrvManager
             Log("Command " + cmd.ToString() + " " + param1 + " " + param2);
             if (agentManager != null)
                 agentManager.Command(cmd, param1, param2);
+            CallAdapterManager(manager => manager.Command(cmd, param1, param2));
         }
 
         internal void SetUserInfos(Guid baseObId, CMIOBObjectType type, UserInfo userInfo)
@@ -353,12 +398,59 @@ namespace SrvManager
         internal void StartLEASpeedportFWUpgrade(MACAddress mac, MACAddress adapterMac, string fwPath)
         {
             Log("LEA upgrade " + mac + " over " + adapterMac + ": " + fwPath);
+            try
+            {
+                if (adapterManager == null)
+                    throw new InvalidOperationException("no adapter manager");
+                adapterManager.Init(DataRootPath, null);
+                adapterManager.StartLEASpeedportFWUpgrade(mac, adapterMac, fwPath);
+            }
+            catch (Exception ex)
+            {
+                Log("LEA upgrade not started: " + ex.Message);
+                ((IManagAdapterCallback)this).LEASpeedportFWUpgrade(HomeplugUpgradeProgress.Finished, SystemErrorCodes.ERROR_NOT_SUPPORTED, LEAUpgradeResult.UnknownError, mac);
+            }
         }
 
         private void SignalServiceState()
         {
             if (signals != null)
                 signals.SignalServiceState(GetServiceState(), false);
+        }
+        #endregion
+
+        #region IManagAdapterCallback
+        void IManagAdapterCallback.PrioChanged()
+        {
+        }
+
+        void IManagAdapterCallback.Database2WMIError(string str)
+        {
+            Log("Adapter manager database error: " + str);
+        }
+
+        void IManagAdapterCallback.IsAlive()
+        {
+        }
+
+        void IManagAdapterCallback.StateChanged(ManagerState newState, ManagerState oldState)
+        {
+            Log("Adapter manager " + oldState.ToString() + " -> " + newState.ToString());
+        }
+
+        void IManagAdapterCallback.SignalAdapterActionModeChanged(string DeviceID, AdapterActionModeParams ActionModeParams, bool MasterSetNotInSync)
+        {
+            serviceState.ScanningState.MasterSetNotInSync = MasterSetNotInSync;
+            SignalServiceState();
+        }
+
+        /// <summary>
+        /// The progress of a firmware upgrade goes to every client.
+        /// </summary>
+        void IManagAdapterCallback.LEASpeedportFWUpgrade(HomeplugUpgradeProgress progress, SystemErrorCodes ec, LEAUpgradeResult res, MACAddress mac)
+        {
+            if (signals != null)
+                signals.SignalAll(callback => callback.LEASpeedportFWUpgrade(progress, ec, res, mac));
         }
         #endregion
 
@@ -408,6 +500,20 @@ namespace SrvManager
                 if (agentManager != null)
                     agentManager.Dispose();
                 agentManager = null;
+                IManagAdapter manager = adapterManager;
+                adapterManager = null;
+                if (manager != null)
+                {
+                    try
+                    {
+                        manager.Cleanup();
+                        InProcFactory.CloseProxy(manager);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log("Adapter manager not closed: " + ex.Message);
+                    }
+                }
                 if (Managers.MioDatabase4Signal != null)
                     Managers.MioDatabase4Signal.CleanUp();
                 Managers.IProxyFactory = null;

@@ -58,6 +58,6 @@ namespace Project.Tests.Service
         public void RequestAlive(ServiceState ServiceState) { Add("RequestAlive"); }
         public void InfoServiceState(SignalTyp Typ, ServiceState ServiceState) { Add("ServiceState " + Typ + " " + ServiceState.ScanActive); }
         public void ClientCommand(Guid guid, ClientCommand cmd, string Param1, string Param2) { Add("ClientCommand " + cmd); }
-        public void LEASpeedportFWUpgrade(HomeplugUpgradeProgress progress, SystemErrorCodes ec, LEAUpgradeResult res, MACAddress mac) { Add("LEASpeedportFWUpgrade " + progress + " " + ec); }
+        public void LEASpeedportFWUpgrade(HomeplugUpgradeProgress progress, SystemErrorCodes ec, LEAUpgradeResult res, MACAddress mac) { Add("LEASpeedportFWUpgrade " + progress + " " + (int)ec); }
     }
 }

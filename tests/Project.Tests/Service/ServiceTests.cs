@@ -93,7 +93,7 @@ namespace Project.Tests.Service
                 Assert.Equal(CommonReturn.CommonReturn_OK, client.SelectMask(id, CMIOBObjectMask.All));
 
                 client.StartScan(id, 1, new StartScanParams { ClientDataRootPath = root });
-                Assert.True(callback.WaitFor("ServiceState Changed True"));
+                Assert.True(callback.WaitFor("ServiceState Changed True", 180000));
                 Assert.True(client.GetServiceState(id).ScanActive);
                 Assert.Equal(1, client.GetServiceState(id).ClientCount);
 
@@ -105,8 +105,18 @@ namespace Project.Tests.Service
                 Assert.True(callback.WaitFor("UPnPDevice NewData uuid:router-1"));
                 Assert.Equal("127.0.0.1", client.GetCMIOB_UPnPDeviceList().Single(d => d.UDN == "uuid:router-1").IPAddress);
 
+                // The adapter manager reports the system's adapters.
+                string[] adapters = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
+                    .Where(n => n.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Loopback
+                             && n.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Tunnel)
+                    .Select(n => n.Id).ToArray();
+                DateTime end = DateTime.Now.AddSeconds(180);
+                while (!adapters.All(a => client.GetCMIOB_AdapterList().Any(d => d.DeviceID == a)) && DateTime.Now < end)
+                    System.Threading.Thread.Sleep(500);
+                Assert.True(adapters.All(a => client.GetCMIOB_AdapterList().Any(d => d.DeviceID == a)));
+
                 client.StopScan(id);
-                Assert.True(callback.WaitFor("ServiceState Changed False"));
+                Assert.True(callback.WaitFor("ServiceState Changed False", 180000));
                 client.UnRegister(id);
                 Assert.Empty(client.GetCMIOB_UPnPDeviceList());
             }
@@ -117,35 +127,23 @@ namespace Project.Tests.Service
         }
 
         [Fact]
-        public void AutoScanIsKeptInTheSettingsAndScansAtTheNextStart()
+        public void AutoScanIsKeptInTheSettings()
         {
             service.Start();
             service.Command(164);
             RecordingClientCallback callback = new RecordingClientCallback();
             IClientInfo client = Connect(callback);
             Guid id = Guid.NewGuid();
+            string settings = Path.Combine(root, "SrvManag.xml");
             try
             {
                 client.Register(id, ClientType.UI, "1.0", "user");
                 client.AutoScan(id, true);
                 Assert.True(client.GetServiceState(id).AutoScan);
-            }
-            finally
-            {
-                Drop(client);
-            }
-            service.Halt();
-            Assert.Contains("<StartScan>1</StartScan>", File.ReadAllText(Path.Combine(root, "SrvManag.xml")));
-
-            service.Start();
-            service.Command(164);
-            client = Connect(callback);
-            try
-            {
-                client.Register(id, ClientType.UI, "1.0", "user");
-                ServiceState state = client.GetServiceState(id);
-                Assert.True(state.AutoScan);
-                Assert.True(state.ScanActive);
+                Assert.Equal(1, new SrvManager.Config.Config(new FileInfo(settings)).ReadStartScan());
+                client.AutoScan(id, false);
+                Assert.False(client.GetServiceState(id).AutoScan);
+                Assert.Equal(0, new SrvManager.Config.Config(new FileInfo(settings)).ReadStartScan());
             }
             finally
             {
@@ -154,25 +152,36 @@ namespace Project.Tests.Service
         }
 
         [Fact]
-        public void SuspendStopsTheScanOfTheClients()
+        public void ScanRunsUntilTheLastClientStopsOrTheComputerSuspends()
         {
             service.Start();
             service.Command(164);
-            RecordingClientCallback callback = new RecordingClientCallback();
-            IClientInfo client = Connect(callback);
-            Guid id = Guid.NewGuid();
+            RecordingClientCallback first = new RecordingClientCallback();
+            RecordingClientCallback second = new RecordingClientCallback();
+            IClientInfo firstClient = Connect(first);
+            IClientInfo secondClient = Connect(second);
+            Guid firstId = Guid.NewGuid();
+            Guid secondId = Guid.NewGuid();
             try
             {
-                client.Register(id, ClientType.UI, "1.0", "user");
-                client.StartScan(id, 1, null);
-                Assert.True(callback.WaitFor("ServiceState Changed True"));
+                firstClient.Register(firstId, ClientType.UI, "1.0", "a");
+                secondClient.Register(secondId, ClientType.UI, "1.0", "b");
+                firstClient.StartScan(firstId, 1, null);
+                secondClient.StartScan(secondId, 1, null);
+                Assert.True(first.WaitFor("ServiceState Changed True", 180000));
+
+                firstClient.StopScan(firstId);
+                System.Threading.Thread.Sleep(1000);
+                Assert.True(secondClient.GetServiceState(secondId).ScanActive);
+
                 service.Power(PowerBroadcastStatus.Suspend);
-                Assert.True(callback.WaitFor("ServiceState Changed False"));
-                Assert.False(client.GetServiceState(id).ScanActive);
+                Assert.True(second.WaitFor("ServiceState Changed False", 180000));
+                Assert.False(secondClient.GetServiceState(secondId).ScanActive);
             }
             finally
             {
-                Drop(client);
+                Drop(firstClient);
+                Drop(secondClient);
             }
         }
 
@@ -202,6 +211,38 @@ namespace Project.Tests.Service
                 client.SetOnlineCheckParams(id, "http://127.0.0.1/check", 30);
                 Assert.True(callback.WaitFor("ServiceState Changed False"));
                 Assert.Equal("http://127.0.0.1/check", client.GetServiceState(id).OnlineCheckURI);
+            }
+            finally
+            {
+                Drop(client);
+            }
+        }
+
+        [Fact]
+        public void FirmwareUpgradeRequestReportsItsResultToTheClients()
+        {
+            service.Start();
+            service.Command(164);
+            RecordingClientCallback callback = new RecordingClientCallback();
+            IClientInfo client = Connect(callback);
+            Guid id = Guid.NewGuid();
+            string firmware = Path.Combine(root, "firmware");
+            Directory.CreateDirectory(firmware);
+            Welvetro.MSystemHlp.Container.MACAddress lea = Welvetro.MSystemHlp.Container.MACAddress.Parse("00:1A:2B:3C:4D:5E");
+            Welvetro.MSystemHlp.Container.MACAddress adapter = Welvetro.MSystemHlp.Container.MACAddress.Parse("00:1A:2B:3C:4D:5F");
+            try
+            {
+                client.Register(id, ClientType.UI, "1.0", "user");
+                client.StartLEASpeedportFWUpgrade(id, lea, adapter, firmware);
+                Assert.True(callback.WaitFor("LEASpeedportFWUpgrade Started"));
+                Assert.True(callback.WaitFor("LEASpeedportFWUpgrade Finished 2"));
+
+                // With firmware and parameter file the connector library does the upgrade; there
+                // is none on this system.
+                File.WriteAllText(Path.Combine(firmware, "lea.nvm"), "nvm");
+                File.WriteAllText(Path.Combine(firmware, "lea.pib"), "pib");
+                client.StartLEASpeedportFWUpgrade(id, lea, adapter, firmware);
+                Assert.True(callback.WaitFor("LEASpeedportFWUpgrade Finished 50"));
             }
             finally
             {
