@@ -2,7 +2,6 @@
 
 using MInfraIS2Agents;
 using Welvetro.MInfraIS2;
-using MSystemHlp;
 
 namespace AgentArpHandlers
 {
