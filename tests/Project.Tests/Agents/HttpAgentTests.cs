@@ -46,6 +46,7 @@ namespace Project.Tests.Agents
                 Assert.Equal("8080", cb.Page.HttpPort);
                 Assert.Equal("FRITZ!Box Fon WLAN 7390", agent.GetMainPageResult().Title);
                 Assert.Equal(AgentState.Init, agent.GetState().actState);
+                InProcFactory.CloseProxy(agent);
             }
         }
 
@@ -70,6 +71,7 @@ namespace Project.Tests.Agents
                 Assert.Equal("1.30.000", cb.Device.FirmwareVersion);
                 Assert.Equal("SN0815", cb.Device.SerialNumber);
                 Assert.Equal("Speedport W 100", agent.GetSpecialDevicePageResult().ModelName);
+                InProcFactory.CloseProxy(agent);
             }
         }
     }

@@ -56,6 +56,7 @@ namespace Project.Tests.Agents
                 Assert.True(router.IsTR064);
                 Assert.Equal("dev-lan", router.DeviceIDAdapterLastSeen_Ref);
                 Assert.Equal(AgentReturn.OK, agent.Abort());
+                InProcFactory.CloseProxy(agent);
             }
         }
     }

@@ -89,6 +89,7 @@ namespace Project.Tests.Agents
 
                 Assert.Equal(AgentReturn.OK, agent.Cleanup());
                 Assert.Equal(AgentState.Stopped, agent.GetState().actState);
+                InProcFactory.CloseProxy(agent);
             }
         }
 
@@ -105,6 +106,7 @@ namespace Project.Tests.Agents
                 StateChange state = agent.GetState();
                 Assert.Equal(AgentState.Stopped, state.actState);
                 Assert.Equal(1, state.lastError);
+                InProcFactory.CloseProxy(agent);
             }
         }
     }

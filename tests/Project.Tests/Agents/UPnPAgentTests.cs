@@ -96,6 +96,7 @@ namespace Project.Tests.Agents
                 Assert.Equal(Visibility.Detected, db.Database.FindCMIOB_UPnPDevice("uuid:box-1").Visibility);
                 Assert.Equal(AgentState.Running, agent.GetState().actState);
                 Assert.Equal(AgentReturn.OK, agent.Abort());
+                InProcFactory.CloseProxy(agent);
                 Environment.SetEnvironmentVariable("UPNP_SSDP_ENDPOINT", null);
             }
         }
