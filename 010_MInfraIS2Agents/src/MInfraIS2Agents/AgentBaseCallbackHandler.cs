@@ -45,7 +45,8 @@ namespace MInfraIS2Agents
         }
 
         /// <summary>
-        /// A callback is kept once; it is dropped when its channel closes or faults.
+        /// A callback is kept once per session (Mono hands out a new callback proxy on every call of
+        /// a session: the newest is kept); it is dropped when its channel closes or faults.
         /// </summary>
         public void AddCallback(C callback)
         {
@@ -55,6 +56,9 @@ namespace MInfraIS2Agents
             {
                 if (callbacks.Contains(callback))
                     return;
+                IContextChannel session = callback as IContextChannel;
+                if (session != null && session.SessionId != null)
+                    callbacks.RemoveAll(c => c is IContextChannel && ((IContextChannel)c).SessionId == session.SessionId);
                 callbacks.Add(callback);
             }
             ICommunicationObject channel = callback as ICommunicationObject;

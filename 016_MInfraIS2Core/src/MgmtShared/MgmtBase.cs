@@ -6,7 +6,7 @@ namespace MgmtShared
 {
     /// <summary>
     /// Base of the service's WCF managers. AddCallback records the callback channel of the current
-    /// call; all instances of one contract share the recorded channels, so a single-instance
+    /// call, one per session; all instances of one contract share the recorded channels, so a single-instance
     /// manager reaches every client that has called it. WCF calls Dispose when the instance
     /// context closes, which runs OnDispose.
     /// </summary>
@@ -66,8 +66,9 @@ namespace MgmtShared
                 return;
             lock (callbacks)
             {
-                if (!callbacks.Contains(callback))
-                    callbacks.Add(callback);
+                // Mono hands out a new callback proxy on every call of a session: keep the newest.
+                callbacks.RemoveAll(c => ReferenceEquals(c, callback) || (context.SessionId != null && c is IContextChannel && ((IContextChannel)c).SessionId == context.SessionId));
+                callbacks.Add(callback);
             }
         }
 

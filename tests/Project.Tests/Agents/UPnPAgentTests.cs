@@ -18,7 +18,9 @@ namespace Project.Tests.Agents
         public readonly ManualResetEvent Received = new ManualResetEvent(false);
         public CMIOB_UPnPDevice[] Devices;
 
-        public void DeviceListReceived(CMIOB_UPnPDevice[] deviceList) { Devices = deviceList; Received.Set(); }
+        public int Count;
+
+        public void DeviceListReceived(CMIOB_UPnPDevice[] deviceList) { Devices = deviceList; Interlocked.Increment(ref Count); Received.Set(); }
         public void StateChanged(StateChange e) { }
         public void PrioChanged(PrioChange e) { }
         public void IsAlive() { }
@@ -95,6 +97,7 @@ namespace Project.Tests.Agents
                 Assert.Equal("/ctl", device.EmbeddedDevices.Devices[0].Services.Services[0].ControlURL);
                 Assert.Equal(Visibility.Detected, db.Database.FindCMIOB_UPnPDevice("uuid:box-1").Visibility);
                 Assert.Equal(AgentState.Running, agent.GetState().actState);
+                Assert.Equal(1, cb.Count);
                 Assert.Equal(AgentReturn.OK, agent.Abort());
                 InProcFactory.CloseProxy(agent);
                 Environment.SetEnvironmentVariable("UPNP_SSDP_ENDPOINT", null);

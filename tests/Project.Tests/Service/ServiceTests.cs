@@ -236,6 +236,8 @@ namespace Project.Tests.Service
                 client.StartLEASpeedportFWUpgrade(id, lea, adapter, firmware);
                 Assert.True(callback.WaitFor("LEASpeedportFWUpgrade Started"));
                 Assert.True(callback.WaitFor("LEASpeedportFWUpgrade Finished 2"));
+                lock (callback.Received)
+                    Assert.Single(callback.Received, e => e.StartsWith("LEASpeedportFWUpgrade Started"));
 
                 // With firmware and parameter file the connector library does the upgrade; there
                 // is none on this system.
