@@ -31,15 +31,21 @@ namespace Project.Tests.Agents
     [Collection("LocalPorts")]
     public class HttpAgentTests
     {
+        /// <summary>
+        /// The agent probes the fixed ports 80 and 8080: a loopback address of its own keeps test
+        /// runs side by side apart.
+        /// </summary>
+        private readonly string device = "127.0." + new System.Random().Next(1, 255) + "." + new System.Random().Next(1, 255);
+
         [Fact]
         public void MainPageIsReadFromPort8080WhenPort80RefusesAndTheDeviceIsKnownByItsTitle()
         {
-            using (new LocalHttpServer(8080, (method, path, body) => "<html><head><title>FRITZ!Box Fon WLAN 7390</title></head><body>login</body></html>"))
+            using (new LocalHttpServer(8080, (method, path, body) => "<html><head><title>FRITZ!Box Fon WLAN 7390</title></head><body>login</body></html>", device))
             {
                 HttpCallback cb = new HttpCallback();
                 IAgentHttp agent = InProcFactory.GenerateHostWithProxy<AgentHttpIF, IAgentHttp>(cb);
                 Assert.Equal(AgentReturn.OK, agent.Init());
-                Assert.Equal(AgentReturn.OK, agent.StartGetMainPage(IPAddress.Parse("127.0.0.1")));
+                Assert.Equal(AgentReturn.OK, agent.StartGetMainPage(IPAddress.Parse(device)));
                 Assert.True(cb.Done.WaitOne(30000));
                 Assert.Equal(HttpReqResult.OK, cb.Page.HttpReqResult);
                 Assert.Equal(HTTPDeviceType.FRITZ_Box, cb.Page.HTTPType);
@@ -58,12 +64,12 @@ namespace Project.Tests.Agents
             {
                 query = method + " " + path + " " + body;
                 return "\"InternetGatewayDevice.DeviceInfo\",\"1.30.000\"|\"SN0815\"|\"Speedport W 100\"|";
-            }))
+            }, device))
             {
                 HttpCallback cb = new HttpCallback();
                 IAgentHttp agent = InProcFactory.GenerateHostWithProxy<AgentHttpIF, IAgentHttp>(cb);
                 agent.Init();
-                agent.StartGetSpecialPage(IPAddress.Parse("127.0.0.1"), HTTPSpecialDetectType.Repeater);
+                agent.StartGetSpecialPage(IPAddress.Parse(device), HTTPSpecialDetectType.Repeater);
                 Assert.True(cb.Done.WaitOne(30000));
                 Assert.Equal("POST /html/getstatus.cgi InternetGatewayDevice.DeviceInfo,SoftwareVersion|SerialNumber|ModelName", query);
                 Assert.Equal(HttpReqResult.OK, cb.Device.HttpReqResult);

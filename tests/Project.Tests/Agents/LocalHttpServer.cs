@@ -7,7 +7,7 @@ using System.Threading;
 namespace Project.Tests.Agents
 {
     /// <summary>
-    /// An HTTP device on 127.0.0.1 for the agent tests: every request gets the answer of the
+    /// An HTTP device on 127.0.0.1 (or another loopback address) for the agent tests: every request gets the answer of the
     /// handler (method, path, request body) as text/html.
     /// </summary>
     public sealed class LocalHttpServer : IDisposable
@@ -16,10 +16,10 @@ namespace Project.Tests.Agents
         private readonly Func<string, string, string, string> handler;
         private readonly Thread thread;
 
-        public LocalHttpServer(int port, Func<string, string, string, string> handler)
+        public LocalHttpServer(int port, Func<string, string, string, string> handler, string address = "127.0.0.1")
         {
             this.handler = handler;
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Prefixes.Add("http://" + address + ":" + port + "/");
             listener.Start();
             thread = new Thread(Serve) { IsBackground = true };
             thread.Start();
