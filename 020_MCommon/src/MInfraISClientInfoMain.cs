@@ -1079,9 +1079,9 @@ namespace MCommon
     {
       try
       {
-        // Parameters travel as strings, so the service receives the enum name and "True" or
-        // "False".
-        if (_client != null) _client.Info.Command(_id, ServiceCmd.ScanningMode, Convert.ToString(scanMode), Convert.ToString(TriggerScanNow));
+        // Parameters travel as strings: "mode,count" as ServiceScanModeParams.Parse reads it, and
+        // "True" or "False".
+        if (_client != null) _client.Info.Command(_id, ServiceCmd.ScanningMode, scanMode.ScanMode + "," + scanMode.OnDemandRepeatCount, Convert.ToString(TriggerScanNow));
       }
       catch (Exception ex)
       {
