@@ -105,7 +105,7 @@ namespace MCommon.Router
                 resGetWLANData.Reset();
             }
 
-            return new Welvetro.RtrAgent.TWLANTransferConfigData();
+            return m_TWLANTransferConfigData;
         }
 
         public void OnGetWLANData(object sender, TRtrAgentGetWLANConfigEventArgs e)

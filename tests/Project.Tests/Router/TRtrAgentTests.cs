@@ -82,12 +82,12 @@ namespace Project.Tests.Router
         [Fact]
         public void WlanConfigurationIsReadWithThePassword()
         {
-            TRtrAgent agent = NewAgent();
-            EventCatcher<TRtrAgentGetWLANConfigEventArgs> config = new EventCatcher<TRtrAgentGetWLANConfigEventArgs>();
-            agent.m_TRtrAgentGetWLANConfigEventHandler += config.Handler;
-
-            Assert.True(agent.GetWLANConfigData(Mac, Gateway, Refer, Password));
-            TWLANTransferConfigData result = config.Wait().m_retTGetWLANConfigDataResult;
+            // Through MCommon's TRtrProxy, which waits for the agent's event and hands its data on.
+            MCommon.Router.TRtrProxy proxy = new MCommon.Router.TRtrProxy();
+            Assert.True(proxy.Init());
+            TWLANTransferConfigData result = proxy.GetWLANConfigData(
+                Welvetro.MSystemHlp.Container.MACAddress.Parse("00:00:00:00:00:00"), Gateway, Password);
+            proxy.Dispose();
 
             Assert.NotNull(result);
             Assert.Equal(E_WLAN_BEACON_TYPE.WPA2_11i, result.m_BeaconType);
