@@ -1079,7 +1079,7 @@ namespace MCommon
     {
       try
       {
-        // Parameters travel as strings, so the service receives the enum name and "True" or
+        // Parameters travel as strings, so the service receives "mode,count" and "True" or
         // "False".
         if (_client != null) _client.Info.Command(_id, ServiceCmd.ScanningMode, Convert.ToString(scanMode), Convert.ToString(TriggerScanNow));
       }

@@ -392,7 +392,8 @@ namespace Welvetro.MInfraIS2
 
         public override string ToString()
         {
-            return string.Format("ServiceScanModeParams: ScanMode of type {0} AndOnDemandCount of type {1}",
+            // The form Parse reads: "mode,count"; commands carry it as their parameter.
+            return string.Format("{0},{1}",
                                  ((Enum)ScanMode).ToString(),
                                  OnDemandRepeatCount.ToString());
         }

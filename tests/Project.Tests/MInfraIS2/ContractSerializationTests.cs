@@ -89,5 +89,18 @@ namespace Project.Tests.MInfraIS2
                 Assert.NotNull(description.CallbackContractType);
             }
         }
+
+        [Fact]
+        public void ScanModeCommandParametersReadBackAtTheService()
+        {
+            // The client sends the mode and the trigger as strings; the service parses them back.
+            ServiceScanModeParams sent = new ServiceScanModeParams { ScanMode = Welvetro.MInfraIS2.DB.ScanningModus.Medium, OnDemandRepeatCount = 3 };
+            ServiceScanModeParams read;
+            bool triggerNow;
+            Assert.True(ClientCommandWrapper.TryParse_ScanningMode(Convert.ToString(sent), Convert.ToString(true), out read, out triggerNow));
+            Assert.Equal(Welvetro.MInfraIS2.DB.ScanningModus.Medium, read.ScanMode);
+            Assert.Equal(3, read.OnDemandRepeatCount);
+            Assert.True(triggerNow);
+        }
     }
 }
