@@ -48,10 +48,12 @@ namespace ELBEREN.CoreStorage {
 		}
 
 		/// <summary>
-		/// A program configuration such as "messages"; null when there is none.
+		/// A program configuration such as "messages": the user's copy, else the one shipped in the
+		/// program's Configuration folder; null when there is none.
 		/// </summary>
 		public static XmlDocument GetConfiguration(string name) {
-			return ReadDocument(ELBERENStorageLocation.Configuration, name + ".xml");
+			return ReadDocument(ELBERENStorageLocation.Configuration, name + ".xml")
+				?? ReadFile(Path.Combine(Path.Combine(ELBERENEnvironment.ExePath, "Configuration"), name + ".xml"));
 		}
 
 		public static XmlDocument GetUser2Configuration(string user, string configName) {
@@ -74,7 +76,10 @@ namespace ELBEREN.CoreStorage {
 		/// Reads the file fresh; null when it is missing or no valid XML.
 		/// </summary>
 		public static XmlDocument ReadDocument(ELBERENStorageLocation location, string fileName) {
-			string path = MapLocationToPath(location, fileName);
+			return ReadFile(MapLocationToPath(location, fileName));
+		}
+
+		static XmlDocument ReadFile(string path) {
 			if (!File.Exists(path))
 				return null;
 			try {

@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using ELBEREN.CoreStorage;
 using MCommon.Dialer;
 using Project.Tests.MCommonTests;
 using Xunit;
@@ -16,13 +13,9 @@ namespace Project.Tests.Dialer
         [Fact]
         public void BusyLineIsExplainedFromTheMessageFile()
         {
+            // no user copy: the message file shipped beside the program is read
             using (new TempAppData())
             {
-                string configuration = Path.Combine(ELBERENEnvironment.DataPath, "Configuration");
-                Directory.CreateDirectory(configuration);
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configuration", "messages.xml"),
-                          Path.Combine(configuration, "messages.xml"));
-
                 Connecting.RasDialer = null;
                 DialParameter param = new DialParameter();
                 param.ProfileName = "Einwahl";
