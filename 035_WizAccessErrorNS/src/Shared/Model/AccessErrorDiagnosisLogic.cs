@@ -1598,12 +1598,10 @@ namespace WizAccessErrorNS.Shared.Model
                             FADiServiceNew = new FADiagnosisErrorClass();
                             if (isWLAN)
                             {
-                                // Note that this WLAN branch assigns L0000, not W0000, when it
-                                // decides the adapter is working.
                                 if (_possibleOnlineAdapter == 1 && _lorravexAppModelMain.IsINetAvailable() == true)
                                 {
                                     status = false;
-                                    FADiServiceNew._Errorcode = ErrorCode.L0000;
+                                    FADiServiceNew._Errorcode = ErrorCode.W0000;
                                 }
                                 else
                                 {
