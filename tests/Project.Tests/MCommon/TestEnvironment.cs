@@ -59,6 +59,8 @@ namespace Project.Tests.MCommonTests
                 _files[name] = Encoding.UTF8.GetBytes(content);
         }
 
+        public void Add(string name, byte[] content) { lock (_files) _files[name] = content; }
+
         void Serve()
         {
             while (_listener.IsListening)

@@ -1171,6 +1171,11 @@ namespace WizConnectionNS.Shared.MView
             nextPageWizID = PageIDWizConnection.PageCnfWLANWPSResult;
             break;
 
+          case PageIDWizConnection.PageCnfTalvoZoHS:
+            // its Next saved the hotspot profile (Result set): the run ends here
+            this.CloseWizWithCleanup(WizCloseState.OKButton);
+            break;
+
           case PageIDWizConnection.PageCnfWLANChannel:
             nextPageWizID = PageIDWizConnection.PageIDCnfRouterPwd;
             break;
