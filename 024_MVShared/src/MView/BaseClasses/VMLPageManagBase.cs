@@ -73,11 +73,12 @@ namespace MVShared.MView.BaseClasses
             // Spellings of the pages; Abort is always shown, so a cancel flag sets no bit.
             None = wbuttNone, Flag_none = wbuttNone, Cancel = wbuttNone, WIZARD_CANCEL = wbuttNone,
             Flag_Cancel = wbuttNone, InternalCMDActive = wbuttNone,
+            PageMWBOnly_Back = wbuttNone,         // 037 HomePlug success page: only its closing button (like the repeater's)
             OnlyBKENActive = wbuttNext,           // 036 welcome page: it goes on only through OnNext
             CancelOK = wbuttNext,                 // 036 WPS page: OnNext starts the push-button set-up
             CancelOnly = wbuttFinish,             // 036 dial-up/WLAN pages inside the new-connection run: OnFinish saves
             Back = wbuttBack, Previous = wbuttBack, ePrevious = wbuttBack, Flag_Back = wbuttBack,
-            WIZBUTTON_BACK = wbuttBack, PSWIZB_BACK = wbuttBack, PageMWBOnly_Back = wbuttBack,
+            WIZBUTTON_BACK = wbuttBack, PSWIZB_BACK = wbuttBack,
             Next = wbuttNext, eNext = wbuttNext, WIZARD_NEXT = wbuttNext,
             NextButtonEnabled = wbuttNext, ButtonNext = wbuttNext, Button_next = wbuttNext, PSWIZB_NEXT = wbuttNext,
             NextButtonDisabled = wbuttDisabledNext,

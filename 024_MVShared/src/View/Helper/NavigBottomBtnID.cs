@@ -24,6 +24,8 @@ namespace MVShared.View.Helper
         NONE = Nothing,
         Un = Nothing,
 
+        BTN_LEFT = NavPrev,              // 037 HomePlug download error: its only button, "Erneut Versuchen", on the back slot
+
         Cancel = NavAbort,
         CANCEL = NavAbort,
         cancel = NavAbort,
@@ -44,7 +46,6 @@ namespace MVShared.View.Helper
         _4btnNaviNext = NavNext,
         OK_Bottom = NavNext,
         EBTN_RIGHT = NavNext,
-        BTN_LEFT = NavNext,
         Help = NavNext,
 
         Finish = NavFinish,
