@@ -7,6 +7,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.ServiceModel;
+using System.Threading;
 
 namespace MInfraIS2Core
 {
@@ -30,6 +31,13 @@ namespace MInfraIS2Core
             new Dictionary<object, KeyValuePair<ChannelFactory, ServiceHost>>();
         private static readonly Dictionary<ServiceHost, int> hostProxies = new Dictionary<ServiceHost, int>();
         private static NetTcpBinding binding;
+
+        static InProcFactory()
+        {
+            // Mono's net.tcp keeps a pool thread blocked in each open session's receive loop; the
+            // hosts' accepts and replies then wait for the pool to grow unless it starts larger.
+            ThreadPool.SetMinThreads(200, 200);
+        }
 
         public static NetTcpBinding Binding
         {
