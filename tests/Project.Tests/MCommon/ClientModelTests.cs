@@ -18,44 +18,6 @@ namespace Project.Tests.MCommonTests
     public class ClientModelTests
     {
         /// <summary>
-        /// The service's side: only the full IP/MAC list is asked for.
-        /// </summary>
-        class Service : IClientInfo
-        {
-            public CMIOB_IPMac[] IPMacs = new CMIOB_IPMac[0];
-            public int IPMacListCalls;
-
-            public CMIOB_IPMac[] GetCMIOB_IPMacList() { IPMacListCalls++; return IPMacs; }
-            public ClientRegisterReturn Register(Guid id, ClientType clientType, string version, string user) { throw new NotSupportedException(); }
-            public void UnRegister(Guid id) { throw new NotSupportedException(); }
-            public void SetStarter() { throw new NotSupportedException(); }
-            public void StartScan(Guid id, int Prio, StartScanParams StartScanParams) { throw new NotSupportedException(); }
-            public void StopScan(Guid id) { throw new NotSupportedException(); }
-            public void ChangePrio(Guid id, int prio) { throw new NotSupportedException(); }
-            public void AutoScan(Guid id, bool On) { throw new NotSupportedException(); }
-            public CMIOB_Adapter[] GetCMIOB_AdapterList() { throw new NotSupportedException(); }
-            public CMIOB_ComputerExtended[] GetCMIOB_ComputerExtendedList() { throw new NotSupportedException(); }
-            public CMIOB_Connection[] GetCMIOB_ConnectionList() { throw new NotSupportedException(); }
-            public CMIOB_TR64Router[] GetCMIOB_TR64RouterList() { throw new NotSupportedException(); }
-            public CMIOB_RASEntry[] GetCMIOB_RASEntryList() { throw new NotSupportedException(); }
-            public CMIOB_WLanBssid[] GetCMIOB_WLanBssidList() { throw new NotSupportedException(); }
-            public CMIOB_WLanProfile[] GetCMIOB_WLanProfileList() { throw new NotSupportedException(); }
-            public CMIOB_UPnPDevice[] GetCMIOB_UPnPDeviceList() { throw new NotSupportedException(); }
-            public CMIOB_MedienCenter[] GetCMIOB_MedienCenterList() { throw new NotSupportedException(); }
-            public void SetUserInfos(Guid id, Guid BaseObID, CMIOBObjectType Type, UserInfo UserInfo) { throw new NotSupportedException(); }
-            public void SetMedienCenterInfos(string userName, WebDAVDriveInfo info) { throw new NotSupportedException(); }
-            public void SetUserProxy(Guid id, InternetProxySettings UserProxySettings) { throw new NotSupportedException(); }
-            public void SetUserRasPhonebook(Guid id, string User, string PhoneBookPath) { throw new NotSupportedException(); }
-            public void SetHotspotSsids(Guid id, Dictionary<string, List<string>> HotspotSsidsWhispr, Dictionary<string, List<string>> HotspotSsidsManual) { throw new NotSupportedException(); }
-            public void SetOnlineCheckParams(Guid id, string onlineCheckURI, int onlineCheckInterval) { throw new NotSupportedException(); }
-            public void IsAlive(Guid id) { throw new NotSupportedException(); }
-            public ServiceState GetServiceState(Guid id) { throw new NotSupportedException(); }
-            public void Command(Guid id, ServiceCmd cmd, string Param1, string Param2) { throw new NotSupportedException(); }
-            public void StartLEASpeedportFWUpgrade(Guid id, MACAddress mac, MACAddress adapterMac, string FWPath) { throw new NotSupportedException(); }
-            public CommonReturn SelectMask(Guid id, CMIOBObjectMask mask) { throw new NotSupportedException(); }
-        }
-
-        /// <summary>
         /// A file server with one visible share, seen or not seen on the LAN adapter.
         /// </summary>
         static CMIOB_IPMac FileServer(Visibility onAdapter)
@@ -78,7 +40,7 @@ namespace Project.Tests.MCommonTests
         public void PushedChangeIsMergedAndAnswersTheQuery()
         {
             ModelMain model = ConnectedModel();
-            Service service = new Service { IPMacs = new[] { FileServer(Visibility.NotDetected) } };
+            ListService service = new ListService { IPMacs = new[] { FileServer(Visibility.NotDetected) } };
             model.MISClientCBImpl.GetIPMacList(service);
             Assert.False(model.MISClientMain.NetworkShareExists());
 
@@ -96,7 +58,7 @@ namespace Project.Tests.MCommonTests
         public void ListLossSignalsEveryObjectAsDeletedAndRefetches()
         {
             ModelMain model = ConnectedModel();
-            Service service = new Service { IPMacs = new[] { FileServer(Visibility.Detected) } };
+            ListService service = new ListService { IPMacs = new[] { FileServer(Visibility.Detected) } };
             model.MISClientCBImpl.GetIPMacList(service);
             List<MISCBCustomEventArgs<CMIOB_IPMac>> lost = new List<MISCBCustomEventArgs<CMIOB_IPMac>>();
             model.MISClientCBImpl.InfoCMIOB_IPMac_Changed += (s, e) => lost.Add(e);

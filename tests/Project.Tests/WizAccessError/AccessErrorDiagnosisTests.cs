@@ -6,6 +6,7 @@ using Welvetro.MInfraIS2.Info;
 using Welvetro.MSystemHlp;
 using Welvetro.MSystemHlp.Container;
 using Welvetro.MSystemHlp.Web;
+using Project.Tests.MCommonTests;
 using WizAccessErrorNS.Shared.Model;
 using WizAccessErrorNS.Shared.View.Helper;
 using Xunit;
@@ -26,40 +27,18 @@ namespace Project.Tests.WizAccessError
         /// <summary>
         /// The service's side: the full lists the client model asks for once.
         /// </summary>
-        class Service : IClientInfo
+        class Service : ListService
         {
-            public CMIOB_Adapter[] Adapters = new CMIOB_Adapter[0];
-            public CMIOB_IPMac[] IPMacs = new CMIOB_IPMac[0];
-            public CMIOB_TR64Router[] Routers = new CMIOB_TR64Router[0];
-
-            public CMIOB_Adapter[] GetCMIOB_AdapterList() { return Adapters; }
-            public CMIOB_IPMac[] GetCMIOB_IPMacList() { return IPMacs; }
-            public CMIOB_TR64Router[] GetCMIOB_TR64RouterList() { return Routers; }
-            public CMIOB_Connection[] GetCMIOB_ConnectionList() { return new CMIOB_Connection[0]; }
-            public CMIOB_RASEntry[] GetCMIOB_RASEntryList() { return new CMIOB_RASEntry[0]; }
-            public CMIOB_WLanBssid[] GetCMIOB_WLanBssidList() { return new CMIOB_WLanBssid[0]; }
-            public CMIOB_WLanProfile[] GetCMIOB_WLanProfileList() { return new CMIOB_WLanProfile[0]; }
-            public ClientRegisterReturn Register(Guid id, ClientType clientType, string version, string user) { throw new NotSupportedException(); }
-            public void UnRegister(Guid id) { throw new NotSupportedException(); }
-            public void SetStarter() { throw new NotSupportedException(); }
-            public void StartScan(Guid id, int Prio, StartScanParams StartScanParams) { throw new NotSupportedException(); }
-            public void StopScan(Guid id) { throw new NotSupportedException(); }
-            public void ChangePrio(Guid id, int prio) { throw new NotSupportedException(); }
-            public void AutoScan(Guid id, bool On) { throw new NotSupportedException(); }
-            public CMIOB_ComputerExtended[] GetCMIOB_ComputerExtendedList() { throw new NotSupportedException(); }
-            public CMIOB_UPnPDevice[] GetCMIOB_UPnPDeviceList() { throw new NotSupportedException(); }
-            public CMIOB_MedienCenter[] GetCMIOB_MedienCenterList() { throw new NotSupportedException(); }
-            public void SetUserInfos(Guid id, Guid BaseObID, CMIOBObjectType Type, UserInfo UserInfo) { throw new NotSupportedException(); }
-            public void SetMedienCenterInfos(string userName, WebDAVDriveInfo info) { throw new NotSupportedException(); }
-            public void SetUserProxy(Guid id, InternetProxySettings UserProxySettings) { throw new NotSupportedException(); }
-            public void SetUserRasPhonebook(Guid id, string User, string PhoneBookPath) { throw new NotSupportedException(); }
-            public void SetHotspotSsids(Guid id, Dictionary<string, List<string>> HotspotSsidsWhispr, Dictionary<string, List<string>> HotspotSsidsManual) { throw new NotSupportedException(); }
-            public void SetOnlineCheckParams(Guid id, string onlineCheckURI, int onlineCheckInterval) { throw new NotSupportedException(); }
-            public void IsAlive(Guid id) { throw new NotSupportedException(); }
-            public ServiceState GetServiceState(Guid id) { throw new NotSupportedException(); }
-            public void Command(Guid id, ServiceCmd cmd, string Param1, string Param2) { throw new NotSupportedException(); }
-            public void StartLEASpeedportFWUpgrade(Guid id, MACAddress mac, MACAddress adapterMac, string FWPath) { throw new NotSupportedException(); }
-            public CommonReturn SelectMask(Guid id, CMIOBObjectMask mask) { throw new NotSupportedException(); }
+            public Service()
+            {
+                Adapters = new CMIOB_Adapter[0];
+                IPMacs = new CMIOB_IPMac[0];
+                Routers = new CMIOB_TR64Router[0];
+                Connections = new CMIOB_Connection[0];
+                RASEntries = new CMIOB_RASEntry[0];
+                Bssids = new CMIOB_WLanBssid[0];
+                Profiles = new CMIOB_WLanProfile[0];
+            }
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using MCommon;
 using MVShared.MView;
 using MVShared.MView.DatabindingHelper;
 using MVShared.View.Controls;
+using Project.Tests.MCommonTests;
 using Welvetro.MInfraIS2;
 using Welvetro.MInfraIS2.Info;
 using Welvetro.MSystemHlp;
@@ -24,43 +25,6 @@ namespace Project.Tests.WizConnection
     /// </summary>
     public class WlanChannelTests
     {
-        /// <summary>
-        /// The service's side: only the full list of access points is asked for.
-        /// </summary>
-        class Service : IClientInfo
-        {
-            public CMIOB_WLanBssid[] Bssids = new CMIOB_WLanBssid[0];
-
-            public CMIOB_WLanBssid[] GetCMIOB_WLanBssidList() { return Bssids; }
-            public ClientRegisterReturn Register(Guid id, ClientType clientType, string version, string user) { throw new NotSupportedException(); }
-            public void UnRegister(Guid id) { throw new NotSupportedException(); }
-            public void SetStarter() { throw new NotSupportedException(); }
-            public void StartScan(Guid id, int Prio, StartScanParams StartScanParams) { throw new NotSupportedException(); }
-            public void StopScan(Guid id) { throw new NotSupportedException(); }
-            public void ChangePrio(Guid id, int prio) { throw new NotSupportedException(); }
-            public void AutoScan(Guid id, bool On) { throw new NotSupportedException(); }
-            public CMIOB_Adapter[] GetCMIOB_AdapterList() { throw new NotSupportedException(); }
-            public CMIOB_IPMac[] GetCMIOB_IPMacList() { throw new NotSupportedException(); }
-            public CMIOB_ComputerExtended[] GetCMIOB_ComputerExtendedList() { throw new NotSupportedException(); }
-            public CMIOB_Connection[] GetCMIOB_ConnectionList() { throw new NotSupportedException(); }
-            public CMIOB_TR64Router[] GetCMIOB_TR64RouterList() { throw new NotSupportedException(); }
-            public CMIOB_RASEntry[] GetCMIOB_RASEntryList() { throw new NotSupportedException(); }
-            public CMIOB_WLanProfile[] GetCMIOB_WLanProfileList() { throw new NotSupportedException(); }
-            public CMIOB_UPnPDevice[] GetCMIOB_UPnPDeviceList() { throw new NotSupportedException(); }
-            public CMIOB_MedienCenter[] GetCMIOB_MedienCenterList() { throw new NotSupportedException(); }
-            public void SetUserInfos(Guid id, Guid BaseObID, CMIOBObjectType Type, UserInfo UserInfo) { throw new NotSupportedException(); }
-            public void SetMedienCenterInfos(string userName, WebDAVDriveInfo info) { throw new NotSupportedException(); }
-            public void SetUserProxy(Guid id, InternetProxySettings UserProxySettings) { throw new NotSupportedException(); }
-            public void SetUserRasPhonebook(Guid id, string User, string PhoneBookPath) { throw new NotSupportedException(); }
-            public void SetHotspotSsids(Guid id, Dictionary<string, List<string>> HotspotSsidsWhispr, Dictionary<string, List<string>> HotspotSsidsManual) { throw new NotSupportedException(); }
-            public void SetOnlineCheckParams(Guid id, string onlineCheckURI, int onlineCheckInterval) { throw new NotSupportedException(); }
-            public void IsAlive(Guid id) { throw new NotSupportedException(); }
-            public ServiceState GetServiceState(Guid id) { throw new NotSupportedException(); }
-            public void Command(Guid id, ServiceCmd cmd, string Param1, string Param2) { throw new NotSupportedException(); }
-            public void StartLEASpeedportFWUpgrade(Guid id, MACAddress mac, MACAddress adapterMac, string FWPath) { throw new NotSupportedException(); }
-            public CommonReturn SelectMask(Guid id, CMIOBObjectMask mask) { throw new NotSupportedException(); }
-        }
-
         static CMIOB_WLanBssid Bssid(string mac, bool signaled, Visibility visibility, params int[] channels)
         {
             CMIOB_WLanBssid bssid = new CMIOB_WLanBssid(MACAddress.Parse(mac), "{WLAN-ADAPTER}");
@@ -77,7 +41,7 @@ namespace Project.Tests.WizConnection
         {
             ModelMain model = new ModelMain();
             model.MISClientMain.Connect(model.MISClientCBImpl);
-            model.MISClientCBImpl.GetWLanBssidList(new Service { Bssids = bssids });
+            model.MISClientCBImpl.GetWLanBssidList(new ListService { Bssids = bssids });
             VMLPageCnfWLANChannel page = new VMLPageCnfWLANChannel();
             // the view model's own constructor builds its WPF command target, so only the data the
             // page fills is set up
