@@ -749,7 +749,7 @@ namespace BELVOLIA {
             // The service must be RUNNING or STOPPED; any transitional or other state ends startup
             // with EXITCODE_EARLY_SHUTDOWN_STARTCHECK. A null result or an empty array skips this
             // check.
-            WMIWin32_Service[] servcs = SystemInfos.GetServiceInfos("Netzmanager");
+            WMIWin32_Service[] servcs = SystemInfos.GetServiceInfos("Netzmanager_Service");
             if (servcs != null) {
                 if (servcs.Length > 0) {
                     // der Dienst muss laufen oder gestoppt sein, sonst gibt es Zugriffsprobleme
