@@ -6,15 +6,36 @@ using Xunit;
 namespace Project.Tests.Dialer
 {
     /// <summary>
-    /// The elevated share helper as LocalShareHelper starts it: a command line it cannot read ends
-    /// it with the exit code LocalShareHelper reads as InvalidCmdLine.
+    /// The elevated share helper as LocalShareHelper starts it from the program's folder, and a
+    /// command line it cannot read, which ends it with the exit code LocalShareHelper reads as
+    /// InvalidCmdLine.
     /// </summary>
     public class ShareHelperTests
     {
         [Fact]
+        public void DeleteShareStartsTheHelperBesideTheProgram()
+        {
+            // the program runs in its own folder, where the build puts the helper
+            string before = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            try
+            {
+                // the helper's own exit code comes back (here, without WMI, the runtime's for its
+                // failure): not ExeNotFound, nor the Unknown_Failure of a helper that did not run
+                LocalShareHelper_ReturnValues ret = LocalShareHelper.DeleteDISK_DRIVEShare("Daten");
+                Assert.NotEqual(LocalShareHelper_ReturnValues.ExeNotFound, ret);
+                Assert.NotEqual(LocalShareHelper_ReturnValues.Unknown_Failure, ret);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = before;
+            }
+        }
+
+        [Fact]
         public void BadCommandLineGivesInvalidCmdLine()
         {
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App.NetworkShares.exe");
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Netzmanager_Freigabe_Verwaltung.exe");
             AppDomain domain = AppDomain.CreateDomain("share helper");
             try
             {

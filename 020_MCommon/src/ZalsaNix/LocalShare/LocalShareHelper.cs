@@ -570,7 +570,7 @@ namespace MCommon.LocalShare
                 info.WorkingDirectory = Environment.CurrentDirectory;
                 // The tool is looked up by this name from the working directory set above, so the
                 // caller's current directory decides whether it is found.
-                info.FileName = "Netzmanager_Freigabe_Verwaltung";
+                info.FileName = "Netzmanager_Freigabe_Verwaltung.exe";
                 info.Arguments = arguements;
                 info.RedirectStandardOutput = false;
                 // UseShellExecute must stay true, because the "runas" verb only takes effect
