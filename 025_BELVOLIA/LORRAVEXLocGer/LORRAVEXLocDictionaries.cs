@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Documents;
 
 namespace LORRAVEXLocGer
 {
@@ -226,6 +227,9 @@ namespace LORRAVEXLocGer
         public LORRAVEXLocEnumValuePageIDPageSettings()
         {
             this["PAGE_CONTENT_TITLE2"] = "Einstellungen";
+            // the overlay help of the page's help button (OverlayHelpTopic.PageHelp)
+            this["PageHelp"] = new FlowDocument(new Paragraph(new Run(
+                "Hier legen Sie fest, wie der Netzmanager startet, welche Hinweise er zeigt und wie er Ihr Netzwerk durchsucht.")));
         }
     }
 

@@ -7,5 +7,7 @@ namespace MVShared.View.Helper
     public enum OverlayHelpTopic
     {
         None,
+        /// <summary>What the page the help button sits on is for.</summary>
+        PageHelp,
     }
 }
