@@ -160,7 +160,9 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPSResult
                 NavigBottomBtnID.Finish,
                 new NavigBottomParameter(
                     "Fertigstellen",
-                    System.Windows.Visibility.Visible
+                    System.Windows.Visibility.Visible,
+                    true,
+                    false
                     )
                 );
             
