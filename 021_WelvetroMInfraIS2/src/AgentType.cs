@@ -18,5 +18,6 @@ namespace Welvetro.MInfraIS2
         HomePlug = 10,
         RouterI2 = 11,
         NetBios = 12,
+        AgentINetAvailability = 13,
     }
 }

@@ -4,12 +4,12 @@ using Welvetro.MSystemHlp;
 namespace Networking {
     /// <summary>
     /// Base of a web-service endpoint holder: the configured address (wsUri, null until set), the
-    /// local default (wsUriLcl) and the lock guarding them.
+    /// local default (wsUriLcl: none is known, so null) and the lock guarding them.
     /// </summary>
     internal abstract class EndpointBase {
         protected readonly object lockThreadStaticWsUri = new object();
         protected Uri wsUri;
-        protected Uri wsUriLcl = new Uri("http://localhost/");
+        protected Uri wsUriLcl;
 
         protected void tsaOutputDebugString(string message) {
             OutputHelper.WriteLine("Endpoint: " + message);

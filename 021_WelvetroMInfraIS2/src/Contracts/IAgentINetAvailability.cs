@@ -1,4 +1,5 @@
 using System.ServiceModel;
+using Welvetro.MSystemHlp.Web;
 
 namespace Welvetro.MInfraIS2
 {
@@ -8,5 +9,16 @@ namespace Welvetro.MInfraIS2
     [ServiceContract(Namespace = "Welvetro.MInfraIS2", CallbackContract = typeof(IAgentINetAvailabilityCallback))]
     public interface IAgentINetAvailability : IAgentBase
     {
+        [OperationContract]
+        AgentReturn StartINetAvailability(AgentPrio prio);
+
+        /// <summary>
+        /// The address the online check requests and the seconds between two checks.
+        /// </summary>
+        [OperationContract]
+        void SetOnlineCheckParams(string OnlineCheckURI, int OnlineCheckInterval);
+
+        [OperationContract]
+        void SetUserProxy(InternetProxySettings UserProxySettings);
     }
 }

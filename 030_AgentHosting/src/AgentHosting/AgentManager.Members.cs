@@ -10,15 +10,17 @@ using Welvetro.MSystemHlp.Web;
 namespace AgentHosting
 {
     /// <summary>
-    /// Hosts the service's own agents in-process (CompExtended, Ras, UPnP) and starts, stops and
-    /// steers them for SrvManag. An agent that fails is logged and left out; the others and the
-    /// service go on.
+    /// Hosts the service's own agents in-process (CompExtended, Ras, UPnP, INetAvailability) and
+    /// starts, stops and steers them for SrvManag. An agent that fails is logged and left out; the
+    /// others and the service go on.
     /// </summary>
     internal sealed partial class AgentManager
     {
         private const string RasUserKey = "RasUser";
         private const string RasPhonebookKey = "RasPhonebook";
         private MngState reportedState = MngState.NotInit;
+        private string onlineCheckURI;
+        private int onlineCheckInterval;
 
         internal void Init(bool trace)
         {
@@ -27,6 +29,7 @@ namespace AgentHosting
             agentCompExtended = new AgentHost<AgentCompExtendedIF, IAgentCompExtended, IAgentCompExtendedCallback>();
             agentRas = new AgentHost<AgentRasIF, IAgentRas, IAgentRasCallback>();
             agentUPnP = new AgentHost<AgentUPnPIF, IAgentUPnP, IAgentUPnPCallback>();
+            agentINetAvailability = new AgentHost<AgentINetAvailabilityIF, IAgentINetAvailability, IAgentINetAvailabilityCallback>();
             internetMonitor = new InternetProxyMonitor(this);
             stopEvent = new ManualResetEvent(false);
             scanInterval = 60000;
@@ -55,6 +58,12 @@ namespace AgentHosting
                 return AgentReturn.OK;
             });
             StartAgent(agentUPnP, agent => agent.StartUPnPScan(new AgentPrio(prio)));
+            StartAgent(agentINetAvailability, agent =>
+            {
+                agent.SetUserProxy(internetMonitor.ProxySettings);
+                agent.SetOnlineCheckParams(onlineCheckURI, onlineCheckInterval);
+                return agent.StartINetAvailability(new AgentPrio(prio));
+            });
             SetPriority(prio);
             scanCount++;
             isStarted = true;
@@ -93,6 +102,7 @@ namespace AgentHosting
             Shutdown(agentCompExtended);
             Shutdown(agentRas);
             Shutdown(agentUPnP);
+            Shutdown(agentINetAvailability);
             isStarted = false;
             state = MngState.Stopped;
             NotifyStateChanged();
@@ -120,6 +130,7 @@ namespace AgentHosting
             Call(agentCompExtended, agent => agent.ChangePrio(new AgentPrio(prio)));
             Call(agentRas, agent => agent.ChangePrio(new AgentPrio(prio)));
             Call(agentUPnP, agent => agent.ChangePrio(new AgentPrio(prio)));
+            Call(agentINetAvailability, agent => agent.ChangePrio(new AgentPrio(prio)));
         }
 
         /// <summary>
@@ -157,6 +168,17 @@ namespace AgentHosting
         internal void SetUserProxy(InternetProxySettings proxySettings)
         {
             internetMonitor.SetProxy(proxySettings);
+            Call(agentINetAvailability, agent => agent.SetUserProxy(proxySettings));
+        }
+
+        /// <summary>
+        /// Kept for the next start of the INetAvailability agent and handed to a running one.
+        /// </summary>
+        internal void SetOnlineCheckParams(string uri, int interval)
+        {
+            onlineCheckURI = uri;
+            onlineCheckInterval = interval;
+            Call(agentINetAvailability, agent => agent.SetOnlineCheckParams(uri, interval));
         }
 
         /// <summary>
@@ -164,7 +186,7 @@ namespace AgentHosting
         /// </summary>
         internal string CheckAlive()
         {
-            return "Agents alive: " + Alive(agentCompExtended) + ", " + Alive(agentRas) + ", " + Alive(agentUPnP);
+            return "Agents alive: " + Alive(agentCompExtended) + ", " + Alive(agentRas) + ", " + Alive(agentUPnP) + ", " + Alive(agentINetAvailability);
         }
 
         private string Alive<T0, T1, T2>(AgentHost<T0, T1, T2> host)

@@ -25,6 +25,7 @@ namespace AgentHosting
         AgentHost<AgentCompExtendedIF, IAgentCompExtended, IAgentCompExtendedCallback> agentCompExtended;
         AgentHost<AgentRasIF, IAgentRas, IAgentRasCallback> agentRas;
         AgentHost<AgentUPnPIF, IAgentUPnP, IAgentUPnPCallback> agentUPnP;
+        AgentHost<AgentINetAvailabilityIF, IAgentINetAvailability, IAgentINetAvailabilityCallback> agentINetAvailability;
         Dictionary<string, string> settingsMap;
         MngState state = MngState.NotInit;
         int retryCount;

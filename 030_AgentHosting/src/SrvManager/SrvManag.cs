@@ -193,6 +193,8 @@ namespace SrvManager
                     if (!string.IsNullOrEmpty(startScanParams.RasUserPhonebook))
                         agentManager.SetUserRasPhonebook(startScanParams.UserName, startScanParams.RasUserPhonebook);
                 }
+                agentManager.SetUserProxy(serviceState.UserProxySettings);
+                agentManager.SetOnlineCheckParams(serviceState.OnlineCheckURI, serviceState.OnlineCheckInterval);
                 agentManager.Start(prio);
                 CallAdapterManager(manager =>
                 {
@@ -379,6 +381,8 @@ namespace SrvManager
         {
             serviceState.OnlineCheckURI = uri;
             serviceState.OnlineCheckInterval = interval;
+            if (agentManager != null)
+                agentManager.SetOnlineCheckParams(uri, interval);
             SignalServiceState();
         }
 

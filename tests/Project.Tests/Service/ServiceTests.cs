@@ -95,7 +95,8 @@ namespace Project.Tests.Service
                 client.StartScan(id, 1, new StartScanParams { ClientDataRootPath = root });
                 Assert.True(callback.WaitFor("ServiceState Changed True", 180000));
                 Assert.True(client.GetServiceState(id).ScanActive);
-                Assert.Equal(1, client.GetServiceState(id).ClientCount);
+                // This client and the availability agent's router monitor (an in-process client).
+                Assert.Equal(2, client.GetServiceState(id).ClientCount);
 
                 // An agent reports a device over its own in-process channel, as the agents do.
                 IManagMIOBSignals agent = Managers.IProxyFactory.GenerateProxy4Host<IManagMIOBSignals>(new AgentSignalsCallback());
@@ -122,6 +123,46 @@ namespace Project.Tests.Service
             }
             finally
             {
+                Drop(client);
+            }
+        }
+
+        /// <summary>
+        /// The online check the scan starts: the client gets the "OnlineState" object online while
+        /// the check's server answers, with the WAN address of the router the service knows,
+        /// offline once the server is gone, and no longer signalled when the scan stops.
+        /// </summary>
+        [Fact]
+        public void OnlineCheckOfTheScanReachesTheClient()
+        {
+            int port = FreePort();
+            Agents.LocalHttpServer server = new Agents.LocalHttpServer(port, (method, path, body) => "online");
+            service.Start();
+            service.Command(164);
+            RecordingClientCallback callback = new RecordingClientCallback();
+            IClientInfo client = Connect(callback);
+            Guid id = Guid.NewGuid();
+            try
+            {
+                client.Register(id, ClientType.UI, "1.0", "user");
+                client.StartScan(id, 1, new StartScanParams { ClientDataRootPath = root, OnlineCheckURI = "http://127.0.0.1:" + port + "/check", OnlineCheckInterval = 2 });
+                Assert.True(callback.WaitFor("Connection Changed OnlineState True True True", 180000));
+                CMIOB_TR64Router router = new CMIOB_TR64Router("SN-1");
+                router.Visibility = Visibility.Detected;
+                router.IsWANConnected = true;
+                router.WANIpAddr = "198.51.100.7";
+                Managers.MioDatabase4Signal.Save(router);
+                Assert.True(callback.WaitFor("Connection Changed OnlineState True True True 198.51.100.7"));
+
+                server.Dispose();
+                Assert.True(callback.WaitFor("Connection Changed OnlineState True False True", 6000));
+
+                client.StopScan(id);
+                Assert.True(callback.WaitFor("Connection Changed OnlineState True False False", 180000));
+            }
+            finally
+            {
+                server.Dispose();
                 Drop(client);
             }
         }

@@ -7,6 +7,9 @@ using Welvetro.MSystemHlp;
 using Welvetro.MSystemHlp.Container;
 using Welvetro.MSystemHlp.OS;
 using Welvetro.MSystemHlp.SELROLIA.Firmware;
+using MInfraIS2Agents.INetAvailability;
+using NETWORKLIST;
+using INetSMRouterSignal = MInfraIS2Agents.INetAvailability.StateMachine.INetSMRouterSignal;
 
 namespace App.Net
 {
@@ -60,13 +63,52 @@ namespace App.Net
     }
 
     /// <summary>
-    /// A router record as a change signal brought it, and whether it was handed on yet.
+    /// A router record as a change signal brought it, and whether it was handed on yet. To the
+    /// availability agent it is a router (gone when deleted or no longer detected, else online
+    /// while its WAN link is up) and the remote address read (its WAN address).
     /// </summary>
-    internal abstract class RouterListEntry
+    internal abstract class RouterListEntry : INetSMRouter, INetSMRemoteIpResult
     {
         internal SignalTyp SignalTyp;
         internal CMIOB_TR64Router CMIOB_TR64Router;
         internal bool wasSignalled;
+
+        public string Serialnumber
+        {
+            get { return CMIOB_TR64Router.Serialnumber; }
+        }
+
+        public string WANIpAddr
+        {
+            get { return CMIOB_TR64Router.WANIpAddr; }
+        }
+
+        public INetSMRouterSignal Signal
+        {
+            get
+            {
+                if (SignalTyp == SignalTyp.Delete || CMIOB_TR64Router.Visibility != Visibility.Detected)
+                    return INetSMRouterSignal.RtrNotFound;
+                return CMIOB_TR64Router.IsWANConnected ? INetSMRouterSignal.RtrOnline : INetSMRouterSignal.RtrOffline;
+            }
+        }
+    }
+
+    internal sealed partial class NetworkListEventSource
+    {
+        /// <summary>
+        /// The machine's connectivity from the Network List Manager, created on first use (COM:
+        /// throws where there is none).
+        /// </summary>
+        internal NLM_CONNECTIVITY GetConnectivity()
+        {
+            lock (syncRoot)
+            {
+                if (networkListManager == null)
+                    networkListManager = new NetworkListManagerClass();
+                return networkListManager.GetConnectivity();
+            }
+        }
     }
 
     /// <summary>

@@ -89,7 +89,7 @@ namespace App.Net
     /// <summary>
     /// Holds the subscriber lists for four kinds of Network List Manager notifications.
     /// </summary>
-    internal sealed class NetworkListEventSource
+    internal sealed partial class NetworkListEventSource
     {
         private readonly INetworkListEvents listEvents;
 

@@ -1,3 +1,5 @@
+using MInfraIS2Agents.INetAvailability.StateMachine;
+
 namespace MInfraIS2Agents.INetAvailability
 {
     /// <summary>
@@ -8,15 +10,29 @@ namespace MInfraIS2Agents.INetAvailability
     {
     }
 
+    /// <summary>
+    /// The online check's answer: whether the online-check address answered, and how the request
+    /// ended (End when it did).
+    /// </summary>
     public interface INetSMInpixResult
     {
+        bool INetAvailable { get; }
+
+        HttpRequestReason Reason { get; }
     }
 
     public interface INetSMRemoteIpResult
     {
+        string WANIpAddr { get; }
     }
 
+    /// <summary>
+    /// A router the service knows, with its serial number and what its signal tells.
+    /// </summary>
     public interface INetSMRouter
     {
+        string Serialnumber { get; }
+
+        INetSMRouterSignal Signal { get; }
     }
 }
