@@ -1,4 +1,4 @@
-﻿#define DEBUGOUT
+#define DEBUGOUT
 
 using System;
 using System.IO;

@@ -12,12 +12,10 @@ namespace AgentInternal
     where TProbe : ProbeBase<TState>
   {
     private readonly TProbe probe;
-    private readonly TState state;
 
     protected StepHandlerBase ( TProbe probe, TState state )
     {
       this.probe = probe;
-      this.state = state;
       probe.AddStep ( state, this );
     }
 
@@ -29,11 +27,6 @@ namespace AgentInternal
     protected ProbeBase<TState> Context
     {
       get { return probe; }
-    }
-
-    internal TState HandledState
-    {
-      get { return state; }
     }
 
     public virtual void OnStart ( IPAddress ipAddress )

@@ -1,4 +1,4 @@
-﻿using System.Windows;
+using System.Windows;
 using Common;
 using Welvetro.MInfraIS2.Info;
 using Welvetro.MSystemHlp.OS;

@@ -1,4 +1,4 @@
-﻿#define EXT_DEBUG_OUT
+#define EXT_DEBUG_OUT
 #define DEBUG_OUT
 
 using System;

@@ -17,11 +17,6 @@ namespace Welvetro.MSystemHlp
             get { return stopEvent; }
         }
 
-        protected bool StopRequested
-        {
-            get { return stopEvent.WaitOne(0, false); }
-        }
-
         public bool IsRunning
         {
             get
