@@ -31,7 +31,6 @@ namespace BELVOLIA.Main
         private InpixRequest _ProgramUsedInPixer = null;
         private IConfiguration _config = null;
         private ITAHMAppModelMain _lorravexApp = null;
-        private Func<bool?> _isINetAvailable = null;
         private ManualResetEvent _heventTerminateThread = null;
         private ManualResetEvent InPixallDone = null;
         private Thread sendingReportsThread = null;
@@ -123,22 +122,6 @@ namespace BELVOLIA.Main
 
         public void Start(IConfiguration config, ITAHMAppModelMain lorravexApp)
         {
-            _lorravexApp = lorravexApp;
-            Start(config, lorravexApp == null ? (Func<bool?>)null : AvailabilityOf(lorravexApp));
-        }
-
-        private static Func<bool?> AvailabilityOf(ITAHMAppModelMain app)
-        {
-            return () => app.IsINetAvailable();
-        }
-
-        /// <summary>
-        /// Starts with the internet availability taken from isINetAvailable (reports are sent only
-        /// while it answers true).
-        /// </summary>
-        internal void Start(IConfiguration config, Func<bool?> isINetAvailable)
-        {
-            _isINetAvailable = isINetAvailable;
             _heventTerminateThread = new ManualResetEvent(false);
             bool rcTerminate = _heventTerminateThread.Reset();
 
@@ -146,6 +129,7 @@ namespace BELVOLIA.Main
             bool voidallDone = InPixallDone.Reset();
 
             _config = config;
+            _lorravexApp = lorravexApp;
             isSystemShuttingDown = false;
             transmissionQueue = new Queue<InPixCommand>();
 
@@ -168,7 +152,6 @@ namespace BELVOLIA.Main
 
             _config = null;
             _lorravexApp = null;
-            _isINetAvailable = null;
             isSystemShuttingDown = true;
             if (null != stateTimer)
             {
@@ -491,9 +474,9 @@ namespace BELVOLIA.Main
             {
                 isINetAvailable = false;
                 bool? resINetAvailable = null;
-                if (null != _isINetAvailable)
+                if (null != _lorravexApp)
                 {
-                    resINetAvailable = _isINetAvailable();
+                    resINetAvailable = _lorravexApp.IsINetAvailable();
                     if (resINetAvailable != null)
                     {
                         isINetAvailable = (bool)resINetAvailable;

@@ -147,46 +147,9 @@ namespace BELVOLIA.Shared
 
         private const string m_strTblNameMobileVolume = "volume"; 
         
-        /// <summary>
-        /// What the volume states need from the application: the default mobile connection and
-        /// the service's change callbacks.
-        /// </summary>
-        internal interface IMobileVolumeApp
-        {
-            CMIOB_Connection GetalvoZoDefaultConnection();
-            MInfraISClientInfoCBImpl GetMInfraISClientInfoCBImpl();
-        }
-
-        private sealed class AppModelAdapter : IMobileVolumeApp
-        {
-            private readonly ITAHMAppModelMain _app;
-            public AppModelAdapter(ITAHMAppModelMain app) { _app = app; }
-            public CMIOB_Connection GetalvoZoDefaultConnection() { return _app.GetalvoZoDefaultConnection(); }
-            public MInfraISClientInfoCBImpl GetMInfraISClientInfoCBImpl() { return _app.GetMInfraISClientInfoCBImpl(); }
-        }
-
-        // The application is looked up when Init runs (tests set it beforehand through AppModel).
-        private static IMobileVolumeApp m_lorravexAppModel = null;
-
-        /// <summary>The application the volume states belong to; Init takes Application.Current when unset.</summary>
-        internal static IMobileVolumeApp AppModel
-        {
-            get { return m_lorravexAppModel; }
-            set { m_lorravexAppModel = value; }
-        }
-
-        /// <summary>Folder of the state files instead of the common application data folder (tests).</summary>
-        internal static string BaseDirOverride { get; set; }
-
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static IMobileVolumeApp CurrentAppModel()
-        {
-            ITAHMAppModelMain app = Application.Current as ITAHMAppModelMain;
-            return app == null ? null : new AppModelAdapter(app);
-        }
-
-        private static MInfraISClientInfoCBImpl m_clientInfoCallback = null;
-        private static Object m_state_lock = new Object();
+        private static ITAHMAppModelMain m_lorravexAppModel = Application.Current as ITAHMAppModelMain;
+        private static MInfraISClientInfoCBImpl m_clientInfoCallback = null;        
+        private static Object m_state_lock = new Object(); 
         private static Timer m_dbCleanupTimer = null;
 
         public delegate void VolumeChangeHandler(VolumeEventArgs e);
@@ -232,8 +195,6 @@ namespace BELVOLIA.Shared
                 }
                 else
                 {
-                    if (m_lorravexAppModel == null)
-                        m_lorravexAppModel = CurrentAppModel();
                     if (m_lorravexAppModel == null)
                     {
                         eRetVal = (SystemErrorCodes)SysCall.ERROR_INVALID_STATE;
@@ -355,7 +316,7 @@ namespace BELVOLIA.Shared
             t.Start();
         }
 
-        internal static void CheckForStateChange()
+        private static void CheckForStateChange()
         {
             lock (m_state_lock)
             {
@@ -897,8 +858,6 @@ namespace BELVOLIA.Shared
         internal static string GetBaseDir()
         {
             string path = null;
-            if (!string.IsNullOrEmpty(BaseDirOverride))
-                return BaseDirOverride;
 
             try
             {

@@ -114,10 +114,9 @@ namespace MVShared.View.ValueConverter
 
 
     /// <summary>
-    /// Maps a TR-64 last-connection-error code to German text. The mapping needs no WPF type, so
-    /// the access-error diagnosis that calls it through the converter also runs without WPF.
+    /// Maps a TR-64 last-connection-error code to German text.
     /// </summary>
-    public class TR64RouterLastConnectionErrorText
+    public class ConverterTR64RouterLastConnectionError2String : IValueConverter
     {
         public static string TR64RouterLastConnectionError2String(string strTR64LastConnectionError)
         {
@@ -201,13 +200,7 @@ namespace MVShared.View.ValueConverter
 
             return result;
         }
-    }
 
-    /// <summary>
-    /// Converter of a TR-64 last-connection-error code to its German text.
-    /// </summary>
-    public class ConverterTR64RouterLastConnectionError2String : TR64RouterLastConnectionErrorText, IValueConverter
-    {
         #region IValueConverter Member
 
         /// <summary>

@@ -1222,9 +1222,8 @@ namespace BELVOLIA.Pages.PageHotspotSearchConn
                 }
             }
 
-            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer DisconnectExistingAndConnectToHS(object owner)
+            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer DisconnectExistingAndConnectToHS(Window parentWindow)
             {
-                Window parentWindow = owner as Window;
                  MessageBoxResult res = DlgManagerNS.MessageBox.Show(parentWindow,
                     A.Q.B(189),
                     A.Q.B(56079)
@@ -1234,9 +1233,8 @@ namespace BELVOLIA.Pages.PageHotspotSearchConn
                 return FromMessageBoxResult(res);
             }
 
-            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer AlreadyOnlineConnectToHSAnyway(CMIOB_Connection con, object owner)
+            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer AlreadyOnlineConnectToHSAnyway(CMIOB_Connection con, Window parentWindow)
             {
-                Window parentWindow = owner as Window;
                 MessageBoxResult res = DlgManagerNS.MessageBox.Show(parentWindow,
                     A.Q.B(189),
                     string.Format(A.Q.B(56391)
@@ -1247,9 +1245,8 @@ namespace BELVOLIA.Pages.PageHotspotSearchConn
                 return FromMessageBoxResult(res);
             }
 
-            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer PossibilityToConnectExists(object owner)
+            public Shared.MView.VMLHotSpotConnectHelper.UserAnswer PossibilityToConnectExists(Window parentWindow)
             {
-                Window parentWindow = owner as Window;
                 MessageBoxResult res = DlgManagerNS.MessageBox.Show(parentWindow,
                     A.Q.B(189),
                     A.Q.B(56627)

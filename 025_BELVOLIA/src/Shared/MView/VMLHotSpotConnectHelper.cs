@@ -35,15 +35,11 @@ namespace BELVOLIA.Shared.MView
 			CMIOB_WLanBssid GetNearestHotSpot();
 		}
 
-		/// <summary>
-		/// The questions to the user. The owner is the window the questions belong to (a WPF Window,
-		/// passed through as object so the decision itself does not need WPF).
-		/// </summary>
 		public interface IHSConnectUserInteraction
 		{
-			UserAnswer DisconnectExistingAndConnectToHS(object parentWindow);
-			UserAnswer AlreadyOnlineConnectToHSAnyway(CMIOB_Connection con, object parentWindow);
-			UserAnswer PossibilityToConnectExists(object parentWindow);
+			UserAnswer DisconnectExistingAndConnectToHS(Window parentWindow);
+			UserAnswer AlreadyOnlineConnectToHSAnyway(CMIOB_Connection con, Window parentWindow);
+			UserAnswer PossibilityToConnectExists(Window parentWindow);
 		}
 
 		/// <summary>
@@ -241,7 +237,7 @@ namespace BELVOLIA.Shared.MView
 		/// checked only after the user agreed, so a No or Cancel answer always yields
 		/// Error_Canceled.
 		/// </summary>
-		public HotspotConnectResult GetNearestHotspotConnectionWithUserInteraction(object owner)
+		public HotspotConnectResult GetNearestHotspotConnectionWithUserInteraction(Window owner)
 		{
 			try
 			{

@@ -32,7 +32,7 @@ namespace WizAccessErrorNS.Shared.Model
         private static string _PPPoETestProfile = "NetzmanagerConnectTestProfil";
 
         // Shared Objects for Location aware error diagnosis
-        private readonly IAccessErrorDiagnosisAppModel _lorravexAppModelMain;
+        private readonly ITAHMAppModelMain _lorravexAppModelMain;
         private readonly MCommon.MInfraISClientInfoMain _misMain;
 
         // Error Diagnosis List - all devices are inserted here with an error dignosis
@@ -58,17 +58,12 @@ namespace WizAccessErrorNS.Shared.Model
         #region ctor
 
         public AccessErrorDiagnosisLogic()
-            : this(AccessErrorDiagnosisAppModel.Create(System.Windows.Application.Current as ITAHMAppModelMain))
-        {
-        }
-
-        internal AccessErrorDiagnosisLogic(IAccessErrorDiagnosisAppModel appModelMain)
         {
             _IsNoSolutionAvailable = false;
             _FADiagnosisErrorList = new ArrayList();
             // This is null when the running application does not implement ITAHMAppModelMain.
             // _misMain then stays null, and every diagnosis and getter that uses it throws.
-            _lorravexAppModelMain = appModelMain;
+            _lorravexAppModelMain = System.Windows.Application.Current as ITAHMAppModelMain;
             if (_lorravexAppModelMain != null)
             {
                 _misMain = _lorravexAppModelMain.GetMInfraISClientInfoMain();

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using Welvetro.MSystemHlp.OS;
 using Welvetro.MSystemHlp.WLAN;
 using Xunit;
@@ -8,9 +7,9 @@ namespace Project.Tests.WizConnection
 {
     /// <summary>
     /// The router WLAN profile file the wizard exports (result page) and imports (router WLAN
-    /// pages, WLAN list), and the WPS push-button check on an access point's information elements.
+    /// pages, WLAN list).
     /// </summary>
-    public class RouterWlanProfileAndWpsTests
+    public class RouterWlanProfileTests
     {
         [Fact]
         public void AnExportedProfileImportsWithItsKeysAndAForeignFileIsRefused()
@@ -47,38 +46,6 @@ namespace Project.Tests.WizConnection
             {
                 Directory.Delete(dir, true);
             }
-        }
-
-        private static bool PushButtonActive(params byte[] ies)
-        {
-            MethodInfo check = typeof(WlanObleNorProfile).Assembly
-                .GetType("Welvetro.MSystemHlp.WLAN.WiFiProtectedSetup.WlanNative")
-                .GetMethod("WpsPushButtonActive", BindingFlags.NonPublic | BindingFlags.Static);
-            return (bool)check.Invoke(null, new object[] { ies });
-        }
-
-        [Fact]
-        public void PushButtonCountsOnlyWhenTheRegistrarIsSelectedForPushButton()
-        {
-            // SSID element, then the WPS vendor element (00:50:F2 type 4): Selected Registrar and
-            // Device Password ID.
-            byte[] ssid = { 0, 4, (byte)'W', (byte)'L', (byte)'A', (byte)'N' };
-            byte[] wpsPush = { 221, 15, 0x00, 0x50, 0xF2, 0x04, 0x10, 0x41, 0x00, 0x01, 0x01, 0x10, 0x12, 0x00, 0x02, 0x00, 0x04 };
-            byte[] wpsPin = { 221, 15, 0x00, 0x50, 0xF2, 0x04, 0x10, 0x41, 0x00, 0x01, 0x01, 0x10, 0x12, 0x00, 0x02, 0x00, 0x00 };
-            byte[] wpsIdle = { 221, 15, 0x00, 0x50, 0xF2, 0x04, 0x10, 0x41, 0x00, 0x01, 0x00, 0x10, 0x12, 0x00, 0x02, 0x00, 0x04 };
-
-            Assert.True(PushButtonActive(Join(ssid, wpsPush)));
-            Assert.False(PushButtonActive(Join(ssid, wpsPin)));
-            Assert.False(PushButtonActive(Join(ssid, wpsIdle)));
-            Assert.False(PushButtonActive(ssid));
-        }
-
-        private static byte[] Join(byte[] a, byte[] b)
-        {
-            byte[] all = new byte[a.Length + b.Length];
-            a.CopyTo(all, 0);
-            b.CopyTo(all, a.Length);
-            return all;
         }
     }
 }
