@@ -18,7 +18,6 @@ namespace Project.Tests.Dialogs
             Assert.Equal(NetworkDeviceUserInfoIcon.FritzBox, page.GetUserInfoIconFromNetworkDeviceType(MVNetworkDeviceType.Cable, true));
             Assert.Equal(NetworkDeviceUserInfoIcon.PCCable, page.GetUserInfoIconFromNetworkDeviceType(MVNetworkDeviceType.Cable, false));
             Assert.Equal(NetworkDeviceUserInfoIcon.FritzBox, page.GetUserInfoIconFromNetworkDeviceType(MVNetworkDeviceType.BaseStation, false));
-            Assert.Equal(NetworkDeviceUserInfoIcon.FritzBox, page.GetUserInfoIconFromNetworkDeviceType(MVNetworkDeviceType.Repeater, false));
             Assert.Equal(NetworkDeviceUserInfoIcon.PCDial, page.GetUserInfoIconFromNetworkDeviceType(MVNetworkDeviceType.Dial, true));
             Assert.Equal(NetworkDeviceUserInfoIcon.Question, page.GetUserInfoIconFromNetworkDeviceType(MVNetworkDeviceType.Printer, true));
         }

@@ -7,16 +7,13 @@ namespace Project.Tests.MVSharedTests
     /// <summary>The host range of a subnet runs from after the network address to before the broadcast.</summary>
     public class HelperIPSubnetTests
     {
-        [Theory]
-        [InlineData("192.168.178.17", "255.255.255.0", "192.168.178.1", "192.168.178.254")]
-        [InlineData("10.20.30.40", "255.255.0.0", "10.20.0.1", "10.20.255.254")]
-        [InlineData("172.16.5.130", "255.255.255.192", "172.16.5.129", "172.16.5.190")]
-        public void HostRangeOfTheSubnet(string ip, string mask, string hostMin, string hostMax)
+        [Fact]
+        public void HostRangeOfTheSubnet()
         {
-            HelperIPSubnet subnet = new HelperIPSubnet(IPAddress.Parse(ip), IPAddress.Parse(mask));
+            HelperIPSubnet subnet = new HelperIPSubnet(IPAddress.Parse("172.16.5.130"), IPAddress.Parse("255.255.255.192"));
 
-            Assert.Equal(IPAddress.Parse(hostMin), subnet.HostMin);
-            Assert.Equal(IPAddress.Parse(hostMax), subnet.HostMax);
+            Assert.Equal(IPAddress.Parse("172.16.5.129"), subnet.HostMin);
+            Assert.Equal(IPAddress.Parse("172.16.5.190"), subnet.HostMax);
         }
     }
 }

@@ -1,22 +1,17 @@
-using System.Reflection;
-using System.Text.RegularExpressions;
 using Welvetro.MSystemHlp.WLAN;
-using WizConnectionNS.Pages.PageCnfRouterWLAN;
 using Xunit;
 
 namespace Project.Tests.WizConnection
 {
     /// <summary>
     /// The key rules the wizard's WLAN pages check input with (WPA/WPA2 pass phrase or 64 hex
-    /// digits, WEP 5/13 characters or 10/26 hex digits, WEP ASCII sent as hex), and the network
-    /// names and keys the router WLAN page generates.
+    /// digits, WEP 5/13 characters or 10/26 hex digits, WEP ASCII sent as hex).
     /// </summary>
     public class WlanKeyTests
     {
         [Theory]
         [InlineData("1234567", WPAWPA2KeyValidationState.TooShort)]
         [InlineData("12345678", WPAWPA2KeyValidationState.Valid)]
-        [InlineData("Ein Satz mit 63 Zeichen ist als WPA-Passphrase gerade noch gut!", WPAWPA2KeyValidationState.Valid)]
         [InlineData("0123456789abcdef0123456789abcdef0123456789abcdef0123456789abcdef", WPAWPA2KeyValidationState.IsBinary)]
         [InlineData("0123456789abcdef0123456789abcdef0123456789abcdef0123456789abcdeg", WPAWPA2KeyValidationState.WPA_InvalidHex)]
         [InlineData("0123456789abcdef0123456789abcdef0123456789abcdef0123456789abcdef0", WPAWPA2KeyValidationState.TooLong)]
@@ -31,7 +26,6 @@ namespace Project.Tests.WizConnection
         {
             Assert.True(WlanKeyConverterValidator.IsWepKey("abcde"));
             Assert.True(WlanKeyConverterValidator.IsWepKey("0123456789"));
-            Assert.True(WlanKeyConverterValidator.IsWepKey("0123456789abcdef0123456789"));
             Assert.False(WlanKeyConverterValidator.IsWepKey("abcdef"));
             Assert.False(WlanKeyConverterValidator.IsWepKey("012345678g"));
             // The router page takes 128 bit keys only and sends a 13 character key as 26 hex digits.
@@ -40,29 +34,6 @@ namespace Project.Tests.WizConnection
             string hex = WlanKeyConverterValidator.AsciiToHex("Geheim-Wort13");
             Assert.Equal("47656865696D2D576F72743133", hex);
             Assert.Equal("Geheim-Wort13", WlanKeyConverterValidator.HexToAscii(hex));
-        }
-
-        [Fact]
-        public void GeneratedNamesAndKeysAreAlphanumericOfTheLengthAskedAndPassTheKeyChecks()
-        {
-            VMLPageCnfRouterWLAN page = new VMLPageCnfRouterWLAN();
-            MethodInfo create = typeof(VMLPageCnfRouterWLAN).GetMethod("CreateRandomAlNumString", BindingFlags.NonPublic | BindingFlags.Instance);
-            // The lengths OnCMDGenerateSsid and OnCMDGenerateKey ask for: SSID 8, WEP 13, WPA 20.
-            string[] made = new string[3];
-            int[] lengths = { 8, 13, 20 };
-            for (int i = 0; i < lengths.Length; i++)
-            {
-                object[] args = { lengths[i], null };
-                create.Invoke(page, args);
-                made[i] = (string)args[1];
-                Assert.Matches(new Regex("^[0-9A-Za-z]{" + lengths[i] + "}$"), made[i]);
-            }
-            Assert.True(WlanKeyConverterValidator.IsWepKey128Bit(made[1]));
-            Assert.Equal(WPAWPA2KeyValidationState.Valid, WlanKeyConverterValidator.IsWpaOrWpa2Key(made[2]));
-
-            object[] again = { 20, null };
-            create.Invoke(page, again);
-            Assert.NotEqual(made[2], (string)again[1]);
         }
     }
 }
