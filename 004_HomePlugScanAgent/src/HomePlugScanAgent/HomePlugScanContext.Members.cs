@@ -3,7 +3,9 @@ using MInfraIS2Agents;
 using MInfraIS2Agents.Scan;
 using Welvetro.MInfraIS2;
 using Welvetro.MInfraIS2.HomePlug;
+using Welvetro.MInfraIS2.Info;
 using Welvetro.MSystemHlp;
+using Welvetro.MSystemHlp.Container;
 
 namespace HomePlugScanAgent
 {
@@ -55,6 +57,7 @@ namespace HomePlugScanAgent
 
         public void OnHomePlugDeviceFound(HomePlugDevice d)
         {
+            Store(d);
             IAgentBaseMainProtected<IAgentHomePlugCallback> agent = MainAgent;
             if (agent != null)
                 agent.GetCallbackInstance().HomePlugDeviceFound(d);
@@ -66,6 +69,29 @@ namespace HomePlugScanAgent
             IAgentBaseMainProtected<IAgentHomePlugCallback> agent = MainAgent;
             if (agent != null)
                 agent.GetCallbackInstance().HomePlugResultReceived(r);
+        }
+
+        /// <summary>
+        /// The device goes into the CMIOB_IPMac record of its MAC (under the record lock) as a
+        /// HomePlug node with what was read of it, and through the database to the clients.
+        /// </summary>
+        private void Store(HomePlugDevice d)
+        {
+            using (DBCMIOBTransactions2<CMIOB_IPMac>.LockTable(d.PlcMac.ToString(), Caller))
+            {
+                CMIOB_IPMac record = m_SearchObjects.GetOrCreateCMIOB_IPMac(d.PlcMac, MACAddress.Null);
+                if (record == null)
+                    return;
+                HomePlugInfo info = new HomePlugInfo();
+                info.PlcInfo = d.PlcInfo;
+                info.PlcVersion = d.PlcVersion;
+                info.PlcPhyRates = d.PlcPhyRates;
+                if (d.PlcInfo != null && HomePlugInfo.IsBrirenixSpeedportDuo100(d.PlcInfo.usr))
+                    info.HomePlugModel = HomePlugModel.SpeedportPowerlan;
+                record.NodeTyp = IPMacType.HomePlug;
+                record.HomePlugInfo = info;
+                m_Callback.InfoCMIOB_IPMacChange(record);
+            }
         }
 
         private void WriteLine(string message)

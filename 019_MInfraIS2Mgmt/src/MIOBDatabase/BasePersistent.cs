@@ -129,6 +129,10 @@ namespace MInfraIS2Mgmt.MIOBDatabase
                     stored.DeletionPending = true;
                     return SignalTyp.Delete;
                 }
+                // An agent sends what it read, without the user's info (SetUserInfos sets that on
+                // the stored object), so the stored user info stays.
+                if (ob.UserInfo == null)
+                    ob.UserInfo = stored.UserInfo;
                 if (stored.Merge(ob) == 0 && !stored.isDirty)
                     return null;
                 persit.Save();

@@ -27,6 +27,48 @@ namespace Project.Tests.Agents
     }
 
     /// <summary>
+    /// The SSDP end of UPnP devices on 127.0.0.1: each search is answered with one LOCATION per path
+    /// of the description server on httpPort; the agents' search is pointed at it (UPNP_SSDP_ENDPOINT).
+    /// </summary>
+    public sealed class SsdpResponder : IDisposable
+    {
+        private readonly UdpClient ssdp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+
+        public SsdpResponder(int httpPort, params string[] paths)
+        {
+            new Thread(() =>
+            {
+                try
+                {
+                    IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
+                    while (true)
+                    {
+                        string search = Encoding.ASCII.GetString(ssdp.Receive(ref from));
+                        if (!search.StartsWith("M-SEARCH") || search.IndexOf("ssdp:discover") < 0)
+                            continue;
+                        foreach (string path in paths)
+                        {
+                            byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nST: upnp:rootdevice\r\nUSN: uuid:" + path + "::upnp:rootdevice\r\n" +
+                                "LOCATION: http://127.0.0.1:" + httpPort + path + "\r\n\r\n");
+                            ssdp.Send(answer, answer.Length, from);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            Environment.SetEnvironmentVariable("UPNP_SSDP_ENDPOINT", "127.0.0.1:" + ((IPEndPoint)ssdp.Client.LocalEndPoint).Port);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("UPNP_SSDP_ENDPOINT", null);
+            ssdp.Close();
+        }
+    }
+
+    /// <summary>
     /// The UPnP agent as the service's AgentManager starts it, against a device on 127.0.0.1 that
     /// answers the SSDP search and serves its description.
     /// </summary>
@@ -57,30 +99,8 @@ namespace Project.Tests.Agents
             int httpPort = FreePort();
             using (AgentDatabase db = new AgentDatabase())
             using (new LocalHttpServer(httpPort, (method, path, body) => Description))
-            using (UdpClient ssdp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            using (new SsdpResponder(httpPort, "/desc.xml"))
             {
-                Thread responder = new Thread(() =>
-                {
-                    try
-                    {
-                        IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
-                        while (true)
-                        {
-                            string search = Encoding.ASCII.GetString(ssdp.Receive(ref from));
-                            if (!search.StartsWith("M-SEARCH") || search.IndexOf("ssdp:discover") < 0)
-                                continue;
-                            byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nST: upnp:rootdevice\r\nUSN: uuid:box-1::upnp:rootdevice\r\n" +
-                                "LOCATION: http://127.0.0.1:" + httpPort + "/desc.xml\r\n\r\n");
-                            ssdp.Send(answer, answer.Length, from);
-                        }
-                    }
-                    catch (Exception)
-                    {
-                    }
-                }) { IsBackground = true };
-                responder.Start();
-                Environment.SetEnvironmentVariable("UPNP_SSDP_ENDPOINT", "127.0.0.1:" + ((IPEndPoint)ssdp.Client.LocalEndPoint).Port);
-
                 UPnPCallback cb = new UPnPCallback();
                 IAgentUPnP agent = InProcFactory.GenerateHostWithProxy<AgentUPnPIF, IAgentUPnP>(cb);
                 Assert.Equal(AgentState.NotInit, agent.GetState().actState);
@@ -100,7 +120,57 @@ namespace Project.Tests.Agents
                 Assert.Equal(1, cb.Count);
                 Assert.Equal(AgentReturn.OK, agent.Abort());
                 InProcFactory.CloseProxy(agent);
-                Environment.SetEnvironmentVariable("UPNP_SSDP_ENDPOINT", null);
+            }
+        }
+
+        /// <summary>
+        /// The agent initialised and scanning, after its first round's list has arrived.
+        /// </summary>
+        private static IAgentUPnP StartedAgent(UPnPCallback cb)
+        {
+            IAgentUPnP agent = InProcFactory.GenerateHostWithProxy<AgentUPnPIF, IAgentUPnP>(cb);
+            Assert.Equal(AgentReturn.OK, agent.Init());
+            Assert.Equal(AgentReturn.OK, agent.StartUPnPScan(new AgentPrio(1)));
+            Assert.True(cb.Received.WaitOne(30000));
+            return agent;
+        }
+
+        [Fact]
+        public void DescriptionWithoutUdnIsSkippedAndTheOtherDevicesAreReported()
+        {
+            int httpPort = FreePort();
+            using (new AgentDatabase())
+            using (new LocalHttpServer(httpPort, (method, path, body) => path == "/desc.xml" ? Description : Description.Replace("<UDN>uuid:box-1</UDN>", "")))
+            using (new SsdpResponder(httpPort, "/no-udn.xml", "/desc.xml"))
+            {
+                UPnPCallback cb = new UPnPCallback();
+                IAgentUPnP agent = StartedAgent(cb);
+                Assert.Equal("uuid:box-1", Assert.Single(cb.Devices).UDN);
+                Assert.Equal(AgentReturn.OK, agent.Abort());
+                InProcFactory.CloseProxy(agent);
+            }
+        }
+
+        [Fact]
+        public void UserInfoOfAStoredDeviceIsKeptWhenTheDeviceIsReadAgain()
+        {
+            int httpPort = FreePort();
+            using (AgentDatabase db = new AgentDatabase())
+            using (new LocalHttpServer(httpPort, (method, path, body) => Description))
+            using (new SsdpResponder(httpPort, "/desc.xml"))
+            {
+                UPnPCallback cb = new UPnPCallback();
+                IAgentUPnP agent = StartedAgent(cb);
+                // What the service's SetUserInfos does: the user's info on the stored object.
+                db.Database.FindCMIOB_UPnPDevice("uuid:box-1").UserInfo = new UserInfo { Description = "Wohnzimmer" };
+                cb.Received.Reset();
+                agent.ForceRefresh();
+                Assert.True(cb.Received.WaitOne(30000));
+                UserInfo kept = db.Database.FindCMIOB_UPnPDevice("uuid:box-1").UserInfo;
+                Assert.NotNull(kept);
+                Assert.Equal("Wohnzimmer", kept.Description);
+                Assert.Equal(AgentReturn.OK, agent.Abort());
+                InProcFactory.CloseProxy(agent);
             }
         }
     }

@@ -46,7 +46,7 @@ namespace Project.Tests.Service
         }
 
         public void InfoCMIOB_Adapter(SignalTyp Typ, CMIOB_Adapter ob) { Add("Adapter " + Typ + " " + ob.DeviceID + " " + ob.Name); }
-        public void InfoCMIOB_IPMac(SignalTyp Typ, CMIOB_IPMac ob) { Add("IPMac " + Typ + " " + ob.IPAddress); }
+        public void InfoCMIOB_IPMac(SignalTyp Typ, CMIOB_IPMac ob) { Add("IPMac " + Typ + " " + ob.NodeTyp + " " + ob.IPAddress); }
         public void InfoCMIOB_ComputerExtended(SignalTyp Typ, CMIOB_ComputerExtended ob) { Add("ComputerExtended " + Typ); }
         public void InfoCMIOB_Connection(SignalTyp Typ, CMIOB_Connection ob) { Add("Connection " + Typ); }
         public void InfoCMIOB_TR64Router(SignalTyp Typ, CMIOB_TR64Router ob) { Add("TR64Router " + Typ + " " + ob.Serialnumber); }

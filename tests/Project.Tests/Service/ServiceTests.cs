@@ -1,12 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.ServiceModel;
 using System.ServiceProcess;
+using MInfraIS2Agents;
 using MInfraIS2Mgmt;
 using NMInfraIS2Svc;
 using Welvetro.MInfraIS2;
+using Welvetro.MInfraIS2.HomePlug;
 using Welvetro.MInfraIS2.Info;
+using Welvetro.MSystemHlp.Container;
 using Xunit;
 
 namespace Project.Tests.Service
@@ -279,6 +283,36 @@ namespace Project.Tests.Service
             finally
             {
                 Drop(stayingClient);
+            }
+        }
+
+        [Fact]
+        public void HomePlugDeviceTheAgentFindsIsStoredAndPushedToTheClients()
+        {
+            service.Start();
+            service.Command(164);
+            RecordingClientCallback callback = new RecordingClientCallback();
+            IClientInfo client = Connect(callback);
+            AgentHomePlugIF agent = new AgentHomePlugIF();
+            try
+            {
+                client.Register(Guid.NewGuid(), ClientType.UI, "1.0", "user");
+                Assert.Equal(AgentReturn.OK, agent.Init());
+
+                // Raised on the agent's scan context as its scanner thread raises it.
+                object scan = typeof(AgentHomePlugIF).GetField("ctrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(agent);
+                HomePlugDevice found = new HomePlugDevice { PlcMac = MACAddress.Parse("00:B0:52:11:22:33"), AdapterID = "dev-lan" };
+                scan.GetType().GetMethod("OnHomePlugDeviceFound").Invoke(scan, new object[] { found });
+
+                Assert.True(callback.WaitFor("IPMac Changed HomePlug"));
+                CMIOB_IPMac device = client.GetCMIOB_IPMacList().Single();
+                Assert.Equal("00:B0:52:11:22:33", device.MacAddress.ToString());
+                Assert.NotNull(device.HomePlugInfo);
+            }
+            finally
+            {
+                agent.Cleanup();
+                Drop(client);
             }
         }
     }

@@ -65,7 +65,7 @@ namespace UPnPAgent.Internal
             foreach (KeyValuePair<string, string> answer in answers)
             {
                 CMIOB_UPnPDevice device = ReadDescription(answer.Value);
-                if (device == null)
+                if (device == null || device.UDN == null)
                     continue;
                 if (!missedRounds.ContainsKey(device.UDN))
                     events.OnDeviceAdded(new DeviceAddedEventArgs(device.UDN, answer.Value));
