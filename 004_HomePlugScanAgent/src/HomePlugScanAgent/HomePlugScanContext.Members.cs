@@ -73,7 +73,8 @@ namespace HomePlugScanAgent
 
         /// <summary>
         /// The device goes into the CMIOB_IPMac record of its MAC (under the record lock) as a
-        /// HomePlug node with what was read of it, and through the database to the clients.
+        /// HomePlug node with what was read of it, detected on the adapter the scanner names, and
+        /// through the database to the clients.
         /// </summary>
         private void Store(HomePlugDevice d)
         {
@@ -90,6 +91,14 @@ namespace HomePlugScanAgent
                     info.HomePlugModel = HomePlugModel.SpeedportPowerlan;
                 record.NodeTyp = IPMacType.HomePlug;
                 record.HomePlugInfo = info;
+                if (!string.IsNullOrEmpty(d.AdapterID))
+                {
+                    record.DeviceIDAdapterLastSeen_Ref = d.AdapterID;
+                    if (record.Adapter_RefList == null)
+                        record.Adapter_RefList = new Adapter_RefList();
+                    record.Adapter_RefList.Add(d.AdapterID, DateTime.Now, Visibility.Detected, null, true, null, null, null);
+                }
+                record.Visibility = Visibility.Detected;
                 m_Callback.InfoCMIOB_IPMacChange(record);
             }
         }

@@ -119,6 +119,13 @@ namespace RouterScan
                 if (!string.IsNullOrEmpty(adapterID))
                     record.DeviceIDAdapterLastSeen_Ref = adapterID;
                 change(record);
+                // The record notes the adapter it was seen on, as seen (or lost) there.
+                if (!string.IsNullOrEmpty(adapterID))
+                {
+                    if (record.Adapter_RefList == null)
+                        record.Adapter_RefList = new Adapter_RefList();
+                    record.Adapter_RefList.Add(adapterID, DateTime.Now, record.Visibility, (record.MacAddressRtr ?? MACAddress.Null).ToString(), true, null, null, null);
+                }
                 database.InfoCMIOB_TR64RouterChange(record);
             }
         }

@@ -58,6 +58,10 @@ namespace MInfraIS2Mgmt.MIOBDatabase
                     }
                     File.Delete(xmlFile);
                 }
+                // A loaded object tells what an earlier run saw: it is signalled again only when
+                // an agent stores it in this run.
+                foreach (PersitObject<T> persit in objects.Values)
+                    persit._CMIOB_Obj.isSignaled = false;
             }
         }
 
@@ -106,6 +110,8 @@ namespace MInfraIS2Mgmt.MIOBDatabase
         /// Takes in an object sent by an agent: a new key is stored, a known one merged into the
         /// stored object, and one marked DeletionPending removed with its file. Returns what
         /// happened for the clients, or null when nothing changed; stored is the object kept.
+        /// What an agent stores is signalled (reported in this run), unless the agent unsignalled
+        /// its copy of the stored object (a later LastNotSignaledDateTime).
         /// </summary>
         public SignalTyp? Save(T ob, out T stored)
         {
@@ -118,6 +124,7 @@ namespace MInfraIS2Mgmt.MIOBDatabase
                     stored = ob;
                     if (key == null || ob.DeletionPending)
                         return null;
+                    ob.isSignaled = true;
                     Add(key, ob);
                     return SignalTyp.NewData;
                 }
@@ -133,6 +140,8 @@ namespace MInfraIS2Mgmt.MIOBDatabase
                 // the stored object), so the stored user info stays.
                 if (ob.UserInfo == null)
                     ob.UserInfo = stored.UserInfo;
+                if (!ReferenceEquals(ob, stored) && ob.LastNotSignaledDateTime <= stored.LastNotSignaledDateTime)
+                    ob.isSignaled = true;
                 if (stored.Merge(ob) == 0 && !stored.isDirty)
                     return null;
                 persit.Save();

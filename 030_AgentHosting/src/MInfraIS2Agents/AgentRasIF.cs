@@ -173,8 +173,20 @@ namespace MInfraIS2Agents
                 ob.szDeviceType = entry.szDeviceType;
                 ob.szDeviceName = entry.szDeviceName;
                 ob.dwType = entry.dwType;
+                ob.Visibility = Visibility.Detected;
                 dbWorker.InfoCMIOB_RASEntryChange(ob);
                 entries.Add(ob);
+            }
+            // A stored entry of this phonebook that it no longer lists is no longer detected.
+            foreach (CMIOB_RASEntry gone in dbWorker.GetCMIOB_RASEntryList())
+            {
+                bool ofThisPhonebook = phonebook != null ? gone.PhonebookPath == phonebook
+                    : string.IsNullOrEmpty(userPhonebook) || gone.PhonebookPath != userPhonebook;
+                if (!ofThisPhonebook || gone.Visibility == Visibility.NotDetected || Array.IndexOf(names, gone.EntryName) >= 0
+                    || (entryName != null && gone.EntryName != entryName))
+                    continue;
+                gone.Visibility = Visibility.NotDetected;
+                dbWorker.InfoCMIOB_RASEntryChange(gone);
             }
         }
 
