@@ -12,8 +12,8 @@ namespace Project.Tests.MCommonTests
 {
     /// <summary>
     /// The client model as the program joins it (ModelMain with its ClientInfoMain and callback
-    /// object): the service's full lists come in through the callback object's list calls, pushed
-    /// changes are merged into its shadow lists, and the model's queries answer from those.
+    /// object): a lost list is signalled object by object and read again. (A pushed change merged
+    /// and answering a query rests on the service's state: ServiceTests.PushedChangeIsMergedAndAnswersTheQuery.)
     /// </summary>
     public class ClientModelTests
     {
@@ -23,7 +23,6 @@ namespace Project.Tests.MCommonTests
         static CMIOB_IPMac FileServer(Visibility onAdapter)
         {
             CMIOB_IPMac host = new CMIOB_IPMac(MACAddress.Parse("00:11:22:33:44:55"), MACAddress.Parse("00:00:00:00:00:00"));
-            host.isSignaled = true;
             host.NBShareList.SharesEx = new[] { new NBShare("Musik") { IsSeen = true } };
             host.Adapter_RefList.Add("{LAN}", DateTime.Now, onAdapter, "", true, "", "", "");
             return host;
@@ -34,24 +33,6 @@ namespace Project.Tests.MCommonTests
             ModelMain model = new ModelMain();
             model.MISClientMain.Connect(model.MISClientCBImpl);
             return model;
-        }
-
-        [Fact]
-        public void PushedChangeIsMergedAndAnswersTheQuery()
-        {
-            ModelMain model = ConnectedModel();
-            ListService service = new ListService { IPMacs = new[] { FileServer(Visibility.NotDetected) } };
-            model.MISClientCBImpl.GetIPMacList(service);
-            Assert.False(model.MISClientMain.NetworkShareExists());
-
-            List<SignalTyp> seen = new List<SignalTyp>();
-            model.MISClientCBImpl.InfoCMIOB_IPMac_Changed += (s, e) => seen.Add(e.SignalTyp);
-            model.MISClientCBImpl.InfoCMIOB_IPMac(SignalTyp.Changed, FileServer(Visibility.Detected));
-
-            Assert.True(model.MISClientMain.NetworkShareExists());
-            Assert.Single(model.MISClientMain.GetIPMacObjects());
-            Assert.Equal(new[] { SignalTyp.Changed }, seen.ToArray());
-            Assert.Equal(1, service.IPMacListCalls);
         }
 
         [Fact]

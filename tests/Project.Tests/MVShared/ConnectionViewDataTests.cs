@@ -67,7 +67,6 @@ namespace Project.Tests.MVSharedTests
             ipmac.IPAddress = "192.168.178.1";
             ipmac.NBName = "GATEWAY";
             ipmac.NodeTyp = IPMacType.GATEWAY;
-            ipmac.isSignaled = true;
             ipmac.HttpInfo = new HttpInfo() { ReqResult = HttpReqResult.OK, Device = HTTPDeviceType.FRITZ_Box, StartPageTitle = "FRITZ!Box" };
             ipmac.Adapter_RefList.Add("{LAN}", DateTime.Now, onAdapter, "", true, "", "192.168.178.20", "255.255.255.0");
             return ipmac;

@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.ServiceModel;
 using MCommon;
+using MCommon.MInfraIS2;
+using MInfraIS2Mgmt;
 using MInfraIS2Agents;
 using MInfraIS2Core;
 using Welvetro.MInfraIS2;
@@ -33,6 +37,62 @@ namespace Project.Tests.Service
             model.MISClientCBImpl.GetIPMacList(client);
             model.MISClientCBImpl.GetTR64RouterList(client);
             return model.MISClientMain;
+        }
+
+        private static bool WaitUntil(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (!done() && DateTime.Now < end)
+                System.Threading.Thread.Sleep(100);
+            return done();
+        }
+
+        /// <summary>
+        /// A file server with one visible share, seen or not seen on the LAN adapter.
+        /// </summary>
+        private static CMIOB_IPMac FileServer(Visibility onAdapter)
+        {
+            CMIOB_IPMac host = new CMIOB_IPMac(MACAddress.Parse("00:11:22:33:44:55"), MACAddress.Parse("00:00:00:00:00:00"));
+            host.NBShareList.SharesEx = new[] { new NBShare("Musik") { IsSeen = true } };
+            host.Adapter_RefList.Add("{LAN}", DateTime.Now, onAdapter, "", true, "", "", "");
+            return host;
+        }
+
+        /// <summary>
+        /// The client model as the program joins it, here over the TCP host (its callback object
+        /// behind the program's ClientInfoCallback): the full list comes in through the callback
+        /// object's list call, a change an agent stores is pushed and merged into the shadow
+        /// list, and the model's query answers from it without reading the list again.
+        /// </summary>
+        [Fact]
+        public void PushedChangeIsMergedAndAnswersTheQuery()
+        {
+            service.Start();
+            service.Command(164);
+            ModelMain model = new ModelMain();
+            model.MISClientMain.Connect(model.MISClientCBImpl);
+            IClientInfo client = new DuplexChannelFactory<IClientInfo>(new InstanceContext(new ClientInfoCallback(model.MISClientCBImpl)),
+                ServiceBindings.TcpBinding, new EndpointAddress("net.tcp://localhost:" + service.Port + "/BrirenixACM")).CreateChannel();
+            IManagMIOBSignals agent = Managers.IProxyFactory.GenerateProxy4Host<IManagMIOBSignals>(new AgentSignalsCallback());
+            List<SignalTyp> seen = new List<SignalTyp>();
+            try
+            {
+                client.Register(Guid.NewGuid(), ClientType.UI, "1.0", "user");
+                model.MISClientCBImpl.InfoCMIOB_IPMac_Changed += (s, e) => { lock (seen) seen.Add(e.SignalTyp); };
+                agent.InfoCMIOB_IPMacChange(FileServer(Visibility.NotDetected));
+                Assert.True(WaitUntil(() => client.GetCMIOB_IPMacList().Length == 1));
+                Assert.Single(model.MISClientCBImpl.GetIPMacList(client));
+                Assert.False(model.MISClientMain.NetworkShareExists());
+
+                agent.InfoCMIOB_IPMacChange(FileServer(Visibility.Detected));
+                Assert.True(WaitUntil(() => { lock (seen) return seen.Contains(SignalTyp.Changed); }));
+                Assert.True(model.MISClientMain.NetworkShareExists());
+                Assert.Single(model.MISClientMain.GetIPMacObjects());
+            }
+            finally
+            {
+                Drop(client);
+            }
         }
 
         /// <summary>
