@@ -1,6 +1,7 @@
 namespace WlanAgentCore
 {
 	using System;
+	using System.Collections.Generic;
 	using System.IO;
 	using System.Threading;
 
@@ -374,13 +375,65 @@ namespace WlanAgentCore
 			OutputHelper.WriteLine("WLan " + shortSessionId + ": " + e.ErrorCode);
 		}
 
+		/// <summary>
+		/// The SSIDs of the adapter's current BSS list; a profile of one of them is available.
+		/// </summary>
+		private volatile List<string> currentSsids = new List<string>();
+
+		/// <summary>
+		/// Whether the SSID is among the hotspot SSIDs the client handed the service, and how it
+		/// logs in: WISPr, else manually (None).
+		/// </summary>
+		private static bool IsHotspot(string ssid, out WlanHotspotAuthentication auth)
+		{
+			ServiceState state = SrvManager.MInfraIS2Server.SrvManag.GetServiceState();
+			auth = WlanHotspotAuthentication.None;
+			if (ContainsSsid(state.HotspotSsidsWhispr, ssid))
+			{
+				auth = WlanHotspotAuthentication.Whispr;
+				return true;
+			}
+			return ContainsSsid(state.HotspotSsidsManual, ssid);
+		}
+
+		private static bool ContainsSsid(Dictionary<string, List<string>> providers, string ssid)
+		{
+			if (providers == null || string.IsNullOrEmpty(ssid))
+				return false;
+			foreach (List<string> ssids in providers.Values)
+				if (ssids != null && ssids.Contains(ssid))
+					return true;
+			return false;
+		}
+
+		private static WL802Dot11EcryptType EncryptTypeOf(Dot11CipherAlgorithm cipher)
+		{
+			switch (cipher)
+			{
+				case Dot11CipherAlgorithm.CCMP:
+					return WL802Dot11EcryptType.aes_ccm;
+				case Dot11CipherAlgorithm.TKIP:
+					return WL802Dot11EcryptType.tkip;
+				case Dot11CipherAlgorithm.WEP:
+					return WL802Dot11EcryptType.other_wep;
+				default:
+					return WL802Dot11EcryptType.none;
+			}
+		}
+
 		private void OnBssidList(WlanScanner.BssidListEventArgs e)
 		{
+			List<string> ssids = new List<string>();
+			if (e.WlanBssids != null)
+				foreach (WlanBssidEntryEx entry in e.WlanBssids)
+					ssids.Add(entry.Ssid);
+			currentSsids = ssids;
 			if (IsPaused || !e.HasResults || e.WlanBssids == null)
 				return;
 			string deviceID = AdapterDeviceId;
 			foreach (WlanBssidEntryEx entry in e.WlanBssids)
 			{
+				WlanHotspotAuthentication auth;
 				MACAddress bssid = new MACAddress(entry.Bssid);
 				using (DBCMIOBTransactions2<CMIOB_WLanBssid>.LockTable(bssid.ToString() + deviceID, shortSessionId))
 				{
@@ -394,6 +447,10 @@ namespace WlanAgentCore
 					record.AdapterGuid = InterfaceGuid;
 					record.Rssi = entry.Rssi;
 					record.ChannelList = new int[] { entry.Channel };
+					record.EncryptType = EncryptTypeOf(entry.Cipher);
+					record.IsWPSAvailable = entry.IsWpsAvailable;
+					record.IsHotspot = IsHotspot(entry.Ssid, out auth);
+					record.HotspotAuth = auth;
 					record.Visibility = Visibility.Detected;
 					dbWorker.InfoCMIOB_WLanBssidChange(record);
 				}
@@ -407,6 +464,7 @@ namespace WlanAgentCore
 			string deviceID = AdapterDeviceId;
 			foreach (WLanProfileEx p in e.Profiles)
 			{
+				WlanHotspotAuthentication auth;
 				using (DBCMIOBTransactions2<CMIOB_WLanProfile>.LockTable(p.Name + deviceID, shortSessionId))
 				{
 					CMIOB_WLanProfile record = database.GetOrCreateCMIOB_WLanProfile(p.Name, deviceID);
@@ -429,6 +487,9 @@ namespace WlanAgentCore
 						record.NonBroadcast = p.Profile.NonBroadcast;
 						record.AccessFlags = p.Profile.AccessFlags;
 					}
+					record.Availability = record.SSID != null && currentSsids.Contains(record.SSID);
+					record.IsHotspot = IsHotspot(record.SSID, out auth);
+					record.HotspotAuth = auth;
 					record.Visibility = Visibility.Detected;
 					dbWorker.InfoCMIOB_WLanProfileChange(record);
 				}

@@ -90,6 +90,7 @@ namespace HomePlugScanAgent
                     info.HomePlugModel = HomePlugModel.SpeedportPowerlan;
                 record.NodeTyp = IPMacType.HomePlug;
                 record.HomePlugInfo = info;
+                record.UpdateInfo = AgtHelper.GetFirmwareUpdateInfo(info, SrvManager.MInfraIS2Server.SrvManag.ClientDataRootPath);
                 m_Callback.InfoCMIOB_IPMacChange(record);
             }
         }

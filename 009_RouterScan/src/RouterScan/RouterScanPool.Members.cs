@@ -85,6 +85,41 @@ namespace RouterScan
                 record.LastConnectionError = s.m_LastConnectionErrorPPP;
                 record.LastAuthErrorInfo = s.m_LastAuthErrorInfoPPP;
                 record.PhysicalLinkStatus = s.m_LinkStatus_DSL_Line;
+                Welvetro.MInfraIS2.Info.RTR_CONNECTION_STATUS ppp;
+                TR64_I2_IP_CONNECTION_STATUS wanIP;
+                TR64_I2_Data i2 = new TR64_I2_Data();
+                i2.Status_DSL_PPP = Enum.TryParse(s.m_ConnectionStatusPPP, true, out ppp) ? ppp : Welvetro.MInfraIS2.Info.RTR_CONNECTION_STATUS.UnknownState;
+                i2.Status_WAN_IP = Enum.TryParse(s.m_Status_IP_WAN, true, out wanIP) ? wanIP : TR64_I2_IP_CONNECTION_STATUS.UNKNOWN;
+                record.TR64_I2_Data = i2;
+                LTE_Data lte = null;
+                if (s.m_LTE_Exists)
+                {
+                    lte = new LTE_Data();
+                    lte.LTE_Enable = s.m_Enable_LTE;
+                    lte.LTE_Status = s.m_Status_LTE;
+                    lte.ServiceStatus = s.m_ServiceStatus_LTE;
+                    lte.CurrentUpstreamRate = s.m_CurrentUpstreamRate_LTE;
+                    lte.CurrentDownstreamRate = s.m_CurrentDownstreamRate_LTE;
+                    lte.RegisteredNetwork = s.m_RegisteredNetwork_LTE;
+                    lte.CellID = s.m_CellID_LTE;
+                    lte.SignalQuality = s.m_SignalQuality_LTE;
+                    lte.SignalStrengthRaw = s.m_SignalStrengthRaw_LTE;
+                    lte.SignalStrengthPercent = s.m_SignalStrengthPercent_LTE;
+                    lte.SIM_Status = s.m_SIMStatus_LTE;
+                    lte.SIMIMSI = s.m_SIMIMSI_LTE;
+                    lte.SIM_GroupID = s.m_SIM_GroupID_LTE;
+                }
+                record.LTE_Data = lte;
+                Tunnel_Data tunnel = null;
+                if (s.m_Bonding_Exists)
+                {
+                    tunnel = new Tunnel_Data();
+                    tunnel.Status = s.m_Status_Bonding;
+                    tunnel.BondingMode = s.m_BondingMode_Bonding;
+                    tunnel.AvailableBW = s.m_AvailableBW_Bonding;
+                    tunnel.LastErrorInfo = s.m_LastErrorInfo_Bonding;
+                }
+                record.Tunnel_Data = tunnel;
                 record.Visibility = Visibility.Detected;
             });
         }

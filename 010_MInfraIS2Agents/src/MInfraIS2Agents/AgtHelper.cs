@@ -2,6 +2,7 @@
 
 using System;
 using Welvetro.MInfraIS2.Info;
+using Welvetro.MSystemHlp.SELROLIA.Firmware;
 
 namespace MInfraIS2Agents
 {
@@ -80,6 +81,39 @@ namespace MInfraIS2Agents
 			}
 
 			return activeGatewayMac;
+		}
+		#endregion
+
+		#region GetFirmwareUpdateInfo
+		/// <summary>
+		/// The device's firmware update state against the firmware information the program
+		/// downloaded into the client data root: UpdateAvailable with the offered version when a
+		/// newer firmware is offered for the device, else None.
+		/// </summary>
+		public static IPMacUpdateInfo GetFirmwareUpdateInfo(IFirmwareDescriptor desc, string clientDataRootPath)
+		{
+			IPMacUpdateInfo updateInfo = new IPMacUpdateInfo();
+			updateInfo.DBInit();
+			if (null == desc || string.IsNullOrEmpty(clientDataRootPath))
+				return updateInfo;
+			try
+			{
+				Manager manager = new Manager(Manager.CreateDefaultFactory(), new Manager.Locations(clientDataRootPath));
+				string firmwareFile = null;
+				string iniFile = null;
+				Firmware firmware = null;
+				updateInfo.FWUpdateDeviceActVersion = desc.FirmwareVersion;
+				if (manager.hasFirmwareUpdate(desc, ref firmwareFile, ref iniFile, ref firmware))
+				{
+					updateInfo.FWUpdateState = FWUpdateState.UpdateAvailable;
+					updateInfo.FWUpdateDeviceNewVersion = firmware.FirmwareVersion;
+				}
+			}
+			catch (Exception exc)
+			{
+				PrintDebugMsg(exc, "GetFirmwareUpdateInfo");
+			}
+			return updateInfo;
 		}
 		#endregion
 

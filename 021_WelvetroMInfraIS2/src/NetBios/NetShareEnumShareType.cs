@@ -6,5 +6,6 @@ namespace Welvetro.MInfraIS2.NetBios
     public enum NetShareEnumShareType
     {
         STYPE_DISKTREE = 0,
+        STYPE_PRINTQ = 1,
     }
 }

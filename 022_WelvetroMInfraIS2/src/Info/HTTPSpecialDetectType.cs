@@ -8,6 +8,6 @@ namespace Welvetro.MInfraIS2.Info
         none = 0,
         RouterNormal = 1,
         Repeater = 2,
-        Speedport_W_100_Repeater = 3,
+        Speedport_W_100_Repeater = Repeater,
     }
 }

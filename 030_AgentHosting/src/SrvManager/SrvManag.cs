@@ -307,6 +307,19 @@ namespace SrvManager
             return serviceState;
         }
 
+        /// <summary>
+        /// The client's data root the scan was started with (the program's data folder, where it
+        /// downloads the firmware information), else the service's own.
+        /// </summary>
+        internal string ClientDataRootPath
+        {
+            get
+            {
+                StartScanParams current = scanParams;
+                return current != null && current.ClientDataRootPath != null ? current.ClientDataRootPath : DataRootPath;
+            }
+        }
+
         internal void SetStarter(WindowsIdentity identity)
         {
             starter = identity;

@@ -30,6 +30,7 @@ namespace App.Network
         private readonly Dictionary<string, IPMACEntry> knownHosts = new Dictionary<string, IPMACEntry>();
         private AgentPrio prio = new AgentPrio(1);
         private string adapterDeviceID;
+        private string clientDataRootPath;
         private int timerIntervall;
         private volatile bool paused;
 
@@ -54,6 +55,7 @@ namespace App.Network
             {
                 adapterInfo = adapter;
                 adapterDeviceID = AdapterDeviceID;
+                this.clientDataRootPath = clientDataRootPath;
                 adapterName = adapter.Name;
                 timerIntervall = TimerIntervall;
                 HelperIPSubnet subnet = new HelperIPSubnet(ip, mask);
@@ -306,6 +308,7 @@ namespace App.Network
                 info.IsSpecialDetect = true;
                 specialDevice.WriteContent2(CMIOB_IPMac.HttpInfoAsSpecial(info));
                 record.HttpInfo = info;
+                record.UpdateInfo = AgtHelper.GetFirmwareUpdateInfo(CMIOB_IPMac.HttpInfoAsSpecial(info), clientDataRootPath);
             });
         }
 
@@ -340,6 +343,34 @@ namespace App.Network
         public void OnSharesListed(int totalEntries, ShareInfo[] shares, IPMACEntry entry, MACAddress macAddress)
         {
             DebugMessage(totalEntries + " shares on " + entry.Ip);
+            List<NBShare> disks = new List<NBShare>();
+            List<NBShare> printers = new List<NBShare>();
+            foreach (ShareInfo info in shares ?? new ShareInfo[0])
+            {
+                List<NBShare> list = NetShareEnumShareType.STYPE_DISKTREE == info.sharetype ? disks : NetShareEnumShareType.STYPE_PRINTQ == info.sharetype ? printers : null;
+                if (list == null)
+                    continue;
+                NBShare share = new NBShare(info.shareName);
+                share.Comment = info.shareRemark;
+                share.ShareLocalPath = info.shareLocalPath;
+                share.IsSeen = true;
+                share.LastSeenDateTime = DateTime.Now;
+                list.Add(share);
+            }
+            UpdateHost(macAddress, delegate(CMIOB_IPMac record)
+            {
+                record.NBShareList = ShareList(disks);
+                record.NBPrinter = ShareList(printers);
+            });
+        }
+
+        private static NBShareList ShareList(List<NBShare> shares)
+        {
+            NBShareList list = new NBShareList();
+            list.SharesEx = shares.ToArray();
+            list.Shares = shares.ConvertAll(share => share.Name).ToArray();
+            list.SharesHash = NBShareList.GenerateShareHash(list.SharesEx);
+            return list;
         }
 
         public void OnShareListFailed(int totalEntries, ErrorCode errorCode, IPMACEntry entry, MACAddress macAddress)

@@ -56,7 +56,10 @@ namespace Welvetro.MSystemHlp.WLAN
                     e.BssType = (Dot11BssType)Marshal.ReadInt32(entry, 48);
                     e.Rssi = Marshal.ReadInt32(entry, 56);
                     e.LinkQuality = (uint)Marshal.ReadInt32(entry, 60);
+                    e.CapabilityInformation = (ushort)Marshal.ReadInt16(entry, 88);
                     e.ChannelFrequency = (uint)Marshal.ReadInt32(entry, 92);
+                    e.InformationElements = new byte[Marshal.ReadInt32(entry, 356)];
+                    Marshal.Copy(IntPtr.Add(entry, Marshal.ReadInt32(entry, 352)), e.InformationElements, 0, e.InformationElements.Length);
                     result.Add(e);
                 }
                 entries = result.ToArray();
