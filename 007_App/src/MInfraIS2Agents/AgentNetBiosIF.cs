@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.ServiceModel;
 using System.Text;
 using System.Threading;
@@ -15,7 +16,7 @@ namespace MInfraIS2Agents
     /// WCF end of the NetBIOS agent that the IP/MAC scanner's NetBiosProbe opens: a name request
     /// (NetBIOS node status, UDP port 137) to one host on its own thread, answered with
     /// NameRequestFinished: the host's names, its computer name and workgroup and the MAC address
-    /// it reports as unit id.
+    /// it reports as unit id; a share request (NetShareEnum), answered with ShareEnumFinished.
     /// </summary>
     [ServiceBehavior(Namespace = "MInfraIS2AgentsBH", InstanceContextMode = InstanceContextMode.PerSession)]
     public sealed class AgentNetBiosIF : AgentBase<IAgentNetBios, IAgentNetBiosCallback>, IAgentNetBios
@@ -24,6 +25,8 @@ namespace MInfraIS2Agents
         private const int AnswerTimeout = 2000;
         private const int NameOffset = 57;
         private const int NameEntrySize = 18;
+        private const int MaxPreferredLength = -1;
+        private const int ErrorNotSupported = 50;
         private readonly FootprintMethodes footprints = new FootprintMethodes();
 
         public AgentNetBiosIF()
@@ -136,6 +139,69 @@ namespace MInfraIS2Agents
             GetCallbackInstance().NameRequestFinished(error, nbnr, result);
         }
 
+        public AgentReturn StartShareEnum(IPAddress address)
+        {
+            AgentReturn ret = CheckStartXXX();
+            if (ret != AgentReturn.OK)
+                return ret;
+            AddCallback();
+            SetState(AgentState.Running);
+            Thread thread = new Thread(delegate() { ShareEnum(address); });
+            thread.Name = "NetBios shares " + address;
+            thread.IsBackground = true;
+            thread.Start();
+            return AgentReturn.OK;
+        }
+
+        /// <summary>
+        /// The host's shares at level 1 (name, type, remark); without the Windows network API
+        /// the request fails with ERROR_NOT_SUPPORTED.
+        /// </summary>
+        private void ShareEnum(IPAddress address)
+        {
+            string unc = @"\\" + address;
+            NetShareEnumResult result = null;
+            int error;
+            try
+            {
+                IntPtr buffer;
+                int read, total, resume = 0;
+                error = NetShareEnum(unc, 1, out buffer, MaxPreferredLength, out read, out total, ref resume);
+                if (error == 0)
+                {
+                    List<ShareInfo> shares = new List<ShareInfo>();
+                    int size = Marshal.SizeOf(typeof(SHARE_INFO_1));
+                    for (int i = 0; i < read; i++)
+                    {
+                        SHARE_INFO_1 info = (SHARE_INFO_1)Marshal.PtrToStructure(new IntPtr(buffer.ToInt64() + i * size), typeof(SHARE_INFO_1));
+                        shares.Add(new ShareInfo((NetShareEnumShareType)info.shi1_type, info.shi1_netname, info.shi1_remark));
+                    }
+                    NetApiBufferFree(buffer);
+                    result = new NetShareEnumResult(shares.ToArray(), address, unc, NetShareEnumLevel.Level1);
+                }
+            }
+            catch (DllNotFoundException)
+            {
+                error = ErrorNotSupported;
+            }
+            SetState(AgentState.Init);
+            GetCallbackInstance().ShareEnumFinished(error, result);
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        private struct SHARE_INFO_1
+        {
+            public string shi1_netname;
+            public int shi1_type;
+            public string shi1_remark;
+        }
+
+        [DllImport("netapi32.dll", CharSet = CharSet.Unicode)]
+        private static extern int NetShareEnum(string serverName, int level, out IntPtr buffer, int preferredMaxLength, out int entriesRead, out int totalEntries, ref int resumeHandle);
+
+        [DllImport("netapi32.dll")]
+        private static extern int NetApiBufferFree(IntPtr buffer);
+
         /// <summary>
         /// One node status request ("*" as name, type NBSTAT) and its answer.
         /// </summary>
@@ -183,6 +249,12 @@ namespace MInfraIS2Agents
         {
             foreach (IAgentNetBiosCallback cb in MyCallbacks)
                 cb.NameRequestFinished(error, nbnrResult, nameResult);
+        }
+
+        public void ShareEnumFinished(int error, NetShareEnumResult result)
+        {
+            foreach (IAgentNetBiosCallback cb in MyCallbacks)
+                cb.ShareEnumFinished(error, result);
         }
 
         void IAgentBaseCallback.StateChanged(StateChange stateChange)

@@ -13,5 +13,11 @@ namespace Welvetro.MInfraIS2
         /// </summary>
         [OperationContract]
         AgentReturn StartNameRequest(System.Net.IPAddress address);
+
+        /// <summary>
+        /// Asks the host for its shares (NetShareEnum); the answer comes with ShareEnumFinished.
+        /// </summary>
+        [OperationContract]
+        AgentReturn StartShareEnum(System.Net.IPAddress address);
     }
 }

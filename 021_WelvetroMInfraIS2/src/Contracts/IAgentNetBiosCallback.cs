@@ -12,5 +12,11 @@ namespace Welvetro.MInfraIS2
         /// </summary>
         [OperationContract(IsOneWay = true)]
         void NameRequestFinished(int error, NetBios.NBNRResult nbnrResult, NetBios.NameRequestResult nameResult);
+
+        /// <summary>
+        /// The host's shares (error 0), or the error of the request and a null result.
+        /// </summary>
+        [OperationContract(IsOneWay = true)]
+        void ShareEnumFinished(int error, NetBios.NetShareEnumResult result);
     }
 }

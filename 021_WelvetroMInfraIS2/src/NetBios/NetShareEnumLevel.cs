@@ -6,5 +6,6 @@ namespace Welvetro.MInfraIS2.NetBios
     public enum NetShareEnumLevel
     {
         None = 0,
+        Level1 = 1,
     }
 }
