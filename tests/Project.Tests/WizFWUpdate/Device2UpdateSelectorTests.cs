@@ -14,7 +14,7 @@ namespace Project.Tests.WizFWUpdate
             CMIOB_IPMac a = RepeaterUpdateTests.Repeater("00:00:00:00:00:0A", "10.0.0.10", "A", "1.0");
             CMIOB_IPMac b = RepeaterUpdateTests.Repeater("00:00:00:00:00:0B", "10.0.0.11", "B", "1.0");
             CMIOB_IPMac c = RepeaterUpdateTests.Repeater("00:00:00:00:00:0C", "10.0.0.12", "C", "1.0");
-            b.HttpInfoSpecial.SpecialType = HTTPSpecialDetectType.Repeater;
+            b.HttpInfoSpecial.SpecialType = HTTPSpecialDetectType.RouterNormal;
             List<CMIOB_IPMac> devices = new List<CMIOB_IPMac> { b, a, c };
             IDevice2UpdateSelector selector = new Repeater2UpdateSelector();
             selector.SetAvailableUpdateableDevices(devices);
