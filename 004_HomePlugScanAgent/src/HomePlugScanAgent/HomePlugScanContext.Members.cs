@@ -99,6 +99,7 @@ namespace HomePlugScanAgent
                     record.Adapter_RefList.Add(d.AdapterID, DateTime.Now, Visibility.Detected, null, true, null, null, null);
                 }
                 record.Visibility = Visibility.Detected;
+                record.UpdateInfo = AgtHelper.GetFirmwareUpdateInfo(info, SrvManager.MInfraIS2Server.SrvManag.ClientDataRootPath);
                 m_Callback.InfoCMIOB_IPMacChange(record);
             }
         }
