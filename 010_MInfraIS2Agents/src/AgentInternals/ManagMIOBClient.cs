@@ -96,7 +96,7 @@ namespace AgentInternals
                                 (channel.State != CommunicationState.Opening) &&
                                 (channel.State != CommunicationState.Opened))
                             {
-                                channel.Close();
+                                MInfraIS2Core.InProcFactory.CloseProxy(channel);
                                 myAgentIsHostDataChannel = null;
                                 myAgentIsHostDataChannel = MInfraIS2Mgmt.Managers.IProxyFactory.GenerateProxy4Host<IManagMIOBDatabase>(this);
                                 myDatachannelReinits++;
@@ -128,7 +128,7 @@ namespace AgentInternals
                         ICommunicationObject channel = myAgentIsHostDataChannel as ICommunicationObject;
                         if (channel != null)
                         {
-                            channel.Close();
+                            MInfraIS2Core.InProcFactory.CloseProxy(channel);
                         }
                     }
 
@@ -161,7 +161,7 @@ namespace AgentInternals
                                 (channel.State != CommunicationState.Opening) &&
                                 (channel.State != CommunicationState.Opened))
                             {
-                                channel.Close();
+                                MInfraIS2Core.InProcFactory.CloseProxy(channel);
                                 myAgentIsHostSignalChannel = null;
                                 myAgentIsHostSignalChannel = MInfraIS2Mgmt.Managers.IProxyFactory.GenerateProxy4Host<IManagMIOBSignals>(this);
                                 mySignalchannelReinits++;
@@ -189,7 +189,7 @@ namespace AgentInternals
                         ICommunicationObject channel = myAgentIsHostSignalChannel as ICommunicationObject;
                         if (channel != null)
                         {
-                            channel.Close();
+                            MInfraIS2Core.InProcFactory.CloseProxy(channel);
                         }
                     }
 

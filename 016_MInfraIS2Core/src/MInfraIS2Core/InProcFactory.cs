@@ -24,8 +24,9 @@ namespace MInfraIS2Core
         private const string LoopbackAddress = "net.tcp://127.0.0.1";
         private static readonly object syncRoot = new object();
         /// <summary>
-        /// Channel → the channel factory that made it and the host it talks to; a host whose last
-        /// proxy is closed is closed too.
+        /// Proxy (its LoopbackChannel) → the channel factory that made it and the host it talks to;
+        /// a host whose last proxy is closed is closed too. Not keyed by the channel: Mono's WCF
+        /// channel (a transparent proxy itself) is not found again under its own key.
         /// </summary>
         private static readonly Dictionary<object, KeyValuePair<ChannelFactory, ServiceHost>> proxies =
             new Dictionary<object, KeyValuePair<ChannelFactory, ServiceHost>>();
@@ -126,8 +127,8 @@ namespace MInfraIS2Core
             bool lastOfHost = false;
             lock (syncRoot)
             {
-                known = proxies.TryGetValue(channel, out owners);
-                proxies.Remove(channel);
+                known = proxies.TryGetValue((object)loopback ?? proxy, out owners);
+                proxies.Remove((object)loopback ?? proxy);
                 int count;
                 if (known && hostProxies.TryGetValue(owners.Value, out count))
                 {
@@ -171,14 +172,15 @@ namespace MInfraIS2Core
                 factory = new ChannelFactory<I>(Binding, endpoint);
             I channel = factory.CreateChannel();
             ((ICommunicationObject)channel).Open();
+            LoopbackChannel loopback = new LoopbackChannel(typeof(I), channel);
             lock (syncRoot)
             {
-                proxies[channel] = new KeyValuePair<ChannelFactory, ServiceHost>(factory, record.Host);
+                proxies[loopback] = new KeyValuePair<ChannelFactory, ServiceHost>(factory, record.Host);
                 int count;
                 hostProxies.TryGetValue(record.Host, out count);
                 hostProxies[record.Host] = count + 1;
             }
-            return (I)new LoopbackChannel(typeof(I), channel).GetTransparentProxy();
+            return (I)loopback.GetTransparentProxy();
         }
 
         /// <summary>

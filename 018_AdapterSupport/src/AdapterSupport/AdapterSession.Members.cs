@@ -74,6 +74,8 @@ namespace AdapterSupport
             this.started = true;
             this.stopEvent.Reset();
             this.exitedEvent.Reset();
+            if (!this.databaseWorker.IsInited())
+                this.databaseWorker.StartManagMIOBs("AdapterSupport");
             try
             {
                 IAgentSystemNetwork agent = this.SystemNetworkAgent;
@@ -109,6 +111,8 @@ namespace AdapterSupport
                     WriteTrace("System network agent not closed: " + ex.Message);
                 }
             }
+            // The database channels (a host each) are opened again by the next Start.
+            this.databaseWorker.StopManagMIOBs();
             this.exitedEvent.Set();
         }
 

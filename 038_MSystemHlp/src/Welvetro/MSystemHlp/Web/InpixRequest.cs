@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace Welvetro.MSystemHlp.Web
@@ -59,6 +60,23 @@ namespace Welvetro.MSystemHlp.Web
             if (request != null) request.Abort();
         }
 
+        /// <summary>
+        /// The server of the list for the scheme: "host:port" serves every scheme, of
+        /// "http=host:port;https=host:port" the entry of the scheme (none: no proxy).
+        /// </summary>
+        private static string ProxyServerFor(string servers, string scheme)
+        {
+            if (string.IsNullOrEmpty(servers) || servers.IndexOf('=') < 0)
+                return servers;
+            foreach (string entry in servers.Split(new[] { ';', ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int separator = entry.IndexOf('=');
+                if (separator > 0 && entry.Substring(0, separator).Equals(scheme, StringComparison.OrdinalIgnoreCase))
+                    return entry.Substring(separator + 1);
+            }
+            return null;
+        }
+
         private void Send(IInpixRequestCB callback, Uri uri, string category, string answerType)
         {
             bool success = false;
@@ -73,10 +91,19 @@ namespace Welvetro.MSystemHlp.Web
                 request.Timeout = ReadTimeout * 1000;
                 request.ReadWriteTimeout = ReadTimeout * 1000;
                 InternetProxySettings proxy = UserProxySettings;
-                if (proxy != null && !string.IsNullOrEmpty(proxy.ProxyServer))
+                string server = proxy == null || (proxy.Flags & InternetProxySettings.ProxyTypeFlags.PROXY_TYPE_PROXY) == 0
+                    ? null : ProxyServerFor(proxy.ProxyServer, uri.Scheme);
+                if (!string.IsNullOrEmpty(server))
                 {
-                    request.Proxy = new WebProxy(proxy.ProxyServer, true,
-                        string.IsNullOrEmpty(proxy.ProxyBypass) ? null : proxy.ProxyBypass.Split(';'));
+                    var webProxy = new WebProxy(server);
+                    foreach (string entry in (proxy.ProxyBypass ?? string.Empty).Split(new[] { ';', ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        if (entry.Equals("<local>", StringComparison.OrdinalIgnoreCase))
+                            webProxy.BypassProxyOnLocal = true;
+                        else
+                            webProxy.BypassArrayList.Add("^(?:.*://)?" + Regex.Escape(entry).Replace(@"\*", ".*").Replace(@"\?", ".") + "(?::[0-9]{1,5})?$");
+                    }
+                    request.Proxy = webProxy;
                 }
                 _request = request;
                 using (WebResponse response = request.GetResponse())
