@@ -301,6 +301,7 @@ namespace WlanAgentCore
 				scanner.BssidListReceived += OnBssidList;
 				scanner.ProfilesReceived += OnProfiles;
 				scanner.ErrorOccurred += OnError;
+				scanner.ConnectionChanged += OnConnection;
 				workerThread = new Thread(scanner.Run);
 				workerThread.Name = "WlanScanner " + shortSessionId;
 				workerThread.IsBackground = true;
@@ -432,6 +433,59 @@ namespace WlanAgentCore
 					record.Visibility = Visibility.Detected;
 					dbWorker.InfoCMIOB_WLanProfileChange(record);
 				}
+			}
+		}
+
+		/// <summary>
+		/// The BSSID of the adapter's WLAN connection the last round reported, null when none.
+		/// </summary>
+		private MACAddress connectedBssid;
+
+		/// <summary>
+		/// The adapter's current WLAN connection, keyed by its BSSID, reads connected; the
+		/// connection of the BSSID before it (after a disconnect or a move to another access
+		/// point) reads disconnected.
+		/// </summary>
+		private void OnConnection(WlanScanner.ConnectionEventArgs e)
+		{
+			if (IsPaused)
+				return;
+			string deviceID = AdapterDeviceId;
+			WlanConnectionAttributes? attributes = e.ConnectionAttributes;
+			MACAddress bssid = null;
+			if (attributes.HasValue && attributes.Value.isState == WlanInterfaceState.Connected && attributes.Value.dot11Bssid != null)
+				bssid = new MACAddress(attributes.Value.dot11Bssid);
+			MACAddress last = connectedBssid;
+			if (last != null && !last.Equals(bssid))
+				UpdateConnection(last, deviceID, WlanConnectionState.Disconnected, null);
+			if (bssid != null)
+				UpdateConnection(bssid, deviceID, WlanConnectionState.Connected, attributes.Value.strProfileName);
+			connectedBssid = bssid;
+		}
+
+		private void UpdateConnection(MACAddress bssid, string deviceID, WlanConnectionState state, string profile)
+		{
+			string id = bssid.ToString();
+			using (DBCMIOBTransactions2<CMIOB_Connection>.LockTable(CMIOB_Connection.ComputeMD5Hash(ConnectionType.WLAN, id), shortSessionId))
+			{
+				CMIOB_Connection connection = state == WlanConnectionState.Connected
+					? database.GetOrCreateCMIOB_Connection(ConnectionType.WLAN, id)
+					: database.FindCMIOB_Connection(ConnectionType.WLAN, id);
+				if (connection == null)
+					return;
+				connection.WLANConnectedState = state;
+				connection.WLANorRtrDeviceID = deviceID;
+				connection.AdapterGUID = InterfaceGuid;
+				connection.WLANBSSID_Key = bssid;
+				if (profile != null)
+					connection.WLANProfile = profile;
+				CMIOB_WLanBssid seen = database.FindCMIOB_WLanBssid(bssid, deviceID);
+				if (seen != null)
+				{
+					connection.WLANSSID = seen.Ssid;
+					connection.WLANRssi = seen.Rssi;
+				}
+				dbWorker.InfoCMIOB_ConnectionChange(connection);
 			}
 		}
 	}

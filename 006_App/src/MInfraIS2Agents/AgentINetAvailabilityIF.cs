@@ -1,10 +1,13 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using MInfraIS2Agents.INetAvailability;
 using MInfraIS2Agents.INetAvailability.StateMachine;
 using Welvetro.MInfraIS2;
 using Welvetro.MInfraIS2.Info;
+using Welvetro.MSystemHlp.OS;
 using Welvetro.MSystemHlp.Web;
 
 namespace MInfraIS2Agents
@@ -164,10 +167,12 @@ namespace MInfraIS2Agents
         /// </summary>
         public void UpdateOnlineStateConnection(INetSMInpixResult res)
         {
+            string carrier = UpdateBestRoutes(res);
             Write(connection =>
             {
                 connection.bHttpINetAvailable = res.INetAvailable;
                 connection.ReliableINetAvailable = res.Reason != HttpRequestReason.Excep;
+                connection.WANConnData = carrier == null ? null : new WANConnectionData { HttpConnectionRef = carrier };
                 connection.isSignaled = true;
                 return true;
             });
@@ -239,6 +244,89 @@ namespace MInfraIS2Agents
                 connection.RtrSerialnumber_Key = OnlineStateKey;
                 dbWorker.InfoCMIOB_ConnectionChange(connection);
                 return true;
+            }
+        }
+
+        /// <summary>
+        /// The connections the online check goes out by: the one of the adapter the best route
+        /// to the check's address leaves by is the best route, the one towards the proxy the best
+        /// proxy route; the flags of the others are cleared. Returns the key of the connection that
+        /// carries the check (the proxy route's when it goes through a proxy), null when the route
+        /// is not known.
+        /// </summary>
+        private string UpdateBestRoutes(INetSMInpixResult res)
+        {
+            CMIOB_Connection route = ConnectionOfRoute(res.Address);
+            CMIOB_Connection proxyRoute = res.Proxy == null ? null : ConnectionOfRoute(res.Proxy);
+            lock (dbLock)
+            {
+                if (!dbWorker.IsInited())
+                    return null;
+                foreach (CMIOB_Connection listed in dbWorker.GetCMIOB_ConnectionList() ?? new CMIOB_Connection[0])
+                {
+                    string key = listed.eConnectionTypeSNrOrBSSIDOrMACOrRuidHash;
+                    bool best = route != null && key == route.eConnectionTypeSNrOrBSSIDOrMACOrRuidHash;
+                    bool bestProxy = proxyRoute != null && key == proxyRoute.eConnectionTypeSNrOrBSSIDOrMACOrRuidHash;
+                    if (listed.IsBestRoute == best && listed.IsBestProxyRoute == bestProxy)
+                        continue;
+                    using (DBCMIOBTransactions2<CMIOB_Connection>.LockTable(key, "INetAvailability"))
+                    {
+                        CMIOB_Connection connection = dbWorker.FindCMIOB_Connection(listed.eConnectionType, listed.GetIdentifier4eConnectionType());
+                        if (connection == null)
+                            continue;
+                        connection.IsBestRoute = best;
+                        connection.IsBestProxyRoute = bestProxy;
+                        dbWorker.InfoCMIOB_ConnectionChange(connection);
+                    }
+                }
+            }
+            CMIOB_Connection carrier = proxyRoute ?? route;
+            return carrier == null ? null : carrier.eConnectionTypeSNrOrBSSIDOrMACOrRuidHash;
+        }
+
+        /// <summary>
+        /// The established LAN, WLAN or dial-up connection of the adapter that the IP helper's
+        /// best route to the address leaves by; null where the route is not known (no IP helper,
+        /// as under Mono) or no connection of the adapter is up.
+        /// </summary>
+        private CMIOB_Connection ConnectionOfRoute(Uri address)
+        {
+            if (address == null)
+                return null;
+            IPAddress ip;
+            if (!IPAddress.TryParse(address.DnsSafeHost, out ip))
+            {
+                try
+                {
+                    ip = Array.Find(Dns.GetHostAddresses(address.DnsSafeHost), a => a.AddressFamily == AddressFamily.InterNetwork);
+                }
+                catch (SocketException ex)
+                {
+                    MTraceBase.Trace("AgentINetAvailability " + address.DnsSafeHost + ": " + ex.Message);
+                    return null;
+                }
+                if (ip == null)
+                    return null;
+            }
+            Guid interfaceGuid = Guid.Empty;
+            IPAddress nextHop = null;
+            SystemErrorCodes ret = IpRoutingHelper.GetBestRouteAndInterface(ip, null, ref interfaceGuid, ref nextHop);
+            if (ret != SystemErrorCodes.ERROR_SUCCESS)
+            {
+                MTraceBase.Trace("AgentINetAvailability best route to " + ip + ": " + ret);
+                return null;
+            }
+            lock (dbLock)
+            {
+                if (!dbWorker.IsInited())
+                    return null;
+                CMIOB_Adapter adapter = dbWorker.FindCMIOB_Adapter2Guid(interfaceGuid);
+                if (adapter == null)
+                    return null;
+                return Array.Find(dbWorker.GetCMIOB_ConnectionList() ?? new CMIOB_Connection[0], c =>
+                    (c.eConnectionType == ConnectionType.Local && c.WLANorRtrDeviceID == adapter.DeviceID && c.LanAdapterState == AdapterStateValues.LanAutoConfigured) ||
+                    (c.eConnectionType == ConnectionType.WLAN && c.WLANorRtrDeviceID == adapter.DeviceID && c.WLANConnectedState == WlanConnectionState.IsConnectedToWlan) ||
+                    (c.eConnectionType == ConnectionType.RAS && c.RASConnected && c.RASEntryName == adapter.NetConnectionID));
             }
         }
 

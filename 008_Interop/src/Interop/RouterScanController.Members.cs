@@ -395,6 +395,26 @@ namespace Interop
                 }
                 record.Visibility = Visibility.Detected;
                 _idsManagerwork.InfoCMIOB_TR64RouterChange ( record );
+                UpdateRouterConnection ( record, adapterID );
+            }
+        }
+
+        /// <summary>
+        /// The router's connection object: the router seen on this adapter, with its WAN link.
+        /// </summary>
+        void UpdateRouterConnection ( CMIOB_TR64Router record, string adapterID ) {
+            using ( DBCMIOBTransactions2<CMIOB_Connection>.LockTable ( CMIOB_Connection.ComputeMD5Hash ( ConnectionType.Router, record.Serialnumber ), GetAgentName () ) ) {
+                CMIOB_Connection connection = _DatabaseManager.GetOrCreateCMIOB_Connection ( ConnectionType.Router, record.Serialnumber );
+                if ( connection == null )
+                    return;
+                connection.RtrSerialnumber_Key = record.Serialnumber;
+                connection.RtrVisibile = record.Visibility == Visibility.Detected;
+                connection.RtrIsWANConnected = record.IsWANConnected;
+                if ( !string.IsNullOrEmpty ( adapterID ) ) {
+                    connection.WLANorRtrDeviceID = adapterID;
+                    connection.AdapterGUID = _Guid;
+                }
+                _idsManagerwork.InfoCMIOB_ConnectionChange ( connection );
             }
         }
 

@@ -30,6 +30,7 @@ namespace AdapterSupport
             CMIOB_Adapter adapter = this.database.GetOrCreateCMIOB_Adapter(act.DeviceID);
             Fill(adapter, act, changes);
             this.dbWorker.InfoCMIOB_AdapterChange(adapter);
+            UpdateLanConnection(adapter);
 
             bool removed = (changes & AdapterInfoChanges.Removed) != 0;
             bool added;
@@ -89,8 +90,32 @@ namespace AdapterSupport
             adapter.Speed = info.Speed;
             if ((changes & AdapterInfoChanges.Removed) != 0)
                 adapter.AdapterState = AdapterStateValues.Removed;
+            else if (!info.IsUp)
+                adapter.AdapterState = AdapterStateValues.Disconnected;
             else
-                adapter.AdapterState = info.IsUp ? AdapterStateValues.Up : AdapterStateValues.Disconnected;
+                adapter.AdapterState = (info.IPAddressv4 != null && info.IPAddressv4.Any(a => !string.IsNullOrEmpty(a))) ? AdapterStateValues.Connected : AdapterStateValues.Up;
+        }
+
+        /// <summary>
+        /// The LAN connection of a wired adapter, keyed by its DeviceID: it carries the adapter's
+        /// state, so a removed or unplugged adapter's connection no longer reads as connected.
+        /// </summary>
+        private void UpdateLanConnection(CMIOB_Adapter adapter)
+        {
+            if (adapter.IsWlan())
+                return;
+            using (DBCMIOBTransactions2<CMIOB_Connection>.LockTable(CMIOB_Connection.ComputeMD5Hash(ConnectionType.Local, adapter.DeviceID), "AdapterMonitor"))
+            {
+                CMIOB_Connection connection = adapter.AdapterState == AdapterStateValues.Removed
+                    ? this.database.FindCMIOB_Connection(ConnectionType.Local, adapter.DeviceID)
+                    : this.database.GetOrCreateCMIOB_Connection(ConnectionType.Local, adapter.DeviceID);
+                if (connection == null)
+                    return;
+                connection.WLANorRtrDeviceID = adapter.DeviceID;
+                connection.AdapterGUID = adapter.wmiGUID;
+                connection.LanAdapterState = adapter.AdapterState;
+                this.dbWorker.InfoCMIOB_ConnectionChange(connection);
+            }
         }
 
         /// <summary>

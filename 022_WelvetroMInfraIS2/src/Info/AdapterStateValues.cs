@@ -29,7 +29,6 @@ namespace Welvetro.MInfraIS2.Info
         mbmbMediaDisconnected = MediaDisconnected,
         ADAPTER_MEDIUM_DISCONNECTED = MediaDisconnected,
         ADAPTER_WLAN_MEDIUM_DOWN = MediaDisconnected,
-        hardware_present = MediaDisconnected,
         Disconnected = 7,
         DISCONNECTED = Disconnected,
         ADAPTERSTATE_Disconnected = Disconnected,
@@ -62,6 +61,7 @@ namespace Welvetro.MInfraIS2.Info
         ADAPTER_MEDIUM_CONNECTED = Connected,
         Operational = Connected,
         LanAutoConfigured = Connected,
+        hardware_present = Connected,
         WlanAdHocNetworkFormed = 15,
     }
 }

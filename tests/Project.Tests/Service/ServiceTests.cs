@@ -20,7 +20,7 @@ namespace Project.Tests.Service
     /// runs side by side do not collide), driven through WinSrvHost's commands, with a data folder
     /// of its own and a desktop client over the TCP host that command 164 opens.
     /// </summary>
-    public class ServiceTests : IDisposable
+    public partial class ServiceTests : IDisposable
     {
 
         private sealed class Service : WinSrvHost

@@ -273,7 +273,7 @@ namespace App.Net
             if (started != null)
                 started.Start(null, uri, null, null);
             else
-                ((INetSmEventSink)this).OnInpixResult(new InpixResult(false, HttpRequestReason.NoNetwork));
+                ((INetSmEventSink)this).OnInpixResult(new InpixResult(false, HttpRequestReason.NoNetwork, uri, ProxyOf(uri)));
         }
 
         /// <summary>
@@ -312,7 +312,29 @@ namespace App.Net
                 reason = HttpRequestReason.Excep;
             if (e.Error != null)
                 ((INetSmEventSink)this).HandleError(e.Error);
-            ((INetSmEventSink)this).OnInpixResult(new InpixResult(e.Success, reason));
+            Uri uri = endpoint.EndpointAddress as Uri;
+            ((INetSmEventSink)this).OnInpixResult(new InpixResult(e.Success, reason, uri, ProxyOf(uri)));
+        }
+
+        /// <summary>
+        /// The proxy the request to the address goes through (as InpixRequest takes the user's
+        /// proxy), null when it goes directly.
+        /// </summary>
+        private Uri ProxyOf(Uri uri)
+        {
+            InternetProxySettings settings = proxySettings;
+            if (uri == null || settings == null || string.IsNullOrEmpty(settings.ProxyServer))
+                return null;
+            try
+            {
+                Uri proxy = new WebProxy(settings.ProxyServer, true, string.IsNullOrEmpty(settings.ProxyBypass) ? null : settings.ProxyBypass.Split(';')).GetProxy(uri);
+                return proxy == uri ? null : proxy;
+            }
+            catch (Exception ex)
+            {
+                ((INetSmEventSink)this).HandleError(ex);
+                return null;
+            }
         }
 
         /// <summary>
@@ -348,15 +370,21 @@ namespace App.Net
 
         private sealed class InpixResult : INetSMInpixResult
         {
-            internal InpixResult(bool available, HttpRequestReason reason)
+            internal InpixResult(bool available, HttpRequestReason reason, Uri address, Uri proxy)
             {
                 INetAvailable = available;
                 Reason = reason;
+                Address = address;
+                Proxy = proxy;
             }
 
             public bool INetAvailable { get; private set; }
 
             public HttpRequestReason Reason { get; private set; }
+
+            public Uri Address { get; private set; }
+
+            public Uri Proxy { get; private set; }
         }
     }
 }

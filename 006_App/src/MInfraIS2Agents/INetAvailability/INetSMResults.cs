@@ -1,3 +1,4 @@
+using System;
 using MInfraIS2Agents.INetAvailability.StateMachine;
 
 namespace MInfraIS2Agents.INetAvailability
@@ -19,6 +20,14 @@ namespace MInfraIS2Agents.INetAvailability
         bool INetAvailable { get; }
 
         HttpRequestReason Reason { get; }
+
+        /// <summary>
+        /// The online-check address asked, and the proxy the request went through (null when it
+        /// went directly).
+        /// </summary>
+        Uri Address { get; }
+
+        Uri Proxy { get; }
     }
 
     public interface INetSMRemoteIpResult
