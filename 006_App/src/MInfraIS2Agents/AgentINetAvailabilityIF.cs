@@ -320,7 +320,7 @@ namespace MInfraIS2Agents
             {
                 if (!dbWorker.IsInited())
                     return null;
-                CMIOB_Adapter adapter = dbWorker.FindCMIOB_Adapter2Guid(interfaceGuid);
+                CMIOB_Adapter adapter = Array.Find(dbWorker.GetCMIOB_AdapterList() ?? new CMIOB_Adapter[0], a => a.wmiGUID == interfaceGuid);
                 if (adapter == null)
                     return null;
                 return Array.Find(dbWorker.GetCMIOB_ConnectionList() ?? new CMIOB_Connection[0], c =>

@@ -410,10 +410,8 @@ namespace Interop
                 connection.RtrSerialnumber_Key = record.Serialnumber;
                 connection.RtrVisibile = record.Visibility == Visibility.Detected;
                 connection.RtrIsWANConnected = record.IsWANConnected;
-                if ( !string.IsNullOrEmpty ( adapterID ) ) {
+                if ( !string.IsNullOrEmpty ( adapterID ) )
                     connection.WLANorRtrDeviceID = adapterID;
-                    connection.AdapterGUID = _Guid;
-                }
                 _idsManagerwork.InfoCMIOB_ConnectionChange ( connection );
             }
         }
