@@ -32,6 +32,7 @@ namespace Project.Tests.Service
             {
                 client.Register(id, ClientType.UI, "1.0", "user");
                 client.StartScan(id, 1, new StartScanParams { ClientDataRootPath = root });
+                Assert.True(callback.WaitFor("ServiceState Changed True", 180000));
 
                 Func<CMIOB_Connection, bool> activeLan = c => c.eConnectionType == ConnectionType.Local
                     && c.LanAdapterState == AdapterStateValues.LanAutoConfigured && c.WLANorRtrDeviceID == lan.Id;
