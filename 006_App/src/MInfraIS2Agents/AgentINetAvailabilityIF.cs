@@ -248,6 +248,12 @@ namespace MInfraIS2Agents
         }
 
         /// <summary>
+        /// False while no connection can carry a route flag (none was found since the connections
+        /// were last looked through), so a round without a route asks the database nothing.
+        /// </summary>
+        private bool routesFlagged = true;
+
+        /// <summary>
         /// The connections the online check goes out by: the one of the adapter the best route
         /// to the check's address leaves by is the best route, the one towards the proxy the best
         /// proxy route; the flags of the others are cleared. Returns the key of the connection that
@@ -260,8 +266,9 @@ namespace MInfraIS2Agents
             CMIOB_Connection proxyRoute = res.Proxy == null ? null : ConnectionOfRoute(res.Proxy);
             lock (dbLock)
             {
-                if (!dbWorker.IsInited())
+                if (!dbWorker.IsInited() || (!routesFlagged && route == null && proxyRoute == null))
                     return null;
+                routesFlagged = route != null || proxyRoute != null;
                 foreach (CMIOB_Connection listed in dbWorker.GetCMIOB_ConnectionList() ?? new CMIOB_Connection[0])
                 {
                     string key = listed.eConnectionTypeSNrOrBSSIDOrMACOrRuidHash;
