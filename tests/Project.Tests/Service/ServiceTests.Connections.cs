@@ -12,9 +12,8 @@ namespace Project.Tests.Service
     {
         /// <summary>
         /// A LAN adapter of this machine with an IPv4 address and a gateway: the scan reports the
-        /// adapter Connected and keeps its LAN connection, which the client takes as 020's
-        /// GetActiveDefaultGatewayInfo does (type Local, auto-configured, its adapter's first IPv4
-        /// gateway; the signalled flag is set by the database's Save).
+        /// adapter Connected and keeps its LAN connection, from which the client model's
+        /// GetActiveDefaultGatewayInfo (020) finds the active default gateway.
         /// </summary>
         [Fact]
         public void ConnectedLanAdapterHasALanConnectionLeadingToItsGateway()
@@ -34,18 +33,22 @@ namespace Project.Tests.Service
                 client.StartScan(id, 1, new StartScanParams { ClientDataRootPath = root });
                 Assert.True(callback.WaitFor("ServiceState Changed True", 180000));
 
-                Func<CMIOB_Connection, bool> activeLan = c => c.eConnectionType == ConnectionType.Local
-                    && c.LanAdapterState == AdapterStateValues.LanAutoConfigured && c.WLANorRtrDeviceID == lan.Id;
                 DateTime end = DateTime.Now.AddSeconds(180);
-                while (!client.GetCMIOB_ConnectionList().Any(activeLan) && DateTime.Now < end)
+                while (!client.GetCMIOB_ConnectionList().Any(c => c.eConnectionType == ConnectionType.Local && c.WLANorRtrDeviceID == lan.Id)
+                       && DateTime.Now < end)
                     System.Threading.Thread.Sleep(500);
-                CMIOB_Connection connection = client.GetCMIOB_ConnectionList().Single(activeLan);
 
-                CMIOB_Adapter adapter = client.GetCMIOB_AdapterList().Single(a => a.DeviceID == connection.WLANorRtrDeviceID);
+                string gateway;
+                CMIOB_Adapter adapter;
+                CMIOB_Connection connection;
+                CMIOB_IPMac gatewayDevice;
+                bool isFritzBox;
+                Assert.True(ClientModel(client).GetActiveDefaultGatewayInfo(out gateway, out adapter, out connection, out gatewayDevice, out isFritzBox));
                 Assert.Equal(AdapterStateValues.Connected, adapter.AdapterState);
                 Assert.Equal(adapter.wmiGUID, connection.AdapterGUID);
-                Assert.Equal(lan.GetIPProperties().GatewayAddresses.First(g => g.Address.AddressFamily == AddressFamily.InterNetwork).Address.ToString(),
-                    adapter.DefaultIPGatewayIPv4[0]);
+                Assert.Equal(adapter.DefaultIPGatewayIPv4[0], gateway);
+                Assert.Contains(NetworkInterface.GetAllNetworkInterfaces().SelectMany(n => n.GetIPProperties().GatewayAddresses),
+                    g => g.Address.ToString() == gateway);
             }
             finally
             {

@@ -36,6 +36,8 @@ namespace Project.Tests.Service
             model.MISClientMain.Connect(model.MISClientCBImpl);
             model.MISClientCBImpl.GetIPMacList(client);
             model.MISClientCBImpl.GetTR64RouterList(client);
+            model.MISClientCBImpl.GetAdapterList(client);
+            model.MISClientCBImpl.GetConnectionList(client);
             return model.MISClientMain;
         }
 
