@@ -322,12 +322,12 @@ namespace App.Net
         /// </summary>
         private Uri ProxyOf(Uri uri)
         {
-            InternetProxySettings settings = proxySettings;
-            if (uri == null || settings == null || string.IsNullOrEmpty(settings.ProxyServer))
+            if (uri == null)
                 return null;
             try
             {
-                Uri proxy = new WebProxy(settings.ProxyServer, true, string.IsNullOrEmpty(settings.ProxyBypass) ? null : settings.ProxyBypass.Split(';')).GetProxy(uri);
+                WebProxy webProxy = InpixRequest.ProxyFor(proxySettings, uri);
+                Uri proxy = webProxy == null ? null : webProxy.GetProxy(uri);
                 return proxy == uri ? null : proxy;
             }
             catch (Exception ex)

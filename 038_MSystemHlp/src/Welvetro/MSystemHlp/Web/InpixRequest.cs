@@ -77,6 +77,28 @@ namespace Welvetro.MSystemHlp.Web
             return null;
         }
 
+        /// <summary>
+        /// The user's proxy for a request to the address as the settings say, null when it goes
+        /// directly: only with PROXY_TYPE_PROXY, the server of the request's scheme, the bypass list
+        /// read as Windows writes it (&lt;local&gt; = local addresses, * and ? wildcards).
+        /// </summary>
+        public static WebProxy ProxyFor(InternetProxySettings proxy, Uri uri)
+        {
+            string server = proxy == null || (proxy.Flags & InternetProxySettings.ProxyTypeFlags.PROXY_TYPE_PROXY) == 0
+                ? null : ProxyServerFor(proxy.ProxyServer, uri.Scheme);
+            if (string.IsNullOrEmpty(server))
+                return null;
+            var webProxy = new WebProxy(server);
+            foreach (string entry in (proxy.ProxyBypass ?? string.Empty).Split(new[] { ';', ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (entry.Equals("<local>", StringComparison.OrdinalIgnoreCase))
+                    webProxy.BypassProxyOnLocal = true;
+                else
+                    webProxy.BypassArrayList.Add("^(?:.*://)?" + Regex.Escape(entry).Replace(@"\*", ".*").Replace(@"\?", ".") + "(?::[0-9]{1,5})?$");
+            }
+            return webProxy;
+        }
+
         private void Send(IInpixRequestCB callback, Uri uri, string category, string answerType)
         {
             bool success = false;
@@ -90,21 +112,9 @@ namespace Welvetro.MSystemHlp.Web
                 var request = (HttpWebRequest)WebRequest.Create(uri);
                 request.Timeout = ReadTimeout * 1000;
                 request.ReadWriteTimeout = ReadTimeout * 1000;
-                InternetProxySettings proxy = UserProxySettings;
-                string server = proxy == null || (proxy.Flags & InternetProxySettings.ProxyTypeFlags.PROXY_TYPE_PROXY) == 0
-                    ? null : ProxyServerFor(proxy.ProxyServer, uri.Scheme);
-                if (!string.IsNullOrEmpty(server))
-                {
-                    var webProxy = new WebProxy(server);
-                    foreach (string entry in (proxy.ProxyBypass ?? string.Empty).Split(new[] { ';', ' ' }, StringSplitOptions.RemoveEmptyEntries))
-                    {
-                        if (entry.Equals("<local>", StringComparison.OrdinalIgnoreCase))
-                            webProxy.BypassProxyOnLocal = true;
-                        else
-                            webProxy.BypassArrayList.Add("^(?:.*://)?" + Regex.Escape(entry).Replace(@"\*", ".*").Replace(@"\?", ".") + "(?::[0-9]{1,5})?$");
-                    }
+                WebProxy webProxy = ProxyFor(UserProxySettings, uri);
+                if (webProxy != null)
                     request.Proxy = webProxy;
-                }
                 _request = request;
                 using (WebResponse response = request.GetResponse())
                 {
