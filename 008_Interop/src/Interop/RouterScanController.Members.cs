@@ -381,12 +381,14 @@ namespace Interop
         /// record also notes the adapter it was seen on.
         /// </summary>
         void UpdateRouter ( string serialNumber, Action<CMIOB_TR64Router> change ) {
+            CMIOB_TR64Router record;
+            string adapterID;
             using ( DBCMIOBTransactions2<CMIOB_TR64Router>.LockTable ( serialNumber, GetAgentName () ) ) {
-                CMIOB_TR64Router record = _DatabaseManager.GetOrCreateCMIOB_TR64Router ( serialNumber );
+                record = _DatabaseManager.GetOrCreateCMIOB_TR64Router ( serialNumber );
                 if ( record == null )
                     record = new CMIOB_TR64Router ( serialNumber );
                 change ( record );
-                string adapterID = GuidUuidString;
+                adapterID = GuidUuidString;
                 if ( !string.IsNullOrEmpty ( adapterID ) ) {
                     record.DeviceIDAdapterLastSeen_Ref = adapterID;
                     if ( record.Adapter_RefList == null )
@@ -395,8 +397,9 @@ namespace Interop
                 }
                 record.Visibility = Visibility.Detected;
                 _idsManagerwork.InfoCMIOB_TR64RouterChange ( record );
-                UpdateRouterConnection ( record, adapterID );
             }
+            // Outside the router's record lock: the connection is a record of its own.
+            UpdateRouterConnection ( record, adapterID );
         }
 
         /// <summary>
