@@ -22,14 +22,11 @@ namespace Project.Tests.Service
                 n.NetworkInterfaceType == NetworkInterfaceType.Ethernet && n.OperationalStatus == OperationalStatus.Up
                 && n.GetIPProperties().UnicastAddresses.Any(a => a.Address.AddressFamily == AddressFamily.InterNetwork)
                 && n.GetIPProperties().GatewayAddresses.Any(g => g.Address.AddressFamily == AddressFamily.InterNetwork));
-            service.Start();
-            service.Command(164);
             RecordingClientCallback callback = new RecordingClientCallback();
-            IClientInfo client = Connect(callback);
             Guid id = Guid.NewGuid();
+            IClientInfo client = Registered(callback, id);
             try
             {
-                client.Register(id, ClientType.UI, "1.0", "user");
                 client.StartScan(id, 1, new StartScanParams { ClientDataRootPath = root });
                 Assert.True(callback.WaitFor("ServiceState Changed True", 180000));
 

@@ -43,15 +43,6 @@ namespace Project.Tests.Service
             owner.GetType().GetMethod(handler, Private | BindingFlags.Public).Invoke(owner, new object[] { e });
         }
 
-        private IClientInfo Registered(RecordingClientCallback callback, Guid id)
-        {
-            service.Start();
-            service.Command(164);
-            IClientInfo client = Connect(callback);
-            client.Register(id, ClientType.UI, "1.0", "user");
-            return client;
-        }
-
         private static WlanBssidEntryEx AccessPoint(byte last, string ssid, ushort capability, params byte[] elements)
         {
             return new WlanBssidEntryEx { Bssid = new byte[] { 2, 0, 0, 0, 0, last }, Ssid = ssid, CapabilityInformation = capability, InformationElements = elements, ChannelFrequency = 2412000 };

@@ -28,14 +28,11 @@ namespace Project.Tests.Service
             int port = FreePort();
             string deadProxy = "127.0.0.1:" + FreePort();
             Agents.LocalHttpServer server = new Agents.LocalHttpServer(port, (method, path, body) => "online", address);
-            service.Start();
-            service.Command(164);
             RecordingClientCallback callback = new RecordingClientCallback();
-            IClientInfo client = Connect(callback);
             Guid id = Guid.NewGuid();
+            IClientInfo client = Registered(callback, id);
             try
             {
-                client.Register(id, ClientType.UI, "1.0", "user");
                 client.StartScan(id, 1, new StartScanParams { ClientDataRootPath = root, OnlineCheckURI = "http://" + address + ":" + port + "/check", OnlineCheckInterval = 2 });
                 Assert.True(callback.WaitFor("Connection Changed OnlineState True True True", 180000));
 

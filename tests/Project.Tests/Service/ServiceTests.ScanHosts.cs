@@ -42,14 +42,11 @@ namespace Project.Tests.Service
         [Fact]
         public void StoppedScanClosesTheHostsItOpened()
         {
-            service.Start();
-            service.Command(164);
             RecordingClientCallback callback = new RecordingClientCallback();
-            IClientInfo client = Connect(callback);
             Guid id = Guid.NewGuid();
+            IClientInfo client = Registered(callback, id);
             try
             {
-                client.Register(id, ClientType.UI, "1.0", "user");
                 int before = ListeningPorts();
                 client.StartScan(id, 1, new StartScanParams { ClientDataRootPath = root });
                 Assert.True(callback.WaitFor("ServiceState Changed True", 180000));

@@ -77,6 +77,18 @@ namespace Project.Tests.Service
             return factory.CreateChannel();
         }
 
+        /// <summary>
+        /// The service started with its TCP host (command 164) and a client registered over it.
+        /// </summary>
+        private IClientInfo Registered(RecordingClientCallback callback, Guid id)
+        {
+            service.Start();
+            service.Command(164);
+            IClientInfo client = Connect(callback);
+            client.Register(id, ClientType.UI, "1.0", "user");
+            return client;
+        }
+
         private static void Drop(IClientInfo client)
         {
             ((ICommunicationObject)client).Abort();
