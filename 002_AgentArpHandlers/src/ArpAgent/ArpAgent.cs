@@ -372,12 +372,12 @@ namespace ArpAgent
 		}
 
 		/// <summary>
-		/// Priority is forwarded only while the chain's second stage is running; otherwise the call
-		/// does nothing.
+		/// Priority is forwarded unless a chain is active whose second stage has not started; then
+		/// the call does nothing.
 		/// </summary>
 		public void ChangePrio(AgentPrio prio)
 		{
-			if (chainActive && chainStarted)
+			if (!chainActive || chainStarted)
 			{
 				worker.ChangePrio(prio);
 			}
