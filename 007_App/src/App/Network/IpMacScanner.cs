@@ -55,14 +55,20 @@ namespace App.Network
         }
 
         /// <summary>
-        /// This does not stop or join scanThread. It only marks the scanner disposed and drops its
-        /// references.
+        /// This does not stop or join scanThread. It only marks the scanner disposed, disposes the
+        /// timer, closes the ARP proxy and drops its references.
         /// </summary>
         public void Dispose()
         {
             // The flag is volatile and set first, so worker threads checking it see the disposal
             // before the fields are cleared.
             this.disposed = true;
+            if (this.scanTimer != null)
+            {
+                this.scanTimer.Dispose();
+                this.scanTimer = null;
+            }
+            this.ArpProxy = null;
             if (this.stopEvent != null)
             {
                 this.stopEvent.Close();
