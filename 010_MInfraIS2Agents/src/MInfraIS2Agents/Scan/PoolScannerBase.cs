@@ -93,7 +93,10 @@ namespace MInfraIS2Agents.Scan
 			{
 				try
 				{
-					IAsyncResult asyncResult = handler.BeginInvoke(new PoolScannerBase.MessageEventArgs(messageId), null, null);
+					foreach (GenericEventHandler<PoolScannerBase.MessageEventArgs> singleHandler in handler.GetInvocationList())
+					{
+						IAsyncResult asyncResult = singleHandler.BeginInvoke(new PoolScannerBase.MessageEventArgs(messageId), null, null);
+					}
 				}
 				catch (ThreadAbortException)
 				{

@@ -309,7 +309,10 @@ namespace MInfraIS2Agents.Scan
                 {
                     // Invoked asynchronously so the context's handler, which takes its lock, never
                     // runs on the scanner thread being killed.
-                    IAsyncResult ar = _CallbackEvent.BeginInvoke(new ScanResultArgs(eventArgs), null, null);
+                    foreach (GenericEventHandler<ScanResultArgs> singleHandler in _CallbackEvent.GetInvocationList())
+                    {
+                        IAsyncResult ar = singleHandler.BeginInvoke(new ScanResultArgs(eventArgs), null, null);
+                    }
                 }
                 catch (ThreadAbortException)
                 {
