@@ -177,9 +177,10 @@ namespace MInfraIS2Agents.Scan
 
         public AgentReturn Cleanup()
         {
-            // Runs outside the lock and before the disposed check, so it touches the main agent
-            // even after Dispose has set it to null.
-            Trace("Cleanup called with current state: " + myMainAgent.GetState().actState);
+            // Runs outside the lock and before the disposed check, so the main agent may already
+            // have been set to null by Dispose.
+            IAgentBaseMainProtected<C> agent = myMainAgent;
+            Trace("Cleanup called with current state: " + (agent != null ? agent.GetState().actState.ToString() : "none"));
             AgentReturn ret = AgentReturn.Error;
 
             lock (_myInterfaceSync)

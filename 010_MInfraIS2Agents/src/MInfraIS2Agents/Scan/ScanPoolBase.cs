@@ -189,7 +189,7 @@ namespace MInfraIS2Agents.Scan
         public AgentReturn Init()
         {
             // This trace reads mainAgent before the disposed check, so it throws after Dispose()
-            // when EXT_DEBUGOUT is defined; the other operations do the same.
+            // when EXT_DEBUGOUT is defined; the other operations except Cleanup do the same.
             ExtTrace("scan agent: init base class, state=" + this.mainAgent.GetState().actState);
 
             AgentReturn ret = AgentReturn.AGT_ERROR;
@@ -226,7 +226,9 @@ namespace MInfraIS2Agents.Scan
         // agent cleanup operating call - base class implementation
         public AgentReturn Cleanup()
         {
-            ExtTrace("scan agent: cleanup base class, state=" + this.mainAgent.GetState().actState);
+            // Dispose may already have set mainAgent to null.
+            IAgentBaseMainProtected<C> agent = this.mainAgent;
+            ExtTrace("scan agent: cleanup base class, state=" + (agent != null ? agent.GetState().actState.ToString() : "none"));
 
             AgentReturn ret = AgentReturn.AGT_ERROR;
 
