@@ -225,14 +225,19 @@ namespace DlgManagerNS.MainNotificationSystem
         }
 
         /// <summary>
-        /// Does nothing if the window is already visible. Opacity is set to 0 before Show so the
+        /// Does nothing if the window is already visible, unless a fade out is running, which is
+        /// stopped and replaced by a fade in. Opacity is set to 0 before Show so the
         /// window does not flash at full opacity before the fade in starts.
         /// </summary>
         public void ShowAnimated()
         {
             if (true == IsVisible)
             {
-                return;
+                if (ClockState.Active != _storyBoardFadeOut.GetCurrentState(this))
+                {
+                    return;
+                }
+                _storyBoardFadeOut.Stop(this);
             }
 
             this.Opacity = 0;
@@ -254,7 +259,7 @@ namespace DlgManagerNS.MainNotificationSystem
 
             _notificationManager = notificationManager;
 
-            _storyBoardFadeOut.Begin(this);
+            _storyBoardFadeOut.Begin(this, true);
         }
 
         #endregion FadeIn/FadeOut
