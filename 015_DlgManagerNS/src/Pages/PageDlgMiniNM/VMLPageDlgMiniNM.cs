@@ -248,6 +248,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
                     Debugout("No internet connection: disposing timer");
                     _ctTimer.Dispose();
                 }
+                _onlineStatus = MiniNMOnlineStatus.MiniNMOffline;
 
                 return;
             }
