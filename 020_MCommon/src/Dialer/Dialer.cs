@@ -1232,8 +1232,12 @@ namespace MCommon.Dialer
                 }
 
                 // A node is added only under a "Verbindungsprotokolle" root. A new empty document
-                // has no root, so _ProtocolElement keeps its earlier value there.
+                // receives that root here first.
                 XmlNode rootelement = this._Protocol.SelectSingleNode("Verbindungsprotokolle");
+                if (rootelement == null && bnew)
+                {
+                    rootelement = this._Protocol.AppendChild(this._Protocol.CreateElement("Verbindungsprotokolle"));
+                }
                 if (rootelement != null)
                 {
                     XmlElement element = this._Protocol.CreateElement(nodeName);
