@@ -612,6 +612,11 @@ namespace MCommon.Dialer.HSSession
                                 eReturn = WLANERRES.NAVIGATE_NOTOK;
                             }
                         }
+                        else
+                        {
+                            Trace(String.Format("ERR Login:: Error: decoding data "));
+                            eReturn = WLANERRES.PARSING;
+                        }
                     }
                 }
             }
@@ -677,8 +682,8 @@ namespace MCommon.Dialer.HSSession
 
         /// <summary>
         /// Builds the form body from the constants in fixed order. For user "u" and password "p" it
-        /// starts "button=Login&amp;UserName=u&amp;Password=p&amp;FNAME=0". Values are inserted
-        /// exactly as given. Always returns true.
+        /// starts "button=Login&amp;UserName=u&amp;Password=p&amp;FNAME=0". Values are URL-encoded
+        /// before insertion. Always returns true.
         /// </summary>
         private bool BuildLoginPostRequest(out string strLoginRequest, out string strPostData, string psecstrUser, string psecstrPwd)
         {
@@ -687,11 +692,11 @@ namespace MCommon.Dialer.HSSession
             strPostData = "";
             strPostData = strPostData + HTTPPARSE_VALUE_USR;
             strPostData = strPostData + HTTPPARSE_POST_EQUAL;
-            strPostData = strPostData + psecstrUser;
+            strPostData = strPostData + Uri.EscapeDataString(psecstrUser);
             strPostData = strPostData + HTTPPARSE_POST_ADD;
             strPostData = strPostData + HTTPPARSE_VALUE_PWD;
             strPostData = strPostData + HTTPPARSE_POST_EQUAL;
-            strPostData = strPostData + psecstrPwd;
+            strPostData = strPostData + Uri.EscapeDataString(psecstrPwd);
             strPostData = strPostData + HTTPPARSE_LABEL_POSTFIX;
 
             return (true);
