@@ -169,11 +169,11 @@ namespace MCommon.Dialer.HSSession
             try
             {
                 bool flag = false;
-                this.ActiveInterval = 2;    // wait at first around 2 seconds, than the interval time
+                int wait = 2;    // wait at first around 2 seconds, than the interval time
 
                 while (!flag)
                 {
-                    TimeSpan timeSpan = new TimeSpan(0, 0, 0, ActiveInterval);
+                    TimeSpan timeSpan = new TimeSpan(0, 0, 0, wait);
                     // Index 0 is the abort event; a timeout means one interval passed with no
                     // abort.
                     int result = WaitHandle.WaitAny(m_mtxList, timeSpan, false);
@@ -191,6 +191,8 @@ namespace MCommon.Dialer.HSSession
                         this.Trace("timerCallback: error , stop ");
                         flag = true;
                     }
+                    if (this.ActiveInterval > 0)
+                        wait = this.ActiveInterval;
                 }
             }
             catch (System.Threading.ThreadAbortException)
