@@ -315,6 +315,9 @@ namespace MCommon.Dialer
                 _Res.HasDialError = false;
                 _Res.RasResult = RasError.ERROR_SUCCESS;
 
+                _hConnection = hRasConnection;
+                _Res.DialingHandle = hRasConnection;
+
                 cdialer_SignalOnlineStateChanged(OnlineState.ONLINE,
                                                  DialError.S_OK, RasError.ERROR_SUCCESS);
 
@@ -736,7 +739,10 @@ namespace MCommon.Dialer
 
                     // The last stored RAS error is reported along with the DialError, so the
                     // controlling component sees both the category and the raw code.
-                    cdialer_SignalOnlineStateChanged(OnlineState.OFFLINE, eRet, m_lLastConnectionError);
+                    if (eRet != DialError.S_OK)
+                    {
+                        cdialer_SignalOnlineStateChanged(OnlineState.OFFLINE, eRet, m_lLastConnectionError);
+                    }
                 }
 
                 // The handle is cleared in both cases, so a later notification does not hang up
