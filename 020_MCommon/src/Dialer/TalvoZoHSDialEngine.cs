@@ -261,6 +261,7 @@ namespace MCommon.Dialer
                 // Every dial starts over at the WLAN stage so that the next ONLINE starts the
                 // portal login.
                 this._DialState = TalvoZoHSDialEngine.TalvoZoDialState.WlanDial;
+                this._HangupExtern = false;
                 if (this._WLanDialer == null)
                 {
                     this._WLanDialer = (IDialerEngine) new WLanDialEngine(this._MasterFilter, this._DialerID);
@@ -418,6 +419,8 @@ namespace MCommon.Dialer
                     {
                         if (this._BreakEvent == null)
                             this._BreakEvent = new ManualResetEvent(false);
+                        else
+                            this._BreakEvent.Reset();
                         this._DialState = TalvoZoHSDialEngine.TalvoZoDialState.TalvoZoLogin;
                         IPAddress localip = (IPAddress) null;
                         NetworkInterface networkInterface = (NetworkInterface) null;
