@@ -29,6 +29,7 @@ namespace MCommon.Dialer
         private string _strAdapterName = null;
         private WlanMsmNotificationData _WlanMsmNotificationData = null;
         Thread _thread = null;
+        private Timer _retestTimer = null;
 
         private object _networkTestGuard = new object();
         int iNetworkTestError = 0;
@@ -259,8 +260,12 @@ namespace MCommon.Dialer
 			}
             else
             {
-                // This dereferences _WlanApiHelper, so Start must run before Dial; the null check
-                // further down comes too late to prevent this.
+                // This dereferences _WlanApiHelper, so Start is run here first when it is missing.
+                if (this._WlanApiHelper == null)
+                {
+                    this._Res = ((IDialerEngine)this).Start();
+                    this.IsDialAction = true;
+                }
                 if (!this._WlanApiHelper.IsWlanOpen || !this.isWlanConnectionNotificationEventRegistered)
                 {
                     this.DelayedStart();
@@ -1196,10 +1201,11 @@ namespace MCommon.Dialer
                                             this.Debugout("StartTestTimer? Test[" + this.iNetworkTestError + "] : " + _eLasteState.ToString());
                                             Timer StartTestTimer;
                                             TimerCallback timerCb = new TimerCallback(this.timerCb);
-                                            // The Timer is held only by a local variable; the
-                                            // one-shot due time is what decides when timerCb
+                                            // The Timer is also kept in a field so it stays alive;
+                                            // the one-shot due time is what decides when timerCb
                                             // fires.
                                             StartTestTimer = new Timer(timerCb);
+                                            this._retestTimer = StartTestTimer;
                                             StartTestTimer.Change(1000, Timeout.Infinite);
                                         }
                                         catch (Exception ex)
