@@ -187,10 +187,10 @@ using OutputHelper = Welvetro.MSystemHlp.OutputHelper;
             	// result it keeps its previous value, which is false after construction.
             	if (retVal == ClientRegisterReturn.Ok || retVal == ClientRegisterReturn.OkServerTooOld)
 				{
-					// The flag is derived from the version string this client passed in, compared
-					// with IFVersion.v100. While it is set, SelectMask is neither sent nor
-					// replayed.
-					if (_Version.Equals(IFVersion.v100.ToString())) 
+					// The flag is set when the service answers OkServerTooOld, or when the version
+					// string this client passed in equals IFVersion.v100. While it is set,
+					// SelectMask is neither sent nor replayed.
+					if (retVal == ClientRegisterReturn.OkServerTooOld || _Version.Equals(IFVersion.v100.ToString())) 
 						_oldserver = true; 
 					else 
 						_oldserver = false;
