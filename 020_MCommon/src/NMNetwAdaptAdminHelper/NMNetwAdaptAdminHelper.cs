@@ -75,6 +75,7 @@ namespace MCommon.NMNetwAdaptAdminHelper
 	        NMNetwAdaptAdmin_ReturnValues ret = NMNetwAdaptAdmin_ReturnValues.Unknown_Failure;
 	        ProcessStartInfo startInfo = null;
 	        Process exeProcess = null;
+	        bool started = false;
 
             try
             {
@@ -99,7 +100,7 @@ namespace MCommon.NMNetwAdaptAdminHelper
 
                 exeProcess = new Process();
                 exeProcess.StartInfo = startInfo;
-                exeProcess.Start();
+                started = exeProcess.Start();
                 // The wait is capped at 10 seconds. If the helper is still running after that,
                 // HasExited is false and the result stays Unknown_Failure.
                 exeProcess.WaitForExit(10000);
@@ -130,7 +131,7 @@ namespace MCommon.NMNetwAdaptAdminHelper
             // match that enum's values.
             if (ret != NMNetwAdaptAdmin_ReturnValues.UserBreak && ret == NMNetwAdaptAdmin_ReturnValues.Unknown_Failure && ret != NMNetwAdaptAdmin_ReturnValues.ExeNotFound)
             {
-                if (exeProcess != null)
+                if (exeProcess != null && started)
                 {
                     if (exeProcess.HasExited)
                     {
