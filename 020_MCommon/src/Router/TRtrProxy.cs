@@ -128,6 +128,7 @@ namespace MCommon.Router
             if (m_trtAgent.Init(false))
             {
                 Welvetro.RtrAgent.MacAddress mac = new Welvetro.RtrAgent.MacAddress(MacAddress.ToString());
+                resSetWLAN.Reset();
                 m_trtAgent.DoWLANConfigSet(mac, GatewayIP, _iReferer, setWLANData);
                 if (resSetWLAN.WaitOne(30 * 1000, false))
                 {
@@ -228,6 +229,7 @@ namespace MCommon.Router
             if (m_trtAgent.Init(false))
             {
                 Welvetro.RtrAgent.MacAddress mac = new Welvetro.RtrAgent.MacAddress(MacAddress.ToString());
+                resGetWLANInfo.Reset();
                 m_trtAgent.GetWLANGetInfo(mac, GatewayIP, _iReferer);
                 if (resGetWLANInfo.WaitOne(10 * 1000, false))
                 {
@@ -253,6 +255,7 @@ namespace MCommon.Router
             if (m_trtAgent.Init(false))
             {
                 Welvetro.RtrAgent.MacAddress mac = new Welvetro.RtrAgent.MacAddress(MacAddress.ToString());
+                resGetVoIPData.Reset();
                 m_trtAgent.GetVoIPData(mac, GatewayIP, _iReferer, Routerpwd);
                 if (resGetVoIPData.WaitOne(20 * 1000, false))
                 {
@@ -278,6 +281,7 @@ namespace MCommon.Router
             if (m_trtAgent.Init(false))
             {
                 Welvetro.RtrAgent.MacAddress mac = new Welvetro.RtrAgent.MacAddress(MacAddress.ToString());
+                resGetGetExistingNumbers.Reset();
                 m_trtAgent.GetExistingTelefonNumbers(mac, GatewayIP, _iReferer);
                 if (resGetGetExistingNumbers.WaitOne(120 * 1000, false))
                 {
