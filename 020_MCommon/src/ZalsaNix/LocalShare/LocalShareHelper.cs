@@ -248,6 +248,10 @@ namespace MCommon.LocalShare
 			{
                 isEnabled = null;
             }
+			catch (NullReferenceException)
+			{
+                isEnabled = null;
+			}
 			catch (COMException)
 			{
                 isEnabled = null;
@@ -385,7 +389,7 @@ namespace MCommon.LocalShare
             // The switch name is sent as its own quoted argument, followed by /SwitchWinFw with
             // "True" or "False".
             string parameter = "\"/EnableWinFwXP\" "
-                + "\" \"/SwitchWinFw:" + enableFw.ToString() + "\"";
+                + "\"/SwitchWinFw:" + enableFw.ToString() + "\"";
             LocalShareHelper_ReturnValues ret = CallAdminProcess(parameter);
             return ret;
         }
@@ -417,7 +421,7 @@ namespace MCommon.LocalShare
         public static LocalShareHelper_ReturnValues EnableWinFwOtherXP(bool enableFw)
         {
             string parameter = "\"/EnableWinFwOtherXP\" "
-                + "\" \"/SwitchWinFw:" + enableFw.ToString() + "\"";
+                + "\"/SwitchWinFw:" + enableFw.ToString() + "\"";
             LocalShareHelper_ReturnValues ret = CallAdminProcess(parameter);
             return ret;
         }
