@@ -1050,12 +1050,13 @@ namespace Welvetro.MInfraIS2.Http
         /// Eine Zeichenfolge, die die aktuelle Instanz dieser Klasse beschreibt.</returns>
         public override string ToString()
         {
-            // Only blocked and redirect results are rendered with the detected type. When
+            // Only successful, blocked and redirect results are rendered with the detected type. When
             // IsSpecialDetect is true, SpecialType takes precedence over HTTPType. Every other
             // result prints just the enum name.
             switch (this.HttpReqResult)
             {
                 // OK! Gleich die interpretierte Variante...
+                case HttpReqResult.OK:
                 case HttpReqResult.HTTP_REQRESULT_BLOCKED:
                     if (this.IsSpecialDetect)
                         return this.SpecialType.ToString() + " detected: " + this.HttpReqResult.ToString();
