@@ -153,7 +153,7 @@ namespace Welvetro.MInfraIS2.Proxy
 						// Runs while holding the lock, so a handler that subscribes or
 						// unsubscribes on another thread and waits for it deadlocks, and a long
 						// handler delays every other notice.
-						foreach (SyncEventEventHandler _SyncEvent in _SyncEventList)
+						foreach (SyncEventEventHandler _SyncEvent in _SyncEventList.ToArray())
 						{
 							try
 							{
@@ -208,7 +208,7 @@ namespace Welvetro.MInfraIS2.Proxy
 				{
 					if (_AllSyncEventsFiredEventList.Count > 0)
 					{
-						foreach (AllSyncEventsFiredEventHandler _AllSyncEventsFiredEvent in _AllSyncEventsFiredEventList)
+						foreach (AllSyncEventsFiredEventHandler _AllSyncEventsFiredEvent in _AllSyncEventsFiredEventList.ToArray())
 						{
 							try
 							{
@@ -261,7 +261,7 @@ namespace Welvetro.MInfraIS2.Proxy
 				{
 					if (_ChangeEventsFiredEventList.Count > 0)
 					{
-						foreach (ChangeEventEventHandler _ChangeEventsFiredEvent in _ChangeEventsFiredEventList)
+						foreach (ChangeEventEventHandler _ChangeEventsFiredEvent in _ChangeEventsFiredEventList.ToArray())
 						{
 							try
 							{
