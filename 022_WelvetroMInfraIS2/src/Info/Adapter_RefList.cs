@@ -333,6 +333,11 @@ namespace Welvetro.MInfraIS2.Info
                             }
                         }
 
+                        if (mergeadapteruoResultadapteruo.Count != adapters.Length)
+                        {
+                            retCode = true;
+                        }
+
                         // check for new entries
                         // check newer to existing
                         foreach (Info.Adapter_Ref newerEntry in source.adapters)
