@@ -446,6 +446,11 @@ namespace Welvetro.MInfraIS2.Info
 
             this.Network_RefList.DBInit();
 
+            if (this.Adapter_RefList == null)
+            {
+                this.Adapter_RefList = new Adapter_RefList();
+            }
+
             // With no adapters stored, one adapter entry is made from the LastSeen reference
             // fields so the list is never empty afterwards.
             if ((this.Adapter_RefList.adapters == null) || (this.Adapter_RefList.adapters.Length == 0))

@@ -632,8 +632,10 @@ namespace Welvetro.MInfraIS2.Info
             WANUpTime = 0;
             Connection_Status = RTR_CONNECTION_STATUS.UNKNOWN;
 
+            if (Adapter_RefList == null)
+                Adapter_RefList = new Adapter_RefList();
+
             // An empty adapter list gets one entry built from the last-seen adapter reference.
-            // Adapter_RefList must not be null here.
             if (Adapter_RefList.adapters == null || Adapter_RefList.adapters.Length == 0)
                 Adapter_RefList.Add(DeviceIDAdapterLastSeen_Ref, LastModifiedDateTime, Visibility, String.Empty, true, string.Empty, string.Empty, string.Empty);
 
