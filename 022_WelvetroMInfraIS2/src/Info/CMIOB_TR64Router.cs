@@ -315,11 +315,10 @@ namespace Welvetro.MInfraIS2.Info
 
             StatusExtData = MergeRouterStatusExtData(StatusExtData, source.StatusExtData, ref changeCount);
 
-            // The setter copies the merged device info's Modelname, Firmwareversion,
-            // ProvisioningCode and UpTime back onto the router. This overwrites the values merged
-            // just above. Reading source.DeviceInfo also gives source an empty DeviceInfo when it
-            // has none.
-            DeviceInfo = MergeDeviceInfo_GetInfo(DeviceInfo, source.DeviceInfo, ref changeCount);
+            // The merged device info is stored in the backing field, so the Modelname,
+            // Firmwareversion, ProvisioningCode and UpTime merged just above are kept. Reading
+            // source.DeviceInfo also gives source an empty DeviceInfo when it has none.
+            _DeviceInfo = MergeDeviceInfo_GetInfo(DeviceInfo, source.DeviceInfo, ref changeCount);
             Adapter_RefList = Welvetro.MInfraIS2.Info.Adapter_RefList.MergeAdapter_RefList(this.Adapter_RefList, source.Adapter_RefList, ref changeCount);
 
             LastAuthErrorInfo = CMIOB_BaseOb.MergeOther(LastAuthErrorInfo, source.LastAuthErrorInfo, ref changeCount);
