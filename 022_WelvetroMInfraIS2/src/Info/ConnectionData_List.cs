@@ -56,10 +56,10 @@ namespace Welvetro.MInfraIS2.Info
                          List<String>
                          equalList = new List<String>();
 
-                         // Any unequal pair sets updated. With two or more entries on each side
-                         // this is true even for identical lists, e.g. {a,b} against {a,b}.
+                         // A stored entry with no equal entry in the source sets updated.
                          foreach (var p1 in ConDataList)
                          {
+                             bool found = false;
                              foreach (var p2 in source.ConDataList)
                              {
                                  if (p1.Equals(p2))
@@ -67,11 +67,12 @@ namespace Welvetro.MInfraIS2.Info
                                      // An entry that appears several times in the source is added
                                      // once per match, so duplicates can repeat.
                                      equalList.Add(p1);
+                                     found = true;
                                  }
-                                 else
-                                 {
-                                     updated = true;
-                                 }
+                             }
+                             if (!found)
+                             {
+                                 updated = true;
                              }
                          }
                          
