@@ -46,7 +46,7 @@ namespace Welvetro.MInfraIS2.Info
 
         /// <summary>
         /// A null source clears the list. Matched documents are merged into the existing instances,
-        /// existing documents without a match are dropped without setting ret_val, and new ones are
+        /// existing documents without a match are dropped and set ret_val, and new ones are
         /// appended.
         /// </summary>
         public bool Merge(DLNADeviceDocList source)
@@ -92,6 +92,9 @@ namespace Welvetro.MInfraIS2.Info
                             }
                         }
                     }
+
+                    if (list.Count != DeviceDocs.Length)
+                        ret_val = true;
 
                     foreach (DLNADeviceDoc icar_doc in source.DeviceDocs)
                     {
