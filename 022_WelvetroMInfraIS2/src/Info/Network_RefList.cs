@@ -168,6 +168,8 @@ namespace Welvetro.MInfraIS2.Info
 										}
 									}
 								}
+								if( matchingList.Count != this.networks.Count )
+									changed = true;
 								// Source entries with no key in this list are new; their Changes
 								// flags are rebuilt from whichever change timestamps are already
 								// set.
