@@ -63,7 +63,7 @@ namespace Welvetro.MInfraIS2.Info
                     int rc = 0;
 
                     // Existing devices with no match in the source are not copied into the result,
-                    // so they are dropped here without setting ret_val.
+                    // so they are dropped here, which counts as a change.
                     foreach (UPnPEmbeddedDevice vvv in Devices)
                     {
                         foreach (UPnPEmbeddedDevice sss in source.Devices)
@@ -83,6 +83,9 @@ namespace Welvetro.MInfraIS2.Info
                             }
                         }
                     }
+
+                    if (devices.Count != Devices.Length)
+                        ret_val = true;
 
                     // A second pass appends source devices that have no match. For example,
                     // existing {A,B} and source {B,C} give {B,C}, with B merged into the existing
