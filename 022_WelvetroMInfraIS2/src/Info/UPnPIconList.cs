@@ -31,7 +31,7 @@ namespace Welvetro.MInfraIS2.Info
 
         /// <summary>
         /// Uses the same merge rules as the service list: matched icons are updated in place,
-        /// unmatched existing icons are dropped silently, and new source icons are appended and
+        /// unmatched existing icons are dropped, and new source icons are appended; both are
         /// reported.
         /// </summary>
         public bool Merge(UPnPIconList source)
@@ -79,6 +79,9 @@ namespace Welvetro.MInfraIS2.Info
                             }
                         }
                     }
+
+                    if (icons.Count < Icons.Length)
+                        ret_val = true;
 
                     foreach (UPnPIcon new_icon in source.Icons)
                     {

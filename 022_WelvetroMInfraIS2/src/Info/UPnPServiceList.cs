@@ -76,8 +76,7 @@ namespace Welvetro.MInfraIS2.Info
                     int rc = 0;
 
                     // An existing service that is absent from the source is left out of the result
-                    // without being reported, so ret_val can stay false even though the count
-                    // shrank.
+                    // and counts as a change.
                     foreach (UPnPService running_srv in Services)
                     {
                         foreach (UPnPService new_srv in source.Services)
@@ -95,6 +94,9 @@ namespace Welvetro.MInfraIS2.Info
                             }
                         }
                     }
+
+                    if (services.Count < Services.Length)
+                        ret_val = true;
 
                     foreach (UPnPService new_srv in source.Services)
                     {
