@@ -248,13 +248,15 @@ namespace Welvetro.MInfraIS2.Info
                                         subChange = thisListKVP.Value.Merge(sourceListKVP.Value);
                                         if (subChange != 0)
                                             changed = true;
-                                        // A dropped entry does not set changed. A scan that only
-                                        // removes devices reports no change.
+                                        // A dropped entry sets changed after this loop, so a scan
+                                        // that only removes devices reports a change.
                                         adpList.Add(thisListKVP);
                                         break;
                                     } //otherwise device deleted since adpRef was rebuild
                                 }
                             }
+                            if (adpList.Count != this.upnpdevices.Count)
+                                changed = true;
                             // for every entry in adpRef - search adpRef[i] in this
                             // if found - ok
                             // if not - add new
