@@ -787,7 +787,7 @@ namespace MVShared.MView.BaseClasses
                     paraItemNext.Text = "Assistent beenden";
                 else
                     paraItemNext.Text = null;
-                paraItemNext.Visi = (revButtFinishStatus || revButtDisabledFinishStatus || revButtFinishOKStatus || revButtFinishWizzClose) ? Visibility.Visible : Visibility.Collapsed;
+                paraItemNext.Visi = (revButtFinishStatus || revButtDisabledFinishStatus || revButtFinishOKStatus || revButtDisabledFinishOKStatus || revButtFinishWizzClose) ? Visibility.Visible : Visibility.Collapsed;
                 // Enabled only by wbuttFinish, wbuttFinishOK or wbuttFinishWizzClose; the Disabled
                 // variants never enable it.
                 paraItemNext.Enabled = (revButtFinishStatus || revButtFinishOKStatus) ? true : revButtFinishWizzClose;
