@@ -63,8 +63,8 @@ namespace MVShared.MView.Helper
             foreach (ResourceDictionary rd in target)
             {
                 // Matches on the path fragment: the first dictionary whose source path contains
-                // the context is taken. An entry with no Source would throw here.
-                if ( rd.Source.AbsolutePath.Contains(_context))
+                // the context is taken. An entry with no Source is skipped.
+                if ( rd.Source != null && rd.Source.AbsolutePath.Contains(_context))
                 {
                     prevContext = rd;
                     break;
