@@ -267,9 +267,8 @@ namespace MVShared.MView
             else
                 Name = conn.Ssid;
 
-			// An empty display name is replaced by the hidden-SSID text. This throws if
-			// ProfileName is empty and Ssid is null.
-			if (Name.Length == 0)
+			// An empty or null display name is replaced by the hidden-SSID text.
+			if (string.IsNullOrEmpty(Name))
 			{
 				Name = WlanHelper.HiddenSsidSubst;
 			}
@@ -335,8 +334,8 @@ namespace MVShared.MView
 			}
 			WlanDevGuid = conn.AdapterGuid;
 			bool wLANPROFILEEXISTS_OK = WLanProfileExists;
-			// Requires ProfileName to be non-null, unlike the IsNullOrEmpty checks above.
-			WLanProfileExists = conn.ProfileName.Length > 0;
+			// Uses the same IsNullOrEmpty check as above.
+			WLanProfileExists = !string.IsNullOrEmpty(conn.ProfileName);
 			if (wLANPROFILEEXISTS_OK != WLanProfileExists)
 			{
 				ViewDirty = true;

@@ -99,9 +99,8 @@ namespace MVShared.MView
             this.DeviceName = wlanbssid.DeviceName;
             this.AdapterGuid = wlanbssid.AdapterGuid;
 
-            // Ssid must not be null here or this line throws. An empty SSID is shown as the
-            // hidden-SSID substitute.
-            if (this.Ssid.Length == 0)
+            // A null or empty SSID is shown as the hidden-SSID substitute.
+            if (String.IsNullOrEmpty(this.Ssid))
                 this.Ssid = WlanHelper.HiddenSsidSubst;
 
             this.Type = wlanbssid.IsHotspot ? VMWLanBssidType.TMobHS : VMWLanBssidType.Private;
