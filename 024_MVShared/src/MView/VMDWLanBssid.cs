@@ -129,11 +129,11 @@ namespace MVShared.MView
 
         int IComparable<VMDWLanBssid>.CompareTo(VMDWLanBssid other)
         {
-            // Null sorts after every row. A null key on this row makes the comparison throw.
+            // Null sorts after every row. A null key sorts before any non-null key.
             if (other == null)
                 return -1;
 
-            return this.DevIDBssidMD5Hash_Key.CompareTo(other.DevIDBssidMD5Hash_Key);
+            return String.Compare(this.DevIDBssidMD5Hash_Key, other.DevIDBssidMD5Hash_Key);
         }
 
         #endregion
@@ -145,7 +145,7 @@ namespace MVShared.MView
             if (other == null)
                 return false;
 
-            return this.DevIDBssidMD5Hash_Key.Equals(other.DevIDBssidMD5Hash_Key);
+            return String.Equals(this.DevIDBssidMD5Hash_Key, other.DevIDBssidMD5Hash_Key);
         }
 
         #endregion
