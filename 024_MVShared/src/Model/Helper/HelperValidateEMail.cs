@@ -14,7 +14,7 @@ namespace MVShared.Model.Helper
             }
 
             Regex regex = new Regex(@"^([0-9a-zA-Z]" +
-                   @"([-\.\w]*[0-9a-zA-Z])*@([0-9a-" +
+                   @"([-\.\w]*[0-9a-zA-Z])?@([0-9a-" +
                    @"zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9})$");
 
             Match match = regex.Match(email);

@@ -8,7 +8,7 @@ namespace Welvetro.CommonUtils
     public static class DataValidation
     {
         private static readonly Regex EMailAddress = new Regex(
-            @"^[0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*@([0-9a-zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9}$");
+            @"^[0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])?@([0-9a-zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9}$");
 
         /// <summary>
         /// An e-mail address of the form name@domain.tld (letters, digits, '.', '-', '_').
