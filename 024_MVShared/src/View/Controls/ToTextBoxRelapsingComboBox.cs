@@ -95,6 +95,7 @@ namespace MVShared.View.Controls
         
         protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
         {
+            base.OnItemsChanged(e);
             if(base.Items==null)
                 return;
             // Called on every add, remove or reset, so the single-item state follows live changes
