@@ -389,6 +389,9 @@ namespace MVShared.View.Controls
         {
             base.OnGotFocus(e);
 
+            // Focus that lands on an inner field stays there; it only uses up a pending Shift+Tab.
+            if (e.OriginalSource != this) { _place_focus_outside = false; return; }
+
             UIElement el = Keyboard.FocusedElement as UIElement;
             // Nothing is moved when no UIElement holds keyboard focus.
             if (el == null) { return; }
