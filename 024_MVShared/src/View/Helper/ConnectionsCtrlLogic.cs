@@ -547,6 +547,7 @@ namespace MVShared.View.Helper
             // Clears the line slots and replaces the containers so no line or route flag carries
             // over from the previous call.
             ResetFieldsForNewConnectionsAnalysis();
+            _nameForLocalComputer = nameForLocalComputer;
 
             /* Cache the visible TR64 routers, to match them later to the default gateway of the
             LAN and WLAN containers */
