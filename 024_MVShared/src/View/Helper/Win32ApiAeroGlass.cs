@@ -120,6 +120,9 @@ namespace MVShared.View.Helper
     {
         WindowInteropHelper _hwnd;
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         bool _useGlassExt;
         Window _window;
 
@@ -201,6 +204,7 @@ namespace MVShared.View.Helper
                     dwm_bh_param.hrgnBlur = hDwmRgn;
                     dwm_bh_param.bTransitionOnMaximized = false;
                     Win32ApiAeroGlass.DwmEnableBlurBehindWindow(_hwnd.Handle, ref dwm_bh_param);
+                    DeleteObject(hDwmRgn);
                 }
             }
         }
