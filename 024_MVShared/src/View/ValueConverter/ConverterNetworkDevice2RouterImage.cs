@@ -35,7 +35,7 @@ namespace MVShared.View.ValueConverter
 
                     // The comparison is case-sensitive.
                     if (string.Compare(parameterStr, "Hor32Line") == 0)
-                        if (nwDevice.OnlyComputerExtDefaultGW.Type == MVNetworkDeviceType.GWNotKnown)
+                        if (nwDevice.OnlyComputerExtDefaultGW != null && nwDevice.OnlyComputerExtDefaultGW.Type == MVNetworkDeviceType.GWNotKnown)
                         {
                             if (nwDevice.IsConnectedToHotSpot == true && nwDevice.IsLineToInetConnected == true)
                                 imgLoader.Image = null;
@@ -49,7 +49,7 @@ namespace MVShared.View.ValueConverter
                     // is derived from the gateway.
                     if (nwDevice.IsConnectedToHotSpot == true && nwDevice.IsLineToInetConnected == true)
                         imgLoader.Image = Helper.ImagesEnum.HotSpot_19;
-                    else
+                    else if (nwDevice.OnlyComputerExtDefaultGW != null)
                         imgLoader.Image = HelperNetworkDevice2ImageEnum.NetworkDevice2ImageEnum(nwDevice.OnlyComputerExtDefaultGW, true);
                 }
                 return imgLoader.ProvideValue(null);

@@ -208,6 +208,9 @@ namespace MVShared.View.ValueConverter
                 // the name appears once per group.
                 if (obj.IsFirstElementInGroup)
                 {
+                    if (obj.OnlyComputerExtDefaultGW == null)
+                        return null;
+
                     // A model name reported over TR-064 wins over every UPnP flag below, but only
                     // when it is non-empty.
                     if ((obj.OnlyComputerExtDefaultGW.Type == MVNetworkDeviceType.TR064Router) &&
