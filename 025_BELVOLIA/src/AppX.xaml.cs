@@ -263,6 +263,7 @@ namespace BELVOLIA {
             }
             catch (Exception e) {
                 _tracer.TraceException(e);
+                _lastConnectionKey = string.Empty;
                 SignalDown();
             }
         }
@@ -1099,7 +1100,9 @@ namespace BELVOLIA {
         /// </summary>
         private void Application_SessionEnding(object sender, SessionEndingCancelEventArgs e) {
             // database schliessen, weil App-dispose wird nicht mehr aufgerufen
-            ((IDisposable)this._connectionStatisticsDatabase).Dispose();
+            if (this._connectionStatisticsDatabase != null) {
+                ((IDisposable)this._connectionStatisticsDatabase).Dispose();
+            }
 
             this._sessionIsLogginOff = true;
             this._applicationIsShuttingDown = true;
