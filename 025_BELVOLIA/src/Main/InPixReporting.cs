@@ -551,9 +551,9 @@ namespace BELVOLIA.Main
                 {
                     string redirectUrlStartTag = "URL = ";
                     string redirectUrlStopTag = ";\">";
-                    // The search is case-insensitive but IndexOf below is case-sensitive, so the
-                    // start position relies on the marker appearing exactly as written.
-                    if (responseString.ToLower().Contains(redirectUrlStartTag))
+                    // The search and IndexOf below are both case-sensitive, so the marker must
+                    // appear exactly as written.
+                    if (responseString.Contains(redirectUrlStartTag))
                     {
                         int startTagPos = responseString.IndexOf(redirectUrlStartTag) + redirectUrlStartTag.Length;
                         int stopTagPos = responseString.IndexOf(redirectUrlStopTag, startTagPos);
