@@ -125,6 +125,12 @@ namespace BELVOLIA.Pages.PageBandwidthTest
 
 		public override bool OnKillActive()
 		{
+			if (this._undeterminedTimer != null)
+			{
+				this._undeterminedTimer.Dispose();
+				this._undeterminedTimer = null;
+			}
+
 			this.UninitTransferRateInformationSource();
 
 			this.vm.BwCtrlManagerDownload.Reset();
@@ -179,7 +185,13 @@ namespace BELVOLIA.Pages.PageBandwidthTest
 			if (res.IntermediateAnalysis == BandwidthAnalysisResult.Undetermined)
 			{
 				this._undeterminedTimer = new System.Threading.Timer((o) =>
-					this.StartAnalysis(), null, 1000, System.Threading.Timeout.Infinite);
+					this.DoInGuiThread(() =>
+					{
+						if (this._undeterminedTimer != null)
+						{
+							this.StartAnalysis();
+						}
+					}), null, 1000, System.Threading.Timeout.Infinite);
 			}
 		}
 
