@@ -127,9 +127,10 @@ namespace BELVOLIA.Pages.PageCnfConnHomeLAN
 		// here you can decide if you want  to leave the page (return true ) or not (return false)
 		public override bool OnKillActive()
 		{
-			// misCB is only set in OnSetActive when the app model exists, so calling this without
-			// a prior activation would throw here.
-			misCB.InfoCMIOB_Adapter_Changed -= new EventHandler<MISCBCustomEventArgs<CMIOB_Adapter>>(misCB_InfoCMIOB_Adaper_Changed);
+			// misCB is only set in OnSetActive when the app model exists, so it may still be null
+			// here.
+			if (misCB != null)
+				misCB.InfoCMIOB_Adapter_Changed -= new EventHandler<MISCBCustomEventArgs<CMIOB_Adapter>>(misCB_InfoCMIOB_Adaper_Changed);
 
 			return PageCalledOnKillActive(this);
 		}
@@ -226,7 +227,8 @@ namespace BELVOLIA.Pages.PageCnfConnHomeLAN
 								vm.Adapter.ForcePropertyUpdate(); // tell the binding system that properties have changed
 								vm.Title.Value = Properties.Resources.PageConnCNfLANSearch_Title + e.Data.NetConnectionID + Properties.Resources.PageConnCNfLANSearch_Title_After;
 								vm.IsRouterAvailableVisibility.Value = Visibility.Collapsed;
-								var router = misMain.GetTR64Router4Adapter(e.Data);
+								var main = misMain;
+								var router = main != null ? main.GetTR64Router4Adapter(e.Data) : null;
 								if (router != null)
 								{
 									if (vm.Router != null)
