@@ -228,11 +228,11 @@ namespace BELVOLIA.Pages.PageConnOverview
                 else
                 {
                     // UsedPerc is treated as a share of 100, so the remainder is 100 minus it and
-                    // is shown as a GB figure. For example, UsedPerc 65 gives "Sie haben noch 35
-                    // GB Volumen." and keeps the speed warning collapsed, while UsedPerc 85 gives
+                    // is shown as a percentage. For example, UsedPerc 65 gives "Sie haben noch 35
+                    // % Volumen." and keeps the speed warning collapsed, while UsedPerc 85 gives
                     // 15 and shows the warning.
                     int remaining = 100 - e.UsedPerc;
-                    this.vm.Apollo_VolumeText.Value = "Sie haben noch " + remaining + " GB Volumen.";
+                    this.vm.Apollo_VolumeText.Value = "Sie haben noch " + remaining + " % Volumen.";
                     this.vm.VisiReducedSpeed.Value = System.Windows.Visibility.Collapsed;
                     // The speed warning appears from 80 upward, so 79 hides it and 80 shows it.
                     // The reduced-speed notice is always collapsed in this branch, so the two
