@@ -508,13 +508,13 @@ namespace BELVOLIA.Pages.PageConnTest
                     // Fehlermeldung welcher Router nicht korrekt konfiguriert wurde
                     vm._strTR64RouterPPPoEFailed_Modelname = r.Modelname;
 
-                    // This takes only the seventh character of the provisioning code, so the code
-                    // must be at least 7 characters long or Substring throws. Enum.Parse accepts a
+                    // This takes only the seventh character of the provisioning code; a shorter
+                    // code yields an empty string. Enum.TryParse accepts a
                     // member name or a numeric string: a seventh character "2" yields the member
-                    // whose value is 2. A character that is neither a name nor a number makes
-                    // Enum.Parse throw.
-                    _strProvisioningCodeAccessCode = r.ProvisioningCode.Substring(6, 1);
-                    _TR64ProvisioningCodeAccessCode = (TR64ProvisioningCodeAccessCode)Enum.Parse(typeof(TR64ProvisioningCodeAccessCode), _strProvisioningCodeAccessCode);
+                    // whose value is 2. A character that is neither a name nor a number yields
+                    // the default value of the enum.
+                    _strProvisioningCodeAccessCode = (r.ProvisioningCode != null && r.ProvisioningCode.Length > 6) ? r.ProvisioningCode.Substring(6, 1) : string.Empty;
+                    Enum.TryParse(_strProvisioningCodeAccessCode, out _TR64ProvisioningCodeAccessCode);
 
                     // merkt sich den ersten Router, der mit aktivem Redirect gefunden wurde
                     if (_TR64RouterInAAKMode == null && _TR64ProvisioningCodeAccessCode == TR64ProvisioningCodeAccessCode.TR69_CONFIGURATION_ERROR_OR_REDIRECT_ACTIVE)

@@ -412,11 +412,11 @@ namespace WizAccessErrorNS.Shared.Model
         {
             bool status = false;
 
-            // ProvisioningCode must be at least 7 characters long, and its seventh character must
-            // be a name or number of TR64ProvisioningCodeAccessCode. Otherwise Substring or
-            // Enum.Parse throws.
-            string strTR64ProvisioningCodeAcc = item.ProvisioningCode.Substring(6, 1);
-            TR64ProvisioningCodeAccessCode TR64ProvisioningCodeAcc = (TR64ProvisioningCodeAccessCode)Enum.Parse(typeof(TR64ProvisioningCodeAccessCode), strTR64ProvisioningCodeAcc);
+            // The seventh character of ProvisioningCode is a name or number of
+            // TR64ProvisioningCodeAccessCode; a shorter code or another character gives the
+            // default value of the enum.
+            string strTR64ProvisioningCodeAcc = (item.ProvisioningCode != null && item.ProvisioningCode.Length > 6) ? item.ProvisioningCode.Substring(6, 1) : string.Empty;
+            Enum.TryParse(strTR64ProvisioningCodeAcc, out TR64ProvisioningCodeAccessCode TR64ProvisioningCodeAcc);
 
             // A disconnected router, or one whose provisioning code flags a configuration error or
             // redirect, is reported before any PPP or login detail is looked at.
@@ -841,10 +841,9 @@ namespace WizAccessErrorNS.Shared.Model
             }
             else
             {
-                // The same provisioning code precondition applies as in the hybrid check: at least
-                // 7 characters, and a parsable seventh character.
-                string strTR64ProvisioningCodeAcc = item.ProvisioningCode.Substring(6, 1);
-                TR64ProvisioningCodeAccessCode TR64ProvisioningCodeAcc = (TR64ProvisioningCodeAccessCode)Enum.Parse(typeof(TR64ProvisioningCodeAccessCode), strTR64ProvisioningCodeAcc);
+                // The access code is read as in the hybrid check.
+                string strTR64ProvisioningCodeAcc = (item.ProvisioningCode != null && item.ProvisioningCode.Length > 6) ? item.ProvisioningCode.Substring(6, 1) : string.Empty;
+                Enum.TryParse(strTR64ProvisioningCodeAcc, out TR64ProvisioningCodeAccessCode TR64ProvisioningCodeAcc);
 
                 if (item.Connection_Status == RTR_CONNECTION_STATUS.RTR_CONNECTION_STATUS_DISCONNECTED || TR64ProvisioningCodeAcc == TR64ProvisioningCodeAccessCode.TR69_CONFIGURATION_ERROR_OR_REDIRECT_ACTIVE)
                 {
@@ -1015,8 +1014,8 @@ namespace WizAccessErrorNS.Shared.Model
             }
             else
             {
-                string strTR64ProvisioningCodeAcc = item.ProvisioningCode.Substring(6, 1);
-                TR64ProvisioningCodeAccessCode TR64ProvisioningCodeAcc = (TR64ProvisioningCodeAccessCode)Enum.Parse(typeof(TR64ProvisioningCodeAccessCode), strTR64ProvisioningCodeAcc);
+                string strTR64ProvisioningCodeAcc = (item.ProvisioningCode != null && item.ProvisioningCode.Length > 6) ? item.ProvisioningCode.Substring(6, 1) : string.Empty;
+                Enum.TryParse(strTR64ProvisioningCodeAcc, out TR64ProvisioningCodeAccessCode TR64ProvisioningCodeAcc);
 
                 if (TR64ProvisioningCodeAcc == TR64ProvisioningCodeAccessCode.TR69_CONFIGURATION_ERROR_OR_REDIRECT_ACTIVE)
                 {
