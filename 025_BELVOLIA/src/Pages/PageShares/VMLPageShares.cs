@@ -181,7 +181,11 @@ namespace BELVOLIA.Pages.PageShares
                 bool networkSharesListChanged = UpdateNetworkSharesList();
 
                 BELVOLIA.Shared.Model.Configuration config = Factory.Configuration;
-                VisualStateRestore(config.VisualStateShares);
+                if (config != null)
+                {
+                    VisualStateRestore(config.VisualStateShares);
+                }
+                vm.IsExpandedExp2.Value = true;//keep the NetworkShareList expanded after the restore
             }
 
             base.OnNotifyPage(payload);//PageShares-Details-Page will react on this payload as well...
