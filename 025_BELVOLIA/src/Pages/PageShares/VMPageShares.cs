@@ -468,6 +468,10 @@ namespace BELVOLIA.Pages.PageShares
           if (IsSelectedShareOpenable())
           {
             string pathToOpen = GetPathToOpenInExplorerFromSelectedNetworkShare();
+            if (pathToOpen == null)
+            {
+              return;
+            }
             ExploreFolderDlgParams param = ExploreFolderDlgParams.Params(pathToOpen, ShareViewerCustomActions.OK);
             param.DlgTitle = @"Freigabe öffnen";
             param.DlgText = @"Der folgende Pfad wird geöffnet: " + pathToOpen.ToString();
