@@ -399,12 +399,15 @@ namespace BELVOLIA.Shared
                 {
                     // The wait can end by timeout with no error; without a finished flag the
                     // attempt is then reported as an unknown connection state that could not be
-                    // completed.
+                    // completed, and the dialer is hung up and stopped.
                     if(this._Result.IsDialFinished == false)
                     {
                         this._Result.DialError = DialError.eConnectionUnknown;
                         this._Result.WLanResult = SystemErrorCodes.ERROR_CAN_NOT_COMPLETE;
                         this._Result.HasDialError = true;
+
+                        this._iDialer.Hangup(false);
+                        this._iDialer.Stop();
                     }
                 }
             }
