@@ -47,8 +47,8 @@ namespace BELVOLIA.Shared
         #region - DialWithDlg -
         /// <summary>
         /// Shortcut overload: any BSSID, no WLAN GUID and an empty device name. Suited to RAS
-        /// profiles; a WLAN type passed here reaches the success path with a null WLanGuid and the
-        /// cast to Guid there throws.
+        /// profiles; a WLAN type passed here reaches the success path with a null WLanGuid, which
+        /// is signalled there as an empty Guid.
         /// </summary>
         public static DialResult Dial(Window Owner, VMConnectionType Type, string RasProfile, bool triggerAfterdialActions)
         {
@@ -456,9 +456,8 @@ namespace BELVOLIA.Shared
                             ITAHMDialerSignals idc = Application.Current as ITAHMDialerSignals;
                             if (null != idc)
                             {
-                                // Casting to Guid throws if WLanGuid is null. This success path
-                                // assumes a WLAN dial always received a GUID.
-                                idc.WLanConnectionConnectedFromNM((Guid)param.WLanGuid, param.ProfileName, result.ConnectedWLanBssid);
+                                // A null WLanGuid is passed on as an empty Guid.
+                                idc.WLanConnectionConnectedFromNM(param.WLanGuid.GetValueOrDefault(), param.ProfileName, result.ConnectedWLanBssid);
                             }
                             if (true == triggerAfterdialActions)
                             {
