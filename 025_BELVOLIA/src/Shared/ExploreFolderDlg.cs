@@ -159,6 +159,7 @@ namespace BELVOLIA.Shared
                         ExploreFolderDlg.Debugout("ExploreFolder(" + args._Params.Path + ") Timeout");
                         thExploreFindFolder.Abort();
                     }
+                    lock (args.thLock) { args._EC = tmpEC; }
 
                     // Report ret
                     if (tmpEC != SystemErrorCodes.ERROR_SUCCESS)
