@@ -1008,7 +1008,7 @@ namespace BELVOLIA.Shared.MView
                             #region TMHS
 
                             // Try to dial HotSpot
-                            string profileName = String.Format(WlanApiHelper.HotSpotProfileNameFormat, conn.Name);
+                            string profileName = String.Format(WlanApiHelper.HotSpotProfileNameFormat, BssidSsid);
                             bSuccess = this.Connect_DialHotspot(
                                 profileName
                                 , BssidSsid
@@ -1034,11 +1034,18 @@ namespace BELVOLIA.Shared.MView
                     #region connect TMHS
                 case VMConnectionType.TMHS:
                     {
-                        // clientMain and the strongest hotspot are used without null checks, so
-                        // this case throws when no client info is available or no hotspot is in
-                        // range.
+                        // When no client info is available or no hotspot is in range, this case
+                        // returns false without dialing.
                         MCommon.MInfraISClientInfoMain clientMain = this.GetClientMain();
+                        if (null == clientMain)
+                        {
+                            break;
+                        }
                         CMIOB_WLanBssid bestHotSpot = clientMain.GetStrongestHotSpot(null);
+                        if (null == bestHotSpot)
+                        {
+                            break;
+                        }
                         string ProfName = String.Format(WlanApiHelper.HotSpotProfileNameFormat, bestHotSpot.Ssid);
                         string Ssid = bestHotSpot.Ssid;
                         Guid DeviceGuid = bestHotSpot.AdapterGuid;
