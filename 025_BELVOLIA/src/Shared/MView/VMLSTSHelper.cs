@@ -266,6 +266,7 @@ namespace BELVOLIA.Shared.MView
                 // Unhooking after the dialog closes keeps a late online event from starting a
                 // login after the dialogue is gone.
                 UnHookInetEvents();
+                _STSalreadyShowingDialog = false;
                 if (ret == DialogReturns.Error_Cancelled)
                 {
                     // A cancel that arrives after the request was already served counts as
