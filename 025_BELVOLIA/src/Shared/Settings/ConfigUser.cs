@@ -826,7 +826,13 @@ namespace BELVOLIA.Shared.Settings
         }
         else
         {
-          theValue = (T)Convert.ChangeType(xmlAttribute.Value, typeof(T));
+          try
+          {
+            theValue = (T)Convert.ChangeType(xmlAttribute.Value, typeof(T));
+          }
+          catch (FormatException)
+          {
+          }
         }
       }
 
@@ -861,7 +867,7 @@ namespace BELVOLIA.Shared.Settings
         }
         else
         {
-          userConfigUser = UserConfig.CreateElement("ConfigUser");
+          userConfigUser = UserConfig.DocumentElement ?? (XmlElement)UserConfig.AppendChild(UserConfig.CreateElement("ConfigUser"));
           userConfigUser.SetAttribute(name, value.ToString());
 
           dataChanged = true;
