@@ -926,6 +926,7 @@ namespace BELVOLIA.Shared.Settings
       {
         string fileName = ELBERENCoreStorage.GetConfigFilename(NormalizedUserName);
         ELBERENCoreStorage.WriteDocument(ELBERENStorageLocation.Configuration, fileName, null);
+        _UserConfig = null;
 
         return true;
       }

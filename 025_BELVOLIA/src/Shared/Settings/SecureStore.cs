@@ -201,8 +201,9 @@ namespace BELVOLIA.Shared.Settings
 				}
 				else
 				{
-					// The new element is not appended to the document here.
-					data = UserConfig.CreateElement("LORRAVEXUserConfig");
+					// The getters read the root element, so the value goes there; a document
+					// without a root gets a new LORRAVEXUserConfig element.
+					data = UserConfig.DocumentElement ?? (XmlElement)UserConfig.AppendChild(UserConfig.CreateElement("LORRAVEXUserConfig"));
 					data.SetAttribute(name, value.ToString());
 					modified = true;
 				}
@@ -226,6 +227,8 @@ namespace BELVOLIA.Shared.Settings
 				string storageName = ELBERENCoreStorage.GetDataFilename(NormalizedUserName);
 
 				ELBERENCoreStorage.WriteDocument(ELBERENStorageLocation.UserSpecData, storageName, null);
+				lock (_ReadWriteLock)
+					_UserConfig = null;
 				return true;
 			}
 			catch (Exception ex)
