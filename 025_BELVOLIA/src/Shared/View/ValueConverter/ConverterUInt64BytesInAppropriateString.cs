@@ -26,7 +26,7 @@ namespace BELVOLIA.Shared.View.ValueConverter
 
         UInt64 valueUInt64 = (UInt64)value;
 
-        String[] orders = new String[] { Welvetro.MSystemHlp.Library.Res.TBytes, Welvetro.MSystemHlp.Library.Res.TKByte, Welvetro.MSystemHlp.Library.Res.TMByte, Welvetro.MSystemHlp.Library.Res.TGByte };
+        String[] orders = new String[] { Welvetro.MSystemHlp.Library.Res.TGByte, Welvetro.MSystemHlp.Library.Res.TMByte, Welvetro.MSystemHlp.Library.Res.TKByte, Welvetro.MSystemHlp.Library.Res.TBytes };
         // Starts at the largest unit: 1024^3 = 1073741824 for GB.
         UInt64 max = (UInt64)Math.Pow(ConverterUInt64BytesInAppropriateString.scale, orders.Length - 1);
 
