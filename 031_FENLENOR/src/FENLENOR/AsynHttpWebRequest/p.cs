@@ -76,6 +76,7 @@ namespace FENLENOR.AsynHttpWebRequest
 
             m_requestState.request = objHTTPReq;
             m_requestState.xmlDocument = xmlDocument;
+            m_requestState.eException = null;
 
             // The completion event is reset before the request begins. A signal left over from an
             // earlier call would otherwise end this wait at once.
@@ -86,7 +87,8 @@ namespace FENLENOR.AsynHttpWebRequest
             // straight to the exception check.
             if (asyncResult != null)
             {
-                if (!asyncResult.IsCompleted)
+                success = asyncResult.CompletedSynchronously;
+                if (!asyncResult.CompletedSynchronously)
                 {
                     handles = new System.Threading.WaitHandle[2];
 
@@ -101,6 +103,7 @@ namespace FENLENOR.AsynHttpWebRequest
                     if (0 == waitResult)
                     {
                         lErrorRequest = 0;
+                        success = true;
                     }
 
                     if (1 == waitResult)
@@ -1166,6 +1169,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
             bool expected = true;
             bool success = false;
             bool valid;
+            bool rejected = false;
             ParameterValueStruct parameterValue;
             System.Xml.XmlNode childNode;
             int index;
@@ -1179,8 +1183,8 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
                 itemEnumerator = items.GetEnumerator();
                 this.ParameterListLength = items.Count;
                 index = 0;
-                // valid is set once here, not per item, so a childless item takes its result from
-                // the item before it.
+                // valid starts false here and again for each item, so a childless item is
+                // rejected.
                 valid = false;
 
                     while (itemEnumerator.MoveNext())
@@ -1192,6 +1196,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
                         parameterValue = null;
                         childEnumerator = childNodes.GetEnumerator();
                         parameterValue = new ParameterValueStruct();
+                        valid = false;
 
                             while (childEnumerator.MoveNext())
                             {
@@ -1217,7 +1222,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
                                     if (valid)
                                     {
                                         parameterValue.Value = convertedValue;
-                                        success = true;
+                                        success = !rejected;
                                     }
                                     else
                                     {
@@ -1241,6 +1246,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
                         }
                         else
                         {
+                            rejected = true;
                             success = false;
                         }
                     }

@@ -44,7 +44,7 @@ namespace FENLENOR.AsynHttpWebResponse
 			m_allDone.Reset();
 
             IAsyncResult asyncRes = objHTTPReq.BeginGetResponse(new AsyncCallback(WebResponse_BeginGetResponse.RespCallback), myRS );
-            if((null != asyncRes) && (!asyncRes.IsCompleted))
+            if(null != asyncRes)
             {
                 WaitHandle[] eventArray_Handles = (null != myRS.m_heventBreak)
                     ? new WaitHandle[] {m_allDone,myRS.m_heventBreak}
