@@ -58,10 +58,12 @@ namespace FENLENOR.AsynHttpWebResponse
                 else if(1 == index)
                 {
                     lErrorRequest = 1;
+                    myRS.request.Abort();
                 }
                 else if(258 == index)
                 {
                     lErrorRequest = 258;
+                    myRS.request.Abort();
                 }
 				bool asyncbRes = m_allDone.Reset();
 			}
