@@ -994,26 +994,25 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 					{//Beginn: if(nodeListFault.Count == 1)						
 						XmlNodeList nodeListCWMP = xmlDocuResponse.GetElementsByTagName(
 							"Fault","http://schemas.xmlsoap.org/soap/envelope/");					
-						// Only direct children of the envelope Fault are compared by qualified
-						// Name, so a prefixed name such as "ns0:faultcode" does not match the
-						// plain strings tested here.
-						foreach(XmlNode nodechild0 in nodeListCWMP[0].ChildNodes)
+						// Only direct children of the detail fault element are compared by
+						// qualified Name, so a prefixed name such as "ns0:FaultCode" does not
+						// match the plain strings tested here.
+						foreach(XmlNode nodechild0 in nodefaultstring[0].ChildNodes)
 						{//Beginn: foreach(XmlNode nodechild in ..Body.ChildNodes)
-							if (nodechild0.Name.Equals("faultcode"))
+							if (nodechild0.Name.Equals("FaultCode"))
 							{//Beginn: 	if (nodechild.Name.Equals("faultcode")) UPnPError
-								// The whole faultcode text is parsed as an unsigned number with an
-								// invariant-style NumberFormatInfo; a text such as
-								// "SOAP-ENV:Client" is not a number and makes ToUInt32 throw a
-								// FormatException.
+								// The whole FaultCode text is parsed as an unsigned number with an
+								// invariant-style NumberFormatInfo; a non-numeric text makes
+								// ToUInt32 throw a FormatException.
 								FaultCodeCWMP = System.Convert.ToUInt32(nodechild0.InnerText
 									, new NumberFormatInfo());
 								
 							}//Ende: if (nodechild.Name.Equals("faultcode")) CWMPFaultData
-							else if (nodechild0.Name.Equals("faultstring"))
+							else if (nodechild0.Name.Equals("FaultString"))
 							{//Beginn: 	else if (nodechild.Name.Equals("faultstring"))
 								FaultStringCWMP = nodechild0.InnerText.ToString();														
 							}//Ende: 	else if (nodechild.Name.Equals("faultstring"))
-							else if(nodechild0.Name.Equals("fault"))
+							else if(nodechild0.Name.Equals("SetParameterValuesFault"))
 							{//Beginn: 	else if (nodechild.Name.Equals("fault"))
 								//FaultType specific part of Faults:
 								SetParameterValuesFault dF = null;
