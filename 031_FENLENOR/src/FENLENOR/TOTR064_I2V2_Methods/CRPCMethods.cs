@@ -93,9 +93,9 @@ namespace FENLENOR.TOTR064_I2V2_Methods
         public TOTR64V2_MethodResponseFault  GetParameterValues([In]GetParameterValuesIN GetValuesInParam,
 								[In, Out] ref GetParameterValuesResp GetValuesResponse)
         {
-            // ParameterNames is sized from ParameterNamesTmp only when it is still null. Adding
+            // ParameterNames is sized from ParameterNamesTmp when it is null or too short. Adding
             // three names through AddGetParameterValuesName gives an array of length 3.
-            if(null == GetValuesInParam.ParameterNames)
+            if(null == GetValuesInParam.ParameterNames || GetValuesInParam.ParameterNames.Length < GetValuesInParam.ParameterNamesTmp.Count)
             {
             GetValuesInParam.ParameterNames = new string[GetValuesInParam.ParameterNamesTmp.Count];
 }
@@ -166,10 +166,10 @@ TOTR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
 
 
             TOTR64V2_MethodResponseFault result = null;
-            // As with GetParameterValues, the array is sized from ParameterListTmp only when
-            // ParameterList is null. ParameterListTmp must already exist, which
+            // As with GetParameterValues, the array is sized from ParameterListTmp when
+            // ParameterList is null or too short. ParameterListTmp must already exist, which
             // AddSetParameterValuesName ensures.
-            if(null == SetValuesInParam.ParameterList)
+            if(null == SetValuesInParam.ParameterList || SetValuesInParam.ParameterList.Length < SetValuesInParam.ParameterListTmp.Count)
             {
                 SetValuesInParam.ParameterList = new ParameterValueStruct[SetValuesInParam.ParameterListTmp.Count];
             }
