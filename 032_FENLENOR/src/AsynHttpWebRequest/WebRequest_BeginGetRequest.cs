@@ -61,8 +61,15 @@ namespace FENLENOR.AsynHttpWebRequest
             else if (0 == nIndex)
             {
                 // On cancel, EndGetRequestStream is still called to finish the pending operation.
-                Stream requestStream = reqState.request.EndGetRequestStream(asyncResult);
-                requestStream.Close();
+                try
+                {
+                    Stream requestStream = reqState.request.EndGetRequestStream(asyncResult);
+                    requestStream.Close();
+                }
+                catch (Exception)
+                {
+                    // The request was aborted; ending the operation may throw, nothing else to do.
+                }
             }
         }
     }
