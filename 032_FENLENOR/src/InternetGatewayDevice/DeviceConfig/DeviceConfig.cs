@@ -418,7 +418,7 @@ namespace FENLENOR.InternetGatewayDevice.DeviceConfig
 			try
 			{
 				pCSCInArgType = new System.Collections.Specialized.StringCollection();
-				pCSCInArgType.Insert(0,CTOTR64Str.STR_XMLNS_XSD_UI4);
+				pCSCInArgType.Insert(0,CTOTR64Str.STR_XMLNS_XSD);
 
 
 				pCSCInArg = new System.Collections.Specialized.StringCollection();
