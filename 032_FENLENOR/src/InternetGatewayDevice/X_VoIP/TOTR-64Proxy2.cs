@@ -676,16 +676,15 @@ namespace FENLENOR.LANDevice.Hosts
 					pGetSpecificHostEntryResponse = new GetSpecificHostEntryResponse();
 					pGetSpecificHostEntryResponse.NewIPAddress = pcollectionoutputGetSpecificHostEntry[0];
 					pGetSpecificHostEntryResponse.NewAddressSource = pcollectionoutputGetSpecificHostEntry[1];
-					// Convert.ToUInt32 accepts 0 to 4294967295. Text with a minus sign, such as
-					// "-1", throws OverflowException and the whole call reports a client
-					// exception. Null text yields 0.
-					uint uLeaseTimeRemainingGetSpecificHostEntry = Convert.ToUInt32(pcollectionoutputGetSpecificHostEntry[2]);
+					// The i4 text is parsed as Int32 and its bits are kept as uint, so "-1"
+					// becomes 4294967295. Null text yields 0.
+					uint uLeaseTimeRemainingGetSpecificHostEntry = unchecked((uint)Convert.ToInt32(pcollectionoutputGetSpecificHostEntry[2]));
 					pGetSpecificHostEntryResponse.NewLeaseTimeRemaining = uLeaseTimeRemainingGetSpecificHostEntry;
 					pGetSpecificHostEntryResponse.NewInterfaceType = pcollectionoutputGetSpecificHostEntry[3];
 					// Only text equal to false.ToString(), that is "False" with that exact casing,
-					// yields false. Any other text yields true. A null entry throws
+					// or "0" yields false. Any other text yields true. A null entry throws
 					// NullReferenceException, which the catch reports as a client exception.
-					pGetSpecificHostEntryResponse.NewActive = pcollectionoutputGetSpecificHostEntry[4].Equals(((bool)false).ToString()) ? false: true;
+					pGetSpecificHostEntryResponse.NewActive = pcollectionoutputGetSpecificHostEntry[4].Equals(((bool)false).ToString()) || pcollectionoutputGetSpecificHostEntry[4].Equals("0") ? false: true;
 					pGetSpecificHostEntryResponse.NewHostName = pcollectionoutputGetSpecificHostEntry[5];
 				}
 			}
@@ -750,9 +749,9 @@ namespace FENLENOR.LANDevice.Hosts
 					pGetGenericHostEntryResponse.NewLeaseTimeRemaining = NewLeaseTimeRemainingGetGenericHostEntry;
 					pGetGenericHostEntryResponse.NewMACAddress = pcollectionoutputGetGenericHostEntry[3];
 					pGetGenericHostEntryResponse.NewInterfaceType = pcollectionoutputGetGenericHostEntry[4];
-					// Only the exact text "False" yields false; any other text yields true, and
-					// null throws.
-					pGetGenericHostEntryResponse.NewActive = pcollectionoutputGetGenericHostEntry[5].Equals(((bool)false).ToString()) ? false: true;
+					// Only the exact texts "False" and "0" yield false; any other text yields
+					// true, and null throws.
+					pGetGenericHostEntryResponse.NewActive = pcollectionoutputGetGenericHostEntry[5].Equals(((bool)false).ToString()) || pcollectionoutputGetGenericHostEntry[5].Equals("0") ? false: true;
 					pGetGenericHostEntryResponse.NewHostName = pcollectionoutputGetGenericHostEntry[6];
 				}
 			}
@@ -1127,9 +1126,9 @@ namespace FENLENOR.InternetGatewayDevice.Time
                     pGetInfoResponse.NewCurrentLocalTime = pcollectionoutputGetInfo[2];
                     pGetInfoResponse.NewLocalTimeZone = pcollectionoutputGetInfo[3];
                     pGetInfoResponse.NewLocalTimeZoneName = pcollectionoutputGetInfo[4];
-                    // Only the exact text "False" yields false; every other value yields true, and
-                    // null throws.
-                    pGetInfoResponse.NewDaylightSavingsUsed = pcollectionoutputGetInfo[5].Equals(((bool)false).ToString()) ? false : true;
+                    // Only the exact texts "False" and "0" yield false; every other value yields
+                    // true, and null throws.
+                    pGetInfoResponse.NewDaylightSavingsUsed = pcollectionoutputGetInfo[5].Equals(((bool)false).ToString()) || pcollectionoutputGetInfo[5].Equals("0") ? false : true;
                     pGetInfoResponse.NewDaylightSavingsStart = pcollectionoutputGetInfo[6];
                     pGetInfoResponse.NewDaylightSavingsEnd = pcollectionoutputGetInfo[7];
                 }
