@@ -200,7 +200,8 @@ namespace FENLENOR.InternetGatewayDevice.X_WANDeviceConfig
             {
                 this.pstrServiceType = pstrServiceType;
                 this.pstrControlURL = pstrControlURL;
-                // The flag is set only after both fields are assigned, so the base is disposed
+                this.httpsoapproxy = phttpsoapproxy;
+                // The flag is set only after all three fields are assigned, so the base is disposed
                 // only if the constructor body fails before that point.
                 flag = true;
             }
