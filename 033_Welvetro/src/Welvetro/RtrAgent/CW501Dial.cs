@@ -349,7 +349,7 @@ namespace Welvetro.RtrAgent
 
             m_bIsWANConnected = false;
 
-            while ( true )
+            while ( nCurIdx < oLines.Count )
             {
                 string strTmp = oLines[nCurIdx++] as string; // avoid System.InvalidCastException
 
