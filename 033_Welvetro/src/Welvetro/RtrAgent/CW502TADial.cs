@@ -54,13 +54,15 @@ namespace Welvetro.RtrAgent
 			string[] strParam = new string[0];
 			Ouput.WriteLine(System.String.Format("LoadInetStatus", strParam));
 
+			TextReader tr = null;
+
 			try 
 			{
 				// Create a request for the URL. 
 				
 				string strPath = strRouterAddr + "/html/status/status_adsl.htm";
 
-				TextReader tr = m_WebUIHost.getWebPage(strPath);
+				tr = m_WebUIHost.getWebPage(strPath);
 
 				ArrayList aryReadLines = new ArrayList(100);
 				// The whole page is buffered first so that helpers can be handed the line list and
@@ -158,7 +160,14 @@ namespace Welvetro.RtrAgent
 			{
 				nErr = errorHandler(ex);
 				return nErr;
-			}			
+			}
+			finally
+			{
+				if(null != tr)
+				{
+					tr.Close();
+				}
+			}
 
 			string[] varTemp = new string[0];
 			Ouput.WriteLine(System.String.Format("Exit LoadInetStatus", varTemp));
