@@ -61,6 +61,10 @@ namespace Welvetro.RtrAgent
 				}
 
 				m_eInetStatus      = EINETSTATE.UNKNOWN;
+				if(bIncludeInitialData)
+				{
+					m_strFirmware  = "";
+				}
 
 				// Each key is handled once per line; continue skips the remaining key checks, so a
 				// line holding two keys only yields the first in this order.
@@ -198,10 +202,6 @@ namespace Welvetro.RtrAgent
 		/// </summary>
 		private int LoadInetConnectionStatus(string varTemp, int nFind)
 		{		
-			// The firmware string is blanked each time this key is seen, so a version read earlier
-			// from a line before it is lost.
-			m_strFirmware       = "";
-			
 			nFind += "WANDslStatus".Length;
 
 			string strTemp = varTemp.Substring(nFind,1);
