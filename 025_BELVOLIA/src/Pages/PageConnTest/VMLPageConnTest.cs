@@ -1074,7 +1074,7 @@ namespace BELVOLIA.Pages.PageConnTest
             PPPoETestProfile = "provider/professional";
 
             // kann über RAS verwendet werden um seine Defailt-Einwahlart zu ermitteln
-            RasDeviceTypeMask InNetworkFlags = RasDeviceTypeMask.RASDT_Modem;
+            RasDeviceTypeMask InNetworkFlags = RasDeviceTypeMask.RASDT_PPPoE;
             RasDevInfo[] devlist = null;
             RasError res_enedevc = RasHelper.RasEnumDevicesEx(InNetworkFlags, RasDeviceNameFilterOption.NoPhones, out devlist);
             RasDevInfo chosen_device = default(RasDevInfo);

@@ -107,8 +107,8 @@ namespace  WizConnectionNS.Pages.PageCnfDSL
             // duplicate entries.
             this.vm.RasDevList.Clear();
             //#1.3.17
-            VMDRasDev[] rasDevices = this._vmlRasHelper.GetRasDevicesWithErrorMsg( RasDeviceTypeMask.RASDT_Modem, RasDeviceNameFilterOption.ShortenDeviceNames);
-            // Without any modem-type RAS device the page records an error result and refuses
+            VMDRasDev[] rasDevices = this._vmlRasHelper.GetRasDevicesWithErrorMsg( RasDeviceTypeMask.RASDT_PPPoE, RasDeviceNameFilterOption.ShortenDeviceNames);
+            // Without any PPPoE-type RAS device the page records an error result and refuses
             // activation.
             if ( rasDevices == null || rasDevices.Length == 0)
             {
