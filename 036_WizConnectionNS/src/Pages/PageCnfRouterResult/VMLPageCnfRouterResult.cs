@@ -71,8 +71,8 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
         TWLANTransferConfigData _setWLANData;
 
         /// <summary>
-        /// Set after each uncancelled transfer. OnShowPage reads it to decide whether the page
-        /// becomes a final, non-returnable step.
+        /// Set at the start of each transfer and cleared only when an uncancelled one succeeds.
+        /// OnShowPage reads it to decide whether the page becomes a final, non-returnable step.
         /// </summary>
         bool _retTransferErrorExists;
 
@@ -363,12 +363,12 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                 case WLanBssidFlatEncType.Wep:
                     {
                         retProfile.Encryption = WLanObleNorEncryption.WEP;
-                        // WEP always uses key slot 0. The key held in the page data is converted
-                        // from ASCII to hex, and the profile is marked as hex key material.
+                        // WEP always uses key slot 0. The key held in the page data is already
+                        // hex, and the profile is marked as hex key material.
                         int keyIndex = 0;
 
                         retProfile.KeyIndex = keyIndex;
-                        String hexWep = WlanKeyConverterValidator.AsciiToHex(encrKey);
+                        String hexWep = encrKey;
 
                         retProfile.WepKeyMode = WlanObleNorWepKeyMode.HexWepKey;
                         retProfile.WepKeyMaterial[keyIndex] = hexWep;
@@ -518,6 +518,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
         internal bool TransferData2Router()
         {
             bool retOKFkt = true;
+            _retTransferErrorExists = true;
 
             // get router info
 
