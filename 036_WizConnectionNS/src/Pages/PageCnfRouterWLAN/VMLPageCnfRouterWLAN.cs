@@ -108,8 +108,8 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
             {
                 _misMain = _lorravexAppModelMain.GetMInfraISClientInfoMain();
             }
-            // The transfer data is created once here, and ApplyChanges refuses to run once it has
-            // been cleared.
+            // The transfer data is created here and again on each activation, and ApplyChanges
+            // refuses to run once it has been cleared.
             _newRouterWlanData = new TWLANTransferConfigData();
             _ExportWlanRouterXMLProfile = new WlanObleNorProfile();
             _vmlWlanHelper = new VMLWlanHelper();
@@ -128,6 +128,9 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
                 _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.ButtonLast);
             else 
                 _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.ButtonNext);
+
+            if (_newRouterWlanData == null)
+                _newRouterWlanData = new TWLANTransferConfigData();
 
             base.vm.VMDPageCnfRouterWLAN = base.param.VMDPageCnfRouterWLAN;
             // The password box is bound to the same secret object as the page data, so typed and
@@ -687,7 +690,9 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
                     int activeWepKey = 0;
                     retWlanProfile.KeyIndex = activeWepKey;
 
-                    string activeWepKeyAscii = WlanKeyConverterValidator.AsciiToHex(netzwerkschluessel);
+                    // The validation above has already turned an ASCII key into its hex form,
+                    // which is what the profile keeps as key material.
+                    string activeWepKeyAscii = netzwerkschluessel;
 
                     retWlanProfile.WepKeyMode = WlanObleNorWepKeyMode.ASCII;
                     retWlanProfile.WepKeyMaterial[activeWepKey] = activeWepKeyAscii;
