@@ -112,11 +112,13 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLANSwitch
 
 	    /// <summary>
 	    /// Takes the branch from the router's current state, so switching off leads straight to the
-	    /// result page while switching on goes through an extra page first. Needs _router and its
-	    /// StatusExtData set, which OnSetActive only does when the router was found.
+	    /// result page while switching on goes through an extra page first. Does nothing when
+	    /// OnSetActive did not find the router.
 	    /// </summary>
 	    internal void OnCMDSwitchRouterWLAN()
 	    {
+            if (_router == null)
+                return;
             if (_router.StatusExtData.WLANEnabled == true)
             {
                 //-. No WLAN Profile Creation -.
