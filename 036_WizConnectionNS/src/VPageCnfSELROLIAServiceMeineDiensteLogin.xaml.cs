@@ -29,6 +29,9 @@ namespace WizConnectionNS
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
             System.Windows.Input.Keyboard.Focus(usernameBox);
+            // The box raises IsMatchedChanged only when its match state changes, so the state it
+            // starts with is passed on here.
+            vm.vml.set_matched_terminally(usernameBox.IsMatched);
         }
 
         private void usernameBox_WrongInput()

@@ -42,6 +42,10 @@ namespace WizConnectionNS
                 // Focuses the e-mail box once the page is loaded, since focus cannot be set before
                 // that.
                 Keyboard.Focus(this.usernameBox);
+                // The box raises IsMatchedChanged only when its match state changes, so the state it
+                // starts with is passed on here.
+                if (vm != null)
+                    vm.vml.set_matched_terminally(this.usernameBox.IsMatched);
         }
 
         private void HyperLinkClicked( String tag ){

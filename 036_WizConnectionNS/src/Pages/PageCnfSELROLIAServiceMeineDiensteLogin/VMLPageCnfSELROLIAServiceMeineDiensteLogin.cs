@@ -128,8 +128,8 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin
       // Checks run in order, so the first failing rule decides the message: empty login, then
       // e-mail match, then empty password.
       if (0 == username.Length) return LoginDataDialogueNotifications.InvalidEmptyLogin;
-      // Unless set_matched_terminally(true) was called, every non-empty login is rejected here as
-      // EMailNonMatching.
+      // The match state the view passes on through set_matched_terminally and the address check
+      // must both pass; either failing gives EMailNonMatching.
       if (!_is_matched_terminally || !DataValidation.IsValidEMailAddress(username)) return LoginDataDialogueNotifications.EMailNonMatching;
       if (0 == password.Length) return LoginDataDialogueNotifications.InvalidEmptyPassword;
 
