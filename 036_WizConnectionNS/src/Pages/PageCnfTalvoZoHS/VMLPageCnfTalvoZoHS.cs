@@ -76,8 +76,8 @@ namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
 			if (String.IsNullOrEmpty(vm.VMDPageCnfTalvoZoHS.Ssid.Value))
 			{
 				// mInfraIS is null when the application does not implement ITAHMAppModelMain, and
-				// this call then throws.
-				tmoSsidHotSpot = mInfraIS.GetStrongestHotSpot();
+				// the default hotspot name is then used.
+				tmoSsidHotSpot = mInfraIS?.GetStrongestHotSpot();
 				if (null != tmoSsidHotSpot)
 				{
 					vm.VMDPageCnfTalvoZoHS.Ssid.Value                           = tmoSsidHotSpot.Ssid;
