@@ -50,6 +50,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
         private int _overall_dialog_timeout = 140000;
 
         private object configLock = new System.Object();
+        private bool _configRunning;
 
         private enum Handles : uint
         {
@@ -567,13 +568,11 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
         }
 
         /// <summary>
-        /// Runs inside the progress dialog's worker. Handles are recreated on each run so a signal
-        /// left from a previous run cannot end this wait early.
+        /// Runs inside the progress dialog's worker. StartConfig recreates the handles before each
+        /// run so a signal left from a previous run cannot end this wait early.
         /// </summary>
         private void SpinWaitOnHAndles(object o, System.ComponentModel.DoWorkEventArgs e)
         {
-
-            PrepareHandles();
 
             // WaitAny returns the array index, which matches the Handles values: 0 for Worker, 1
             // for Cancel, or WaitTimeout after 140000 ms.
@@ -585,7 +584,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
                 _pbWait.Close();
 
             // On timeout the index is WaitTimeout, which is neither Worker nor Cancel, so
-            // StartConfig takes the result path.
+            // StartConfig stops the worker and takes the result path.
             _handleNo = (Handles)indx;
         }
 
@@ -638,7 +637,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
 
         /// <summary>
         /// Called from OnNext, on either the UI thread or the dispatcher callback of the
-        /// push-button event; TryEnter makes a second concurrent call return false instead of
+        /// push-button event; TryEnter and the running flag make a second call return false instead of
         /// starting a second worker and dialog.
         /// </summary>
         private bool StartConfig()
@@ -647,9 +646,18 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
             if (!Monitor.TryEnter(configLock))
                 return false;
 
+            if (_configRunning)
+            {
+                Monitor.Exit(configLock);
+                return false;
+            }
+            _configRunning = true;
+
             bool success = false;
 
             SetupProgressDialog();
+
+            PrepareHandles();
 
             StartWorkerThread();
 
@@ -666,6 +674,11 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
             }
             else
             {
+                if (Handles.Worker != _handleNo)
+                {
+                    CancelOperation();
+                    setResult(VMDPageCnfWLANWPS.WPSResult.Error_TimeOut, null);
+                }
                 success = GetConfigResult();
                 AdaptUIToWPSResult(param.VMDPageCnfWLANWPS.Result);
             }
@@ -678,8 +691,9 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
                 HookWaitForDevice();
             }
 
-            // Released before dialog cleanup; every path from TryEnter to here keeps no early
-            // return, so the lock is always exited unless an exception escapes.
+            // Released before dialog cleanup; the only early return after TryEnter exits the lock
+            // itself, so the lock is always exited unless an exception escapes.
+            _configRunning = false;
             Monitor.Exit(configLock);
 
             CleanupProgressDialog();
