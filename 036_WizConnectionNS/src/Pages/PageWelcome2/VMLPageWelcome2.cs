@@ -315,7 +315,7 @@ namespace WizConnectionNS.Pages.PageWelcome2
         {
             if (this._minfriasClientInfoCB != null)
                 _minfriasClientInfoCB.InfoCMIOB_TR64Router_Changed -= this._minfriasClientInfoCB_InfoCMIOB_TR64Router_Changed;
-            if (this._minfraisClientInfoMain != null)
+            if (this._modelMain != null)
                 _modelMain.INetAvailableStateChanged -= this.modelMain_INetAvailableStateChanged;
         }
     }
