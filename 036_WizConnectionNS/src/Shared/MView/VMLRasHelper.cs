@@ -343,6 +343,8 @@ namespace WizConnectionNS.Shared.MView
             }
             else if (RetRasGenerate == RasError.SUCCESS)
             {
+                // The entry now exists under EntryName, so a later save renames it from here.
+                _ReadProfileName = EntryName;
                 reasonCode = VMDPageCnfRAS.ErrorCode.undefined;
                 // Null means the default-connection setting is left as it is; true sets this entry
                 // as the default, false removes the default.
