@@ -221,8 +221,8 @@ namespace WizConnectionNS.Shared.MView
                 }
             }
 
-            // str is never null here: an empty input is replaced only by an adapter guid.
-            if (str.Length == 0)
+            // str may still be null or empty here when no usable adapter was found.
+            if (string.IsNullOrEmpty(str))
             {
                 if (!profileFound)
                 {
