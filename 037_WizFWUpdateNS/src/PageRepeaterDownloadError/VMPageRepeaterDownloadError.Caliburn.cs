@@ -10,7 +10,7 @@ namespace WizFWUpdateNS.PageRepeaterDownloadError
     /// <summary>
     /// View-Model for Page RepeaterDownloadError
     /// </summary>
-    internal class VMPageRepeaterDownloadError : VMLPageBase
+    public class VMPageRepeaterDownloadError : VMLPageBase
     {
         //######################################################################
         //
