@@ -152,6 +152,7 @@ namespace WizFWUpdateNS.Shared.Model
             // Cleared first so a reply left over from an earlier query cannot be mistaken for this
             // one.
             _CheckedSerial = string.Empty;
+            _asyncArgs = null;
             // A fresh event per query, so the wait helpers and the result handler must run after
             // this point.
             m_mtxHttpRequestResult = new AutoResetEvent(initialState: false);
