@@ -69,6 +69,18 @@ namespace Project.Tests.Dialer
         }
 
         [Fact]
+        public void LoginWithFormCharactersInPassword()
+        {
+            using (HotspotPortal.HotspotPortal portal = new HotspotPortal.HotspotPortal(0, "kunde@example.org", "ge&heim+50%"))
+            {
+                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + portal.Port);
+                Assert.Equal(Tuple.Create(WLANCONNSTATE.CONNECTED, WLANERRES.NONE), this.Login("ge&heim+50%"));
+                Assert.True(portal.LoggedIn);
+                Assert.Equal(WLANERRES.NONE, Connecting.TalvoZoHSSession.Hangup(IntPtr.Zero));
+            }
+        }
+
+        [Fact]
         public void RefusedLogin()
         {
             Assert.Equal(Tuple.Create(WLANCONNSTATE.DISCONNECTED, WLANERRES.TALVOZO_ACCESSNOTGRANTED), this.Login("falsch"));
