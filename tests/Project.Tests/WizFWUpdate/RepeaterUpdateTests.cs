@@ -120,6 +120,21 @@ namespace Project.Tests.WizFWUpdate
             }
         }
 
+        /// <summary>A check canceled before its answer came reports Canceled, also after an earlier answer.</summary>
+        [Fact]
+        public void ACanceledCheckAfterAnAnsweredOneReportsCanceled()
+        {
+            using (StandInRepeater.StandInRepeater device = new StandInRepeater.StandInRepeater("Speedport W 100", Serial, "1.0.0"))
+            using (System.Threading.ManualResetEvent cancel = new System.Threading.ManualResetEvent(true))
+            {
+                device.Start(0);
+                SPW100RepeaterHelper helper = new SPW100RepeaterHelper(device.Address);
+
+                Assert.Equal(RepeaterUpgradeResult.ok, helper.RepeaterCheckSerial(new BackgroundWorker(), Serial));
+                Assert.Equal(RepeaterUpgradeResult.Canceled, helper.RepeaterCheckSerial(cancel, Serial));
+            }
+        }
+
         [Fact]
         public void UnreachableRepeaterEndsWithNoResponse()
         {
