@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Xml;
 using BELVOLIA;
 using BELVOLIA.Main;
@@ -67,6 +68,22 @@ namespace Project.Tests.App
                 Assert.Equal(4, again.Count);
                 Assert.Equal(stored[0], again[0]);
                 Assert.Equal(stored[1], again[1]);
+            }
+        }
+
+        [Fact]
+        public void AClientRedirectInTheReportsPageIsFollowed()
+        {
+            using (LocalHttpServer server = new LocalHttpServer())
+            {
+                server.Add("page", "<meta http-equiv=\"refresh\" content=\"0; URL = " + server.BaseUri + "target;\">");
+                server.Add("target", "");
+
+                WebResponse response = new InPixReporting().GetClientRedirectResponse(WebRequest.Create(server.BaseUri + "page").GetResponse());
+                response.Close();
+
+                Assert.Equal(new Uri(server.BaseUri + "target"), response.ResponseUri);
+                Assert.Equal("HEAD", ((HttpWebResponse)response).Method);
             }
         }
     }
