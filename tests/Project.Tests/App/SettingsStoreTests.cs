@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using BELVOLIA.Pages.PageShares;
@@ -77,6 +78,28 @@ namespace Project.Tests.App
 
                 ConfigUser.UserConfig.DocumentElement.SetAttribute("StartAppMode", "SomethingElse");
                 Assert.Equal(StartAppMode.Full, ConfigUser.StartAppMode);
+            }
+        }
+
+        [Fact]
+        public void ADateWrittenUnderAnotherCultureReadsAsTheDefault()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            using (new TempAppData())
+            {
+                try
+                {
+                    ForgetCachedDocuments();
+                    CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                    ConfigUser.LastOnlineUpdateCheck = new DateTime(2026, 12, 13, 18, 30, 0);
+
+                    CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                    Assert.Equal(DateTime.MinValue, ConfigUser.LastOnlineUpdateCheck);
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
             }
         }
 
