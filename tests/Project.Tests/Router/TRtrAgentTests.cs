@@ -46,6 +46,22 @@ namespace Project.Tests.Router
         }
 
         [Fact]
+        public void DetectReadsTheWanAccessModeOfTheWanDeviceConfigService()
+        {
+            m_router.State["X_WANDeviceConfig"]["NewWANAccessMode"] = "Ethernet";
+            try
+            {
+                TDetectResult result = Detect(NewAgent());
+
+                Assert.Equal("Ethernet", result.m_strWANAccessMode);
+            }
+            finally
+            {
+                m_router.State["X_WANDeviceConfig"]["NewWANAccessMode"] = "DSL";
+            }
+        }
+
+        [Fact]
         public void RouterStateAfterDetectionComesOverTr064()
         {
             TRtrAgent agent = NewAgent();
