@@ -1,4 +1,5 @@
 using System.Threading;
+using System.Xml;
 using FENLENOR.SELDEREN064_I2V2_Methods;
 using TRtrAgentI2;
 using Xunit;
@@ -137,6 +138,26 @@ namespace Project.Tests.Router
 
             Assert.Equal(SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_AUTHORIZATION_ERROR, result.methodResp.eResult);
             Assert.False(m_router.Parameters.ContainsKey("Device.WiFi.SSID.2.SSID"));
+        }
+
+        [Fact]
+        public void CwmpFaultReplyIsDecoded()
+        {
+            XmlDocument reply = new XmlDocument();
+            reply.LoadXml("<SOAP-ENV:Envelope xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\"><SOAP-ENV:Body><SOAP-ENV:Fault>" +
+                "<faultcode>SOAP-ENV:Client</faultcode><faultstring>Fault</faultstring><detail><fault>" +
+                "<FaultCode>9003</FaultCode><FaultString>Invalid arguments</FaultString><SetParameterValuesFault>" +
+                "<ParameterName>Device.WiFi.SSID.1.SSID</ParameterName><FaultCode>9007</FaultCode><FaultString>Invalid parameter value</FaultString>" +
+                "</SetParameterValuesFault></fault></detail></SOAP-ENV:Fault></SOAP-ENV:Body></SOAP-ENV:Envelope>");
+            SELDEREN64V2_MethodResponseFault fault = new SELDEREN64V2_MethodResponseFault();
+
+            Assert.True(fault.DecodeXML(reply));
+
+            Assert.Equal("SOAP-ENV:Client", fault.faultcodeSOAP);
+            Assert.Equal(9003u, (uint)fault.FaultCodeCWMP);
+            Assert.Equal("Invalid arguments", fault.FaultStringCWMP);
+            Assert.Equal("Device.WiFi.SSID.1.SSID", fault.SetParameterValuesFaultList[0].ParameterName);
+            Assert.Equal(9007u, fault.SetParameterValuesFaultList[0].FaultCode);
         }
     }
 }
