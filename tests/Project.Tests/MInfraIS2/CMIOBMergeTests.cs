@@ -83,5 +83,32 @@ namespace Project.Tests.MInfraIS2
             Assert.Equal(lost, device.LastActiveChangeToNotDetected);
             Assert.Equal(seen, device.LastChangeToDetected);
         }
+
+        [Fact]
+        public void StatusUpTimeOfTheRouterSurvivesTheMerge()
+        {
+            CMIOB_TR64Router db = new CMIOB_TR64Router("SN1");
+            db.DeviceInfo = new DeviceInfo_GetInfo { Modelname = "Speedport", UpTime = 10 };
+            CMIOB_TR64Router status = new CMIOB_TR64Router("SN1");
+            status.DeviceInfo = new DeviceInfo_GetInfo { Modelname = "Speedport", UpTime = 10 };
+            status.UpTime = 20;
+
+            Assert.NotEqual(0, db.Merge(status));
+            Assert.Equal(20, db.UpTime);
+            Assert.Equal("Speedport", db.Modelname);
+        }
+
+        [Fact]
+        public void DeviceMissingFromTheScanCountsAsChange()
+        {
+            CMIOB_IPMac db = new CMIOB_IPMac(DeviceMac, MACAddress.Null);
+            db.UPnP_RefList.Add(new UPnP_Ref("uuid:1"));
+            db.UPnP_RefList.Add(new UPnP_Ref("uuid:2"));
+            CMIOB_IPMac scan = new CMIOB_IPMac(DeviceMac, MACAddress.Null);
+            scan.UPnP_RefList.Add(new UPnP_Ref("uuid:1"));
+
+            Assert.NotEqual(0, db.Merge(scan));
+            Assert.Equal(0, db.Merge(scan));
+        }
     }
 }
