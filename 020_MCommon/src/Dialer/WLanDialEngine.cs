@@ -128,7 +128,7 @@ namespace MCommon.Dialer
                 {
                     // 1223 is recorded only when the disconnect itself reported no error, so a
                     // failure code from it is kept.
-                    _Res.WLanResult = (SystemErrorCodes)1223;
+                    _Res.WLanResult = SystemErrorCodes.ERROR_CANCELLED;
 
                     this.SignalSetError(_Res.WLanResult);
                 }
@@ -188,13 +188,13 @@ namespace MCommon.Dialer
 			{
 				this._Res.HasDialError=true;
 				this._Res.DialError = DialError.IFT_E_PARAMERROR;
-				this._Res.WLanResult = (SystemErrorCodes)87;
+				this._Res.WLanResult = SystemErrorCodes.ERROR_INVALID_PARAMETER;
 			}
 			else if (dialParamter.WLanGuid == null)
 			{
 				this._Res.HasDialError=true;
 				this._Res.DialError = DialError.IFT_E_PARAMERROR;
-				this._Res.WLanResult = (SystemErrorCodes)87;
+				this._Res.WLanResult = SystemErrorCodes.ERROR_INVALID_PARAMETER;
 			}
 			else
 			{
@@ -255,7 +255,7 @@ namespace MCommon.Dialer
 			if (dialParamter == null || string.IsNullOrEmpty(dialParamter.ProfileName))
 			{
                 this._Res.HasDialError = true;
-                this._Res.error = (SystemErrorCodes)87;
+                this._Res.error = SystemErrorCodes.ERROR_INVALID_PARAMETER;
 				this.SignalSetError(this._Res.error);
 			}
             else
@@ -280,7 +280,7 @@ namespace MCommon.Dialer
                 else
                 {
                     this._Res.HasDialError = true;
-                    this._Res.WLanResult = (SystemErrorCodes)87;
+                    this._Res.WLanResult = SystemErrorCodes.ERROR_INVALID_PARAMETER;
                     this.SignalSetError(this._Res.WLanResult);
                 }
 
@@ -409,7 +409,7 @@ namespace MCommon.Dialer
             this.IsDialAction = false;
 		    if (dialParamter == null || string.IsNullOrEmpty(dialParamter.ProfileName))
 		    {
-		        this._Res.error = (SystemErrorCodes) 87;
+		        this._Res.error = SystemErrorCodes.ERROR_INVALID_PARAMETER;
 				this.SignalSetError(this._Res.error);
 		    }
 		    else
@@ -513,7 +513,7 @@ namespace MCommon.Dialer
 				this._Res.DialError=DialError;
 				if (this._Res.WLanResult != 0)
 				{
-					this._Res.WLanResult = (SystemErrorCodes)1003;
+					this._Res.WLanResult = SystemErrorCodes.ERROR_CAN_NOT_COMPLETE;
 				}
 			}
 			this._Res.IsDialFinished=true;
@@ -674,7 +674,7 @@ namespace MCommon.Dialer
                 this.AnalyzeEvent(WLANCONNSTATE.DISCONNECTED, dwDisconnectError);
                 this._Res.IsDialFinished = true;
                 this._Res.HasDialError = true;
-                this._Res.WLanResult = (SystemErrorCodes)5;
+                this._Res.WLanResult = SystemErrorCodes.ERROR_ACCESS_DENIED;
                 this.SignalSetError(this._Res.WLanResult);
             }
         }
@@ -693,7 +693,7 @@ namespace MCommon.Dialer
                 this.AnalyzeEvent(WLANCONNSTATE.DISCONNECTED, dwDisconnectError);
                 this._Res.IsDialFinished = true;
                 this._Res.HasDialError = true;
-                this._Res.WLanResult = (SystemErrorCodes)5;
+                this._Res.WLanResult = SystemErrorCodes.ERROR_ACCESS_DENIED;
                 this.SignalSetError(this._Res.WLanResult);
             }
 
@@ -712,7 +712,7 @@ namespace MCommon.Dialer
                 this.AnalyzeEvent(WLANCONNSTATE.DISCONNECTED, dwDisconnectError);
                 this._Res.IsDialFinished = true;
                 this._Res.HasDialError = true;
-                this._Res.WLanResult = (SystemErrorCodes)5;
+                this._Res.WLanResult = SystemErrorCodes.ERROR_ACCESS_DENIED;
                 this.SignalSetError(this._Res.WLanResult);
             }
         }
@@ -914,7 +914,7 @@ namespace MCommon.Dialer
                 // three times (counts 1 to 3); the fourth is treated as a real disconnect. Setting
                 // QueryFailCount to 10 after a good query turns this grace off for the rest of the
                 // attempt.
-                if ((SystemErrorCodes)5023 == hr && OSInfo.IsOSWinXP() && string.IsNullOrEmpty(connNotifData.strProfileName))
+                if (SystemErrorCodes.ERROR_INVALID_STATE == hr && OSInfo.IsOSWinXP() && string.IsNullOrEmpty(connNotifData.strProfileName))
                 {
                     this.QueryFailCount++;
                     if (this.QueryFailCount < 4)
@@ -924,7 +924,7 @@ namespace MCommon.Dialer
                 }
 
                 // bei Disconnected schick ein Signal
-                if ((SystemErrorCodes)5023 == hr)
+                if (SystemErrorCodes.ERROR_INVALID_STATE == hr)
                 {
                     dwDisconnectError = WLANERRES.NONE;
                     // A 5023 during our own hangup (DISCONNECTING) is expected, so no OFFLINE
@@ -999,7 +999,7 @@ namespace MCommon.Dialer
                 System.Diagnostics.Debug.WriteLine("OnNotification" + " : " + outString);
                 // Any failure while handling a notification is reported with code 13 and marks the
                 // result as failed, but does not change the connection state.
-                this._Res.WLanResult = (SystemErrorCodes)13;
+                this._Res.WLanResult = SystemErrorCodes.ERROR_INVALID_DATA;
                 this._Res.HasDialError = true;
                 this.SignalSetError(this._Res.WLanResult);
             }
