@@ -136,7 +136,7 @@ namespace MCommon.Dialer
         /// </summary>
         DialResult IDialerEngine.Start()
         {
-            this._WLanDialer = (IDialerEngine) new WLanDialEngine(this._MasterFilter, this._DialerID);
+            this._WLanDialer = new WLanDialEngine(this._MasterFilter, this._DialerID);
             if (this._WLanDialer != null)
             {
                 this._WLanDialer.Start();
@@ -264,7 +264,7 @@ namespace MCommon.Dialer
                 this._HangupExtern = false;
                 if (this._WLanDialer == null)
                 {
-                    this._WLanDialer = (IDialerEngine) new WLanDialEngine(this._MasterFilter, this._DialerID);
+                    this._WLanDialer = new WLanDialEngine(this._MasterFilter, this._DialerID);
                     if (this._WLanDialer != null)
                         this._WLanDialer.Start();
                     else
@@ -389,7 +389,7 @@ namespace MCommon.Dialer
         }
         private void cdialer_SignalOnlineStateChanged(OnlineState eOnlineState, DialError DialError, WLANERRES lWLanError)
         {
-            this.SignalAppendProtokoll("SignalOnlineStateChanged", eOnlineState.ToString() + " : " + (object) DialError + " : " + (object) lWLanError);
+            this.SignalAppendProtokoll("SignalOnlineStateChanged", eOnlineState.ToString() + " : " + DialError + " : " + lWLanError);
             this._master.SignalOnlineStateChanged(DialerEngineType.TalvoZoHS, eOnlineState, DialError, this._Res);
         }
         private string _EMailUser { get; set; }
@@ -422,8 +422,8 @@ namespace MCommon.Dialer
                         else
                             this._BreakEvent.Reset();
                         this._DialState = TalvoZoHSDialEngine.TalvoZoDialState.TalvoZoLogin;
-                        IPAddress localip = (IPAddress) null;
-                        NetworkInterface networkInterface = (NetworkInterface) null;
+                        IPAddress localip = null;
+                        NetworkInterface networkInterface = null;
                         // Looks for the adapter whose Id matches the profile's WLAN GUID and takes
                         // its last IPv4 unicast address.
                         NetworkInterface[] allNetworkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
@@ -456,7 +456,7 @@ namespace MCommon.Dialer
                                     if (hostEntry.AddressList.Length > 0)
                                     {
                                         Guid pInterfaceGUID = Guid.Empty;
-                                        IPAddress pNextHopIpAddr = (IPAddress) null;
+                                        IPAddress pNextHopIpAddr = null;
                                         SystemErrorCodes errorCode = IpRoutingHelper.GetBestRouteAndInterface(hostEntry.AddressList[0], new IPAddress(0L), ref pInterfaceGUID, ref pNextHopIpAddr);
                                         if (errorCode == SystemErrorCodes.ERROR_SUCCESS && pInterfaceGUID.Equals(this._guid))
                                             flag = true;

@@ -90,7 +90,7 @@ namespace MCommon.Dialer.HSSession
             {
                 this._AbortMutex.Set();
             }
-            this.SetTickerEvent((TickerEvents) null);
+            this.SetTickerEvent(null);
       this.Cleanup();
       return WLANERRES.NONE;
     }
@@ -121,9 +121,9 @@ namespace MCommon.Dialer.HSSession
     public bool SetAction(long dwTimout)
     {
       bool flag = false;
-      this.Trace(string.Format("NOTICE SetAction ({0})", (object) dwTimout));
+      this.Trace(string.Format("NOTICE SetAction ({0})", dwTimout));
             this.ActiveInterval = (int)dwTimout;
-      this.m_nTickerTimer = this.AdditionalSecTimerEvent((long) this.m_nTickerTimerEventID, this.m_dwTickerTimeout);
+      this.m_nTickerTimer = this.AdditionalSecTimerEvent(this.m_nTickerTimerEventID, this.m_dwTickerTimeout);
       if (0L != this.m_nTickerTimer)
         flag = true;
       return flag;
@@ -141,10 +141,10 @@ namespace MCommon.Dialer.HSSession
         // restarts at 1.
         if (this.m_nTickerTimerEventID > 999999U)
           this.m_nTickerTimerEventID = 42U;
-                this.Trace(string.Format("NOTICE HandleTickerOnTimer  {0} times", (object)((int)this.m_nTickerTimerEventID - 41)));
+                this.Trace(string.Format("NOTICE HandleTickerOnTimer  {0} times", (int)this.m_nTickerTimerEventID - 41));
         ticker = this.HandleTickerOnTimer();
         if (WLANERRES.NONE != ticker)
-                    this.Trace(string.Format("WARNING OnTimer, HandleTickerOnTimer error ({0}) stop all timer NOW ", (object)ticker));
+                    this.Trace(string.Format("WARNING OnTimer, HandleTickerOnTimer error ({0}) stop all timer NOW ", ticker));
         // Any handler error stops the ticker for good; Stop is called inside the lock, which only
         // signals the abort event.
         if (WLANERRES.NONE != ticker)
@@ -152,7 +152,7 @@ namespace MCommon.Dialer.HSSession
       }
       catch (Exception ex)
       {
-        this.Trace("timerCb: Unexpected Exception " + (object) ex);
+        this.Trace("timerCb: Unexpected Exception " + ex);
       }
       finally
       {
@@ -203,7 +203,7 @@ namespace MCommon.Dialer.HSSession
             }
             catch (Exception ex)
             {
-                this.Trace("timerCallback: Unexpected Exception " + (object)ex);
+                this.Trace("timerCallback: Unexpected Exception " + ex);
             }
             this.Trace("<<timerCallback: thred ended now");
         }
