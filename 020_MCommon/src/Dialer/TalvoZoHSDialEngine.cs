@@ -158,9 +158,9 @@ namespace MCommon.Dialer
             DialResult dialResult = new DialResult(DialerEngineType.TalvoZoHS);
             if (this._WLanDialer != null)
             {
-                DialResult dialResult1 = this._WLanDialer.Stop();
-                dialResult.WLanResult = dialResult1.WLanResult;
-                dialResult.error = dialResult1.error;
+                DialResult wlanResult = this._WLanDialer.Stop();
+                dialResult.WLanResult = wlanResult.WLanResult;
+                dialResult.error = wlanResult.error;
             }
             if (dialResult.WLanResult != SystemErrorCodes.ERROR_SUCCESS)
                 dialResult.TalvoZoHSResult = WLANERRES.NOTCONNECTED;
@@ -429,8 +429,8 @@ namespace MCommon.Dialer
                         NetworkInterface[] allNetworkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
                         for (int index1 = 0; index1 < allNetworkInterfaces.Length; ++index1)
                         {
-                            Guid obj = new Guid(allNetworkInterfaces[index1].Id);
-                            if (obj.CompareTo(this._guid) == 0)
+                            Guid adapterGuid = new Guid(allNetworkInterfaces[index1].Id);
+                            if (adapterGuid.CompareTo(this._guid) == 0)
                             {
                                 networkInterface = allNetworkInterfaces[index1];
                                 for (int index2 = 0; index2 < networkInterface.GetIPProperties().UnicastAddresses.Count; ++index2)
@@ -443,7 +443,7 @@ namespace MCommon.Dialer
                             }
                         }
                         bool fPingError = false;
-                        bool flag = false;
+                        bool bestRoute = false;
                         // The portal host must route over this same WLAN adapter; otherwise the
                         // login would leave through another interface.
                         if (networkInterface != null && localip != null)
@@ -459,7 +459,7 @@ namespace MCommon.Dialer
                                         IPAddress pNextHopIpAddr = null;
                                         SystemErrorCodes errorCode = IpRoutingHelper.GetBestRouteAndInterface(hostEntry.AddressList[0], new IPAddress(0L), ref pInterfaceGUID, ref pNextHopIpAddr);
                                         if (errorCode == SystemErrorCodes.ERROR_SUCCESS && pInterfaceGUID.Equals(this._guid))
-                                            flag = true;
+                                            bestRoute = true;
                                     }
                                 }
                             }
@@ -471,7 +471,7 @@ namespace MCommon.Dialer
                         // A DNS socket error does not block the login; only a route check that ran
                         // and pointed elsewhere, or no matching adapter or IPv4 address, reports
                         // OFFLINE with not-best-route.
-                        if (!fPingError && !flag)
+                        if (!fPingError && !bestRoute)
                         {
                             DialError = DialError.IFT_E_DIAL_TALVOZONOTBESTROUTE;
                             lDialResult.DialError = DialError;

@@ -100,13 +100,13 @@ namespace MCommon.Dialer.HSSession
     /// </summary>
     public virtual long Start(TickerEvents pcTickerEvents)
     {
-      long num = this.Init("TickerWnd");
-      if (0L == num)
+      long initResult = this.Init("TickerWnd");
+      if (0L == initResult)
       {
                 this.timerThread.Start();
         this.SetTickerEvent(pcTickerEvents);
       }
-      return num;
+      return initResult;
     }
 
     public virtual WLANERRES HandleTickerOnTimer()
@@ -120,13 +120,13 @@ namespace MCommon.Dialer.HSSession
     /// </summary>
     public bool SetAction(long dwTimout)
     {
-      bool flag = false;
+      bool armed = false;
       this.Trace(string.Format("NOTICE SetAction ({0})", dwTimout));
             this.ActiveInterval = (int)dwTimout;
       this.m_nTickerTimer = this.AdditionalSecTimerEvent(this.m_nTickerTimerEventID, this.m_dwTickerTimeout);
       if (0L != this.m_nTickerTimer)
-        flag = true;
-      return flag;
+        armed = true;
+      return armed;
     }
 
         private void timerCb(object state)
@@ -168,10 +168,10 @@ namespace MCommon.Dialer.HSSession
 
             try
             {
-                bool flag = false;
+                bool stop = false;
                 int wait = 2;    // wait at first around 2 seconds, than the interval time
 
-                while (!flag)
+                while (!stop)
                 {
                     TimeSpan timeSpan = new TimeSpan(0, 0, 0, wait);
                     // Index 0 is the abort event; a timeout means one interval passed with no
@@ -180,7 +180,7 @@ namespace MCommon.Dialer.HSSession
                     if (result == 0)
                     {
                         this.Trace("timerCb: abort or pause message, stop ");
-                        flag = true;
+                        stop = true;
                     }
                     else if (WaitHandle.WaitTimeout == result)
                     {
@@ -189,7 +189,7 @@ namespace MCommon.Dialer.HSSession
                     else
                     {
                         this.Trace("timerCallback: error , stop ");
-                        flag = true;
+                        stop = true;
                     }
                     if (this.ActiveInterval > 0)
                         wait = this.ActiveInterval;
