@@ -144,8 +144,8 @@ namespace DlgManagerNS.Pages.PageDlgSolveWlanProblems
         {
             bool bResult = false;
 
-            WlanApiAvailability aa = WlanApiHelper.WlanIsApiAvailable();
-            switch (aa)
+            WlanApiAvailability availability = WlanApiHelper.WlanIsApiAvailable();
+            switch (availability)
             {
                 // If the 802.1x component is missing, both help articles are offered. If it is
                 // installed, only the WPA2 fix remains relevant.
