@@ -20,7 +20,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
     public class VMLPageDlgMiniNMOffline : VMLPageBase
     {
         #region Accessors
-        public DlgMiniNMParameter param { get { return (DlgMiniNMParameter)base.GetParam<DlgMiniNMParameter>(); } }
+        public DlgMiniNMParameter param { get { return base.GetParam<DlgMiniNMParameter>(); } }
         public VMPageDlgMiniNMOffline vm { get { return base.GetVM<VMPageDlgMiniNMOffline>(); } }
         #endregion
         #region Fields
@@ -33,7 +33,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
             _lorravexAppModelMain = Application.Current as ITAHMAppModelMain;
             // Throws if the application does not provide ITAHMAppModelMain or its model is not a
             // ModelMain.
-            _modelMain = (ModelMain)_lorravexAppModelMain.GetModelMain();
+            _modelMain = _lorravexAppModelMain.GetModelMain();
 
             base.OnInitPage();
             PageCalledOnInitPage(this);

@@ -11,7 +11,7 @@ namespace DlgManagerNS.Pages.PageDlgPassword
     public class VMLPageDlgPassword : VMLPageBase
     {
         #region Accessors
-        public DlgPasswordParameter param { get { return (DlgPasswordParameter)base.GetParam<DlgPasswordParameter>(); } }
+        public DlgPasswordParameter param { get { return base.GetParam<DlgPasswordParameter>(); } }
         public VMPageDlgPassword vm { get { return base.GetVM<VMPageDlgPassword>(); } }
         #endregion
         #region PageCalls

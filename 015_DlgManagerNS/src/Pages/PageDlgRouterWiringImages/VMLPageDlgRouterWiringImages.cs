@@ -16,7 +16,7 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringImages
     public class VMLPageDlgRouterWiringImages : VMLPageBase
     {
         #region Accessors
-        public DlgRouterWiringImagesParameter param { get { return (DlgRouterWiringImagesParameter)base.GetParam<DlgRouterWiringImagesParameter>(); } }
+        public DlgRouterWiringImagesParameter param { get { return base.GetParam<DlgRouterWiringImagesParameter>(); } }
         public VMPageDlgRouterWiringImages vm { get { return base.GetVM<VMPageDlgRouterWiringImages>(); } }
         #endregion
         #region PageCalls
