@@ -234,14 +234,14 @@ namespace LORRAVEX.Model.INetAvailManager
                 AutoResetEvent[] waitHandles = new AutoResetEvent[] { this._threadAsyncComponentFinishedSignal, this._threadStopSignal };
                 if (((this._threadAsyncComponentFinishedSignal != null) && (this._threadStopSignal != null)) && (waitHandles != null))
                 {
-                    // 0x102 is WAIT_TIMEOUT; other results are the array index, which matches the
-                    // enum values 0 and 1.
-                    int num = WaitHandle.WaitAny(waitHandles, 0x2710, false);
-                    if (0x102 == num)
+                    // Results other than WaitTimeout are the array index, which matches the enum
+                    // values 0 and 1.
+                    int result = WaitHandle.WaitAny(waitHandles, 0x2710, false);
+                    if (WaitHandle.WaitTimeout == result)
                     {
                         return UpdateChainThreadSignal.WaitTimeout;
                     }
-                    return (UpdateChainThreadSignal) num;
+                    return (UpdateChainThreadSignal) result;
                 }
                 return UpdateChainThreadSignal.Stop;
             }

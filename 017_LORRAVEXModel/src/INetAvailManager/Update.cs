@@ -58,7 +58,7 @@ namespace LORRAVEX.Model.INetAvailManager
         /// </summary>
         public bool CheckUpdateInterval(IUpdateConfig config, string currentVersion)
         {
-            bool flag = false;
+            bool due = false;
             this.DebugOut(">>check ProgramUpdate");
             DateTime lastOnlineUpdateCheck = config.LastOnlineUpdateCheck;
             // With no stored check time, the current time is stored and no check runs, so the
@@ -80,17 +80,17 @@ namespace LORRAVEX.Model.INetAvailManager
             uint updateNextLoadInterval = config.UpdateNextLoadInterval;
             // Example: last check on day 10 with interval 7 gives day 17; a check is due from day
             // 17 onward.
-            lastOnlineUpdateCheck = lastOnlineUpdateCheck.AddDays((double)updateNextLoadInterval);
+            lastOnlineUpdateCheck = lastOnlineUpdateCheck.AddDays(updateNextLoadInterval);
             if (lastOnlineUpdateCheck.CompareTo(DateTime.Now) <= 0)
             {
-                flag = true;
+                due = true;
             }
             else
             {
                 this.DebugOut("  SignalOnline4UpdateCheck no NextLoad -> so no UpdateCheck");
-                flag = false;
+                due = false;
             }
-            return flag;
+            return due;
         }
 
         [Conditional("LOCAL_DEBUG")]
