@@ -65,14 +65,14 @@ namespace LORRAVEX.Model.INetAvailManager
                 this.isHSDBUpdateCheck = false;
                 if (this._hsdbUpdateConfig.HotSpotSettingsAutoUpdate)
                 {
-                    bool flag = false;
+                    bool started = false;
                     lock (this._HSDBUpdaterLock)
                     {
-                        flag = this.HSDBUpdater.CheckNStartHSDBUpdate(this._hsdbUpdateConfig);
+                        started = this.HSDBUpdater.CheckNStartHSDBUpdate(this._hsdbUpdateConfig);
                     }
                     // false means the updater did not start, so it is stopped and the job counts
                     // as finished now.
-                    if (!flag)
+                    if (!started)
                     {
                         this.CheckHSDBUpdateFinished();
                         return true;
@@ -140,7 +140,6 @@ namespace LORRAVEX.Model.INetAvailManager
         {
             get
             {
-                bool flag = true;
                 // Reading this property sets ShutdownBlockit on the updater, and creates the
                 // updater if none exists.
                 this.HSDBUpdater.ShutdownBlockit = true;
@@ -158,7 +157,7 @@ namespace LORRAVEX.Model.INetAvailManager
                     }
                     return true;
                 }
-                return flag;
+                return true;
             }
         }
 
