@@ -459,7 +459,7 @@ namespace DlgManagerNS.Pages.PageDlgHotSpotSettings
                 {
                     this.vm.UpdateBtnAutoUpdateCheckText(true);
                     // This code gets its own message that includes the current database state.
-                    if ((int)sec == 5023)
+                    if (sec == SystemErrorCodes.ERROR_INVALID_STATE)
                     {
                         this.vm.AutoUpdateCheckStatusText.Value = string.Format("Letzte Updateprüfung: {0} Versuchen Sie es noch einmal.", ConverterHotSpotDBState2String.HotSpotDBInvalidState2String(HotspotDB.CurrentState));
                         this.vm.AutoUpdateCheckStatusTextVisibility.Value = Visibility.Visible;
