@@ -220,10 +220,10 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
         private void MISClientCBImpl_InfoCMIOB_Connection_Changed(object sender, MCommon.MISCBCustomEventArgs<CMIOB_Connection> e)
         {
             if (_isPageActive == false) return;
-            _guiDispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback(call),null);
+            _guiDispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback(SetInetConnInfosOnDispatcher),null);
         }
 
-        private object call(object o)
+        private object SetInetConnInfosOnDispatcher(object o)
         {
             SetInetConnInfos();
             return null;
