@@ -46,46 +46,46 @@ namespace MCommon.Dialer.HSSession
         public void SetProviderEvent(IProviderEvents pcProviderEvents) { m_pcProviderEvents = pcProviderEvents; }
         public void SignalHTTPRedirection(string lpStr)
         {
-            if (m_pcProviderEvents != null) m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.HttpRedirection, (long)0, lpStr);
+            if (m_pcProviderEvents != null) m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.HttpRedirection, 0, lpStr);
         }
 
         public void SignalLoginFinished(WLANERRES dwRet, bool PrematurelyOnline)
         {
-            long val = PrematurelyOnline ? (long)1 : (long)0;
+            long val = PrematurelyOnline ? 1 : 0;
             // The status code travels in wParam and the premature-online flag as a boxed long 1 or
             // 0 in lParam.
-            if (m_pcProviderEvents != null) m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.LOGINFinished, (Int32)dwRet, (object)val);
+            if (m_pcProviderEvents != null) m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.LOGINFinished, (Int32)dwRet, val);
         }
 
         public void SignalProviderSessManagResult(WLANERRES wParam, long lParam)
         {
             if (m_pcProviderEvents != null)
             {
-                m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.ProviderSessManagResult, (Int32)wParam, (object)lParam);
+                m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.ProviderSessManagResult, (Int32)wParam, lParam);
             }
         }
 
         public void SignalProviderProgressText(string lpStr)
         {
             if (m_pcProviderEvents != null)
-                m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.ProgressText, (Int64)33, (object)lpStr);
+                m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.ProgressText, 33, lpStr);
         }
 
         /// <param name="hWorking">HttpFile</param>
         public void SignalProviderNavigatePreRequest(object hWorking)
         {
-            if (m_pcProviderEvents != null) m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.PreRequest, (long)0, hWorking);
+            if (m_pcProviderEvents != null) m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.PreRequest, 0, hWorking);
         }
 
         /// <param name="hWorking">HttpFile</param>
         public void SignalProviderNavigatePostRequest(object hWorking)
         {
-            if (m_pcProviderEvents != null) m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.PostRequest, (long)0, hWorking);
+            if (m_pcProviderEvents != null) m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.PostRequest, 0, hWorking);
         }
 
         public void SignalProviderTimerEvent(WLANERRES wParam, long lParam)
         {
-            if (m_pcProviderEvents != null) m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.ProviderTimerEvent, (int)wParam, (object)lParam);
+            if (m_pcProviderEvents != null) m_pcProviderEvents.OnProviderEvent(ENAVEVENTS.ProviderTimerEvent, (int)wParam, lParam);
         }
 
         public void SetRedirectURL2DoAuthenticate(string strUrl)
