@@ -521,15 +521,15 @@ namespace MCommon.Dialer
                         string.Concat( new string[] { "sig: ", eType.ToString(), " w: ", conninternalLevel.ToString(), " : ", str.ToString() });
                         break;
                     case TalvoZoHSSession.MSG_WLANCB.WLANCONNEVENT:
-                        WLANCONNSTATE wlanconnstate1 = (WLANCONNSTATE) (int) wparam;
+                        WLANCONNSTATE wlanconnstate = (WLANCONNSTATE) (int) wparam;
                         WLANERRES ioError = (WLANERRES) lparam;
-                        string.Concat( new string[] { "sig: ", eType.ToString(), " eState: ", wlanconnstate1.ToString(), " ret: ", lparam.ToString() });
+                        string.Concat( new string[] { "sig: ", eType.ToString(), " eState: ", wlanconnstate.ToString(), " ret: ", lparam.ToString() });
                         // Cleared on every connection event so that it shows only whether the
                         // latest state is CONNECTED.
                         this._intern_CONNECTEDSignal = false;
-                        if (wlanconnstate1 == WLANCONNSTATE.CONNECTED)
+                        if (wlanconnstate == WLANCONNSTATE.CONNECTED)
                             this._intern_CONNECTEDSignal = true;
-                        this.AnalyzeEvent(this._DialState, wlanconnstate1, ioError);
+                        this.AnalyzeEvent(this._DialState, wlanconnstate, ioError);
                         break;
                     default:
                         string.Concat( new string[] { "sig: ", eType.ToString(), " w: ", wparam.ToString(), " l: ", lparam.ToString() });
@@ -582,14 +582,13 @@ namespace MCommon.Dialer
                 case TalvoZoHSDialEngine.TalvoZoDialState.WlanDial:
                     break;
                 case TalvoZoHSDialEngine.TalvoZoDialState.TalvoZoLogin:
-                    WLANCONNSTATE eState1 = eState;
                     WLanDialEngine.WLanEvent wlanEvent = WLanDialEngine.WLanEvent.UNDEF;
                     DialError dialError = DialError.S_OK;
                     if (WLANCONNSTATE.undef != eState)
                     {
                         this.m_eLasteState = eState;
                         // Needs _WLanDialer to be a WLanDialEngine for the cast to succeed.
-                        wlanEvent = ((WLanDialEngine) this._WLanDialer).priv_CheckDialEvent(eState1, lWLanError);
+                        wlanEvent = ((WLanDialEngine) this._WLanDialer).priv_CheckDialEvent(eState, lWLanError);
                     }
                     if (WLANERRES.NONE != lWLanError)
                     {
