@@ -288,13 +288,13 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
             //Set Icon and name according to the connection type
             if (defaultInetConn.eConnectionType == ConnectionType.LAN)
             {
-                vm.CurrentInetConnImage.Value = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.ImgMainVerbLan1A);
+                vm.CurrentInetConnImage.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.ImgMainVerbLan1A);
                 // For LAN the name shown is taken from WLANSSID.
                 vm.CurrentInetConnName.Value = defaultInetConn.WLANSSID;
             }
             else if (defaultInetConn.eConnectionType == ConnectionType.RAS)
             {
-                vm.CurrentInetConnImage.Value = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.ImgMainVerbRas1A);
+                vm.CurrentInetConnImage.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.ImgMainVerbRas1A);
                 vm.CurrentInetConnName.Value = defaultInetConn.RASEntryName;
             }
             else if (defaultInetConn.eConnectionType == ConnectionType.WLAN)
@@ -302,7 +302,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
                 if (IsConnectedToWLANHotSpot(defaultInetConn))
                 {
                     vm.CurrentInetConnName.Value = "HotSpot";
-                    vm.CurrentInetConnImage.Value = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.ImgMainVerbHotspot1A);
+                    vm.CurrentInetConnImage.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.ImgMainVerbHotspot1A);
                 }
                 else
                 {

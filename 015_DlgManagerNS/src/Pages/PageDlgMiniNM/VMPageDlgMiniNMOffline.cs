@@ -141,12 +141,12 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
         {
             // SetStateOffline and SetStateYellow each update both the image and the text, so the
             // two always show the same state.
-            OnlineStateImage.Value = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.CANCEL_SMALL);
+            OnlineStateImage.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.CANCEL_SMALL);
             OnlineStateText.Value = "Keine Internetverbindung hergestellt!";
         }
         public void SetStateYellow()
         {
-            OnlineStateImage.Value = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.BALL_YELLOW_SMALL);
+            OnlineStateImage.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.BALL_YELLOW_SMALL);
             OnlineStateText.Value = "Onlinestatus in Erkennung...";
 
         }
