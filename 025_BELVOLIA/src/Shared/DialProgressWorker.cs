@@ -490,12 +490,12 @@ namespace BELVOLIA.Shared
         }
 
         /// <summary>
-        /// Despite its name the parameter is in milliseconds; 120000 gives 240 waits of 500 ms.
+        /// The parameter is in milliseconds; 120000 gives 240 waits of 500 ms.
         /// </summary>
-        private void WaitForDialerEvents(int MaxwaitSec)
+        private void WaitForDialerEvents(int MaxwaitMs)
         {
             int mSecondsOnWaiting = 500;
-            int rest = MaxwaitSec / mSecondsOnWaiting;
+            int rest = MaxwaitMs / mSecondsOnWaiting;
 
             while (rest > 0)
             {

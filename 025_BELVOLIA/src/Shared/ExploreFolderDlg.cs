@@ -112,11 +112,11 @@ namespace BELVOLIA.Shared
                 int timoutCount = args._Params.FindTimoutSec * 2;
                 while (timoutCount > 0)
                 {
-                    bool bTimeout;
+                    bool bFound;
                     // The wait runs under thLock, so the search thread cannot store its result
                     // during these 500 ms and blocks until the wait ends.
-                    lock (args.thLock) { bTimeout = args._EvtFound.WaitOne(500, false); }
-                    if (bTimeout) { break; }
+                    lock (args.thLock) { bFound = args._EvtFound.WaitOne(500, false); }
+                    if (bFound) { break; }
                     if (worker.CancellationPending) { break; }
                     --timoutCount;
                 }

@@ -197,10 +197,10 @@ namespace BELVOLIA.Shared
         /// <summary>
         /// The parameter is in milliseconds; 60000 gives 120 waits of 500 ms.
         /// </summary>
-        private void WaitForHanguperEvents(int MaxwaitSec)
+        private void WaitForHanguperEvents(int MaxwaitMs)
         {
             int mSecondsOnWaiting = 500;
-            int rest = MaxwaitSec / mSecondsOnWaiting;
+            int rest = MaxwaitMs / mSecondsOnWaiting;
 
             while (rest > 0)
             {

@@ -1167,13 +1167,12 @@ namespace BELVOLIA.Pages.PageConnTest
             bool o = m_mtxHttpRequestResult.Set();
         }
 
-        private void WaitForHttpRequestEvents(int MaxwaitSec, BackgroundWorker worker)
+        private void WaitForHttpRequestEvents(int MaxwaitMs, BackgroundWorker worker)
         {
             const int Interval = 500;
-            // The argument is divided by the 500 ms interval, so it is taken as milliseconds. The
-            // call with 60000 gives 120 waits of 500 ms, about 60 seconds in total. A value below
-            // 500 gives zero iterations and no wait at all.
-            int iterations = MaxwaitSec / Interval;
+            // The call with 60000 gives 120 waits of 500 ms, about 60 seconds in total. A value
+            // below 500 gives zero iterations and no wait at all.
+            int iterations = MaxwaitMs / Interval;
             while (iterations > 0)
             {
                 bool FlagEvents;
