@@ -128,21 +128,21 @@ namespace BELVOLIA.Main
 			}
 
 			//check if its the initial wizard with external accessability support
-			if (targetID == 101)
+			if (targetID == (int)PageIDApp.WizConnectionWelcome)
 			{
 				BELVOLIA.Shared.CallWizConn.CallCnfInitialWelcome();
 				return;
 			}
 
 			//check if its the new wizard for connection search
-			if (targetID == 102)
+			if (targetID == (int)PageIDApp.WizConnectionNew)
 			{
 				BELVOLIA.Shared.CallWizConn.CallCnfNew();
 				return;
 			}
 
 			//check if its the wizrad   WizAccessErrorPageID + for access handling
-			if (targetID == 109)
+			if (targetID == (int)PageIDApp.WizAccessError)
 			{
 				WizAccessErrorNS.Shared.MView.WizAccessErrorResult ret = BELVOLIA.Shared.CallWizAccErr.CallWizAccessError();
 				return;
@@ -150,7 +150,7 @@ namespace BELVOLIA.Main
 
 			//hopefully you can set the page
 
-			bool ret2 = _vmlPageManagApp.SetActivePage(targetID != null ? targetID.GetValueOrDefault(2) : 2, !(killstack != null && killstack.GetValueOrDefault()), killstack != null && killstack.GetValueOrDefault());
+			bool ret2 = _vmlPageManagApp.SetActivePage(targetID != null ? targetID.GetValueOrDefault((int)PageIDApp.PageConnOverview) : (int)PageIDApp.PageConnOverview, !(killstack != null && killstack.GetValueOrDefault()), killstack != null && killstack.GetValueOrDefault());
 			return;
 
 		}

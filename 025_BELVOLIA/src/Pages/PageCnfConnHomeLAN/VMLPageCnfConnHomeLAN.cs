@@ -10,6 +10,7 @@ using MVShared.MView;
 using MVShared.MView.BaseClasses;
 using MVShared.MView.Helper;
 using MVShared.View.Helper;
+using BELVOLIA.Shared.View.Helper;
 using Visibility = System.Windows.Visibility;
 
 namespace BELVOLIA.Pages.PageCnfConnHomeLAN
@@ -182,9 +183,9 @@ namespace BELVOLIA.Pages.PageCnfConnHomeLAN
 
 			if (_PM != null)
 			{
-				// Page id 10 is passed to the page manager with the same two flags the main model
-				// uses for a normal, stacked navigation.
-				_PM.SetActivePage(10, true, false);
+				// The router overview is opened with the same two flags the main model uses for a
+				// normal, stacked navigation.
+				_PM.SetActivePage((int)PageIDApp.PageRouterCnfOverview, true, false);
 			}
 		}
 

@@ -7,6 +7,7 @@ using MVShared.MView.BaseClasses;
 using MVShared.View.Helper;
 using BELVOLIA.Shared.Model;
 using BELVOLIA.Shared.MView;
+using BELVOLIA.Shared.View.Helper;
 using static BELVOLIA.Shared.MView.TAHMVMStatic;
 
 namespace BELVOLIA.Shared.MView
@@ -43,81 +44,81 @@ namespace BELVOLIA.Shared.MView
             // The page gets its manager reference before AddPage, so it is already set when the
             // manager first handles the page.
             PageConnOverview._PM = this;
-            // The number is the page ID used to address the page later. ID 2 is also the fallback
+            // The page ID addresses the page later. The connection overview is also the fallback
             // start page used further down, so this registration has to stay.
-            AddPage(PageConnOverview, 2);
+            AddPage(PageConnOverview, (int)PageIDApp.PageConnOverview);
 
             //Seite für grundlegende netzwerkbezogene Konfigurationen   
             BELVOLIA.Pages.PageConnCnfNetw2.VMLPageConnCnfNetw2 PageConnCnfNetw2 = new BELVOLIA.Pages.PageConnCnfNetw2.VMLPageConnCnfNetw2();
             PageConnCnfNetw2._PM = this;
-            AddPage(PageConnCnfNetw2, 17);
+            AddPage(PageConnCnfNetw2, (int)PageIDApp.PageConnCnfNetw2);
 
             //Seite für Router-Konfiguration   
             BELVOLIA.Pages.PageRouterCnfOverview.VMLPageRouterCnfOverview PageRouterCnfOverview = new BELVOLIA.Pages.PageRouterCnfOverview.VMLPageRouterCnfOverview();
             PageRouterCnfOverview._PM = this;
-            AddPage(PageRouterCnfOverview, 10);
+            AddPage(PageRouterCnfOverview, (int)PageIDApp.PageRouterCnfOverview);
 
             //Anzeige der konfigurierten Netzwerke
             BELVOLIA.Pages.PageNetworkOverview.VMLPageNetworkOverview PageNetworkOverview = new BELVOLIA.Pages.PageNetworkOverview.VMLPageNetworkOverview();
             PageNetworkOverview._PM = this;
-            AddPage(PageNetworkOverview, 7);
+            AddPage(PageNetworkOverview, (int)PageIDApp.PageNetworkOverview);
 
             //Suche Netzwerk
             BELVOLIA.Pages.PageHotspotSearchConn.VMLPageHotspotSearchConn PageHotspotSearchConn = new BELVOLIA.Pages.PageHotspotSearchConn.VMLPageHotspotSearchConn();
             PageHotspotSearchConn._PM = this;
-            AddPage(PageHotspotSearchConn, 6);
+            AddPage(PageHotspotSearchConn, (int)PageIDApp.PageHotspotSearchConn);
 
             //Systemdiagnose
             BELVOLIA.Pages.PageSystemDiag.VMLPageSystemDiag PageSystemDiag = new BELVOLIA.Pages.PageSystemDiag.VMLPageSystemDiag();
             PageSystemDiag._PM = this;
-            AddPage(PageSystemDiag, 12);
+            AddPage(PageSystemDiag, (int)PageIDApp.PageSystemDiag);
 
             //Home-LAN Verbindungsüberwachung-Konfigurationsseite
             BELVOLIA.Pages.PageCnfConnHomeLAN.VMLPageCnfConnHomeLAN PageCnfConnHomeLAN = new BELVOLIA.Pages.PageCnfConnHomeLAN.VMLPageCnfConnHomeLAN();
             PageCnfConnHomeLAN._PM = this;
-            AddPage(PageCnfConnHomeLAN, 5);
+            AddPage(PageCnfConnHomeLAN, (int)PageIDApp.PageCnfConnHomeLAN);
 
             //Hilfeseiten
             //FAQ
             BELVOLIA.Pages.PageFAQ.VMLPageFAQ PageFAQ = new BELVOLIA.Pages.PageFAQ.VMLPageFAQ();
             PageFAQ._PM = this;
-            AddPage(PageFAQ, 15);
+            AddPage(PageFAQ, (int)PageIDApp.PageFAQ);
 
             //zusätzliche Internet-Links
             BELVOLIA.Pages.PageInetLinks.VMLPageInetLinks PageInetLinks = new BELVOLIA.Pages.PageInetLinks.VMLPageInetLinks();
             PageInetLinks._PM = this;
-            AddPage(PageInetLinks, 16);
+            AddPage(PageInetLinks, (int)PageIDApp.PageInetLinks);
 
             // Sicherheit
             BELVOLIA.Pages.PageSecure.VMLPageSecure PageSecure = new BELVOLIA.Pages.PageSecure.VMLPageSecure();
             PageSecure._PM = this;
-            AddPage(PageSecure, 14);
+            AddPage(PageSecure, (int)PageIDApp.PageSecure);
 
             BELVOLIA.Pages.PageConnTest.VMLPageConnTest PageConnTest = new BELVOLIA.Pages.PageConnTest.VMLPageConnTest();
             PageConnTest._PM = this;
-            AddPage(PageConnTest, 13);
+            AddPage(PageConnTest, (int)PageIDApp.PageConnTest);
 
             BELVOLIA.Pages.PageShares.VMLPageShares PageShares = new BELVOLIA.Pages.PageShares.VMLPageShares();
             PageShares._PM = this;
-            AddPage(PageShares, 18);
+            AddPage(PageShares, (int)PageIDApp.PageShares);
 
             BELVOLIA.Pages.PageSettings.VMLPageSettings PageSettings = new BELVOLIA.Pages.PageSettings.VMLPageSettings();
             PageSettings._PM = this;
-            AddPage(PageSettings, 19);
+            AddPage(PageSettings, (int)PageIDApp.PageSettings);
 
             //Fehlerdiagnoseseite
             BELVOLIA.Pages.PageHelpErrorDiag.VMLPageHelpErrorDiag PageHelpErrorDiag = new BELVOLIA.Pages.PageHelpErrorDiag.VMLPageHelpErrorDiag();
             PageHelpErrorDiag._PM = this;
-            AddPage(PageHelpErrorDiag, 20);
+            AddPage(PageHelpErrorDiag, (int)PageIDApp.PageHelpErrorDiag);
 
             //Ingesamt Statuscheckseite
             BELVOLIA.Pages.PageStatusCheck.VMLPageStatusCheck PageStatusCheck = new BELVOLIA.Pages.PageStatusCheck.VMLPageStatusCheck();
             PageStatusCheck._PM = this;
-            AddPage(PageStatusCheck, 21);
+            AddPage(PageStatusCheck, (int)PageIDApp.PageStatusCheck);
 
             BELVOLIA.Pages.PageBandwidthTest.VMLPageBandwidthTest PageBandwidthTest = new BELVOLIA.Pages.PageBandwidthTest.VMLPageBandwidthTest();
             PageBandwidthTest._PM = this;
-            AddPage(PageBandwidthTest, 22);
+            AddPage(PageBandwidthTest, (int)PageIDApp.PageBandwidthTest);
            
             #region Setzen der Pages gemäß Startup-Parameter
                 
@@ -131,10 +132,10 @@ namespace BELVOLIA.Shared.MView
                     pageids  = (_ivmFactory.GetParameter() as LORRAVEXAppParameter).StartPages;
                 }
                 
-                // A missing or empty start list both open page 2 without the flag set.
+                // A missing or empty start list both open the connection overview without the flag set.
                 if (pageids == null || pageids.Length == 0)
                 {
-                    bOk = SetActivePage(2, false);
+                    bOk = SetActivePage((int)PageIDApp.PageConnOverview, false);
                 }
                 else
                 {
@@ -156,7 +157,7 @@ namespace BELVOLIA.Shared.MView
                             continue;
 
                         //sonst die Default-Seite
-                        bOk = SetActivePage(2,true);
+                        bOk = SetActivePage((int)PageIDApp.PageConnOverview,true);
                         break;
 
                     }
@@ -371,8 +372,8 @@ namespace BELVOLIA.Shared.MView
             PageNavigLeftVMBase._PM = this;
             // The AddPage result is overwritten, so only the success of SetActivePage decides the
             // return value.
-            bOk = AddPage(PageNavigLeftVMBase, 3);
-            bOk = SetActivePage(3, false);
+            bOk = AddPage(PageNavigLeftVMBase, (int)PageIDApp.NavigLeft);
+            bOk = SetActivePage((int)PageIDApp.NavigLeft, false);
             return bOk; 
         }
 
