@@ -1936,8 +1936,6 @@ namespace BELVOLIA {
                 _modelMain.AddConnectedConnectionFromNM(conn);
 
                 IInPixReporting reporting = ((ITAHMAppModelMain)this).GetIInPixReporting();
-                // The call passed the category as the address ("TalvoZo_AutomaticOffers", which SendNow
-                // cannot make a Uri of) and "<Hotspot/>" as the category; it now sends the report's address.
                 if (reporting != null) { bool reportNow = reporting.SendNow(Program.InPixUriTalvoZoAutomaticOffers, Program.CategoryTalvoZoAutomaticOffers); }
             }
         }
