@@ -9,8 +9,7 @@ namespace App.NetworkShares
 
 		static ResourceLoader()
 		{
-			bool flag = ResourceLoader.ResourceBytes == null;
-			if (flag)
+			if (ResourceLoader.ResourceBytes == null)
 			{
 				Assembly executingAssembly = Assembly.GetExecutingAssembly();
 				// The resource name is the assembly name written twice, so renaming the assembly
