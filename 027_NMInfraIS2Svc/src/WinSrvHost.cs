@@ -115,7 +115,7 @@ namespace NMInfraIS2Svc
 
                 SrvManager.MInfraIS2Server.SrvManag.Start();
                 // Subscribed after Start(), so a fault raised during Start() is not seen here.
-                SrvManager.MInfraIS2Server.SrvManag.Faulted += new EventHandler(SrvMmnager_Faulted);
+                SrvManager.MInfraIS2Server.SrvManag.Faulted += new EventHandler(SrvManag_Faulted);
             }
             catch (Exception fault)
             {
@@ -126,13 +126,13 @@ namespace NMInfraIS2Svc
             }
         }
 
-        private void custom()
+        private void StartTcpHost()
         {
             WriteEventLog("OnCustomCommand...");
             SrvManager.MInfraIS2Server.SrvManag.StartTCPHost();
         }
 
-        private void SrvMmnager_Faulted(object sender, EventArgs e)
+        private void SrvManag_Faulted(object sender, EventArgs e)
         {
             WriteEventLog("Faulted thread... ");
             // Stop() runs OnStop, which detaches this handler and calls Cleanup.
@@ -147,7 +147,7 @@ namespace NMInfraIS2Svc
                 
                 // Removal works with a new delegate because delegates compare equal by target and
                 // method.
-                SrvManager.MInfraIS2Server.SrvManag.Faulted -= new EventHandler(SrvMmnager_Faulted);
+                SrvManager.MInfraIS2Server.SrvManag.Faulted -= new EventHandler(SrvManag_Faulted);
                 SrvManager.MInfraIS2Server.SrvManag.Cleanup();
             }
             catch (Exception fault)
@@ -215,7 +215,7 @@ namespace NMInfraIS2Svc
                     break;
 
                 case 164:
-                    this.custom();
+                    this.StartTcpHost();
                     break;
             }
 
