@@ -44,7 +44,7 @@ namespace BELVOLIA.Pages.PageBandwidthTest
 		/// </summary>
 		private void DoInGuiThread(System.Action act)
 		{
-			DispatcherOperation dispOp = this._guiDispatcher.BeginInvoke(DispatcherPriority.Normal, act);
+			this._guiDispatcher.BeginInvoke(DispatcherPriority.Normal, act);
 		}
 
 
@@ -142,12 +142,12 @@ namespace BELVOLIA.Pages.PageBandwidthTest
 
 		private void SendInpixBandwidthTestCalled()
 		{
-			ITAHMAppModelMain itahmAppModelMainn = System.Windows.Application.Current as ITAHMAppModelMain;
-			if (null == itahmAppModelMainn)
+			ITAHMAppModelMain itahmAppModelMain = System.Windows.Application.Current as ITAHMAppModelMain;
+			if (null == itahmAppModelMain)
 			{
 				return;
 			}
-			IInPixReporting inpixReporting = itahmAppModelMainn.GetIInPixReporting();
+			IInPixReporting inpixReporting = itahmAppModelMain.GetIInPixReporting();
 			if (null == inpixReporting)
 			{
 				return;
@@ -294,8 +294,7 @@ namespace BELVOLIA.Pages.PageBandwidthTest
 
 		internal void ShowStatistics()
 		{
-			DlgConnectionStatisticsResult Result;
-			Result = DlgConnectionStatistics.Show(_PM.wndOwnable);
+			DlgConnectionStatistics.Show(_PM.wndOwnable);
 		}
 
 		#region TraceFactory
