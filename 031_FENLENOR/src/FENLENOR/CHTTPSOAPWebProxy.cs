@@ -157,7 +157,7 @@ namespace FENLENOR
         /// <param name="MethodInParam">the parameter of the Service-Method-In call</param>
         /// <param name="MethodResp">the parameter of the Service-Method-Out call for the XML-creation of the response</param>
         /// <returns>the result state of the HTTPSOAP and the SOAPEnvelope in/out-protocol</returns>
-        public SELDEREN64V2_MethodResponseFault InvokeSOAPMessage(
+        public TR64V2_MethodResponseFault InvokeSOAPMessage(
             string strServiceControlURL,
             string strServiceType,
             string strMethode, 
@@ -165,10 +165,10 @@ namespace FENLENOR
             SELDEREN064_I2V2_MethodResponse MethodResp)
         {
             Stream receiveStream =null;
-            SELDEREN64V2_MethodResponseFault MethodRetFault = new SELDEREN64V2_MethodResponseFault();
+            TR64V2_MethodResponseFault MethodRetFault = new TR64V2_MethodResponseFault();
 
 
-            MethodRetFault.eResult = SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_OK;
+            MethodRetFault.eResult = TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_OK;
             MethodRetFault.strServiceMethod = strMethode;
 
             string strServiceType2 = "" + strServiceType;
@@ -315,7 +315,7 @@ namespace FENLENOR
 
             if(1 == lAsyncShutDown)//--if the user called a break, lAsyncShutDown is 1
             {
-                MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_USERBREAK;
+                MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_USERBREAK;
                 return MethodRetFault;
             }
 
@@ -363,13 +363,13 @@ namespace FENLENOR
 
                 if(1 == lErrorRequest)//--if the user called a break, lErrorRequest is 1
                 {
-                    MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_USERBREAK;
+                    MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_USERBREAK;
                     return MethodRetFault;
                 }
 
                 if(258 == lErrorRequest)//--if the wait timed out, lErrorRequest is 258
                 {
-                    MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_WEBEXCEPTIONNOSOAPFAULTPACKET;
+                    MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_WEBEXCEPTIONNOSOAPFAULTPACKET;
                     return MethodRetFault;
                 }
 
@@ -411,12 +411,12 @@ namespace FENLENOR
                 if(0!=faultList.Count)
                 {
                     MethodRetFault.DecodeXML(doc);
-                    MethodRetFault.eResult  =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_CPEERROR;
+                    MethodRetFault.eResult  =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_CPEERROR;
                     return MethodRetFault;
                 }
                 else
                 {
-                    MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_OK;
+                    MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_OK;
                 }
 
                 //to be eventually overriden
@@ -462,7 +462,7 @@ namespace FENLENOR
                     if(http_e.StatusCode == HttpStatusCode.Unauthorized)
                     {
                          MethodRetFault.faultcodeSOAP = wex.Message;
-                        MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_AUTHORIZATION_ERROR;                     
+                        MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_AUTHORIZATION_ERROR;                     
                     }
                     else
                     {
@@ -477,45 +477,45 @@ namespace FENLENOR
                             if(1 == faultList2.Count)//--SOAP response packet
                             {
                                 bool bMethodRespXML_Parser_result = MethodRetFault.DecodeXML(doc);
-                                MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_CPEERROR;
+                                MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_CPEERROR;
                             }
                         }
                         else
                         {
-                            MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_WEBEXCEPTIONNOSOAPFAULTPACKET;
+                            MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_WEBEXCEPTIONNOSOAPFAULTPACKET;
                             MethodRetFault.faultcodeSOAP="WEBEXCEPTION_HTTP_BADREQUESTPACKET_400";
                         }
                     }
                 }
                 catch (System.Exception )
                 {
-                    MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_WEBEXCEPTIONNOSOAPFAULTPACKET;
+                    MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_WEBEXCEPTIONNOSOAPFAULTPACKET;
                     MethodRetFault.faultcodeSOAP="WEBEXCEPTIONNOSOAPFAULTPACKET";
                 }
             }
             catch (System.Net.ProtocolViolationException)
             {
-                MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_PROTOCOLVIOLATIONEXEPTION;
+                MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_PROTOCOLVIOLATIONEXEPTION;
                 MethodRetFault.faultcodeSOAP="METHODRESULT_PROTOCOLVIOLATIONEXEPTION";
             }
             catch (System.InvalidOperationException)
             {
-                MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_INVALIDOPERATIONEXEPTION;
+                MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_INVALIDOPERATIONEXEPTION;
                 MethodRetFault.faultcodeSOAP="METHODRESULT_INVALIDOPERATIONEXEPTION";
             }
             catch (System.Xml.XmlException)
             {
-                MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_INVALIDOPERATIONEXEPTION;
+                MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_INVALIDOPERATIONEXEPTION;
                 MethodRetFault.faultcodeSOAP="METHODRESULT_XMLINVALIDOPERATIONEXEPTION";
             }
             catch (System.NullReferenceException)
             {
-                MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_INVALIDOPERATIONEXEPTION;
+                MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_INVALIDOPERATIONEXEPTION;
                 MethodRetFault.faultcodeSOAP="METHODRESULT_NULLREFERENCEEXCEPTION";
             }
             catch (System.Exception)
             {
-                MethodRetFault.eResult =  SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_INVALIDOPERATIONEXEPTION;
+                MethodRetFault.eResult =  TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_INVALIDOPERATIONEXEPTION;
                 MethodRetFault.faultcodeSOAP="METHODRESULT_OTHERINVALIDOPERATIONEXEPTION";
             }
             finally

@@ -56,14 +56,14 @@ namespace TRtrAgentI2
     {
         public string m_SetParameterIdentifier;
         public string m_SetParameterStatus;
-        public FENLENOR.SELDEREN064_I2V2_Methods.SELDEREN64V2_MethodResponseFault methodResp;
+        public FENLENOR.SELDEREN064_I2V2_Methods.TR64V2_MethodResponseFault methodResp;
 
         public TR64I2SetParamValueResult()
         {
             // The fault record starts as CLIENTERROR, so a result that no call ever fills in reads
             // as a failure, not as OK.
-            this.methodResp = new FENLENOR.SELDEREN064_I2V2_Methods.SELDEREN64V2_MethodResponseFault();
-            this.methodResp.eResult = FENLENOR.SELDEREN064_I2V2_Methods.SELDEREN64V2_MethodResponseFault.E_METHODRESULT.CLIENTERROR;
+            this.methodResp = new FENLENOR.SELDEREN064_I2V2_Methods.TR64V2_MethodResponseFault();
+            this.methodResp.eResult = FENLENOR.SELDEREN064_I2V2_Methods.TR64V2_MethodResponseFault.E_METHODRESULT.CLIENTERROR;
         }
     }
 }

@@ -13,13 +13,13 @@ namespace TRtrAgentI2
         public string m_LocalIP;
         public AGENT_RTRI2Type m_rtrType = AGENT_RTRI2Type.UNKNOWN;
         public bool m_bLastDetectSuccessfull;
-        public SELDEREN64V2_MethodResponseFault methodResp;
+        public TR64V2_MethodResponseFault methodResp;
 
         public TR64I2DetectResult()
         {
             // As in TR64I2SetParamValueResult, a result no call fills in reads as a failure.
-            methodResp = new SELDEREN64V2_MethodResponseFault();
-            methodResp.eResult = SELDEREN64V2_MethodResponseFault.E_METHODRESULT.CLIENTERROR;
+            methodResp = new TR64V2_MethodResponseFault();
+            methodResp.eResult = TR64V2_MethodResponseFault.E_METHODRESULT.CLIENTERROR;
         }
     }
 }

@@ -20,11 +20,11 @@ namespace TRtrAgentI2
         public bool m_valid_WLAN_GetInfo;
         public bool m_valid_GetExistingNumbers;
 
-        public FENLENOR.SELDEREN064_I2V2_Methods.SELDEREN64V2_MethodResponseFault methodResp;
+        public FENLENOR.SELDEREN064_I2V2_Methods.TR64V2_MethodResponseFault methodResp;
 
         public TR64I2ExtraData()
         {
-            this.methodResp = new FENLENOR.SELDEREN064_I2V2_Methods.SELDEREN64V2_MethodResponseFault();
+            this.methodResp = new FENLENOR.SELDEREN064_I2V2_Methods.TR64V2_MethodResponseFault();
             this.m_TR64I2ExtraDataWLAN = new List<TR64I2ExtraDataWLAN>();
             this.m_TR64I2ExtraPhoneNumbers = new List<TR64I2ExtraPhone>();
 

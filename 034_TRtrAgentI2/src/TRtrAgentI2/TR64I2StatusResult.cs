@@ -46,12 +46,12 @@ namespace TRtrAgentI2
         public string m_BondingMode_Bonding;
         public uint m_AvailableBW_Bonding;
         public string m_LastErrorInfo_Bonding;
-        public SELDEREN64V2_MethodResponseFault methodResp;
+        public TR64V2_MethodResponseFault methodResp;
 
         public TR64I2StatusResult()
         {
-            methodResp = new SELDEREN64V2_MethodResponseFault();
-            methodResp.eResult = SELDEREN64V2_MethodResponseFault.E_METHODRESULT.CLIENTERROR;
+            methodResp = new TR64V2_MethodResponseFault();
+            methodResp.eResult = TR64V2_MethodResponseFault.E_METHODRESULT.CLIENTERROR;
         }
     }
 }

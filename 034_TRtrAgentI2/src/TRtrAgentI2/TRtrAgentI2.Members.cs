@@ -10,7 +10,7 @@ namespace TRtrAgentI2
         /// Marks a failed call's result with the agent method it failed in and logs it. Returns false
         /// when there is no result.
         /// </summary>
-        private bool FillMethResult(SELDEREN64V2_MethodResponseFault result, string strMethod)
+        private bool FillMethResult(TR64V2_MethodResponseFault result, string strMethod)
         {
             if (null == result)
             {

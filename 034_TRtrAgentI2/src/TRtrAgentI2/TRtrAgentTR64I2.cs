@@ -10,7 +10,6 @@ using System.Diagnostics;
 using FENLENOR;
 using FENLENOR.TOTR064_I2V2_Methods;
 using FENLENOR.SELDEREN064_I2V2_Methods;
-using TOTR64V2_MethodResponseFault = FENLENOR.SELDEREN064_I2V2_Methods.SELDEREN64V2_MethodResponseFault;
 
 /// <summary>
 /// The namespace of the router agent. The data container classes, the router agent class and some data conversion classes are included.
@@ -220,7 +219,7 @@ namespace TRtrAgentI2
             bool bSuccess = false;
             string strHigherLayer = null;
 
-            TOTR64V2_MethodResponseFault result;
+            TR64V2_MethodResponseFault result;
             GetParameterValuesResp o_Resp = new GetParameterValuesResp();
             GetParameterValuesIN o_IN = new GetParameterValuesIN();
             o_IN.ParameterNames = new string[1];
@@ -230,7 +229,7 @@ namespace TRtrAgentI2
             if (null != s.m_CRPCMethods)
             {
                 result = s.m_CRPCMethods.GetParameterValues(o_IN, ref o_Resp);
-                if (result.eResult == TOTR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
+                if (result.eResult == TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
                 {
                     bSuccess = true;
 
@@ -285,7 +284,7 @@ namespace TRtrAgentI2
             bool bSuccess = false;
             object oValue;
 
-            TOTR64V2_MethodResponseFault result;
+            TR64V2_MethodResponseFault result;
             GetParameterValuesResp o_Resp = new GetParameterValuesResp();
             GetParameterValuesIN o_IN = new GetParameterValuesIN();
             List<String> varNames = new List<string>();
@@ -328,7 +327,7 @@ namespace TRtrAgentI2
             if (null != s.m_CRPCMethods)
             {
                 result = s.m_CRPCMethods.GetParameterValues(o_IN, ref o_Resp);
-                if (result.eResult == TOTR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
+                if (result.eResult == TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
                 {
                     resultExtra.methodResp = result;
 
@@ -398,7 +397,7 @@ namespace TRtrAgentI2
                             {
                                 Debug.WriteLine(Tr64Bridge.d.ah(7455));
                                 bSuccess = false;
-                                resultExtra.methodResp.eResult = TOTR64V2_MethodResponseFault.E_METHODRESULT.ERROR;
+                                resultExtra.methodResp.eResult = TR64V2_MethodResponseFault.E_METHODRESULT.ERROR;
                                 resultExtra.methodResp.strServiceMethod = Tr64Bridge.d.ah(7518);
                                 resultExtra.methodResp.faultcodeSOAP = "";
                                 resultExtra.methodResp.faultstringSOAP = "";
@@ -412,7 +411,7 @@ namespace TRtrAgentI2
                         else
                         {
                             Debug.WriteLine(Tr64Bridge.d.ah(7624));
-                            resultExtra.methodResp.eResult = TOTR64V2_MethodResponseFault.E_METHODRESULT.ERROR;
+                            resultExtra.methodResp.eResult = TR64V2_MethodResponseFault.E_METHODRESULT.ERROR;
                             resultExtra.methodResp.strServiceMethod = Tr64Bridge.d.ah(7717);
                             resultExtra.methodResp.faultcodeSOAP = "";
                             resultExtra.methodResp.faultstringSOAP = "";
@@ -452,7 +451,7 @@ namespace TRtrAgentI2
             object oValue;
             Dictionary<string, object> dictVoiceObjects = new Dictionary<string, object>();
 
-            TOTR64V2_MethodResponseFault result;
+            TR64V2_MethodResponseFault result;
             GetParameterValuesResp o_Resp = new GetParameterValuesResp();
             GetParameterValuesIN o_IN = new GetParameterValuesIN();
             List<String> varNames = new List<string>();
@@ -471,7 +470,7 @@ namespace TRtrAgentI2
             if (null != s.m_CRPCMethods)
             {
                 result = s.m_CRPCMethods.GetParameterValues(o_IN, ref o_Resp);
-                if (result.eResult != TOTR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
+                if (result.eResult != TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
                     return true;
 
                 resultExtra.methodResp = result;
@@ -498,7 +497,7 @@ namespace TRtrAgentI2
                     return true;
 
                 result = s.m_CRPCMethods.GetParameterValues(o_IN, ref o_Resp);
-                if (result.eResult == TOTR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
+                if (result.eResult == TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
                 {
                     resultExtra.methodResp = result;
 
@@ -540,7 +539,7 @@ namespace TRtrAgentI2
                         if (null != s.m_CRPCMethods)
                         {
                             result = s.m_CRPCMethods.GetParameterValues(o_IN, ref o_Resp);
-                            if (result.eResult == TOTR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
+                            if (result.eResult == TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
                             {
                                 Dictionary<string, object> values = new Dictionary<string, object>();
                                 for (uint i = 0; i < Convert.ToUInt32(o_Resp.ParameterListLength); ++i)
@@ -596,7 +595,7 @@ namespace TRtrAgentI2
         {
             bool bSuccess = true;
 
-            TOTR64V2_MethodResponseFault result;
+            TR64V2_MethodResponseFault result;
             GetParameterValuesResp o_Resp = new GetParameterValuesResp();
             GetParameterValuesIN o_IN = new GetParameterValuesIN();
             o_IN.ParameterNames = new string[1];
@@ -606,7 +605,7 @@ namespace TRtrAgentI2
             if (null != s.m_CRPCMethods)
             {
                 result = s.m_CRPCMethods.GetParameterValues(o_IN, ref o_Resp);
-                if (result.eResult == TOTR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
+                if (result.eResult == TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
                 {
                     s.Bonding_Exists = true;
                     bSuccess = true;
@@ -629,7 +628,7 @@ namespace TRtrAgentI2
 
             resultStatus.m_bLastStatusSuccessfull = false;
 
-            TOTR64V2_MethodResponseFault result;
+            TR64V2_MethodResponseFault result;
             GetParameterValuesResp o_Resp = new GetParameterValuesResp();
             GetParameterValuesIN o_IN = new GetParameterValuesIN();
 
@@ -719,7 +718,7 @@ namespace TRtrAgentI2
             if (null != s.m_CRPCMethods)
             {
                 result = s.m_CRPCMethods.GetParameterValues(o_IN, ref o_Resp);
-                if (result.eResult == TOTR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
+                if (result.eResult == TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
                 {
                     resultStatus.methodResp = result;
 
@@ -888,7 +887,7 @@ namespace TRtrAgentI2
             if (!bSuccess)
                 return false;
 
-            TOTR64V2_MethodResponseFault result;
+            TR64V2_MethodResponseFault result;
             GetParameterValuesResp o_Resp = new GetParameterValuesResp();
             GetParameterValuesIN o_IN = new GetParameterValuesIN();
             o_IN.ParameterNames = new string[7];
@@ -905,7 +904,7 @@ namespace TRtrAgentI2
             if( null != TOTR64I2DataCon.m_CRPCMethods )
             {
                 result = TOTR64I2DataCon.m_CRPCMethods.GetParameterValues( o_IN, ref o_Resp );
-                if( result.eResult == TOTR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS )
+                if( result.eResult == TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS )
                 {
                     detectres.methodResp = result;
                     bSuccess = true;
@@ -987,7 +986,7 @@ namespace TRtrAgentI2
 
             TOTR64I2DataContainer.m_Routerproxy.Set_Break_Handle(breakEvent);
 
-            TOTR64V2_MethodResponseFault result;
+            TR64V2_MethodResponseFault result;
             GetParameterValuesResp o_Resp = new GetParameterValuesResp();
             GetParameterValuesIN o_IN = new GetParameterValuesIN();
             List<String> varNames = new List<string>();
@@ -1005,7 +1004,7 @@ namespace TRtrAgentI2
             if (null != TOTR64I2DataContainer.m_CRPCMethods)
             {
                 result = TOTR64I2DataContainer.m_CRPCMethods.GetParameterValues(o_IN, ref o_Resp);
-                if (result.eResult == TOTR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
+                if (result.eResult == TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
                 {
                     resultStatus.methodResp = result;
                     for( i = 0; i < Convert.ToInt32(o_Resp.ParameterListLength); ++i )
@@ -1193,7 +1192,7 @@ namespace TRtrAgentI2
 
             bool bAll = TOTR64I2DataCon.m_Routerproxy.Set_Break_Handle(breakEvent);
 
-            TOTR64V2_MethodResponseFault result;
+            TR64V2_MethodResponseFault result;
             SetParameterValuesResp o_Resp = new SetParameterValuesResp();
             SetParameterValuesIN o_IN = new SetParameterValuesIN();
 
@@ -1265,7 +1264,7 @@ namespace TRtrAgentI2
                 {
                     result = TOTR64I2DataCon.m_CRPCMethods.SetParameterValues(o_IN, ref o_Resp);
 
-                    if (result.eResult == TOTR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
+                    if (result.eResult == TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
                     {
                         resultSetParam.methodResp = result;
 
@@ -1285,7 +1284,7 @@ namespace TRtrAgentI2
             else
             {
                 bSuccess = false;
-                resultSetParam.methodResp.eResult = TOTR64V2_MethodResponseFault.E_METHODRESULT.ERROR;
+                resultSetParam.methodResp.eResult = TR64V2_MethodResponseFault.E_METHODRESULT.ERROR;
                 resultSetParam.methodResp.strServiceMethod = "DoSetWLAN_Data() unvalid identifier string";
                 resultSetParam.methodResp.faultcodeSOAP = "";
                 resultSetParam.methodResp.faultstringSOAP = "";

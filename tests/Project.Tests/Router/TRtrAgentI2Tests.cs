@@ -67,7 +67,7 @@ namespace Project.Tests.Router
             Assert.True(status.m_bLastStatusSuccessfull);
             Assert.Equal("DSL", status.m_WAN_AccessType);
             Assert.Equal("InternetGatewayDevice.WANDevice.1.WANConnectionDevice.1.WANPPPConnection.1", container.m_WANAccessIPInterface);
-            Assert.Equal(SELDEREN64V2_MethodResponseFault.E_METHODRESULT.SUCCESS, status.methodResp.eResult);
+            Assert.Equal(TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS, status.methodResp.eResult);
         }
 
         [Fact]
@@ -117,7 +117,7 @@ namespace Project.Tests.Router
 
             Assert.True(agent.DoSetWLAN_Data(ref container, "StandIn", NewSettings(), ref result, RouterFixture.Password, m_break));
 
-            Assert.Equal(SELDEREN64V2_MethodResponseFault.E_METHODRESULT.SUCCESS, result.methodResp.eResult);
+            Assert.Equal(TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS, result.methodResp.eResult);
             Assert.Equal("NeuesI2Netz", m_router.Parameters["Device.WiFi.SSID.1.SSID"]);
             Assert.Equal(true, m_router.Parameters["Device.WiFi.SSID.1.Enable"]);
             Assert.Equal("11", m_router.Parameters["Device.WiFi.Radio.1.Channel"]);
@@ -136,7 +136,7 @@ namespace Project.Tests.Router
 
             Assert.False(agent.DoSetWLAN_Data(ref container, "StandIn", NewSettings(), ref result, "falsch", m_break));
 
-            Assert.Equal(SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_AUTHORIZATION_ERROR, result.methodResp.eResult);
+            Assert.Equal(TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_AUTHORIZATION_ERROR, result.methodResp.eResult);
             Assert.False(m_router.Parameters.ContainsKey("Device.WiFi.SSID.2.SSID"));
         }
 
@@ -149,7 +149,7 @@ namespace Project.Tests.Router
                 "<FaultCode>9003</FaultCode><FaultString>Invalid arguments</FaultString><SetParameterValuesFault>" +
                 "<ParameterName>Device.WiFi.SSID.1.SSID</ParameterName><FaultCode>9007</FaultCode><FaultString>Invalid parameter value</FaultString>" +
                 "</SetParameterValuesFault></fault></detail></SOAP-ENV:Fault></SOAP-ENV:Body></SOAP-ENV:Envelope>");
-            SELDEREN64V2_MethodResponseFault fault = new SELDEREN64V2_MethodResponseFault();
+            TR64V2_MethodResponseFault fault = new TR64V2_MethodResponseFault();
 
             Assert.True(fault.DecodeXML(reply));
 

@@ -777,7 +777,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 	/// Holds the outcome of one service call: a result code, the SOAP fault texts and, when
 	/// present, the fault detail and its per-parameter list.
 	/// </summary>
-	public sealed class SELDEREN64V2_MethodResponseFault : System.IDisposable
+	public sealed class TR64V2_MethodResponseFault : System.IDisposable
 	{	
 		public string strServiceMethod;
 
@@ -901,9 +901,9 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 		
 		private SetParameterValuesFault [] cz;
 
-		public SELDEREN64V2_MethodResponseFault()
-		{ //Beginn: public SELDEREN64V2_MethodResponseFault()
-		} //Ende: public SELDEREN64V2_MethodResponseFault()
+		public TR64V2_MethodResponseFault()
+		{ //Beginn: public TR64V2_MethodResponseFault()
+		} //Ende: public TR64V2_MethodResponseFault()
 		
 		/// <summary>
 		/// Fills this object from a SOAP fault reply; returns true if the reply holds a Fault
@@ -966,7 +966,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 			if(nodeListsoapWAN.Count != 0)
 			{//Beginn: 	if(nodeListsoapWAN.Count != 0)
 				//Any message with "http://schemas.xmlsoap.org/soap/envelope/" in it is a known "Client Error of type CPEError"  
-				eResult = SELDEREN64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_CPEERROR;
+				eResult = TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_CPEERROR;
 				// known faultcode: ns0:Client, faultstring: UPnPError
 
 				nodeListsoapWAN =  xmlDocuResponse.GetElementsByTagName("faultcode");
@@ -1153,7 +1153,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 			GC.SuppressFinalize(this); //don't finalize = destruct automatically
 		} //Ende: public void Dispose()
 
-	} //Ende: public sealed class SELDEREN64V2_MethodResponseFault : System.IDisposable
+	} //Ende: public sealed class TR64V2_MethodResponseFault : System.IDisposable
 	
 
 } //Ende: namespace FENLENOR.SELDEREN064_I2V2_Methods

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Collections;
 using FENLENOR.SELDEREN064_I2V2_Methods;
-using TOTR64V2_MethodResponseFault = FENLENOR.SELDEREN064_I2V2_Methods.SELDEREN64V2_MethodResponseFault;
 
 namespace FENLENOR.TOTR064_I2V2_Methods
 {
@@ -39,10 +38,10 @@ namespace FENLENOR.TOTR064_I2V2_Methods
         }
 
 		//Action GetRPCMethods
-        public TOTR64V2_MethodResponseFault  GetRPCMethods(
+        public TR64V2_MethodResponseFault  GetRPCMethods(
 								[In, Out] ref GetRPCMethodsResp  GetRPCMethodsResponse)
         {
-            TOTR64V2_MethodResponseFault result = null;
+            TR64V2_MethodResponseFault result = null;
             // Any exception from the proxy is caught here, so the caller gets null instead of a
             // fault object.
             try
@@ -65,10 +64,10 @@ namespace FENLENOR.TOTR064_I2V2_Methods
    
 
 		//Action GetParameterNames
-        public TOTR64V2_MethodResponseFault  GetParameterNames( [In]GetParameterNamesIN GetNamesInParam,
+        public TR64V2_MethodResponseFault  GetParameterNames( [In]GetParameterNamesIN GetNamesInParam,
 								[In, Out] ref GetParameterNamesResp GetNamesResponse)
         {
-            TOTR64V2_MethodResponseFault result = null;
+            TR64V2_MethodResponseFault result = null;
             // Exceptions are swallowed, so a null result means the call threw rather than returned
             // a fault.
             try
@@ -90,7 +89,7 @@ namespace FENLENOR.TOTR064_I2V2_Methods
    
 
 		//Action GetParameterValues
-        public TOTR64V2_MethodResponseFault  GetParameterValues([In]GetParameterValuesIN GetValuesInParam,
+        public TR64V2_MethodResponseFault  GetParameterValues([In]GetParameterValuesIN GetValuesInParam,
 								[In, Out] ref GetParameterValuesResp GetValuesResponse)
         {
             // ParameterNames is sized from ParameterNamesTmp when it is null or too short. Adding
@@ -107,7 +106,7 @@ GetValuesInParam.ParameterNames.SetValue(GetValuesInParam.ParameterNamesTmp[i], 
 }
 string[] foo = GetValuesInParam.ParameterNames;
 // Exceptions from the proxy are not caught here and reach the caller.
-TOTR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
+TR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
             pstrControlURL,
             pstrServiceType,
             TOTR064Control.SZ_GETPARAMETERVALUES_ACTION,
@@ -121,15 +120,15 @@ TOTR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
         /// Queues one name for a later GetParameterValues call and creates the list on first use.
         /// Duplicates are kept, and the result is always METHODRESULT_OK.
         /// </summary>
-        public TOTR64V2_MethodResponseFault AddGetParameterValuesName([In]string NamesIN, [In]GetParameterValuesIN GetValuesInParam)
+        public TR64V2_MethodResponseFault AddGetParameterValuesName([In]string NamesIN, [In]GetParameterValuesIN GetValuesInParam)
         {
             if(null == GetValuesInParam.ParameterNamesTmp)
             {
                 GetValuesInParam.ParameterNamesTmp = new ArrayList();
             }
-            TOTR64V2_MethodResponseFault method = new TOTR64V2_MethodResponseFault();
+            TR64V2_MethodResponseFault method = new TR64V2_MethodResponseFault();
             // set initial method status
-            method.eResult = TOTR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_OK;
+            method.eResult = TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_OK;
 
             GetValuesInParam.ParameterNamesTmp.Add(NamesIN);
 
@@ -140,16 +139,16 @@ TOTR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
         /// Queues one name/value pair for a later SetParameterValues call. Each call appends a new
         /// entry even if the name is already queued, and the result is always METHODRESULT_OK.
         /// </summary>
-        public TOTR64V2_MethodResponseFault AddSetParameterValuesName([In]string SetParamNameIN, [In]object SetParamObj, [In]SetParameterValuesIN SetValuesInParam)
+        public TR64V2_MethodResponseFault AddSetParameterValuesName([In]string SetParamNameIN, [In]object SetParamObj, [In]SetParameterValuesIN SetValuesInParam)
         {
             if(null == SetValuesInParam.ParameterListTmp)
             {
                 SetValuesInParam.ParameterListTmp = new ArrayList();
             }
 
-            TOTR64V2_MethodResponseFault method = new TOTR64V2_MethodResponseFault();
+            TR64V2_MethodResponseFault method = new TR64V2_MethodResponseFault();
             // set initial method status
-            method.eResult = TOTR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_OK;
+            method.eResult = TR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_OK;
 
             ParameterValueStruct parameterValueStructTmp = new ParameterValueStruct();
             parameterValueStructTmp.Name = SetParamNameIN;
@@ -160,12 +159,12 @@ TOTR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
         }
 
 		//Action SetParameterValues
-        public TOTR64V2_MethodResponseFault  SetParameterValues([In]SetParameterValuesIN SetValuesInParam,
+        public TR64V2_MethodResponseFault  SetParameterValues([In]SetParameterValuesIN SetValuesInParam,
 								[In, Out] ref SetParameterValuesResp SetValuesResponse)
         {
 
 
-            TOTR64V2_MethodResponseFault result = null;
+            TR64V2_MethodResponseFault result = null;
             // As with GetParameterValues, the array is sized from ParameterListTmp when
             // ParameterList is null or too short. ParameterListTmp must already exist, which
             // AddSetParameterValuesName ensures.
@@ -198,10 +197,10 @@ TOTR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
    
 
 		//Action AddObject
-        public TOTR64V2_MethodResponseFault  AddObject([In]AddObjectIN AddObjectInParam,
+        public TR64V2_MethodResponseFault  AddObject([In]AddObjectIN AddObjectInParam,
 								[In, Out] ref AddObjectResp AddObjectResponse)
         {
-            TOTR64V2_MethodResponseFault result = null;
+            TR64V2_MethodResponseFault result = null;
 
             bool bEmptyParam1 = String.IsNullOrEmpty(AddObjectInParam.ObjectName);
 
@@ -217,10 +216,10 @@ TOTR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
    
 
 		//Action DeleteObject
-        public TOTR64V2_MethodResponseFault  DeleteObject([In]DeleteObjectIN DeleteObjectInParam,
+        public TR64V2_MethodResponseFault  DeleteObject([In]DeleteObjectIN DeleteObjectInParam,
 								[In, Out] ref DeleteObjectResp DeleteObjectResponse)
         {
-            TOTR64V2_MethodResponseFault result = null;
+            TR64V2_MethodResponseFault result = null;
 
 		    bool bEmptyParam1 = String.IsNullOrEmpty(DeleteObjectInParam.ObjectName);
             result = httpsoapproxy.InvokeSOAPMessage(
@@ -235,10 +234,10 @@ TOTR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
    
 
 		//Action Reboot
-        public TOTR64V2_MethodResponseFault  Reboot(
+        public TR64V2_MethodResponseFault  Reboot(
 								[In]RebootIN RebootInParam)
         {
-            TOTR64V2_MethodResponseFault result = null;
+            TR64V2_MethodResponseFault result = null;
             // Reboot has no output arguments, so the base response, which decodes nothing, is passed.
             result = httpsoapproxy.InvokeSOAPMessage(
                         pstrControlURL,
@@ -250,9 +249,9 @@ TOTR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
         }
 
 		//Action FactoryReset
-        public TOTR64V2_MethodResponseFault  FactoryReset()
+        public TR64V2_MethodResponseFault  FactoryReset()
         {
-            TOTR64V2_MethodResponseFault result = null;
+            TR64V2_MethodResponseFault result = null;
             // FactoryReset takes no arguments and returns none, so an empty input message and the
             // base response are given.
             FactoryResetIn dummyMessage = new FactoryResetIn();
