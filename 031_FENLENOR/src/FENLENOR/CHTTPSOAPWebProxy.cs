@@ -161,8 +161,8 @@ namespace FENLENOR
             string strServiceControlURL,
             string strServiceType,
             string strMethode, 
-            SELDEREN064_I2V2_MethodIn MethodInParam,
-            SELDEREN064_I2V2_MethodResponse MethodResp)
+            TR064_I2V2_MethodIn MethodInParam,
+            TR064_I2V2_MethodResponse MethodResp)
         {
             Stream receiveStream =null;
             TR64V2_MethodResponseFault MethodRetFault = new TR64V2_MethodResponseFault();

@@ -484,9 +484,9 @@ namespace Common
 }
 namespace FENLENOR.SELDEREN064_I2V2_Methods
 {
-    public class SELDEREN064_I2V2_MethodIn : IDisposable
+    public class TR064_I2V2_MethodIn : IDisposable
     {
-        public SELDEREN064_I2V2_MethodIn()
+        public TR064_I2V2_MethodIn()
         {
         }
 
@@ -552,9 +552,9 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
         }
     }
 
-    public class SELDEREN064_I2V2_MethodResponse : IDisposable
+    public class TR064_I2V2_MethodResponse : IDisposable
     {
-        public SELDEREN064_I2V2_MethodResponse()
+        public TR064_I2V2_MethodResponse()
         {
         }
 
@@ -734,7 +734,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
         }
     }
 
-    public sealed class GetRPCMethodsIN : SELDEREN064_I2V2_MethodIn
+    public sealed class GetRPCMethodsIN : TR064_I2V2_MethodIn
     {
         public GetRPCMethodsIN()
         {
@@ -774,7 +774,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
         }
     }
 
-    public sealed class GetRPCMethodsResp : SELDEREN064_I2V2_MethodResponse
+    public sealed class GetRPCMethodsResp : TR064_I2V2_MethodResponse
     {
         private string[] m_methodList;
 
@@ -868,7 +868,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 }
 namespace FENLENOR.SELDEREN064_I2V2_Methods
 {
-    public sealed class GetParameterNamesResp : SELDEREN064_I2V2_MethodResponse
+    public sealed class GetParameterNamesResp : TR064_I2V2_MethodResponse
     {
         private ParameterInfoStruct[] m_parameterList;
         /// <summary>
@@ -1040,7 +1040,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
         }
     }
 
-    public sealed class GetParameterNamesIN : SELDEREN064_I2V2_MethodIn
+    public sealed class GetParameterNamesIN : TR064_I2V2_MethodIn
     {
         private string m_parameterPath;
         private bool m_nextLevel;
@@ -1120,7 +1120,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
         }
     }
 
-    public sealed class GetParameterValuesResp : SELDEREN064_I2V2_MethodResponse
+    public sealed class GetParameterValuesResp : TR064_I2V2_MethodResponse
     {
         private ParameterValueStruct[] m_parameterList;
         private ValueType m_parameterListLength;

@@ -4,7 +4,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
     {
         /// <summary>
         /// Appends this name/value pair to the list node, in the form that
-        /// SELDEREN064_I2V2_MethodResponse.ConvertMyXML2Object reads back: a name child and a value
+        /// TR064_I2V2_MethodResponse.ConvertMyXML2Object reads back: a name child and a value
         /// child whose type attribute tells string, int, unsigned int, boolean (0/1) or date-time.
         /// Returns false for a value of any other type.
         /// </summary>

@@ -3,14 +3,13 @@ using System.Collections;
 using System.Globalization;
 using System.ComponentModel;
 using System.Xml;
-using SELDEREN064_I2V2_Data_Structs = FENLENOR.SELDEREN064_I2V2_Methods;
 
 namespace FENLENOR.SELDEREN064_I2V2_Methods
 {
 	/// <summary>
 	/// setter and getter for incoming parameters
 	/// </summary>
-	public sealed class GetParameterValuesIN : SELDEREN064_I2V2_MethodIn
+	public sealed class GetParameterValuesIN : TR064_I2V2_MethodIn
 	{
 		private string [] bw;
 		/// <summary>
@@ -108,12 +107,12 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 				base.Dispose(false);
         } //Ende 	protected override void Dispose(bool disposing)
 		
-	} //Ende : public sealed class GetParameterValuesIN : SELDEREN064_I2V2_MethodIn
+	} //Ende : public sealed class GetParameterValuesIN : TR064_I2V2_MethodIn
 	
 	/// <summary>
 	/// get decoded information from servicemethod after correct call
 	/// </summary>
-	public sealed class SetParameterValuesResp : SELDEREN064_I2V2_MethodResponse
+	public sealed class SetParameterValuesResp : TR064_I2V2_MethodResponse
 	{
 		private int bz;
 		
@@ -172,14 +171,14 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 				base.Dispose(false);      
 		}
 			
-	} //Ende : public sealed class SetParameterValuesResp : SELDEREN064_I2V2_MethodResponse
+	} //Ende : public sealed class SetParameterValuesResp : TR064_I2V2_MethodResponse
 	
 	/// <summary> 
 	/// setter and getter for incoming parameters
 	/// </summary> 
-	public sealed class SetParameterValuesIN : SELDEREN064_I2V2_MethodIn
+	public sealed class SetParameterValuesIN : TR064_I2V2_MethodIn
 	{
-		private SELDEREN064_I2V2_Data_Structs.ParameterValueStruct [] cb;
+		private ParameterValueStruct [] cb;
 		private string cc;
 		
 		public ArrayList ParameterListTmp;
@@ -201,11 +200,11 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 		
 		//Parameter entry for variable ParameterList with Type  7.1.6.1 SetParameterValues Input Parameters 
 		[CategoryAttribute("SetParameterValues"), DefaultValueAttribute("")]
-		public SELDEREN064_I2V2_Data_Structs.ParameterValueStruct [] ParameterList
+		public ParameterValueStruct [] ParameterList
 		{
 			get
 			{
-				SELDEREN064_I2V2_Data_Structs.ParameterValueStruct [] result = this.cb;
+				ParameterValueStruct [] result = this.cb;
 				return result;
 			}
 			
@@ -274,12 +273,12 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 			else
 				base.Dispose(false);
 		} 
-	} //Ende : public sealed class SetParameterValuesIN : SELDEREN064_I2V2_MethodIn
+	} //Ende : public sealed class SetParameterValuesIN : TR064_I2V2_MethodIn
 	
 	/// <summary> 
 	/// get decoded information from servicemethod after correct call
 	/// </summary> 
-	public sealed class AddObjectResp : SELDEREN064_I2V2_MethodResponse
+	public sealed class AddObjectResp : TR064_I2V2_MethodResponse
 	{
 		private uint ce;
 		private int cf;
@@ -370,12 +369,12 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 			else
 				base.Dispose(false);
         }
-    } //Ende : public sealed class AddObjectResp : SELDEREN064_I2V2_MethodResponse
+    } //Ende : public sealed class AddObjectResp : TR064_I2V2_MethodResponse
 	
 	/// <summary> 
 	/// setter and getter for incoming parameters
 	/// </summary> 
-	public sealed class AddObjectIN : SELDEREN064_I2V2_MethodIn
+	public sealed class AddObjectIN : TR064_I2V2_MethodIn
 	{
 		private string ch;
 		private string ci;
@@ -457,12 +456,12 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 			else
 				base.Dispose(false);
 		} //Ende:protected override void Dispose(bool disposing)
-	} //Ende : public sealed class AddObjectIN : SELDEREN064_I2V2_MethodIn
+	} //Ende : public sealed class AddObjectIN : TR064_I2V2_MethodIn
 	
 	/// <summary> 
 	/// get decoded information from servicemethod after correct call
 	/// </summary> 
-	public sealed class DeleteObjectResp : SELDEREN064_I2V2_MethodResponse
+	public sealed class DeleteObjectResp : TR064_I2V2_MethodResponse
 	{
 		private int ck;
 
@@ -522,12 +521,12 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 			else
 				base.Dispose(false);      
 		}
-	} //Ende : public sealed class DeleteObjectResp : SELDEREN064_I2V2_MethodResponse
+	} //Ende : public sealed class DeleteObjectResp : TR064_I2V2_MethodResponse
 	
 	/// <summary> 
 	/// setter and getter for incoming parameters
 	/// </summary> 
-	public sealed class DeleteObjectIN : SELDEREN064_I2V2_MethodIn
+	public sealed class DeleteObjectIN : TR064_I2V2_MethodIn
 	{
 		private string cm;
 		private string cn;
@@ -609,12 +608,12 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 				base.Dispose(false);
         }
 		
-	} //Ende : public sealed class DeleteObjectIN : SELDEREN064_I2V2_MethodIn
+	} //Ende : public sealed class DeleteObjectIN : TR064_I2V2_MethodIn
   
 	/// <summary> 
 	/// setter and getter for incoming parameters
 	/// </summary> 
-	public sealed class RebootIN : SELDEREN064_I2V2_MethodIn
+	public sealed class RebootIN : TR064_I2V2_MethodIn
 	{
 		private string cp;
 
@@ -672,12 +671,12 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 				base.Dispose(false);
         }
 		
-	} //Ende : public sealed class RebootIN : SELDEREN064_I2V2_MethodIn
+	} //Ende : public sealed class RebootIN : TR064_I2V2_MethodIn
 
 	/// <summary> 
 	/// setter and getter for incoming parameters
 	/// </summary> 
-	public sealed class FactoryResetIn : SELDEREN064_I2V2_MethodIn
+	public sealed class FactoryResetIn : TR064_I2V2_MethodIn
 	{
 		public FactoryResetIn()
 		{
@@ -696,7 +695,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 			return bok;
 		} //Ende public override bool CreateXML(ref XmlNode xmlNodebody, XmlDocument xmldoc)
 	
-	} //Ende : public sealed class FactoryResetIn : SELDEREN064_I2V2_MethodIn
+	} //Ende : public sealed class FactoryResetIn : TR064_I2V2_MethodIn
 	
 	/// <summary>
 	/// One entry of a fault detail: the parameter name plus the fault code and text reported for

@@ -244,7 +244,7 @@ TR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
                         pstrServiceType,
                         TOTR064Control.SZ_REBOOT_ACTION,
                         RebootInParam,
-                        new SELDEREN064_I2V2_MethodResponse());
+                        new TR064_I2V2_MethodResponse());
             return result;
         }
 
@@ -260,7 +260,7 @@ TR64V2_MethodResponseFault result = httpsoapproxy.InvokeSOAPMessage(
                         pstrServiceType,
                         TOTR064Control.SZ_FACTORYRESET_ACTION,
                         dummyMessage,
-                        new SELDEREN064_I2V2_MethodResponse());
+                        new TR064_I2V2_MethodResponse());
 
             return result;
         }
