@@ -222,18 +222,17 @@ namespace FENLENOR.InternetGatewayDevice.X_WANDeviceConfig
         /// <summary />
         public CTOTR64ActionResult GetWANAccessMode(ref GetWANAccessModeResponse pGetWANAccessMode)
         {
-            CTOTR64ActionResult cSELDEREN64ActionResult;
-            cSELDEREN64ActionResult = null;
-            CTOTR64ActionResult cSELDEREN64ActionResult1;
+            CTOTR64ActionResult cTR64ActionResult;
+            cTR64ActionResult = null;
             try
             {
                 StringCollection stringCollection = new StringCollection();
                 stringCollection.Insert(0, "NewWANAccessMode");
                 StringCollection stringCollection1 = new StringCollection();
-                cSELDEREN64ActionResult = this.httpsoapproxy.InvokeSOAPMessage(this.pstrControlURL, this.pstrServiceType, "GetWANAccessMode", new StringCollection(), new StringCollection(), stringCollection, stringCollection1);
+                cTR64ActionResult = this.httpsoapproxy.InvokeSOAPMessage(this.pstrControlURL, this.pstrServiceType, "GetWANAccessMode", new StringCollection(), new StringCollection(), stringCollection, stringCollection1);
                 // If the proxy returns null, reading eResult throws, and the catch turns that into
                 // a client-exception result. So this method never returns null.
-                if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == cSELDEREN64ActionResult.eResult)
+                if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == cTR64ActionResult.eResult)
                 {
                     // The caller's reference is replaced only on success. On any other result it
                     // keeps whatever it held before, which may be null.
@@ -249,20 +248,18 @@ namespace FENLENOR.InternetGatewayDevice.X_WANDeviceConfig
                 // Every exception, including bad arguments or an empty reply, is reported as a
                 // failed result rather than thrown. The full exception text goes into
                 // strSOAPFaultstring.
-                cSELDEREN64ActionResult = new CTOTR64ActionResult();
-                cSELDEREN64ActionResult.eResult = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
-                cSELDEREN64ActionResult.strSOAPFaultstring = exception.ToString();
+                cTR64ActionResult = new CTOTR64ActionResult();
+                cTR64ActionResult.eResult = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
+                cTR64ActionResult.strSOAPFaultstring = exception.ToString();
             }
-            cSELDEREN64ActionResult1 = cSELDEREN64ActionResult;
-            return cSELDEREN64ActionResult1;
+            return cTR64ActionResult;
         }
 
         /// <summary />
         public CTOTR64ActionResult SetWANAccessMode(SetWANAccessMode pSetWANAccessMode)
         {
-            CTOTR64ActionResult cSELDEREN64ActionResult;
-            cSELDEREN64ActionResult = null;
-            CTOTR64ActionResult cSELDEREN64ActionResult1;
+            CTOTR64ActionResult cTR64ActionResult;
+            cTR64ActionResult = null;
             try
             {
                 StringCollection stringCollection = new StringCollection();
@@ -279,24 +276,22 @@ namespace FENLENOR.InternetGatewayDevice.X_WANDeviceConfig
                 // Unlike the Get methods, this returns whatever the proxy returns and reads
                 // nothing from it, so a null result from the proxy is passed straight to the
                 // caller.
-                cSELDEREN64ActionResult = this.httpsoapproxy.InvokeSOAPMessage(this.pstrControlURL, this.pstrServiceType, "SetWANAccessMode", stringCollection, stringCollection1, new StringCollection(), new StringCollection());
+                cTR64ActionResult = this.httpsoapproxy.InvokeSOAPMessage(this.pstrControlURL, this.pstrServiceType, "SetWANAccessMode", stringCollection, stringCollection1, new StringCollection(), new StringCollection());
             }
             catch (Exception exception)
             {
-                cSELDEREN64ActionResult = new CTOTR64ActionResult();
-                cSELDEREN64ActionResult.eResult = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
-                cSELDEREN64ActionResult.strSOAPFaultstring = exception.ToString();
+                cTR64ActionResult = new CTOTR64ActionResult();
+                cTR64ActionResult.eResult = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
+                cTR64ActionResult.strSOAPFaultstring = exception.ToString();
             }
-            cSELDEREN64ActionResult1 = cSELDEREN64ActionResult;
-            return cSELDEREN64ActionResult1;
+            return cTR64ActionResult;
         }
 
         /// <summary />
         public CTOTR64ActionResult GetalvoZoDeviceState(ref GetalvoZoDeviceStateResponse pGetalvoZoDeviceState)
         {
-            CTOTR64ActionResult cSELDEREN64ActionResult;
-            cSELDEREN64ActionResult = null;
-            CTOTR64ActionResult cSELDEREN64ActionResult1;
+            CTOTR64ActionResult cTR64ActionResult;
+            cTR64ActionResult = null;
             try
             {
                 StringCollection stringCollection = new StringCollection();
@@ -304,8 +299,8 @@ namespace FENLENOR.InternetGatewayDevice.X_WANDeviceConfig
                 // action.
                 stringCollection.Insert(0, "strNewMobileDeviceState");
                 StringCollection stringCollection1 = new StringCollection();
-                cSELDEREN64ActionResult = this.httpsoapproxy.InvokeSOAPMessage(this.pstrControlURL, this.pstrServiceType, "GetalvoZoDeviceState", new StringCollection(), new StringCollection(), stringCollection, stringCollection1);
-                if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == cSELDEREN64ActionResult.eResult)
+                cTR64ActionResult = this.httpsoapproxy.InvokeSOAPMessage(this.pstrControlURL, this.pstrServiceType, "GetalvoZoDeviceState", new StringCollection(), new StringCollection(), stringCollection, stringCollection1);
+                if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == cTR64ActionResult.eResult)
                 {
                     pGetalvoZoDeviceState = new GetalvoZoDeviceStateResponse();
                     // As in GetWANAccessMode, the response is created only on success, and an
@@ -315,12 +310,11 @@ namespace FENLENOR.InternetGatewayDevice.X_WANDeviceConfig
             }
             catch (Exception exception)
             {
-                cSELDEREN64ActionResult = new CTOTR64ActionResult();
-                cSELDEREN64ActionResult.eResult = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
-                cSELDEREN64ActionResult.strSOAPFaultstring = exception.ToString();
+                cTR64ActionResult = new CTOTR64ActionResult();
+                cTR64ActionResult.eResult = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
+                cTR64ActionResult.strSOAPFaultstring = exception.ToString();
             }
-            cSELDEREN64ActionResult1 = cSELDEREN64ActionResult;
-            return cSELDEREN64ActionResult1;
+            return cTR64ActionResult;
         }
 
         /// <summary />
