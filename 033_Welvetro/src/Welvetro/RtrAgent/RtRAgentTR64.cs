@@ -257,7 +257,7 @@ namespace Welvetro.RtrAgent
                 // passphrase limits. The result object is returned even if both fail, and then
                 // holds only defaults.
                 FENLENOR.CTOTR64ActionResult result = m_pWlanConfig.GetInfo(ref pWLANInfo);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                 {
                     ret.m_NewEnable = pWLANInfo.NewEnable;
                     ret.m_NewStatus = pWLANInfo.NewStatus;
@@ -281,7 +281,7 @@ namespace Welvetro.RtrAgent
                 {
                     GetInfoExResponse pWLANInfoEx = null;
                     FENLENOR.CTOTR64ActionResult resultEx = m_pWlanConfig.GetInfoEx(ref pWLANInfoEx);
-                    if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == resultEx.eResult)
+                    if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == resultEx.eResult)
                     {
                         ret.m_NewEnable = pWLANInfoEx.NewEnable;
                         ret.m_NewStatus = pWLANInfoEx.NewStatus;
@@ -341,7 +341,7 @@ namespace Welvetro.RtrAgent
                 if (true == ((pWLANConfigSet.m_RTR_CONFIG_ACTIONS & E_TRT_CONFIG_ACTIONS.START_END_CONFIGURATION) == E_TRT_CONFIG_ACTIONS.START_END_CONFIGURATION))
                 {
                     pResult = StartTransaction(mac, Refer);
-                    if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == pResult.eResult)
+                    if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pResult.eResult)
                     {
                         fValidSecurityPortFound = true;
                     }
@@ -354,7 +354,7 @@ namespace Welvetro.RtrAgent
                 {
                     pResult = SetWLANConfig(mac, Refer, pWLANConfigSet);
 
-                    if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == pResult.eResult)
+                    if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pResult.eResult)
                     {
                         // Security is changed only after the general settings succeed, and only
                         // when a beacon type or key action is requested.
@@ -362,7 +362,7 @@ namespace Welvetro.RtrAgent
                         {
                             pResult = SetWLANSecurity(mac, Refer, pWLANConfigSet);
                         }
-                        if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == pResult.eResult)
+                        if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pResult.eResult)
                         {
                             // ConfigurationFinished is sent only when StartTransaction opened a
                             // transaction during this call. The flag is reset at the top of the
@@ -371,7 +371,7 @@ namespace Welvetro.RtrAgent
                             {
                                 ConfigurationFinishedResponse pConfigurationFinished = null;
                                 pResult = m_pDeviceConfig.ConfigurationFinished(ref pConfigurationFinished);
-                                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == pResult.eResult)
+                                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pResult.eResult)
                                 {
                                     m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pResult, Refer, mac, "ConfigurationFinished", true));
                                     m_bIsStartEndConfig = false;
@@ -411,11 +411,11 @@ namespace Welvetro.RtrAgent
                 m_pCRouterProxy.Set_Break_Handle(m_breakEvent);
 
                 FENLENOR.CTOTR64ActionResult retResult = HTTPSandAuthentication(Refer, routerpwd);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == retResult.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == retResult.eResult)
                 {
                     CInfo nwWLAnInfo = null;
                     retResult = m_pWlanConfig.GetInfo(ref nwWLAnInfo);
-                        if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == retResult.eResult)
+                        if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == retResult.eResult)
                         {
                             pWLANConfigRead = new TWLANTransferConfigData();
                             pWLANConfigRead.m_Enable = nwWLAnInfo.NewEnable;
@@ -463,7 +463,7 @@ namespace Welvetro.RtrAgent
 
                         GetBeaconAdvertisementResponse pBeaConAdv = null;
                         retResult = m_pWlanConfig.GetBeaconAdvertisement(ref pBeaConAdv);
-                        if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == retResult.eResult)
+                        if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == retResult.eResult)
                         {
                             pWLANConfigRead.m_BeaconAdvertisement = pBeaConAdv.NewBeaconAdvertisementEnabled;
                         }
@@ -474,7 +474,7 @@ namespace Welvetro.RtrAgent
                         {
                             GetSecurityKeysResponse pSecKeys = null;
                             retResult = m_pWlanConfig.GetSecurityKeys(ref pSecKeys);
-                            if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == retResult.eResult)
+                            if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == retResult.eResult)
                             {
                                 if (E_WLAN_BEACON_TYPE.BASIC == pWLANConfigRead.m_BeaconType)
                                 {
@@ -511,11 +511,11 @@ namespace Welvetro.RtrAgent
             else
             {
                 FENLENOR.CTOTR64ActionResult ret = HTTPSandAuthentication(Refer, routerpwd);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == ret.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == ret.eResult)
                 {
                     CInfo1 pCWANPPPConnection = null;
                     ret = m_pWANPPPConnection.GetInfo(ref pCWANPPPConnection);
-                    if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == ret.eResult)
+                    if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == ret.eResult)
                     {
 
                         pWANGetData = new TVoIPWANGetData();
@@ -783,11 +783,11 @@ namespace Welvetro.RtrAgent
                         uint iPhoneJack;
                         // The loop asks for each jack index until a call fails. The index after
                         // the loop is one past the last successful jack, and ret ends non-zero.
-                        for (iPhoneJack = 0; (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == ret.eResult; iPhoneJack++)
+                        for (iPhoneJack = 0; FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == ret.eResult; iPhoneJack++)
                         {
                             GetUsableOutboundResponse pUsedNumbers = null;
                             ret = m_pVoip.GetUsableOutbound(iPhoneJack, ref pUsedNumbers);
-                            if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == ret.eResult)
+                            if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == ret.eResult)
                             {
                                 // The two German entries are placeholder choices and are never
                                 // collected. Only entries naming ISDN, MSN or a fixed-line
@@ -817,7 +817,7 @@ namespace Welvetro.RtrAgent
                         {
                             GetUsedOutboundResponse pUsedVoipEntris = null;
                             ret = m_pVoip.GetUsedOutbound(i, ref pUsedVoipEntris);
-                            if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == ret.eResult)
+                            if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == ret.eResult)
                             {
                                 if (i == 0)
                                 {
@@ -842,7 +842,7 @@ namespace Welvetro.RtrAgent
                                 i++;
                             }
                         }
-                        while ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == ret.eResult && (713 != (int)ret.ulTR64Errorcode) && ((702 != (int)ret.ulTR64Errorcode)) && (2 >= i));
+                        while (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == ret.eResult && (713 != (int)ret.ulTR64Errorcode) && ((702 != (int)ret.ulTR64Errorcode)) && (2 >= i));
 
                         // The jack count is the number of successful reads. Example: jacks 0 and 1
                         // succeed and index 2 returns 713, giving 2.
@@ -886,7 +886,7 @@ namespace Welvetro.RtrAgent
                 {
                     GetUsableOutboundResponse prmOutboundResponse = null;
                     result = m_pVoip.GetUsableOutbound((uint)i, ref prmOutboundResponse);
-                    if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                    if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                     {
                         if (!prmOutboundResponse.NewUsableNumber.Equals("Automatisch") && (!prmOutboundResponse.NewUsableNumber.Equals("Nicht verwenden")))
                         {
@@ -912,7 +912,7 @@ namespace Welvetro.RtrAgent
                     }
                     Ouput.WriteLine(string.Format("TRtrA: GetExistingTelefonNumbers X_VoIP.GetUsableOutbound i:" + i));
                     i++;
-                } while ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult);
+                } while (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult);
             }
             m_RtrManagment.SignalTRtrAgenTGetExistingTelefonNumbersEventHandler(this, new TRtrAgenTExistingTelefonNumbersEventArgs(pVoIPandNotVoIPNumbers, Refer, mac, "VOIP", true));
             // i is one past the failing index here, so it counts every call made including the
@@ -936,7 +936,7 @@ namespace Welvetro.RtrAgent
 
                 GetInfoResponse1 pWANDeviceInfo = null;
                 FENLENOR.CTOTR64ActionResult result = m_pDeviceInfo.GetInfo(ref pWANDeviceInfo);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                 {
                     retResult.m_eResult = (E_ACTIONRESULT)result.eResult;
                     retResult.m_Firmware = pWANDeviceInfo.NewSoftwareVersion;
@@ -979,7 +979,7 @@ namespace Welvetro.RtrAgent
 
                 retResult = HTTPSandAuthentication(Refer, routerpwd);
 
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == retResult.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == retResult.eResult)
                 {
                     GetSecurityKeysResponse pWLANSecurityRead = null;
 
@@ -1007,7 +1007,7 @@ namespace Welvetro.RtrAgent
                 //SetBreakHandle
                 m_pCRouterProxy.Set_Break_Handle(m_breakEvent);
                 retResult = HTTPSandAuthentication(Refer, routerpwd);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == retResult.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == retResult.eResult)
                 {
                     retResult = m_pWANPPPConnection.ForceTermination();
                 }
@@ -1034,7 +1034,7 @@ namespace Welvetro.RtrAgent
                 m_pCRouterProxy.Set_Break_Handle(m_breakEvent);
 
                 retResult = HTTPSandAuthentication(Refer, routerpwd);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == retResult.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == retResult.eResult)
                 {
                     retResult = m_pWANPPPConnection.RequestConnection();
                 }
@@ -1059,7 +1059,7 @@ namespace Welvetro.RtrAgent
                 //SetBreakHandle
                 m_pCRouterProxy.Set_Break_Handle(m_breakEvent);
                 retResult = HTTPSandAuthentication(Refer, pSetWLANChannel.m_strRouterpwd);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == retResult.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == retResult.eResult)
                 {
                     retResult = m_pWlanConfig.SetChannel(pSetWLANChannel.m_uiChannel);
                 }
@@ -1095,7 +1095,7 @@ namespace Welvetro.RtrAgent
                 ret = new TWLANGetChannelInfoResult();
                 GetChannelInfoResponse pWLANChannelInfo = null;
                 FENLENOR.CTOTR64ActionResult result = m_pWlanConfig.GetChannelInfo(ref pWLANChannelInfo);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                 {
                     ret.m_uiNewChannel = pWLANChannelInfo.NewChannel;
                     ret.m_strNewPossibleChannels = pWLANChannelInfo.NewPossibleChannels;
@@ -1125,13 +1125,13 @@ namespace Welvetro.RtrAgent
                 GetTotalBytesSentResponse pBytesSent = null;
                 GetTotalBytesReceivedResponse pBytesReceived = null;
                 FENLENOR.CTOTR64ActionResult result = m_WANCommonInterface.GetTotalBytesSent(ref pBytesSent);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                 {
                     ret.m_uiNewTotalBytesSent = pBytesSent.NewTotalBytesSent;
                     // The received-bytes call is made only after the sent-bytes call succeeds. The
                     // reported error belongs to whichever call ran last.
                     result = m_WANCommonInterface.GetTotalBytesReceived(ref pBytesReceived);
-                    if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                    if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                     {
                         ret.m_uiNewTotalBytesReceived = pBytesReceived.NewTotalBytesreceived;
                     }
@@ -1158,7 +1158,7 @@ namespace Welvetro.RtrAgent
             {
                 GetInfoResponse1 pWANDeviceInfo = null;
                 FENLENOR.CTOTR64ActionResult result = m_pDeviceInfo.GetInfo(ref pWANDeviceInfo);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                 {
                     pDetectResult.m_eResult = (E_ACTIONRESULT)result.eResult;
                     pDetectResult.m_strFirmware = pWANDeviceInfo.NewSoftwareVersion;
@@ -1184,7 +1184,7 @@ namespace Welvetro.RtrAgent
                     {
                         GetWANAccessModeResponse pWANAccessModeResponse = null;
                         result = m_pX_WANDeviceConfig.GetWANAccessMode(ref pWANAccessModeResponse);
-                        if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                        if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                         {
                             pDetectResult.m_strWANAccessMode = pWANAccessModeResponse.NewWANAccessMode;
                         }
@@ -1197,7 +1197,7 @@ namespace Welvetro.RtrAgent
                     {
                         GetCommonLinkPropertiesResponse pCLPResponse = null;
                         FENLENOR.CTOTR64ActionResult temRes = m_WANCommonInterface.GetCommonLinkProperties(ref pCLPResponse);
-                        if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == temRes.eResult)
+                        if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == temRes.eResult)
                         {
                             pDetectResult.m_strWANAccessMode = pCLPResponse.NewWANAccessType;
                         }
@@ -1287,7 +1287,7 @@ namespace Welvetro.RtrAgent
                     {
                         GetWANAccessModeResponse pWANAccessModeResponse = null;
                         result = m_pX_WANDeviceConfig.GetWANAccessMode(ref pWANAccessModeResponse);
-                        if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                        if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                         {
                             pStatusResult.m_strWANAccessMode = pWANAccessModeResponse.NewWANAccessMode;
                         }
@@ -1303,11 +1303,11 @@ namespace Welvetro.RtrAgent
                     // is no WAN device config service, or when the access-mode call failed. A
                     // successful read overwrites the access mode with the link's access type.
                     if (null != m_pX_WANDeviceConfig && pStatusResult.m_strWANAccessMode.Equals("DSL")
-                       || null == m_pX_WANDeviceConfig || (null != result && (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 != result.eResult))
+                       || null == m_pX_WANDeviceConfig || (null != result && FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != result.eResult))
                     {
                         GetCommonLinkPropertiesResponse pCLPResponse = null;
                         FENLENOR.CTOTR64ActionResult temRes = m_WANCommonInterface.GetCommonLinkProperties(ref pCLPResponse);
-                        if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == temRes.eResult)
+                        if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == temRes.eResult)
                         {
                             pStatusResult.m_strWANAccessMode = pCLPResponse.NewWANAccessType;
                             pStatusResult.m_strPhysicalLinkStatus = pCLPResponse.NewPhysicalLinkStatus;
@@ -1329,7 +1329,7 @@ namespace Welvetro.RtrAgent
                         m_Spec_greater1_3 = false;
                     }
                     else
-                        if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == resultEx.eResult)
+                        if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == resultEx.eResult)
                     {
                         //copy data
                         pPPPStatusInfo = new CStatusInfo();
@@ -1356,7 +1356,7 @@ namespace Welvetro.RtrAgent
                     result = m_pWANPPPConnection.GetStatusInfo(ref pPPPStatusInfo);
                 }
 
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                 {
                     pStatusResult.m_eResult = (E_ACTIONRESULT)result.eResult;
                     pStatusResult.m_bLastStatusSuccessfull = true;
@@ -1428,11 +1428,11 @@ namespace Welvetro.RtrAgent
                 }
 
                 resultEthernetUpstreamResponse = m_pWANPPPConnection.GetExternalIPAddress(ref pGetExternalIPAddressResponse);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == resultEthernetUpstreamResponse.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == resultEthernetUpstreamResponse.eResult)
                 {
                 }
                 else
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                 {
                     pStatusResult.m_bLastStatusSuccessfull = false;
                     pStatusResult.m_eResult = (E_ACTIONRESULT)resultEthernetUpstreamResponse.eResult;
@@ -1443,11 +1443,11 @@ namespace Welvetro.RtrAgent
                 }
 
                 resultUpstreamResponse = m_pCWANDSLInterfaceConfig.GetInfo(ref pDSLIfConfigInfo);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == resultUpstreamResponse.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == resultUpstreamResponse.eResult)
                 {
                 }
                 else
-                    if (((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult) && ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == resultEthernetUpstreamResponse.eResult))
+                    if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult) && (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == resultEthernetUpstreamResponse.eResult))
                     {
                         pStatusResult.m_bLastStatusSuccessfull = false;
                         pStatusResult.m_eResult = (E_ACTIONRESULT)resultUpstreamResponse.eResult;
@@ -1457,12 +1457,12 @@ namespace Welvetro.RtrAgent
                         goto L_TRtrAgentCheckStateSig;
                     }
 
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == resultEthernetUpstreamResponse.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == resultEthernetUpstreamResponse.eResult)
                 {
                         pStatusResult.m_bLastStatusSuccessfull = true;
                         pStatusResult.m_bWanIPDetectable = true;
 
-                        if (null != pDSLIfConfigInfo && (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == resultUpstreamResponse.eResult)
+                        if (null != pDSLIfConfigInfo && FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == resultUpstreamResponse.eResult)
                         {
                             // Rates above 100000 are divided by 1000, so both values are scaled by
                             // the upstream figure alone. Example: an upstream of 2560000 gives
@@ -1489,7 +1489,7 @@ namespace Welvetro.RtrAgent
                 GetTotalBytesReceivedResponse pTotalBytesReceivedResponse = null;
                 GetTotalBytesSentResponse pTotalBytesSentResponse = null;
                 result = m_WANCommonInterface.GetTotalBytesSent(ref pTotalBytesSentResponse);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                 {
                     pStatusResult.m_uiNewTotalBytesSent = pTotalBytesSentResponse.NewTotalBytesSent;
                 }
@@ -1504,7 +1504,7 @@ namespace Welvetro.RtrAgent
                 }
 
                 result = m_WANCommonInterface.GetTotalBytesReceived(ref pTotalBytesReceivedResponse);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == result.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
                 {
                     pStatusResult.m_uiNewTotalBytesReceived = pTotalBytesReceivedResponse.NewTotalBytesreceived;
                 }
@@ -1615,7 +1615,7 @@ namespace Welvetro.RtrAgent
                 GetSecurityPortResponse prmGetSecurityPort = null;
                 pResult = m_pDeviceInfo.GetSecurityPort(ref prmGetSecurityPort);
 
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == pResult.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pResult.eResult)
                 {
                     m_pCRouterProxy.SetSecurityOptions(true, prmGetSecurityPort.NewSecurityPort);
                 }
@@ -1637,11 +1637,11 @@ namespace Welvetro.RtrAgent
             FENLENOR.CTOTR64ActionResult retResult;
             X_GenerateUUIDResponse pUUID = null;
             retResult = m_pDeviceConfig.X_GenerateUUID(ref pUUID);
-            if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == retResult.eResult)
+            if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == retResult.eResult)
             {
                 m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(retResult, Refer, mac, "GeneratedUUID", false));
                 retResult = m_pDeviceConfig.ConfigurationStarted(pUUID.NewUUID);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 == retResult.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == retResult.eResult)
                 {
                     m_bIsStartEndConfig = true;
                     m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(retResult, Refer, mac, "ConfigurationStarted", false));
@@ -1676,7 +1676,7 @@ namespace Welvetro.RtrAgent
                 pResult = m_pWlanConfig.SetEnable(pWLANConfigSet.m_Enable);
                 if (null != pResult)
                 {
-                    if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 != pResult.eResult)
+                    if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pResult.eResult)
                     {
                         m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pResult, Refer, mac, "SetEnable", true));
                         goto RET;
@@ -1698,7 +1698,7 @@ namespace Welvetro.RtrAgent
             if ((pWLANConfigSet.m_RTR_CONFIG_ACTIONS & E_TRT_CONFIG_ACTIONS.SET_BEACONADVERTISEMENT) == E_TRT_CONFIG_ACTIONS.SET_BEACONADVERTISEMENT)
             {
                 pResult = m_pWlanConfig.SetBeaconAdvertisement(pWLANConfigSet.m_BeaconAdvertisement);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 != pResult.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pResult.eResult)
                 {
                     m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pResult, Refer, mac, "SetBeaconAdvertisement", true));
                     goto RET;
@@ -1709,7 +1709,7 @@ namespace Welvetro.RtrAgent
             if ((pWLANConfigSet.m_RTR_CONFIG_ACTIONS & E_TRT_CONFIG_ACTIONS.SET_SSID) == E_TRT_CONFIG_ACTIONS.SET_SSID)
             {
                 pResult = m_pWlanConfig.SetSSID(pWLANConfigSet.m_SSID);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 != pResult.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pResult.eResult)
                 {
                     m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pResult, Refer, mac, "SetSSID", true));
                 }
@@ -1739,7 +1739,7 @@ namespace Welvetro.RtrAgent
             {
                 string NewBeaconType = ConvertBeaconEnum2String(pWLANConfigSet.m_BeaconType);
                 pResult = m_pWlanConfig.SetBeaconType(NewBeaconType);
-                if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 != pResult.eResult)
+                if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pResult.eResult)
                 {
                     m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pResult, Refer, mac, "SetBeaconType", true));
                 }
@@ -1751,7 +1751,7 @@ namespace Welvetro.RtrAgent
                         if (E_WLAN_BEACON_TYPE.BASIC == pWLANConfigSet.m_BeaconType)
                         {
                             pResult = m_pWlanConfig.SetSecurityKeys(pWLANConfigSet.m_EncryptionKey.ToString(), "", "", "", "", "");
-                            if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 != pResult.eResult)
+                            if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pResult.eResult)
                             {
                                 m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pResult, Refer, mac, "SetSecurityKeys", true));
                             }
@@ -1766,7 +1766,7 @@ namespace Welvetro.RtrAgent
                         || E_WLAN_BEACON_TYPE.WPA2_11i == pWLANConfigSet.m_BeaconType)
                         {
                             pResult = m_pWlanConfig.SetSecurityKeys("", "", "", "", "", pWLANConfigSet.m_EncryptionKey);
-                            if ((FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT)0 != pResult.eResult)
+                            if (FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pResult.eResult)
                             {
                                 m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pResult, Refer, mac, "SetSecurityKeys", true));
                             }
