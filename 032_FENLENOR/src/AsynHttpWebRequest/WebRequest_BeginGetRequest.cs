@@ -19,10 +19,10 @@ namespace FENLENOR.AsynHttpWebRequest
             //等待事件
             WaitHandle[] waitHandles = new WaitHandle[1];
             waitHandles[0] = reqState.m_heventBreak;
-            // 0x102 is WaitHandle.WaitTimeout: no cancel was signalled within 10 ms, so the XML is
+            // WaitHandle.WaitTimeout: no cancel was signalled within 10 ms, so the XML is
             // written.
             int nIndex = WaitHandle.WaitAny(waitHandles, 10, false);
-            if (0x102 == nIndex)
+            if (WaitHandle.WaitTimeout == nIndex)
             {
                 //获取
                 HttpWebRequest request = reqState.request;

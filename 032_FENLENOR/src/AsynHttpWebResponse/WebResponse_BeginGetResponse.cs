@@ -21,10 +21,10 @@ namespace FENLENOR.AsynHttpWebResponse
             //等待读xml事件
             WaitHandle[] waitHandles = new WaitHandle[1];
             waitHandles[0] = respState.m_heventBreak;
-            // 0x102 is WaitHandle.WaitTimeout: the break event stayed unset for 10 ms, so reading
+            // WaitHandle.WaitTimeout: the break event stayed unset for 10 ms, so reading
             // goes ahead; 0 means cancel was signalled.
             int nIndex = WaitHandle.WaitAny(waitHandles, 10, false);
-            if (0x102 == nIndex)
+            if (WaitHandle.WaitTimeout == nIndex)
             {
                 //在这里响应关闭请求，必须调用一次EndGetResponse，否则会有内存泄漏
                 HttpWebRequest request = (HttpWebRequest)respState.request;

@@ -60,7 +60,7 @@ namespace FENLENOR.AsynHttpWebResponse
                     lErrorRequest = 1;
                     myRS.request.Abort();
                 }
-                else if(258 == index)
+                else if(WaitHandle.WaitTimeout == index)
                 {
                     lErrorRequest = 258;
                     myRS.request.Abort();

@@ -149,10 +149,10 @@ namespace Welvetro.RtrAgent
 					}
 
 					// A 1 ms poll of the break event between candidates. WaitAny returns 0 when
-					// the event is set and 258 (WAIT_TIMEOUT) otherwise.
+					// the event is set and WaitHandle.WaitTimeout otherwise.
 					WaitHandle[] waitHandles = new WaitHandle[]{m_breakEvent};
 					int nWaitResult1 = WaitHandle.WaitAny(waitHandles, 1, false);
-					if ((258 != nWaitResult1) && (0 == nWaitResult1))
+					if ((WaitHandle.WaitTimeout != nWaitResult1) && (0 == nWaitResult1))
 					{
 						Ouput.WriteLine(String.Format("DoWebDetect: break event detected,"));
 						break;
