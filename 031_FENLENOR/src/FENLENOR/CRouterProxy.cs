@@ -54,7 +54,7 @@ namespace FENLENOR
 			m_phttpsoapproxy = new CHTTPSOAPWebProxy();
 		}
 
-		public static string strDeviceSELDEREN064_I2V2_Methods = @"urn:dslforum-org:service:SELDEREN064:2";
+		public static string strDeviceTR064_I2V2_Methods = @"urn:dslforum-org:service:SELDEREN064:2";
 
 		private void DestroyObject()
 		{
@@ -75,7 +75,7 @@ namespace FENLENOR
 		public int createServices()
 		{
 			m_pstrColServices = new StringCollection();
-			m_pstrColServices.Insert(0,strDeviceSELDEREN064_I2V2_Methods);
+			m_pstrColServices.Insert(0,strDeviceTR064_I2V2_Methods);
 
 			m_pstrListServices = new ArrayList();
 
@@ -123,7 +123,7 @@ namespace FENLENOR
 		public ArrayList GetCreateAllGetServices()
 		{
 			m_pstrColServices = new StringCollection();
-			m_pstrColServices.Insert(0,strDeviceSELDEREN064_I2V2_Methods);
+			m_pstrColServices.Insert(0,strDeviceTR064_I2V2_Methods);
 
 			string pstrControlURL = null;
 			ArrayList pListGetServices = new ArrayList();
@@ -142,7 +142,7 @@ namespace FENLENOR
 		{
 			int bservice_ok = 0;
 
-			if(pstrServiceType == strDeviceSELDEREN064_I2V2_Methods)
+			if(pstrServiceType == strDeviceTR064_I2V2_Methods)
 			{
 				CRPCMethods pCRPCMethods = new CRPCMethods(pstrServiceType,pstrControlURL,ref m_phttpsoapproxy);
 				int cnt = pList.Add((object)pCRPCMethods);
