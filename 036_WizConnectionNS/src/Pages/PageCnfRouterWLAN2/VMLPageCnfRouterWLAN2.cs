@@ -141,10 +141,10 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 			// null reaches them first.
 			if (vm.VMDPageCnfRouterWLAN == null)
 			{
-				string englOnly = "Interner Programmfehler: Die Seite wurde ohne Parametervorgabe aufgerufen.\n\n" +
+				string dlgText = "Interner Programmfehler: Die Seite wurde ohne Parametervorgabe aufgerufen.\n\n" +
 								"Sollte der Fehler wiederholt auch nach Neustart Ihres Computers auftreten, " +
 								"prüfen Sie, ob ein Update auf eine neuere Version vorliegt oder installieren Sie die Software neu.";
-				DlgManagerNS.MessageBox.Show(SafeOwner(), _dlgTitle, englOnly, MessageBoxButton.OK, MessageBoxImage.Hand);
+				DlgManagerNS.MessageBox.Show(SafeOwner(), _dlgTitle, dlgText, MessageBoxButton.OK, MessageBoxImage.Hand);
 				// Programmfehler - hier würde eine weitere Aktion nur zu Folgefehlern führen;
 				// Daher kann die Seite nicht aktiviert werden
 				return false;
@@ -165,10 +165,10 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 				 (!_router.isSignaled) ||
 				 (_router.Visibility != Welvetro.MInfraIS2.Info.Visibility.IsOn))
 			{
-				string engl;
-				engl = "Der gewählte Router wurde nicht mehr erkannt.\n\n" +
+				string dlgText;
+				dlgText = "Der gewählte Router wurde nicht mehr erkannt.\n\n" +
 						"Bitte prüfen Sie die Verbindungen und das Gerät.";
-				DlgManagerNS.MessageBox.Show(SafeOwner(), _dlgTitle, engl, MessageBoxButton.OK, MessageBoxImage.Hand);
+				DlgManagerNS.MessageBox.Show(SafeOwner(), _dlgTitle, dlgText, MessageBoxButton.OK, MessageBoxImage.Hand);
 				// Programmfehler - hier würde eine weitere Aktion nur zu Folgefehlern führen;
 				// Daher kann die Seite nicht aktiviert werden
 				return false;
@@ -341,18 +341,18 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 
 				// Vorhandenes WLAN-Profil zur gewählten SSID suchen
 				CMIOB_WLanProfile wlanProfile = _misMain.GetWLanProfile4Ssid(param.VMDPageCnfRouterWLAN.Ssid.Value, true);
-				string englOnly;
+				string dlgText;
 				if (wlanProfile != null )
 				{
 					// Nachfrage: vorhandenes Profil an der SSID ändern?
 					// Ansonsten Default Quit
-					englOnly = String.Format("Für den gewählten Netzwerknamen \"{0}\" existiert bereits ein " +
+					dlgText = String.Format("Für den gewählten Netzwerknamen \"{0}\" existiert bereits ein " +
 											"WLAN Verbindungsprofil auf Ihrem Rechner." +
 											"\n\nWollen Sie die vorhandenen Verbindungseinstellung entsprechend Ihrer" +
 											" Eingaben ändern?",
 											param.VMDPageCnfRouterWLAN.Ssid.Value);
 					if (DlgManagerNS.MessageBox.Show(SafeOwner(), _dlgTitle,
-												englOnly, MessageBoxButton.YesNo,
+												dlgText, MessageBoxButton.YesNo,
 												MessageBoxImage.Question) != MessageBoxResult.Yes)
 					{
 						return false;
@@ -383,13 +383,13 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 					// noProfileCreation tells later pages to skip the PC profile.
 					if (vmdWlanInterface == null)
 					{
-						englOnly = String.Format("Es wurde kein WLAN Adapter erkannt. "+
+						dlgText = String.Format("Es wurde kein WLAN Adapter erkannt. "+
                                                 "Es kann kein WLAN Verbindungsprofil ohne WLAN Adapter gespeichert werden." +
 										                "\n\nSie können hier mit <Nein> abbrechen und einen WLAN Adapter bereitstellen." +
 										                "\n\nWollen Sie Ihre Einstellungen ohne Verbindungsprofil Erstellung zum Router" +
 										                " übertragen?");
 						if (DlgManagerNS.MessageBox.Show(SafeOwner(), _dlgTitle,
-									                englOnly, MessageBoxButton.YesNo,
+									                dlgText, MessageBoxButton.YesNo,
 									                MessageBoxImage.Question) != MessageBoxResult.Yes)
 						{
 							return false;
@@ -588,11 +588,11 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
         if (vm.VMDPageCnfRouterWLAN.Ssid.Value.Length > 0 ||
             (vm.VMDPageCnfRouterWLAN.Secret != null && vm.VMDPageCnfRouterWLAN.Secret.Length > 0))
         {
-            string engl;
-            engl = String.Format ("Beim Import von WLAN-Daten gehen die aktuellen Einstellungen verloren.\n\nWollen Sie WLAN-Daten" +
+            string dlgText;
+            dlgText = String.Format ("Beim Import von WLAN-Daten gehen die aktuellen Einstellungen verloren.\n\nWollen Sie WLAN-Daten" +
                                 " aus einer Datei importieren?");
 
-            if (DlgManagerNS.MessageBox.Show(SafeOwner(), _dlgTitle, engl, MessageBoxButton.YesNo,
+            if (DlgManagerNS.MessageBox.Show(SafeOwner(), _dlgTitle, dlgText, MessageBoxButton.YesNo,
                         MessageBoxImage.Question) != MessageBoxResult.Yes)
             {
                 return;
@@ -674,10 +674,10 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
                         return;
                     }//endif (WLAN-Verbindungsprofil erfolgreich eingelesen)
 
-                    string englOnly;
-                    englOnly = String.Format("Das WLAN-Datenprofil konnte nicht importiert werden.\n\n(Fehlercode {0})",
+                    string dlgText;
+                    dlgText = String.Format("Das WLAN-Datenprofil konnte nicht importiert werden.\n\n(Fehlercode {0})",
                         scRetVal);
-                    DlgManagerNS.MessageBox.Show(SafeOwner(), _dlgTitle, englOnly, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    DlgManagerNS.MessageBox.Show(SafeOwner(), _dlgTitle, dlgText, MessageBoxButton.OK, MessageBoxImage.Hand);
                 }//endif (Datei vorhanden)
             }//endif (Import Filedialog erfolgreich)
         }//OnCMDCnfWLANImport()
