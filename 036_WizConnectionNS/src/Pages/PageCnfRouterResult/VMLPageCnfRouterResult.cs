@@ -574,13 +574,13 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
             {
                 WlanApiAvailability wlanAvailabilty;
                 SystemErrorCodes errIfIDResult;
-                bool isWinDirectory2L;
+                bool showErrorAssistant;
 
-                if (!_vmlWlanHelper.InitWlanApiWithErrorMsg(out wlanAvailabilty, out errIfIDResult, out isWinDirectory2L))
+                if (!_vmlWlanHelper.InitWlanApiWithErrorMsg(out wlanAvailabilty, out errIfIDResult, out showErrorAssistant))
                 {
                     // This flag sends the wizard on to the WLAN error assistance instead of a
                     // plain error result.
-                    if (isWinDirectory2L)
+                    if (showErrorAssistant)
                     {
                         param.Result = WizConnectionResult.StartErrorAssistanceOnWLANError;
                     }
@@ -715,7 +715,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                                     SystemErrorCodes errIfIDResult;
                                     WlanReasonCode reasonCode;
 
-                                    bool retIfIDProfobad = _vmlWlanHelper.SaveProfileWithErrorMsg(
+                                    _vmlWlanHelper.SaveProfileWithErrorMsg(
                                             param.VMDPageCnfRouterWLAN.newProfileCreation,
                                             param.VMDPageCnfRouterWLAN.interfaceGuid,
                                             param.VMDPageCnfRouterWLAN.Ssid.Value,
