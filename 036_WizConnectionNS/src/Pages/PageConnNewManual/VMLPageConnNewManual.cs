@@ -176,17 +176,17 @@ namespace WizConnectionNS.Pages.PageConnNewManual
 
             if (myTheISMain != null)
             {
-                var arrR64Router = myTheISMain.GetTR64RouterObjects();
-                if (arrR64Router != null && arrR64Router.Length > 0)
+                var arrTR64Router = myTheISMain.GetTR64RouterObjects();
+                if (arrTR64Router != null && arrTR64Router.Length > 0)
                 {
                     // Only the first router that is both signaled and Found is taken, so the array
                     // order decides which router is used. A null or empty array leaves
                     // Tr64RouterFound null.
-                    foreach(var itemR64Router in arrR64Router)
+                    foreach(var itemTR64Router in arrTR64Router)
                     {
-                        if (itemR64Router.isSignaled && itemR64Router.Visibility == Welvetro.MInfraIS2.Info.Visibility.Found)
+                        if (itemTR64Router.isSignaled && itemTR64Router.Visibility == Welvetro.MInfraIS2.Info.Visibility.Found)
                         {
-                            this.param.Tr64RouterFound = itemR64Router;
+                            this.param.Tr64RouterFound = itemTR64Router;
                             break; //gefunden nehmen wir den ersten passenden Router
                         }
                     }
