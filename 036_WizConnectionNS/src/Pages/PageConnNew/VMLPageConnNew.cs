@@ -452,8 +452,7 @@ namespace WizConnectionNS.Pages.PageConnNew
                 if (mis != null)
                 {
                     // connection uniquekey enthält deviceid (adapterguid)
-                    CMIOB_Adapter adapterFoundOb = mis.GetAdapter4ID(conn.WLANorRtrDeviceID, true);
-                    adapter = adapterFoundOb;
+                    adapter = mis.GetAdapter4ID(conn.WLANorRtrDeviceID, true);
                 }
             }
             return adapter;
