@@ -161,7 +161,7 @@ namespace WizConnectionNS.Pages.PageCnfDialUp
                     vm.VMDPageCnfDialUp.InOutCredentials.Suffix.Value = "0001";
                 }
                 vm.ChangeProviderText.Value = vm.strChangeProviderToOther;
-                vm.VMDPageCnfDialUp.Name.Value = "Deutsche Brirenix Einwahlverbindung";
+                vm.VMDPageCnfDialUp.Name.Value = VMPageCnfDialUp.strTOnlNameConst;
             }
 
             // Binding comes last so the input controls show the credentials loaded or defaulted
