@@ -200,16 +200,16 @@ namespace WizConnectionNS.Pages.PageConnNewManual
             if (this.param.Tr64RouterFound == null)
             {
                 string defaultGWFullString = null;
-                CMIOB_Connection theCmiobConnectionObjects = null;
-                CMIOB_IPMac theCmiobIpMacObjects = null;
-                CMIOB_Adapter theCmiobAdapterObjects = null;
+                CMIOB_Connection gatewayConnection = null;
+                CMIOB_IPMac gatewayIpMac = null;
+                CMIOB_Adapter gatewayAdapter = null;
                 bool isWLan = false;
                 bool success = false;
 
                 // success stays false without the IS main object, which leads to the error message
                 // below.
                 if (myTheISMain != null)
-                    success = myTheISMain.GetActiveDefaultGatewayInfo(out defaultGWFullString, out theCmiobAdapterObjects, out theCmiobConnectionObjects, out theCmiobIpMacObjects, out isWLan);
+                    success = myTheISMain.GetActiveDefaultGatewayInfo(out defaultGWFullString, out gatewayAdapter, out gatewayConnection, out gatewayIpMac, out isWLan);
 
                 if (success)
                 {
