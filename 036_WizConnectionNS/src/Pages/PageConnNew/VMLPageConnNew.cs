@@ -294,8 +294,8 @@ namespace WizConnectionNS.Pages.PageConnNew
             // get default gateway of device connected to
             string unkGW = null;
             CMIOB_Adapter adapterofdevice = null;
-            CMIOB_Connection unkonnConnectedConn = null;
-            CMIOB_IPMac unkonnConnectedIPMac = null;
+            CMIOB_Connection unknownConnectedConn = null;
+            CMIOB_IPMac unknownConnectedIPMac = null;
             if (_lorravexAppModelMain != null)
             {
                 // check, if we're blocked in tr64 scan. Then we do not need this..
@@ -303,7 +303,7 @@ namespace WizConnectionNS.Pages.PageConnNew
                 {
                     if (_mis != null)
                     {
-                        unkownDefaultGWFound = _mis.GetActiveDefaultGatewayInfo(out unkGW, out adapterofdevice, out unkonnConnectedConn, out unkonnConnectedIPMac, out unkownDefaultGWIsFritzBox);
+                        unkownDefaultGWFound = _mis.GetActiveDefaultGatewayInfo(out unkGW, out adapterofdevice, out unknownConnectedConn, out unknownConnectedIPMac, out unkownDefaultGWIsFritzBox);
                     }
                 }
             }
