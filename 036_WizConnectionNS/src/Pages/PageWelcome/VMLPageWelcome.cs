@@ -22,7 +22,7 @@ namespace  WizConnectionNS.Pages.PageWelcome
         /// </summary>
         private DlgTProgressImpl    _dlg = null;
         private MInfraISClientInfoMain  _minfraisClientInfoMain = null;
-        private MInfraISClientInfoCBImpl _minfriasClientInfoCB = null;
+        private MInfraISClientInfoCBImpl _minfraisClientInfoCB = null;
         private ModelMain           _modelMain = null;
 
 
@@ -48,8 +48,8 @@ namespace  WizConnectionNS.Pages.PageWelcome
                 // Events are hooked here and released again in OnKillActive through UnHookEvents.
                 if (this._modelMain != null) this._modelMain.INetAvailableStateChanged += new EventHandler<MISCBCustomEventArgs<bool?>>(modelMain_INetAvailableStateChanged);
 
-                this._minfriasClientInfoCB = modelMainBase.GetMInfraISClientInfoCBImpl();
-                if (this._minfriasClientInfoCB != null) this._minfriasClientInfoCB.InfoCMIOB_TR64Router_Changed += new EventHandler<MISCBCustomEventArgs<Welvetro.MInfraIS2.Info.CMIOB_TR64Router>>(_minfriasClientInfoCB_InfoCMIOB_TR64Router_Changed);
+                this._minfraisClientInfoCB = modelMainBase.GetMInfraISClientInfoCBImpl();
+                if (this._minfraisClientInfoCB != null) this._minfraisClientInfoCB.InfoCMIOB_TR64Router_Changed += new EventHandler<MISCBCustomEventArgs<Welvetro.MInfraIS2.Info.CMIOB_TR64Router>>(_minfraisClientInfoCB_InfoCMIOB_TR64Router_Changed);
 
                 this._minfraisClientInfoMain = modelMainBase.GetMInfraISClientInfoMain();
                 if (this._minfraisClientInfoMain != null)
@@ -315,7 +315,7 @@ namespace  WizConnectionNS.Pages.PageWelcome
         /// <summary>
         /// Any active AAK-mode router reported during the wait ends the progress dialog early.
         /// </summary>
-        void _minfriasClientInfoCB_InfoCMIOB_TR64Router_Changed(object sender, MISCBCustomEventArgs<Welvetro.MInfraIS2.Info.CMIOB_TR64Router> e)
+        void _minfraisClientInfoCB_InfoCMIOB_TR64Router_Changed(object sender, MISCBCustomEventArgs<Welvetro.MInfraIS2.Info.CMIOB_TR64Router> e)
         {
             if (e != null && TR064RouterHelper.IsRouterActiveAndInAAKMode(e.Data))
             {
@@ -332,7 +332,7 @@ namespace  WizConnectionNS.Pages.PageWelcome
 
         void UnHookEvents()
         {
-            if ( this._minfriasClientInfoCB != null) this._minfriasClientInfoCB.InfoCMIOB_TR64Router_Changed -= new EventHandler<MISCBCustomEventArgs<Welvetro.MInfraIS2.Info.CMIOB_TR64Router>>(this._minfriasClientInfoCB_InfoCMIOB_TR64Router_Changed);
+            if ( this._minfraisClientInfoCB != null) this._minfraisClientInfoCB.InfoCMIOB_TR64Router_Changed -= new EventHandler<MISCBCustomEventArgs<Welvetro.MInfraIS2.Info.CMIOB_TR64Router>>(this._minfraisClientInfoCB_InfoCMIOB_TR64Router_Changed);
             if ( this._modelMain != null) this._modelMain.INetAvailableStateChanged -= new EventHandler<MISCBCustomEventArgs<bool?>>(this.modelMain_INetAvailableStateChanged);
         }
     }

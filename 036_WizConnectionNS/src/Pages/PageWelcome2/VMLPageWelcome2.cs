@@ -21,7 +21,7 @@ namespace WizConnectionNS.Pages.PageWelcome2
     {
         private DlgTProgressImpl _dlg;
         private MInfraISClientInfoMain _minfraisClientInfoMain;
-        private MInfraISClientInfoCBImpl _minfriasClientInfoCB;
+        private MInfraISClientInfoCBImpl _minfraisClientInfoCB;
         private ModelMain _modelMain;
 
         /// <summary>
@@ -44,9 +44,9 @@ namespace WizConnectionNS.Pages.PageWelcome2
                 if (_modelMain != null)
                     _modelMain.INetAvailableStateChanged += this.modelMain_INetAvailableStateChanged;
 
-                this._minfriasClientInfoCB = appModel.GetMInfraISClientInfoCBImpl();
-                if (this._minfriasClientInfoCB != null)
-                    _minfriasClientInfoCB.InfoCMIOB_TR64Router_Changed += this._minfriasClientInfoCB_InfoCMIOB_TR64Router_Changed;
+                this._minfraisClientInfoCB = appModel.GetMInfraISClientInfoCBImpl();
+                if (this._minfraisClientInfoCB != null)
+                    _minfraisClientInfoCB.InfoCMIOB_TR64Router_Changed += this._minfraisClientInfoCB_InfoCMIOB_TR64Router_Changed;
 
                 this._minfraisClientInfoMain = appModel.GetMInfraISClientInfoMain();
                 if (this._minfraisClientInfoMain != null)
@@ -297,7 +297,7 @@ namespace WizConnectionNS.Pages.PageWelcome2
             return isRouterInAAKModeAvailable;
         }
 
-        private void _minfriasClientInfoCB_InfoCMIOB_TR64Router_Changed(object sender, MCommon.MISCBCustomEventArgs<CMIOB_TR64Router> e)
+        private void _minfraisClientInfoCB_InfoCMIOB_TR64Router_Changed(object sender, MCommon.MISCBCustomEventArgs<CMIOB_TR64Router> e)
         {
             if (e != null)
             {
@@ -313,8 +313,8 @@ namespace WizConnectionNS.Pages.PageWelcome2
 
         private void UnHookEvents()
         {
-            if (this._minfriasClientInfoCB != null)
-                _minfriasClientInfoCB.InfoCMIOB_TR64Router_Changed -= this._minfriasClientInfoCB_InfoCMIOB_TR64Router_Changed;
+            if (this._minfraisClientInfoCB != null)
+                _minfraisClientInfoCB.InfoCMIOB_TR64Router_Changed -= this._minfraisClientInfoCB_InfoCMIOB_TR64Router_Changed;
             if (this._modelMain != null)
                 _modelMain.INetAvailableStateChanged -= this.modelMain_INetAvailableStateChanged;
         }
