@@ -572,11 +572,11 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
 
             if (param.VMDPageCnfRouterWLAN.noProfileCreation == false)
             {
-                WlanApiAvailability wlanAvailabilty;
+                WlanApiAvailability wlanAvailability;
                 SystemErrorCodes errIfIDResult;
                 bool showErrorAssistant;
 
-                if (!_vmlWlanHelper.InitWlanApiWithErrorMsg(out wlanAvailabilty, out errIfIDResult, out showErrorAssistant))
+                if (!_vmlWlanHelper.InitWlanApiWithErrorMsg(out wlanAvailability, out errIfIDResult, out showErrorAssistant))
                 {
                     // This flag sends the wizard on to the WLAN error assistance instead of a
                     // plain error result.

@@ -571,7 +571,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
         /// Runs inside the progress dialog's worker. StartConfig recreates the handles before each
         /// run so a signal left from a previous run cannot end this wait early.
         /// </summary>
-        private void SpinWaitOnHAndles(object o, System.ComponentModel.DoWorkEventArgs e)
+        private void SpinWaitOnHandles(object o, System.ComponentModel.DoWorkEventArgs e)
         {
 
             // WaitAny returns the array index, which matches the Handles values: 0 for Worker, 1
@@ -606,7 +606,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
 
         private void StartProgressDialogAndWait()
         {
-            _progressDialog.RunWorkerThread(SpinWaitOnHAndles);
+            _progressDialog.RunWorkerThread(SpinWaitOnHandles);
         }
 
         private void CleanupProgressDialog()
@@ -661,7 +661,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
 
             StartWorkerThread();
 
-            // Blocks until the dialog's background wait in SpinWaitOnHAndles has set _handleNo
+            // Blocks until the dialog's background wait in SpinWaitOnHandles has set _handleNo
             // from WaitAny.
             StartProgressDialogAndWait();
             
