@@ -199,10 +199,7 @@ namespace WlanAgentCore
 
 		#endregion
 
-		/// <summary>
-		/// Init.
-		/// </summary>
-		internal AgentReturn gj()
+		internal AgentReturn Init()
 		{
 			dbWorker.StartManagMIOBs(string.Format("WLan-WrkDbs[{0}]", shortSessionId));
 			StopEvent = new AutoResetEvent(false);
@@ -212,10 +209,7 @@ namespace WlanAgentCore
 			return AgentReturn.OK;
 		}
 
-		/// <summary>
-		/// Cleanup.
-		/// </summary>
-		internal AgentReturn dk()
+		internal AgentReturn Cleanup()
 		{
 			StopWorker(StopEvent);
 			dbWorker.StopManagMIOBs();
@@ -223,29 +217,20 @@ namespace WlanAgentCore
 			return AgentReturn.OK;
 		}
 
-		/// <summary>
-		/// ChangePrio.
-		/// </summary>
-		internal void dk(AgentPrio prio)
+		internal void ChangePrio(AgentPrio prio)
 		{
 			Priority = prio;
 			callingAgent.SetPrioSuccess(prio);
 		}
 
-		/// <summary>
-		/// Pause.
-		/// </summary>
-		internal AgentReturn dl()
+		internal AgentReturn Pause()
 		{
 			IsPaused = true;
 			callingAgent.SetState(AgentState.Paused);
 			return AgentReturn.OK;
 		}
 
-		/// <summary>
-		/// Resume.
-		/// </summary>
-		internal AgentReturn dm()
+		internal AgentReturn Resume()
 		{
 			IsPaused = false;
 			ScanEvent.Set();
@@ -253,28 +238,22 @@ namespace WlanAgentCore
 			return AgentReturn.OK;
 		}
 
-		/// <summary>
-		/// Abort.
-		/// </summary>
-		internal AgentReturn dn()
+		internal AgentReturn Abort()
 		{
 			StopWorker(AbortEvent);
 			callingAgent.SetState(AgentState.Init);
 			return AgentReturn.OK;
 		}
 
-		/// <summary>
-		/// GetFootprintTable.
-		/// </summary>
-		internal Footprint dj(int label)
+		internal Footprint GetFootprintTable(int label)
 		{
 			return footprints.GetCompleteFootprint(label);
 		}
 
 		/// <summary>
-		/// GetAlive: a running agent whose worker has ended goes back to Init.
+		/// A running agent whose worker has ended goes back to Init.
 		/// </summary>
-		internal StateChange dj(StateChange state)
+		internal StateChange GetAlive(StateChange state)
 		{
 			Thread worker = workerThread;
 			if (AgentState.Running == state.actState && (worker == null || !worker.IsAlive))
@@ -285,10 +264,7 @@ namespace WlanAgentCore
 			return state;
 		}
 
-		/// <summary>
-		/// StartWLanScan.
-		/// </summary>
-		internal AgentReturn dj(AgentPrio prio, Guid guid, bool bVista, string deviceID, string deviceName)
+		internal AgentReturn StartWLanScan(AgentPrio prio, Guid guid, bool bVista, string deviceID, string deviceName)
 		{
 			lock (scanLock)
 			{
@@ -313,9 +289,9 @@ namespace WlanAgentCore
 		}
 
 		/// <summary>
-		/// ForceProfileRefresh: a round at once.
+		/// A round at once.
 		/// </summary>
-		internal void dj(Guid guid, string profile)
+		internal void ForceProfileRefresh(Guid guid, string profile)
 		{
 			ProfileName = profile;
 			AutoResetEvent scan = ScanEvent;
@@ -324,9 +300,9 @@ namespace WlanAgentCore
 		}
 
 		/// <summary>
-		/// SignalAdapterState: a connected adapter is scanned again at once.
+		/// A connected adapter is scanned again at once.
 		/// </summary>
-		internal void dj(AdapterStateValues state)
+		internal void SignalAdapterState(AdapterStateValues state)
 		{
 			adapterState = state;
 			AutoResetEvent scan = ScanEvent;
@@ -337,7 +313,7 @@ namespace WlanAgentCore
 		/// <summary>
 		/// Dispose: the worker ends.
 		/// </summary>
-		private void gn()
+		private void StopTimersAndWorker()
 		{
 			if (startScanTimer != null)
 				startScanTimer.Dispose();
@@ -349,7 +325,7 @@ namespace WlanAgentCore
 		/// <summary>
 		/// Dispose: the references go.
 		/// </summary>
-		private void dj()
+		private void ReleaseReferences()
 		{
 			scanner = null;
 			database = null;

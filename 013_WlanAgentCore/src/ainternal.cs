@@ -384,8 +384,8 @@ namespace WlanAgentCore
 			Monitor.Enter(obj2 = this.disposeLock); // synclock
 			try
 			{
-				this.gn();
-				this.dj();
+				this.StopTimersAndWorker();
+				this.ReleaseReferences();
 				this.isDisposed = true;
 			}
 			finally
@@ -451,7 +451,7 @@ namespace MInfraIS2Agents
 			this.AddCallback();
 			try
 			{
-				this.agent.dk(prio);
+				this.agent.ChangePrio(prio);
 			}
 			catch (Exception ex)
 			{
@@ -467,7 +467,7 @@ namespace MInfraIS2Agents
 			this.AddCallback();
 			try
 			{
-				return this.agent.dj(label);
+				return this.agent.GetFootprintTable(label);
 			}
 			catch (Exception ex)
 			{
@@ -502,7 +502,7 @@ namespace MInfraIS2Agents
 				this.AddCallback();
 				try
 				{
-					return this.agent.gj();
+					return this.agent.Init();
 				}
 				catch (Exception ex)
 				{
@@ -520,7 +520,7 @@ namespace MInfraIS2Agents
 			{
 				try
 				{
-					return this.agent.dk();
+					return this.agent.Cleanup();
 				}
 				catch (Exception ex)
 				{
@@ -538,7 +538,7 @@ namespace MInfraIS2Agents
 			{
 				try
 				{
-					return this.agent.dl();
+					return this.agent.Pause();
 				}
 				catch (Exception ex)
 				{
@@ -556,7 +556,7 @@ namespace MInfraIS2Agents
 			{
 				try
 				{
-					return this.agent.dm();
+					return this.agent.Resume();
 				}
 				catch (Exception ex)
 				{
@@ -574,7 +574,7 @@ namespace MInfraIS2Agents
 			{
 				try
 				{
-					return this.agent.dn();
+					return this.agent.Abort();
 				}
 				catch (Exception ex)
 				{
@@ -593,7 +593,7 @@ namespace MInfraIS2Agents
 			try
 			{
 				if (this.agent != null)
-					stateChange = this.agent.dj(stateChange);
+					stateChange = this.agent.GetAlive(stateChange);
 			}
 			catch (Exception ex)
 			{
@@ -613,7 +613,7 @@ namespace MInfraIS2Agents
 			this.AddCallback();
 			try
 			{
-				return this.agent.dj(prio, interfaceGuid, bVista, AdapterDeviceID, AdapterDeviceName);
+				return this.agent.StartWLanScan(prio, interfaceGuid, bVista, AdapterDeviceID, AdapterDeviceName);
 			}
 			catch (Exception ex)
 			{
@@ -630,7 +630,7 @@ namespace MInfraIS2Agents
 		{
 			try
 			{
-				this.agent.dj(interfaceGuid, ProfileName);
+				this.agent.ForceProfileRefresh(interfaceGuid, ProfileName);
 			}
 			catch (Exception ex)
 			{
@@ -643,7 +643,7 @@ namespace MInfraIS2Agents
 		{
 			try
 			{
-				this.agent.dj(adapterState);
+				this.agent.SignalAdapterState(adapterState);
 			}
 			catch (Exception ex)
 			{
