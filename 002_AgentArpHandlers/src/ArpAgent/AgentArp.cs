@@ -19,7 +19,7 @@ namespace ArpAgent
         private System.Collections.Generic.List<Welvetro.MInfraIS2.Arp.IPMACEntry> listScan;
         internal ScanEvents()
         {
-            dv();
+            CreateScanList();
         }
         internal event System.EventHandler<ScanEventArgs> ScanStarted;
         internal event System.EventHandler<ScanEventArgs> ScanFinished;
@@ -451,7 +451,7 @@ namespace ArpAgent
             this.agentMain = agentMain;
             firstRun = true;
             allowAbort = true;
-            fd(Welvetro.MInfraIS2.AgentState.Idle, true);
+            SetWorkerState(Welvetro.MInfraIS2.AgentState.Idle, true);
             if (this.agentMain != null)
             {
                 // Reports that this worker supports start, stop and abort.

@@ -31,7 +31,7 @@ namespace ArpAgent
 
 	internal sealed partial class ScanEvents
 	{
-		private void dv()
+		private void CreateScanList()
 		{
 			listScan = new List<IPMACEntry>();
 		}
@@ -63,14 +63,14 @@ namespace ArpAgent
 				results = null;
 				pending = null;
 			}
-			fd(AgentState.Init, true);
+			SetWorkerState(AgentState.Init, true);
 			return AgentReturn.OK;
 		}
 
 		internal AgentReturn Cleanup()
 		{
 			StopTasks();
-			fd(AgentState.Stopped, true);
+			SetWorkerState(AgentState.Stopped, true);
 			return AgentReturn.OK;
 		}
 
@@ -79,7 +79,7 @@ namespace ArpAgent
 			if (!scanRunning)
 				return AgentReturn.Error;
 			StopTasks();
-			fd(AgentState.Paused, true);
+			SetWorkerState(AgentState.Paused, true);
 			return AgentReturn.OK;
 		}
 
@@ -103,7 +103,7 @@ namespace ArpAgent
 			{
 				pending = null;
 			}
-			fd(AgentState.Init, true);
+			SetWorkerState(AgentState.Init, true);
 			return AgentReturn.OK;
 		}
 
@@ -221,7 +221,7 @@ namespace ArpAgent
 					taskQueue[i % settings.ThreadCount].Addresses.Add(addresses[i]);
 				scanRunning = true;
 			}
-			fd(AgentState.Running, true);
+			SetWorkerState(AgentState.Running, true);
 			Thread coordinator = new Thread(RunTasks);
 			coordinator.Name = "ArpWorker " + agentId;
 			coordinator.IsBackground = true;
@@ -272,7 +272,7 @@ namespace ArpAgent
 			}
 			WaitEvent.Set();
 			if (finished)
-				fd(AgentState.Init, true);
+				SetWorkerState(AgentState.Init, true);
 		}
 
 		private void ScanAddresses(ScanTask task)
@@ -313,7 +313,7 @@ namespace ArpAgent
 				WaitEvent.WaitOne(abortTimeout, false);
 		}
 
-		private void fd(AgentState state, bool notify)
+		private void SetWorkerState(AgentState state, bool notify)
 		{
 			WorkerStatusProp = state;
 			if (notify && agentMain != null)
