@@ -122,7 +122,7 @@ namespace App.Net
         /// <summary>
         /// Timer callback; a state that is a number sets the period to that many seconds.
         /// </summary>
-        private void kj(object state)
+        private void OnTimer(object state)
         {
             if (disposed)
                 return;

@@ -49,7 +49,7 @@ namespace App.Net
             this.name = name;
             // A Timer built from a callback alone has no due time and no period, so it does not
             // fire until its schedule is changed.
-            this.timer = new Timer(new TimerCallback(this.kj));
+            this.timer = new Timer(new TimerCallback(this.OnTimer));
             // Records whether Monitor.Enter actually took the lock, so the finally block releases
             // it only when it is held, even if Enter throws.
             bool flag = false;
@@ -69,7 +69,7 @@ namespace App.Net
             }
             // Runs the timer callback once on the constructing thread, with 10 as its state,
             // before the constructor returns.
-            this.kj(10);
+            this.OnTimer(10);
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace App.Net
 
         public void StateChanged(StateChange e)
         {
-            ed(sessionName + " " + e.actState);
+            Trace(sessionName + " " + e.actState);
         }
 
         public void PrioChanged(PrioChange e)
@@ -57,12 +57,12 @@ namespace App.Net
         {
         }
 
-        private void ed(string message)
+        private void Trace(string message)
         {
             OutputHelper.WriteLine("MobileVolume: " + message);
         }
 
-        private void eg(string message)
+        private void TraceError(string message)
         {
             OutputHelper.WriteLine("MobileVolume error: " + message);
         }

@@ -62,7 +62,7 @@ namespace App.Net
 			string[] message = new string[] {
 				g.cn(4756)
 			};
-			ed(string.Concat(message));
+			Trace(string.Concat(message));
 			this.sessionName = sessionName;
 		}
 
@@ -71,7 +71,7 @@ namespace App.Net
 			string[] message = new string[] {
 				g.cn(3767)
 			};
-			ed(string.Concat(message));
+			Trace(string.Concat(message));
 			// The flag is set before disconnecting so work still running on other threads sees the
 			// client as shut down; volatile makes the write visible to them without a lock.
 			isDisposed = true;
@@ -104,17 +104,17 @@ namespace App.Net
 						try
 						{
 							global::MInfraIS2Core.InProcFactory.CloseProxy<IAgentalvoZoVolume>(volumeProxy);
-							ed(g.cn(4480) + typeof(IAgentalvoZoVolume));
+							Trace(g.cn(4480) + typeof(IAgentalvoZoVolume));
 							// Reached only when closing succeeds; a faulted channel is logged and
 							// the field keeps its reference.
 							volumeProxy = null;
 						}
 						catch (global::System.ServiceModel.CommunicationObjectFaultedException e)
 						{
-							eg(g.cn(4557) + (e.@Message));
+							TraceError(g.cn(4557) + (e.@Message));
 							if (e.@InnerException != null)
 							{
-								eg(g.cn(4632) + (e.@InnerException));
+								TraceError(g.cn(4632) + (e.@InnerException));
 							}
 						}
 					}
