@@ -16,14 +16,14 @@ namespace Welvetro.MInfraIS2.Info
         #region Methods
 
         /// <summary>
-        /// Both constructors create empty share and drive lists before ct(), so a new record never
+        /// Both constructors create empty share and drive lists before Init(), so a new record never
         /// starts with null lists.
         /// </summary>
         public CMIOB_ComputerExtended(Guid Guid)
         {
             LocShareList = new Local_Share_List();
             LocDriveList = new Local_Mapped_Drive_List();
-            ct();
+            Init();
             this.Guid = Guid;
         }
 
@@ -31,7 +31,7 @@ namespace Welvetro.MInfraIS2.Info
         {
             LocShareList = new Local_Share_List();
             LocDriveList = new Local_Mapped_Drive_List();
-            ct();
+            Init();
         }
 
         #endregion Methods
@@ -70,7 +70,7 @@ namespace Welvetro.MInfraIS2.Info
         /// Shared constructor setup: every instance gets its own random ID, separate from the Guid
         /// that DBEqual compares.
         /// </summary>
-        private void ct()
+        private void Init()
         {
             ID = Guid.NewGuid();
             Typ = CMIOBObjectType.ComputerExtended;
