@@ -509,7 +509,7 @@ namespace Welvetro.MInfraIS2.Info
             {
                 // The nested merge adds its own changes to the counter; its bool result is not
                 // needed here.
-                Boolean Changes = UpdateInfo_local.Merge(UpdateInfo_source, ref ChangesBitMask);
+                UpdateInfo_local.Merge(UpdateInfo_source, ref ChangesBitMask);
             }
 
             return UpdateInfo_local;
@@ -559,7 +559,7 @@ namespace Welvetro.MInfraIS2.Info
             }
             else
             {
-                bool Changes = HomePlugInfo_local.Merge(HomePlugInfo_source, ref ChangesBitMask);
+                HomePlugInfo_local.Merge(HomePlugInfo_source, ref ChangesBitMask);
             }
 
             return HomePlugInfo_local;

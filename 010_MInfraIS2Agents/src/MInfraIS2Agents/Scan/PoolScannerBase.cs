@@ -95,7 +95,7 @@ namespace MInfraIS2Agents.Scan
 				{
 					foreach (GenericEventHandler<PoolScannerBase.MessageEventArgs> singleHandler in handler.GetInvocationList())
 					{
-						IAsyncResult asyncResult = singleHandler.BeginInvoke(new PoolScannerBase.MessageEventArgs(messageId), null, null);
+						singleHandler.BeginInvoke(new PoolScannerBase.MessageEventArgs(messageId), null, null);
 					}
 				}
 				catch (ThreadAbortException)

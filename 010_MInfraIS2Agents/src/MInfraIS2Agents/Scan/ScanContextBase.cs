@@ -204,7 +204,7 @@ namespace MInfraIS2Agents.Scan
                         ReleaseMessageBoxes();
                     }
 
-                    bool ok = myMainAgent.SetState(AgentState.AgtStateSidle);
+                    myMainAgent.SetState(AgentState.AgtStateSidle);
                 }
             }
 
@@ -231,7 +231,7 @@ namespace MInfraIS2Agents.Scan
                     DestroyThreadScanner();
                     Trace("Scanner thread was destroyed for pausing.");
                     ReleaseMessageBoxes();
-                    bool ok = myMainAgent.SetState(AgentState.AgtStatePaused);
+                    myMainAgent.SetState(AgentState.AgtStatePaused);
                 }
             }
 
@@ -255,7 +255,7 @@ namespace MInfraIS2Agents.Scan
                 if (ret == 0)
                 {
                     CreateThreadScanner(myStartParams);
-                    bool ok = myMainAgent.SetState(AgentState.AgtStateProcessing);
+                    myMainAgent.SetState(AgentState.AgtStateProcessing);
                 }
             }
 
@@ -281,7 +281,7 @@ namespace MInfraIS2Agents.Scan
                     // the state goes back to idle either in OnScanFinished or in the timer
                     // handler.
                     CreateThreadAbortTimer(true);
-                    bool ok = myMainAgent.SetState(AgentState.AgtStateAborting);
+                    myMainAgent.SetState(AgentState.AgtStateAborting);
                 }
             }
 
@@ -307,7 +307,7 @@ namespace MInfraIS2Agents.Scan
                     {
                         Trace("Found a dead Thread.");
                         ReleaseMessageBoxes();
-                        bool ok = myMainAgent.SetState(AgentState.AgtStateSidle);
+                        myMainAgent.SetState(AgentState.AgtStateSidle);
                         state.actState = AgentState.AgtStateSidle;
                     }
                 }
@@ -340,7 +340,7 @@ namespace MInfraIS2Agents.Scan
                     myPrio = prio;
                     myStartParams = startParams;
                     CreateThreadScanner(startParams);
-                    bool ok = myMainAgent.SetState(AgentState.AgtStateProcessing);
+                    myMainAgent.SetState(AgentState.AgtStateProcessing);
                 }
             }
 
@@ -368,7 +368,7 @@ namespace MInfraIS2Agents.Scan
                             // ReleaseMessageBoxes nulls it.
                             if (myForceRefresh_Mutex != null)
                             {
-                                bool ok2 = myForceRefresh_Mutex.Set();
+                                myForceRefresh_Mutex.Set();
                                 ok = true;
                             }
                             else
@@ -699,7 +699,7 @@ namespace MInfraIS2Agents.Scan
                         Trace("No more processing. Changing to main to agent state 'AgtStateIdle'.");
 
                         ReleaseMessageBoxes();
-                        bool ok = MainAgent.SetState(AgentState.AgtStateIdle);
+                        MainAgent.SetState(AgentState.AgtStateIdle);
                     }
                 }
                 else
@@ -710,7 +710,7 @@ namespace MInfraIS2Agents.Scan
                     MainAgent.SetLastError(e.resultCode);
                     // A failing scan stores the error code and parks the agent in Sidle rather
                     // than idle.
-                    bool ok = MainAgent.SetState(AgentState.AgtStateSidle);
+                    MainAgent.SetState(AgentState.AgtStateSidle);
                 }
             }
             finally

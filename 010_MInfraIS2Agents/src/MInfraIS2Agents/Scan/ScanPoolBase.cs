@@ -212,7 +212,7 @@ namespace MInfraIS2Agents.Scan
                     workerList = new Dictionary<string, IExtendedPoolWorker>();
 
                     // we are initialized
-                    bool b = this.mainAgent.SetState(AgentState.AGT_INITIALIZED);
+                    this.mainAgent.SetState(AgentState.AGT_INITIALIZED);
                 }
             }
             finally
@@ -260,7 +260,7 @@ namespace MInfraIS2Agents.Scan
                     ScannerStop(true);
 
                     // we are uninitialized now
-                    bool b = this.mainAgent.SetState(AgentState.AGT_IDLE);
+                    this.mainAgent.SetState(AgentState.AGT_IDLE);
                 }
             } 
             finally
@@ -301,7 +301,7 @@ namespace MInfraIS2Agents.Scan
                     // stop end of working scanner phase
                     ScannerStop(false);
 
-                    bool b = this.mainAgent.SetState(AgentState.AGT_PAUSED);
+                    this.mainAgent.SetState(AgentState.AGT_PAUSED);
                 }
             }
             finally
@@ -350,7 +350,7 @@ namespace MInfraIS2Agents.Scan
                     else
                     {
                         // we are running now
-                        bool b = this.mainAgent.SetState(AgentState.AGT_RUNNING);
+                        this.mainAgent.SetState(AgentState.AGT_RUNNING);
                     }
                 }
             }
@@ -386,7 +386,7 @@ namespace MInfraIS2Agents.Scan
                     // signal all running workers to stop
                     ScannerSignalStop();
 
-                    bool b = this.mainAgent.SetState(AgentState.AGT_ABORTED);
+                    this.mainAgent.SetState(AgentState.AGT_ABORTED);
                 }
             }
             finally
@@ -426,7 +426,7 @@ namespace MInfraIS2Agents.Scan
                         ScannerStop(true);
 
                         // we are uninitialized now
-                        bool b = this.mainAgent.SetState(AgentState.AGT_IDLE);
+                        this.mainAgent.SetState(AgentState.AGT_IDLE);
 
                         // we overwrite agent state immediately
                         state.actState = AgentState.AGT_IDLE;
@@ -520,7 +520,7 @@ namespace MInfraIS2Agents.Scan
                             ScannerStop(true);
 
                             // we are uninitialized now
-                            bool b = this.mainAgent.SetState(AgentState.AGT_IDLE);
+                            this.mainAgent.SetState(AgentState.AGT_IDLE);
                         }
                     }
                 }
@@ -791,7 +791,7 @@ namespace MInfraIS2Agents.Scan
                     else
                     {
                         // we are running now
-                        bool b = this.mainAgent.SetState(AgentState.AGT_RUNNING);
+                        this.mainAgent.SetState(AgentState.AGT_RUNNING);
                     }
                 }
             } 
@@ -1018,7 +1018,7 @@ namespace MInfraIS2Agents.Scan
                         ScannerStop(false);
 
                         // set only state, main worker Resume() thread will resume operation, as interruption stops all other workers
-                        bool b = this.MainAgent.SetState(AgentState.AGT_INITIALIZED);
+                        this.MainAgent.SetState(AgentState.AGT_INITIALIZED);
                     }
                     else
                     {
@@ -1039,7 +1039,7 @@ namespace MInfraIS2Agents.Scan
                     // stop end of working scanner phase
                     ScannerStop(false);
 
-                    bool b = this.MainAgent.SetState(AgentState.AGT_INITIALIZED);
+                    this.MainAgent.SetState(AgentState.AGT_INITIALIZED);
                 }
             }
             finally

@@ -311,7 +311,7 @@ namespace MInfraIS2Agents.Scan
                     // runs on the scanner thread being killed.
                     foreach (GenericEventHandler<ScanResultArgs> singleHandler in _CallbackEvent.GetInvocationList())
                     {
-                        IAsyncResult ar = singleHandler.BeginInvoke(new ScanResultArgs(eventArgs), null, null);
+                        singleHandler.BeginInvoke(new ScanResultArgs(eventArgs), null, null);
                     }
                 }
                 catch (ThreadAbortException)
