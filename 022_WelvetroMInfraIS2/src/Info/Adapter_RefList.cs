@@ -302,7 +302,7 @@ namespace Welvetro.MInfraIS2.Info
                     {
                         // Both arrays are set at this point. Only the source is locked, so
                         // source.adapters can still change while it is being read.
-                        List<Info.Adapter_Ref> mergeadapteruoResultadapteruo =
+                        List<Info.Adapter_Ref> mergedAdapters =
                                                                     new List<Info.Adapter_Ref>();
 
                         int change = 0;
@@ -326,14 +326,14 @@ namespace Welvetro.MInfraIS2.Info
                                     // Existing entries keep their instance and their order;
                                     // entries with no match in the source are left out of the
                                     // result.
-                                    mergeadapteruoResultadapteruo.Add(existingEntry);
+                                    mergedAdapters.Add(existingEntry);
 
                                     break;  // for
                                 }
                             }
                         }
 
-                        if (mergeadapteruoResultadapteruo.Count != adapters.Length)
+                        if (mergedAdapters.Count != adapters.Length)
                         {
                             retCode = true;
                         }
@@ -357,13 +357,13 @@ namespace Welvetro.MInfraIS2.Info
                             if (!wasFound)
                             {
                                 // new
-                                mergeadapteruoResultadapteruo.Add(newerEntry);
+                                mergedAdapters.Add(newerEntry);
                                 retCode = true;
                             }
                         }
 
                         // Finaly copy the data for OUTPUT
-                        adapters = mergeadapteruoResultadapteruo.ToArray();
+                        adapters = mergedAdapters.ToArray();
                     }
                 }
                 else
@@ -396,7 +396,7 @@ namespace Welvetro.MInfraIS2.Info
                         string iPAdapter,
                         string subnetAdapter)
         {
-            Adapter_Ref aretete = null;
+            Adapter_Ref newItem = null;
 
             lock (SyncRoot)
             {
@@ -415,7 +415,7 @@ namespace Welvetro.MInfraIS2.Info
                             {
                                 used = true;
 
-                                aretete = new Adapter_Ref(adapterID,
+                                newItem = new Adapter_Ref(adapterID,
                                                           dateTime,
                                                           visibility,
                                                           gatewayMacAddress,
@@ -427,7 +427,7 @@ namespace Welvetro.MInfraIS2.Info
 
                                 // Only the first match is replaced by the new entry, and the
                                 // fields of the old entry are not carried over.
-                                l.Insert(0, aretete);
+                                l.Insert(0, newItem);
                             }
                         }
                         else
@@ -439,9 +439,9 @@ namespace Welvetro.MInfraIS2.Info
 
                 // this entry must be new!
                 // so add it...
-                if (aretete == null)
+                if (newItem == null)
                 {
-                    aretete = new Adapter_Ref(adapterID,
+                    newItem = new Adapter_Ref(adapterID,
                                               dateTime,
                                               visibility,
                                               gatewayMacAddress,
@@ -450,7 +450,7 @@ namespace Welvetro.MInfraIS2.Info
                                               iPAdapter,
                                               subnetAdapter
                                               );
-                    l.Insert(0, aretete);
+                    l.Insert(0, newItem);
                 }
 
                 // The array is always replaced as a whole, so references taken earlier keep the

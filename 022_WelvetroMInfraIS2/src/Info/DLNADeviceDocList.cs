@@ -76,18 +76,18 @@ namespace Welvetro.MInfraIS2.Info
                     // rc needs no initializer because it is assigned before every read.
                     int rc;
 
-                    foreach (DLNADeviceDoc swift_doc in DeviceDocs)
+                    foreach (DLNADeviceDoc existingDoc in DeviceDocs)
                     {
-                        foreach (DLNADeviceDoc icar_doc in source.DeviceDocs)
+                        foreach (DLNADeviceDoc sourceDoc in source.DeviceDocs)
                         {
-                            if (swift_doc.DBEqual(icar_doc))
+                            if (existingDoc.DBEqual(sourceDoc))
                             {
-                                rc = swift_doc.Merge(icar_doc);
+                                rc = existingDoc.Merge(sourceDoc);
 
                                 if (rc != 0)
                                     ret_val = true;
 
-                                list.Add(swift_doc);
+                                list.Add(existingDoc);
                                 break;
                             }
                         }
@@ -96,13 +96,13 @@ namespace Welvetro.MInfraIS2.Info
                     if (list.Count != DeviceDocs.Length)
                         ret_val = true;
 
-                    foreach (DLNADeviceDoc icar_doc in source.DeviceDocs)
+                    foreach (DLNADeviceDoc sourceDoc in source.DeviceDocs)
                     {
                         bool found = false;
 
-                        foreach (DLNADeviceDoc swift_doc in DeviceDocs)
+                        foreach (DLNADeviceDoc existingDoc in DeviceDocs)
                         {
-                            if (icar_doc.DBEqual(swift_doc))
+                            if (sourceDoc.DBEqual(existingDoc))
                             {
                                 found = true;
                                 break;
@@ -111,7 +111,7 @@ namespace Welvetro.MInfraIS2.Info
 
                         if (!found)
                         {
-                            list.Add(icar_doc);
+                            list.Add(sourceDoc);
                             ret_val = true;
                         }
                     }

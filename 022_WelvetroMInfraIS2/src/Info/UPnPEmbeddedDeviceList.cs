@@ -64,20 +64,20 @@ namespace Welvetro.MInfraIS2.Info
 
                     // Existing devices with no match in the source are not copied into the result,
                     // so they are dropped here, which counts as a change.
-                    foreach (UPnPEmbeddedDevice vvv in Devices)
+                    foreach (UPnPEmbeddedDevice existingDevice in Devices)
                     {
-                        foreach (UPnPEmbeddedDevice sss in source.Devices)
+                        foreach (UPnPEmbeddedDevice sourceDevice in source.Devices)
                         {
-                            if (vvv.DBEqual(sss))
+                            if (existingDevice.DBEqual(sourceDevice))
                             {
-                                rc = vvv.Merge(sss);
+                                rc = existingDevice.Merge(sourceDevice);
 
                                 if (rc != 0)
                                     ret_val = true;
 
                                 // The existing instance is kept rather than the source one, so
                                 // references already held to it stay current after the merge.
-                                devices.Add(vvv);
+                                devices.Add(existingDevice);
 
                                 break;
                             }
@@ -90,13 +90,13 @@ namespace Welvetro.MInfraIS2.Info
                     // A second pass appends source devices that have no match. For example,
                     // existing {A,B} and source {B,C} give {B,C}, with B merged into the existing
                     // B.
-                    foreach (UPnPEmbeddedDevice sss in source.Devices)
+                    foreach (UPnPEmbeddedDevice sourceDevice in source.Devices)
                     {
                         bool found = false;
 
-                        foreach (UPnPEmbeddedDevice vvv in Devices)
+                        foreach (UPnPEmbeddedDevice existingDevice in Devices)
                         {
-                            if (sss.DBEqual(vvv))
+                            if (sourceDevice.DBEqual(existingDevice))
                             {
                                 found = true;
                                 break;
@@ -105,7 +105,7 @@ namespace Welvetro.MInfraIS2.Info
 
                         if (!found)
                         {
-                            devices.Add(sss);
+                            devices.Add(sourceDevice);
                             ret_val = true;
                         }
                     }
