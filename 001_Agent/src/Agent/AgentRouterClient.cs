@@ -18,7 +18,7 @@ namespace Agent
 		private Welvetro.MInfraIS2.IAgentRouterI2 router = null;
 
 		#endregion fields
-		#region 생성자
+		#region constructor
 
 		/// <summary>
 		/// Only stores the host and identifiers; the router proxy stays null until assigned.
@@ -30,6 +30,6 @@ namespace Agent
 			this.agentKey = agentKey;
 		}
 
-		#endregion 생성자
+		#endregion constructor
 	}
 }
