@@ -8,7 +8,7 @@ using Welvetro.MInfraIS2.Info;
 
 using Welvetro.MSystemHlp;
 using Welvetro.MSystemHlp.Container;
-using _M = MInfraIS2Mgmt.Runtime.f;
+using MiobRuntime = MInfraIS2Mgmt.Runtime.MiobRuntime;
 using C = MInfraIS2Mgmt.Runtime.c;
 
 namespace MInfraIS2Mgmt.MIOBDatabase
@@ -25,7 +25,7 @@ namespace MInfraIS2Mgmt.MIOBDatabase
         /// </summary>
         public ManagMIOBDatabaseImpl( string DatabaseRootPath )
         {
-            _M.dr().ca( DatabaseRootPath );
+            MiobRuntime.Instance().Open( DatabaseRootPath );
         }
 
         #region IManagMIOBDatabase Member
@@ -289,7 +289,7 @@ namespace MInfraIS2Mgmt.MIOBDatabase
             get {
                 try
                 {
-                    return ( _M.ca() );
+                    return ( MiobRuntime.Store() );
                 }
                 catch ( Exception ex )
                 {

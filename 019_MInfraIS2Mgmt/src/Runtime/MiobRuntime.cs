@@ -3,16 +3,16 @@ using System;
 namespace MInfraIS2Mgmt.Runtime
 {
     /// <summary>
-    /// Entry of the CMIOB database runtime under its obfuscated name: dr() hands out the runtime,
-    /// ca(root) opens the store kept below the root folder and publishes it as
-    /// Managers.MioDatabase4Signal, ca() returns the open store.
+    /// Entry of the CMIOB database runtime: Instance() hands out the runtime, Open(root) opens the
+    /// store kept below the root folder and publishes it as Managers.MioDatabase4Signal, Store()
+    /// returns the open store.
     /// </summary>
-    internal sealed class f
+    internal sealed class MiobRuntime
     {
-        private static readonly f runtime = new f();
+        private static readonly MiobRuntime runtime = new MiobRuntime();
         private static PersistenceManager store;
 
-        internal static f dr()
+        internal static MiobRuntime Instance()
         {
             return runtime;
         }
@@ -21,7 +21,7 @@ namespace MInfraIS2Mgmt.Runtime
         /// Opens the store at the root path, loading its files; a store already open is saved
         /// and closed first.
         /// </summary>
-        internal void ca(string DatabaseRootPath)
+        internal void Open(string DatabaseRootPath)
         {
             lock (runtime)
             {
@@ -34,7 +34,7 @@ namespace MInfraIS2Mgmt.Runtime
             }
         }
 
-        internal static IMioDatabase4Signal ca()
+        internal static IMioDatabase4Signal Store()
         {
             PersistenceManager current = store;
             if (current == null)
