@@ -36,7 +36,7 @@ namespace App.Net
     /// <summary>
     /// A state handler made by IAgentStateHandler.CreateHandler.
     /// </summary>
-    internal abstract class ak
+    internal abstract class StateHandler
     {
     }
 

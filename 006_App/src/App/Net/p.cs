@@ -55,7 +55,7 @@ namespace App.Net
 
 		void OnExit();
 
-		ak CreateHandler();
+		StateHandler CreateHandler();
 
 		int RetryLimit
 		{
