@@ -143,7 +143,7 @@ namespace RouterScan
             // The error code is only logged; unregistering depends solely on the worker being the
             // master and the agent state being agroup. Non-master workers always stay registered.
             if (worker.IsMasterWorker
-                && (int)AgentState.agroup == (int)((IAgentBaseMainProtected)MainAgent).GetState().actState)
+                && AgentState.agroup == ((IAgentBaseMainProtected)MainAgent).GetState().actState)
                 //Если агент управляемый и закончился мастер воркер, снимаем его с регистрации
             {
                 UnregisterWorker(worker.WorkerId);

@@ -318,7 +318,7 @@ namespace Welvetro.MInfraIS2.Info
                                     // Only the first match in the source is merged; later
                                     // duplicates in the source are ignored.
                                     change = existingEntry.Merge(newerEntry);
-                                    if (change != (int)0)
+                                    if (change != 0)
                                     {
                                         retCode = true;
                                     }

@@ -1210,7 +1210,7 @@ namespace MInfraIS2Agents.Scan
                     System.Threading.AutoResetEvent stopEvent = worker.WorkerSignal();
                     if (stopEvent != null)
                     {
-                        waitList.Add((System.Threading.WaitHandle)stopEvent);
+                        waitList.Add(stopEvent);
                     }
                     return true;
                 }
