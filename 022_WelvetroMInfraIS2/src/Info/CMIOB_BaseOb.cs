@@ -252,15 +252,11 @@ namespace Welvetro.MInfraIS2.Info
             return source;
         }
 
-        // The merge code of the other CMIOB classes calls MergeValue under these names.
-        internal static string w(String source, String target, ref int Changes) { return MergeValue(source, target, ref Changes); }
-        internal static String[] w(String[] source, String[] target, ref int Changes) { return MergeValue(source, target, ref Changes); }
-
         /// <summary>
         /// Rules of MergeValue for any type: null versus a value is a change, otherwise the values
         /// are compared as text.
         /// </summary>
-        internal static T w<T>(T source, T target, ref int Changes)
+        internal static T MergeAnyValue<T>(T source, T target, ref int Changes)
         {
             if (source == null ? target != null : (target == null || target.ToString().Equals(source.ToString()) == false))
             {

@@ -100,11 +100,11 @@ namespace Welvetro.MInfraIS2.Info
             int merge_count = 0;
             // Each assignment keeps the result of w, so the stored value ends up as whatever w
             // returns for the old and new value.
-            Wind32_ShareList = w(Wind32_ShareList, source.Wind32_ShareList, ref merge_count);
-            Firewall = w(Firewall, source.Firewall, ref merge_count);
-            User = w(User, source.User, ref merge_count);
-            MachineName = w(MachineName, source.MachineName, ref merge_count);
-            WorkGroupOrDomain = w(WorkGroupOrDomain, source.WorkGroupOrDomain, ref merge_count);
+            Wind32_ShareList = MergeValue(Wind32_ShareList, source.Wind32_ShareList, ref merge_count);
+            Firewall = MergeValue(Firewall, source.Firewall, ref merge_count);
+            User = MergeValue(User, source.User, ref merge_count);
+            MachineName = MergeValue(MachineName, source.MachineName, ref merge_count);
+            WorkGroupOrDomain = MergeValue(WorkGroupOrDomain, source.WorkGroupOrDomain, ref merge_count);
 
 
             // Lists are merged in place where both exist, so the stored Local_Share objects keep

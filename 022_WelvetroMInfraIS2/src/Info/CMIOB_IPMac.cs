@@ -293,8 +293,8 @@ namespace Welvetro.MInfraIS2.Info
         {
             int ChangesBitMask = 0;
 
-            this.IPAddress = CMIOB_BaseOb.w(this.IPAddress, source.IPAddress, ref ChangesBitMask);
-            this.IPAddressSubnetMask = CMIOB_BaseOb.w(this.IPAddressSubnetMask, source.IPAddressSubnetMask, ref ChangesBitMask);
+            this.IPAddress = CMIOB_BaseOb.MergeValue(this.IPAddress, source.IPAddress, ref ChangesBitMask);
+            this.IPAddressSubnetMask = CMIOB_BaseOb.MergeValue(this.IPAddressSubnetMask, source.IPAddressSubnetMask, ref ChangesBitMask);
             // A unit ID arriving later is only logged, never copied, because MacHash was derived
             // from the original pair and must stay stable.
             if (this.MACAddressNBUnitID.IsNull())
@@ -306,34 +306,34 @@ namespace Welvetro.MInfraIS2.Info
             }
 
 
-            this.RTT = CMIOB_BaseOb.w(this.RTT, source.RTT, ref ChangesBitMask);
-            this.NodeTyp = CMIOB_BaseOb.w(this.NodeTyp, source.NodeTyp, ref ChangesBitMask);
-            this.DeviceIDAdapterLastSeen_Ref = CMIOB_BaseOb.w(this.DeviceIDAdapterLastSeen_Ref, source.DeviceIDAdapterLastSeen_Ref, ref ChangesBitMask);
-            this.MacAddressAdapterLastSeen_Ref = CMIOB_BaseOb.w(this.MacAddressAdapterLastSeen_Ref, source.MacAddressAdapterLastSeen_Ref, ref ChangesBitMask);
-            this.IPAdapterLastSeen_Ref = CMIOB_BaseOb.w(this.IPAdapterLastSeen_Ref, source.IPAdapterLastSeen_Ref, ref ChangesBitMask);
-            this.DefaultIPGatewayIPv4 = CMIOB_BaseOb.w(this.DefaultIPGatewayIPv4, source.DefaultIPGatewayIPv4, ref ChangesBitMask);
+            this.RTT = CMIOB_BaseOb.MergeValue(this.RTT, source.RTT, ref ChangesBitMask);
+            this.NodeTyp = CMIOB_BaseOb.MergeValue(this.NodeTyp, source.NodeTyp, ref ChangesBitMask);
+            this.DeviceIDAdapterLastSeen_Ref = CMIOB_BaseOb.MergeValue(this.DeviceIDAdapterLastSeen_Ref, source.DeviceIDAdapterLastSeen_Ref, ref ChangesBitMask);
+            this.MacAddressAdapterLastSeen_Ref = CMIOB_BaseOb.MergeValue(this.MacAddressAdapterLastSeen_Ref, source.MacAddressAdapterLastSeen_Ref, ref ChangesBitMask);
+            this.IPAdapterLastSeen_Ref = CMIOB_BaseOb.MergeValue(this.IPAdapterLastSeen_Ref, source.IPAdapterLastSeen_Ref, ref ChangesBitMask);
+            this.DefaultIPGatewayIPv4 = CMIOB_BaseOb.MergeValue(this.DefaultIPGatewayIPv4, source.DefaultIPGatewayIPv4, ref ChangesBitMask);
             this.NBShareList = NBShareList.MergeNBShareList(this.NBShareList, source.NBShareList, ref ChangesBitMask);
             this.NBPrinter = NBShareList.MergeNBPrinter(this.NBPrinter, source.NBPrinter, ref ChangesBitMask);
-            this.NBServerType = CMIOB_BaseOb.w(this.NBServerType, source.NBServerType, ref ChangesBitMask);
-            this.IsUnix = CMIOB_BaseOb.w(this.IsUnix, source.IsUnix, ref ChangesBitMask);
-            this.OperationSystem = CMIOB_BaseOb.w(this.OperationSystem, source.OperationSystem, ref ChangesBitMask);
-            this.MajorVersion = CMIOB_BaseOb.w(this.MajorVersion, source.MajorVersion, ref ChangesBitMask);
-            this.MinorVersion = CMIOB_BaseOb.w(this.MinorVersion, source.MinorVersion, ref ChangesBitMask);
-            this.NBName = CMIOB_BaseOb.w(this.NBName, source.NBName, ref ChangesBitMask);
-            this.NBWorkGroupOrDomain = CMIOB_BaseOb.w(this.NBWorkGroupOrDomain, source.NBWorkGroupOrDomain, ref ChangesBitMask);
-            this.NetBiosComment = CMIOB_BaseOb.w(this.NetBiosComment, source.NetBiosComment, ref ChangesBitMask);
-            this.SystemType = CMIOB_BaseOb.w(this.SystemType, source.SystemType, ref ChangesBitMask);
-            this.CompType = CMIOB_BaseOb.w(this.CompType, source.CompType, ref ChangesBitMask);
-            this.DNSName = CMIOB_BaseOb.w(this.DNSName, source.DNSName, ref ChangesBitMask);
+            this.NBServerType = CMIOB_BaseOb.MergeValue(this.NBServerType, source.NBServerType, ref ChangesBitMask);
+            this.IsUnix = CMIOB_BaseOb.MergeValue(this.IsUnix, source.IsUnix, ref ChangesBitMask);
+            this.OperationSystem = CMIOB_BaseOb.MergeValue(this.OperationSystem, source.OperationSystem, ref ChangesBitMask);
+            this.MajorVersion = CMIOB_BaseOb.MergeValue(this.MajorVersion, source.MajorVersion, ref ChangesBitMask);
+            this.MinorVersion = CMIOB_BaseOb.MergeValue(this.MinorVersion, source.MinorVersion, ref ChangesBitMask);
+            this.NBName = CMIOB_BaseOb.MergeValue(this.NBName, source.NBName, ref ChangesBitMask);
+            this.NBWorkGroupOrDomain = CMIOB_BaseOb.MergeValue(this.NBWorkGroupOrDomain, source.NBWorkGroupOrDomain, ref ChangesBitMask);
+            this.NetBiosComment = CMIOB_BaseOb.MergeValue(this.NetBiosComment, source.NetBiosComment, ref ChangesBitMask);
+            this.SystemType = CMIOB_BaseOb.MergeValue(this.SystemType, source.SystemType, ref ChangesBitMask);
+            this.CompType = CMIOB_BaseOb.MergeValue(this.CompType, source.CompType, ref ChangesBitMask);
+            this.DNSName = CMIOB_BaseOb.MergeValue(this.DNSName, source.DNSName, ref ChangesBitMask);
             this.HttpInfo = this.Merge(this.HttpInfo, source.HttpInfo, ref ChangesBitMask);
             this.HomePlugInfo = this.Merge(this.HomePlugInfo, source.HomePlugInfo, ref ChangesBitMask);
-            this.LastSeenDateTime = CMIOB_BaseOb.w(this.LastSeenDateTime, source.LastSeenDateTime, ref ChangesBitMask);
+            this.LastSeenDateTime = CMIOB_BaseOb.MergeValue(this.LastSeenDateTime, source.LastSeenDateTime, ref ChangesBitMask);
             this.Adapter_RefList = Adapter_RefList.MergeAdapter_RefList(this.Adapter_RefList, source.Adapter_RefList, ref ChangesBitMask);
             this.UpdateInfo = this.Merge(this.UpdateInfo, source.UpdateInfo, ref ChangesBitMask);
             this.UPnP_RefList = UPnP_RefList.MergeUPnP_RefList(this.UPnP_RefList, source.UPnP_RefList, ref ChangesBitMask);
-            this.LastChangeToDetected = CMIOB_BaseOb.w(this.LastChangeToDetected, source.LastChangeToDetected, ref ChangesBitMask);
-            this.LastActiveChangeToNotDetected = CMIOB_BaseOb.w(this.LastActiveChangeToNotDetected, source.LastActiveChangeToNotDetected, ref ChangesBitMask);
-            this.LastVisibleState = CMIOB_BaseOb.w(this.LastVisibleState, source.LastVisibleState, ref ChangesBitMask);
+            this.LastChangeToDetected = CMIOB_BaseOb.MergeValue(this.LastChangeToDetected, source.LastChangeToDetected, ref ChangesBitMask);
+            this.LastActiveChangeToNotDetected = CMIOB_BaseOb.MergeValue(this.LastActiveChangeToNotDetected, source.LastActiveChangeToNotDetected, ref ChangesBitMask);
+            this.LastVisibleState = CMIOB_BaseOb.MergeValue(this.LastVisibleState, source.LastVisibleState, ref ChangesBitMask);
             this.Network_RefList = Network_RefList.MergeNetwork_RefList(this.Network_RefList, source.Network_RefList, ref ChangesBitMask);
 
             // Computed after Network_RefList has been merged, since the flags are derived from the

@@ -137,25 +137,25 @@ namespace Welvetro.MInfraIS2.Info
 		public int Merge(CMIOB_RASEntry source)
 		{
 			int ChangesBitMask = 0;
-			this.EntryName = CMIOB_BaseOb.w<string>( this.EntryName, source.EntryName, ref ChangesBitMask );
-			this.bAllUsers = CMIOB_BaseOb.w<bool>( this.bAllUsers, source.bAllUsers, ref ChangesBitMask ); 
-			this.PhonebookPath = CMIOB_BaseOb.w<string>( this.PhonebookPath, source.PhonebookPath, ref ChangesBitMask ); 
-			this.dwfOptions = CMIOB_BaseOb.w<RasEntryOptions>( this.dwfOptions, source.dwfOptions, ref ChangesBitMask ); 
-			this.dwCountryID = CMIOB_BaseOb.w<uint>( this.dwCountryID, source.dwCountryID, ref ChangesBitMask ); 
-			this.dwCountryCode = CMIOB_BaseOb.w<uint>( this.dwCountryCode, source.dwCountryCode, ref ChangesBitMask ); 
-			this.szAreaCode = CMIOB_BaseOb.w<string>( this.szAreaCode, source.szAreaCode, ref ChangesBitMask );
-			this.szLocalPhoneNumber = CMIOB_BaseOb.w<string>( this.szLocalPhoneNumber, source.szLocalPhoneNumber, ref ChangesBitMask );
+			this.EntryName = CMIOB_BaseOb.MergeAnyValue<string>( this.EntryName, source.EntryName, ref ChangesBitMask );
+			this.bAllUsers = CMIOB_BaseOb.MergeAnyValue<bool>( this.bAllUsers, source.bAllUsers, ref ChangesBitMask ); 
+			this.PhonebookPath = CMIOB_BaseOb.MergeAnyValue<string>( this.PhonebookPath, source.PhonebookPath, ref ChangesBitMask ); 
+			this.dwfOptions = CMIOB_BaseOb.MergeAnyValue<RasEntryOptions>( this.dwfOptions, source.dwfOptions, ref ChangesBitMask ); 
+			this.dwCountryID = CMIOB_BaseOb.MergeAnyValue<uint>( this.dwCountryID, source.dwCountryID, ref ChangesBitMask ); 
+			this.dwCountryCode = CMIOB_BaseOb.MergeAnyValue<uint>( this.dwCountryCode, source.dwCountryCode, ref ChangesBitMask ); 
+			this.szAreaCode = CMIOB_BaseOb.MergeAnyValue<string>( this.szAreaCode, source.szAreaCode, ref ChangesBitMask );
+			this.szLocalPhoneNumber = CMIOB_BaseOb.MergeAnyValue<string>( this.szLocalPhoneNumber, source.szLocalPhoneNumber, ref ChangesBitMask );
 
-			this.dwFrameSize = CMIOB_BaseOb.w<uint>( this.dwFrameSize, source.dwFrameSize, ref ChangesBitMask );
-			this.dwfNetProtocols = CMIOB_BaseOb.w<RasEntryProtocolOptions>( this.dwfNetProtocols, source.dwfNetProtocols, ref ChangesBitMask );
-			this.dwFramingProtocol = CMIOB_BaseOb.w<RasEntryFramingOptions>( this.dwFramingProtocol, source.dwFramingProtocol, ref ChangesBitMask );
-			this.szDeviceType = CMIOB_BaseOb.w<string>( this.szDeviceType, source.szDeviceType, ref ChangesBitMask ); 
-			this.szDeviceName = CMIOB_BaseOb.w<string>( this.szDeviceName, source.szDeviceName, ref ChangesBitMask );
-			this.dwType = CMIOB_BaseOb.w<RasEntryTypes>( this.dwType, source.dwType, ref ChangesBitMask ); 
-			this.dwTcpWindowSize = CMIOB_BaseOb.w<uint>( this.dwTcpWindowSize, source.dwTcpWindowSize, ref ChangesBitMask ); 
-			this.User = CMIOB_BaseOb.w<String>( this.User, source.User, ref ChangesBitMask ); 
-			this.CustomDial = CMIOB_BaseOb.w<RasCustomDialOptions>( this.CustomDial, source.CustomDial, ref ChangesBitMask ); 
-			this.ModemType = CMIOB_BaseOb.w<RasModemType>( this.ModemType, source.ModemType, ref ChangesBitMask );
+			this.dwFrameSize = CMIOB_BaseOb.MergeAnyValue<uint>( this.dwFrameSize, source.dwFrameSize, ref ChangesBitMask );
+			this.dwfNetProtocols = CMIOB_BaseOb.MergeAnyValue<RasEntryProtocolOptions>( this.dwfNetProtocols, source.dwfNetProtocols, ref ChangesBitMask );
+			this.dwFramingProtocol = CMIOB_BaseOb.MergeAnyValue<RasEntryFramingOptions>( this.dwFramingProtocol, source.dwFramingProtocol, ref ChangesBitMask );
+			this.szDeviceType = CMIOB_BaseOb.MergeAnyValue<string>( this.szDeviceType, source.szDeviceType, ref ChangesBitMask ); 
+			this.szDeviceName = CMIOB_BaseOb.MergeAnyValue<string>( this.szDeviceName, source.szDeviceName, ref ChangesBitMask );
+			this.dwType = CMIOB_BaseOb.MergeAnyValue<RasEntryTypes>( this.dwType, source.dwType, ref ChangesBitMask ); 
+			this.dwTcpWindowSize = CMIOB_BaseOb.MergeAnyValue<uint>( this.dwTcpWindowSize, source.dwTcpWindowSize, ref ChangesBitMask ); 
+			this.User = CMIOB_BaseOb.MergeAnyValue<String>( this.User, source.User, ref ChangesBitMask ); 
+			this.CustomDial = CMIOB_BaseOb.MergeAnyValue<RasCustomDialOptions>( this.CustomDial, source.CustomDial, ref ChangesBitMask ); 
+			this.ModemType = CMIOB_BaseOb.MergeAnyValue<RasModemType>( this.ModemType, source.ModemType, ref ChangesBitMask );
 
 			// alle Änderungen an den Daten erzeugen Änderungen an LastChange
 			MergeWithoutLastModifiedTrigger( source, ref ChangesBitMask);

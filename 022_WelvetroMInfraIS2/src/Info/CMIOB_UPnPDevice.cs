@@ -79,8 +79,8 @@ namespace Welvetro.MInfraIS2.Info
 		public int Merge(CMIOB_UPnPDevice source)
 		{
 			int ChangesBitMask = 0;
-			IPAddress = CMIOB_BaseOb.w<string>( IPAddress, source.IPAddress, ref ChangesBitMask );
-			DocumentURL = CMIOB_BaseOb.w<string>( DocumentURL, source.DocumentURL, ref ChangesBitMask );
+			IPAddress = CMIOB_BaseOb.MergeAnyValue<string>( IPAddress, source.IPAddress, ref ChangesBitMask );
+			DocumentURL = CMIOB_BaseOb.MergeAnyValue<string>( DocumentURL, source.DocumentURL, ref ChangesBitMask );
 			EmbeddedDevices = MergeEmbeddedDevices( EmbeddedDevices, source.EmbeddedDevices, ref ChangesBitMask );
 
 			// alle Änderungen an den Daten erzeugen Änderungen an LastChange

@@ -189,9 +189,9 @@ namespace Welvetro.MInfraIS2.Info
         {
             int ret_val = 0;
 
-            DevCapability = CMIOB_BaseOb.w(DevCapability, source.DevCapability, ref ret_val);
-            MajorVersion = CMIOB_BaseOb.w<int>(MajorVersion, source.MajorVersion, ref ret_val);
-            MinorVersion = CMIOB_BaseOb.w<int>(MinorVersion, source.MinorVersion, ref ret_val);
+            DevCapability = CMIOB_BaseOb.MergeValue(DevCapability, source.DevCapability, ref ret_val);
+            MajorVersion = CMIOB_BaseOb.MergeAnyValue<int>(MajorVersion, source.MajorVersion, ref ret_val);
+            MinorVersion = CMIOB_BaseOb.MergeAnyValue<int>(MinorVersion, source.MinorVersion, ref ret_val);
 
             return ret_val;
         }

@@ -42,10 +42,10 @@ namespace Welvetro.MInfraIS2.Info
             bool RetValue = false;
             Int32 TmpChangesBitMask = 0;
 
-            this.FWUpdateState = CMIOB_BaseOb.w(this.FWUpdateState, source.FWUpdateState, ref TmpChangesBitMask);
-            this.FWUpdateDeviceActVersion = CMIOB_BaseOb.w(this.FWUpdateDeviceActVersion, source.FWUpdateDeviceActVersion, ref TmpChangesBitMask);
-            this.FWUpdateDeviceNewVersion = CMIOB_BaseOb.w(this.FWUpdateDeviceNewVersion, source.FWUpdateDeviceNewVersion, ref TmpChangesBitMask);
-            this.LastRead = CMIOB_BaseOb.w(this.LastRead, source.LastRead, ref TmpChangesBitMask);
+            this.FWUpdateState = CMIOB_BaseOb.MergeValue(this.FWUpdateState, source.FWUpdateState, ref TmpChangesBitMask);
+            this.FWUpdateDeviceActVersion = CMIOB_BaseOb.MergeValue(this.FWUpdateDeviceActVersion, source.FWUpdateDeviceActVersion, ref TmpChangesBitMask);
+            this.FWUpdateDeviceNewVersion = CMIOB_BaseOb.MergeValue(this.FWUpdateDeviceNewVersion, source.FWUpdateDeviceNewVersion, ref TmpChangesBitMask);
+            this.LastRead = CMIOB_BaseOb.MergeValue(this.LastRead, source.LastRead, ref TmpChangesBitMask);
 
             if (TmpChangesBitMask > 0)
             {

@@ -424,14 +424,14 @@ namespace Welvetro.MInfraIS2.Info
             bool Changed = false;
             int i_Changes = 0;
 
-            Device = CMIOB_BaseOb.w<HTTPDeviceType>(Device, source.Device, ref i_Changes);
-            ReqResult = CMIOB_BaseOb.w<HttpReqResult>(ReqResult, source.ReqResult, ref i_Changes);
-            StartPageTitle = CMIOB_BaseOb.w(StartPageTitle, source.StartPageTitle, ref i_Changes);
-            StartPageContent = CMIOB_BaseOb.w(StartPageContent, source.StartPageContent, ref i_Changes);
-            StartPageContentType = CMIOB_BaseOb.w(StartPageContentType, source.StartPageContentType, ref i_Changes);
-            HttpPort = CMIOB_BaseOb.w(HttpPort, source.HttpPort, ref i_Changes);
-            IsSpecialDetect = CMIOB_BaseOb.w<bool>(IsSpecialDetect, source.IsSpecialDetect, ref i_Changes);
-            SpecialType = CMIOB_BaseOb.w(SpecialType, source.SpecialType, ref i_Changes);
+            Device = CMIOB_BaseOb.MergeAnyValue<HTTPDeviceType>(Device, source.Device, ref i_Changes);
+            ReqResult = CMIOB_BaseOb.MergeAnyValue<HttpReqResult>(ReqResult, source.ReqResult, ref i_Changes);
+            StartPageTitle = CMIOB_BaseOb.MergeValue(StartPageTitle, source.StartPageTitle, ref i_Changes);
+            StartPageContent = CMIOB_BaseOb.MergeValue(StartPageContent, source.StartPageContent, ref i_Changes);
+            StartPageContentType = CMIOB_BaseOb.MergeValue(StartPageContentType, source.StartPageContentType, ref i_Changes);
+            HttpPort = CMIOB_BaseOb.MergeValue(HttpPort, source.HttpPort, ref i_Changes);
+            IsSpecialDetect = CMIOB_BaseOb.MergeAnyValue<bool>(IsSpecialDetect, source.IsSpecialDetect, ref i_Changes);
+            SpecialType = CMIOB_BaseOb.MergeValue(SpecialType, source.SpecialType, ref i_Changes);
             if (i_Changes > 0)
             {
                 ChangesBitMask += i_Changes;
@@ -462,8 +462,8 @@ namespace Welvetro.MInfraIS2.Info
             bool Changed = false;
             int i_Changes = 0;
 
-            this.description = CMIOB_BaseOb.w(this.description, source.description, ref i_Changes);
-            this.HomePlugModel = CMIOB_BaseOb.w(this.HomePlugModel, source.HomePlugModel, ref i_Changes);
+            this.description = CMIOB_BaseOb.MergeValue(this.description, source.description, ref i_Changes);
+            this.HomePlugModel = CMIOB_BaseOb.MergeValue(this.HomePlugModel, source.HomePlugModel, ref i_Changes);
             this.PlcVersion = ch(this.PlcVersion, source.PlcVersion, ref i_Changes);
             this.PlcInfo = ch(this.PlcInfo, source.PlcInfo, ref i_Changes);
             this.PlcPhyRates = ch(this.PlcPhyRates, source.PlcPhyRates, ref i_Changes);
@@ -657,10 +657,10 @@ namespace Welvetro.MInfraIS2.Info
             bool Changed = false;
             int i_Changes = 0;
 
-            hardware = CMIOB_BaseOb.w(hardware, source.hardware, ref i_Changes);
-            firmware = CMIOB_BaseOb.w(firmware, source.firmware, ref i_Changes);
-            status = CMIOB_BaseOb.w(status, source.status, ref i_Changes);
-            LastRead = CMIOB_BaseOb.w(LastRead, source.LastRead, ref i_Changes);
+            hardware = CMIOB_BaseOb.MergeValue(hardware, source.hardware, ref i_Changes);
+            firmware = CMIOB_BaseOb.MergeValue(firmware, source.firmware, ref i_Changes);
+            status = CMIOB_BaseOb.MergeValue(status, source.status, ref i_Changes);
+            LastRead = CMIOB_BaseOb.MergeValue(LastRead, source.LastRead, ref i_Changes);
             if (i_Changes > 0)
             {
                 ChangesBitMask += i_Changes;
@@ -712,16 +712,16 @@ namespace Welvetro.MInfraIS2.Info
             bool Changed = false;
             int i_Changes = 0;
 
-            pib_version = CMIOB_BaseOb.w(pib_version, source.pib_version, ref i_Changes);
-            dak = CMIOB_BaseOb.w(dak, source.dak, ref i_Changes);
-            mfg = CMIOB_BaseOb.w(mfg, source.mfg, ref i_Changes);
-            usr = CMIOB_BaseOb.w(usr, source.usr, ref i_Changes);
-            nmk = CMIOB_BaseOb.w(nmk, source.nmk, ref i_Changes);
-            net = CMIOB_BaseOb.w(net, source.net, ref i_Changes);
-            nid = CMIOB_BaseOb.w(nid, source.nid, ref i_Changes);
-            cco = CMIOB_BaseOb.w(cco, source.cco, ref i_Changes);
-            mdu = CMIOB_BaseOb.w(mdu, source.mdu, ref i_Changes);
-            LastRead = CMIOB_BaseOb.w(LastRead, source.LastRead, ref i_Changes);
+            pib_version = CMIOB_BaseOb.MergeValue(pib_version, source.pib_version, ref i_Changes);
+            dak = CMIOB_BaseOb.MergeValue(dak, source.dak, ref i_Changes);
+            mfg = CMIOB_BaseOb.MergeValue(mfg, source.mfg, ref i_Changes);
+            usr = CMIOB_BaseOb.MergeValue(usr, source.usr, ref i_Changes);
+            nmk = CMIOB_BaseOb.MergeValue(nmk, source.nmk, ref i_Changes);
+            net = CMIOB_BaseOb.MergeValue(net, source.net, ref i_Changes);
+            nid = CMIOB_BaseOb.MergeValue(nid, source.nid, ref i_Changes);
+            cco = CMIOB_BaseOb.MergeValue(cco, source.cco, ref i_Changes);
+            mdu = CMIOB_BaseOb.MergeValue(mdu, source.mdu, ref i_Changes);
+            LastRead = CMIOB_BaseOb.MergeValue(LastRead, source.LastRead, ref i_Changes);
 
             if (i_Changes > 0)
             {
@@ -835,7 +835,7 @@ namespace Welvetro.MInfraIS2.Info
                     PlcPhyRates = NBPlcPhyRateMergedList.ToArray();
 
                     int iChanges = 0;
-                    LastRead = CMIOB_BaseOb.w(LastRead, source.LastRead, ref iChanges);
+                    LastRead = CMIOB_BaseOb.MergeValue(LastRead, source.LastRead, ref iChanges);
                     if (iChanges > 0)
                         Changed = true;
                 }
@@ -888,8 +888,8 @@ namespace Welvetro.MInfraIS2.Info
         {
             int ChangesBitMask = 0;
 
-            tx = CMIOB_BaseOb.w(tx, source.tx, ref ChangesBitMask);
-            rx = CMIOB_BaseOb.w(rx, source.rx, ref ChangesBitMask);
+            tx = CMIOB_BaseOb.MergeValue(tx, source.tx, ref ChangesBitMask);
+            rx = CMIOB_BaseOb.MergeValue(rx, source.rx, ref ChangesBitMask);
 
             return ChangesBitMask;
         } // public int Merge(PlcPhyRate source)
@@ -1005,15 +1005,15 @@ namespace Welvetro.MInfraIS2.Info
                 return 0;
             }
 
-            Device = CMIOB_BaseOb.w(Device, source.Device, ref ChangesBitMask);
-            FriendlyName = CMIOB_BaseOb.w(FriendlyName, source.FriendlyName, ref ChangesBitMask);
-            LastSeenDateTime = CMIOB_BaseOb.w(LastSeenDateTime, source.LastSeenDateTime, ref ChangesBitMask);
-            VisibilityOnUPnP = CMIOB_BaseOb.w(VisibilityOnUPnP, source.VisibilityOnUPnP, ref ChangesBitMask);
-            GatewayMacAddressLastSeen_Ref = CMIOB_BaseOb.w(GatewayMacAddressLastSeen_Ref, source.GatewayMacAddressLastSeen_Ref, ref ChangesBitMask);
-            MacAddressAdapterLastSeen_Ref = CMIOB_BaseOb.w(MacAddressAdapterLastSeen_Ref, source.MacAddressAdapterLastSeen_Ref, ref ChangesBitMask);
-            IPAdapterLastSeen_Ref = CMIOB_BaseOb.w(IPAdapterLastSeen_Ref, source.IPAdapterLastSeen_Ref, ref ChangesBitMask);
-            SubnetAdapterLastSeen_Ref = CMIOB_BaseOb.w(SubnetAdapterLastSeen_Ref, source.SubnetAdapterLastSeen_Ref, ref ChangesBitMask);
-            UPnPDetectTypeExValue = CMIOB_BaseOb.w(UPnPDetectTypeExValue, source.UPnPDetectTypeExValue, ref ChangesBitMask);
+            Device = CMIOB_BaseOb.MergeValue(Device, source.Device, ref ChangesBitMask);
+            FriendlyName = CMIOB_BaseOb.MergeValue(FriendlyName, source.FriendlyName, ref ChangesBitMask);
+            LastSeenDateTime = CMIOB_BaseOb.MergeValue(LastSeenDateTime, source.LastSeenDateTime, ref ChangesBitMask);
+            VisibilityOnUPnP = CMIOB_BaseOb.MergeValue(VisibilityOnUPnP, source.VisibilityOnUPnP, ref ChangesBitMask);
+            GatewayMacAddressLastSeen_Ref = CMIOB_BaseOb.MergeValue(GatewayMacAddressLastSeen_Ref, source.GatewayMacAddressLastSeen_Ref, ref ChangesBitMask);
+            MacAddressAdapterLastSeen_Ref = CMIOB_BaseOb.MergeValue(MacAddressAdapterLastSeen_Ref, source.MacAddressAdapterLastSeen_Ref, ref ChangesBitMask);
+            IPAdapterLastSeen_Ref = CMIOB_BaseOb.MergeValue(IPAdapterLastSeen_Ref, source.IPAdapterLastSeen_Ref, ref ChangesBitMask);
+            SubnetAdapterLastSeen_Ref = CMIOB_BaseOb.MergeValue(SubnetAdapterLastSeen_Ref, source.SubnetAdapterLastSeen_Ref, ref ChangesBitMask);
+            UPnPDetectTypeExValue = CMIOB_BaseOb.MergeValue(UPnPDetectTypeExValue, source.UPnPDetectTypeExValue, ref ChangesBitMask);
 
             return ChangesBitMask;
         }

@@ -120,31 +120,31 @@ namespace Welvetro.MInfraIS2.Info
 
             // Fields are merged in declaration order; source must not be null because every line
             // reads a member of it.
-            SessionState = CMIOB_BaseOb.w<EnumWrapper<SessionState>>(SessionState, source.SessionState, ref i);
-            NextUpdate = CMIOB_BaseOb.w<DateTime>(NextUpdate, source.NextUpdate, ref i);
-            LastUpdate = CMIOB_BaseOb.w<DateTime>(LastUpdate, source.LastUpdate, ref i);
-            Subscriptions = CMIOB_BaseOb.w(Subscriptions, source.Subscriptions, ref i);
-            Title = CMIOB_BaseOb.w(Title, source.Title, ref i);
-            IsRoaming = CMIOB_BaseOb.w<bool>(IsRoaming, source.IsRoaming, ref i);
-            NeedsReconnect = CMIOB_BaseOb.w<bool>(NeedsReconnect, source.NeedsReconnect, ref i);
-            HasOffers = CMIOB_BaseOb.w<bool>(HasOffers, source.HasOffers, ref i);
-            PassName = CMIOB_BaseOb.w(PassName, source.PassName, ref i);
-            PassStage = CMIOB_BaseOb.w<EnumWrapper<PassStage>>(PassStage, source.PassStage, ref i);
-            ValidityPeriod = CMIOB_BaseOb.w<EnumWrapper<ValidityPeriod>>(ValidityPeriod, source.ValidityPeriod, ref i);
-            InitialVolume = CMIOB_BaseOb.w<Int64>(InitialVolume, source.InitialVolume, ref i);
-            InitialVolumeStr = CMIOB_BaseOb.w(InitialVolumeStr, source.InitialVolumeStr, ref i);
-            UsedVolume = CMIOB_BaseOb.w<Int64>(UsedVolume, source.UsedVolume, ref i);
-            UsedVolumeStr = CMIOB_BaseOb.w(UsedVolumeStr, source.UsedVolumeStr, ref i);
-            UsedAt = CMIOB_BaseOb.w<DateTime>(UsedAt, source.UsedAt, ref i);
-            TotalChargeStr = CMIOB_BaseOb.w(TotalChargeStr, source.TotalChargeStr, ref i);
-            UsedPercentage = CMIOB_BaseOb.w<Int32>(UsedPercentage, source.UsedPercentage, ref i);
-            RemainingTimeStr = CMIOB_BaseOb.w(RemainingTimeStr, source.RemainingTimeStr, ref i);
-            RemainingSeconds = CMIOB_BaseOb.w<int>(RemainingSeconds, source.RemainingSeconds, ref i);
-            DownSpeed = CMIOB_BaseOb.w<Int64>(DownSpeed, source.DownSpeed, ref i);
-            DownSpeedStr = CMIOB_BaseOb.w(DownSpeedStr, source.DownSpeedStr, ref i);
-            UpSpeed = CMIOB_BaseOb.w<Int64>(UpSpeed, source.UpSpeed, ref i);
-            UpSpeedStr = CMIOB_BaseOb.w(UpSpeedStr, source.UpSpeedStr, ref i);
-            NoLongerSupported = CMIOB_BaseOb.w<bool>(NoLongerSupported, source.NoLongerSupported, ref i);
+            SessionState = CMIOB_BaseOb.MergeAnyValue<EnumWrapper<SessionState>>(SessionState, source.SessionState, ref i);
+            NextUpdate = CMIOB_BaseOb.MergeAnyValue<DateTime>(NextUpdate, source.NextUpdate, ref i);
+            LastUpdate = CMIOB_BaseOb.MergeAnyValue<DateTime>(LastUpdate, source.LastUpdate, ref i);
+            Subscriptions = CMIOB_BaseOb.MergeValue(Subscriptions, source.Subscriptions, ref i);
+            Title = CMIOB_BaseOb.MergeValue(Title, source.Title, ref i);
+            IsRoaming = CMIOB_BaseOb.MergeAnyValue<bool>(IsRoaming, source.IsRoaming, ref i);
+            NeedsReconnect = CMIOB_BaseOb.MergeAnyValue<bool>(NeedsReconnect, source.NeedsReconnect, ref i);
+            HasOffers = CMIOB_BaseOb.MergeAnyValue<bool>(HasOffers, source.HasOffers, ref i);
+            PassName = CMIOB_BaseOb.MergeValue(PassName, source.PassName, ref i);
+            PassStage = CMIOB_BaseOb.MergeAnyValue<EnumWrapper<PassStage>>(PassStage, source.PassStage, ref i);
+            ValidityPeriod = CMIOB_BaseOb.MergeAnyValue<EnumWrapper<ValidityPeriod>>(ValidityPeriod, source.ValidityPeriod, ref i);
+            InitialVolume = CMIOB_BaseOb.MergeAnyValue<Int64>(InitialVolume, source.InitialVolume, ref i);
+            InitialVolumeStr = CMIOB_BaseOb.MergeValue(InitialVolumeStr, source.InitialVolumeStr, ref i);
+            UsedVolume = CMIOB_BaseOb.MergeAnyValue<Int64>(UsedVolume, source.UsedVolume, ref i);
+            UsedVolumeStr = CMIOB_BaseOb.MergeValue(UsedVolumeStr, source.UsedVolumeStr, ref i);
+            UsedAt = CMIOB_BaseOb.MergeAnyValue<DateTime>(UsedAt, source.UsedAt, ref i);
+            TotalChargeStr = CMIOB_BaseOb.MergeValue(TotalChargeStr, source.TotalChargeStr, ref i);
+            UsedPercentage = CMIOB_BaseOb.MergeAnyValue<Int32>(UsedPercentage, source.UsedPercentage, ref i);
+            RemainingTimeStr = CMIOB_BaseOb.MergeValue(RemainingTimeStr, source.RemainingTimeStr, ref i);
+            RemainingSeconds = CMIOB_BaseOb.MergeAnyValue<int>(RemainingSeconds, source.RemainingSeconds, ref i);
+            DownSpeed = CMIOB_BaseOb.MergeAnyValue<Int64>(DownSpeed, source.DownSpeed, ref i);
+            DownSpeedStr = CMIOB_BaseOb.MergeValue(DownSpeedStr, source.DownSpeedStr, ref i);
+            UpSpeed = CMIOB_BaseOb.MergeAnyValue<Int64>(UpSpeed, source.UpSpeed, ref i);
+            UpSpeedStr = CMIOB_BaseOb.MergeValue(UpSpeedStr, source.UpSpeedStr, ref i);
+            NoLongerSupported = CMIOB_BaseOb.MergeAnyValue<bool>(NoLongerSupported, source.NoLongerSupported, ref i);
 
             return i;
         }

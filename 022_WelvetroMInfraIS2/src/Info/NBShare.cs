@@ -114,13 +114,13 @@ namespace Welvetro.MInfraIS2.Info
             bool RetValue = false;
             Int32 TmpChangesBitMask = 0;
 
-            this.Comment = CMIOB_BaseOb.w(this.Comment, source.Comment, ref TmpChangesBitMask);
-            this.FreeBytesAvailable = CMIOB_BaseOb.w(FreeBytesAvailable, source.FreeBytesAvailable, ref ChangesBitMask);
-            this.TotalNumBytes = CMIOB_BaseOb.w(TotalNumBytes, source.TotalNumBytes, ref ChangesBitMask);
-            this.TotalNumFreeBytes = CMIOB_BaseOb.w(TotalNumFreeBytes, source.TotalNumFreeBytes, ref ChangesBitMask);
-            this.ShareLocalPath = CMIOB_BaseOb.w(this.ShareLocalPath, source.ShareLocalPath, ref TmpChangesBitMask);
-            this.IsSeen = CMIOB_BaseOb.w(this.IsSeen, source.IsSeen, ref ChangesBitMask);
-            this.LastSeenDateTime = CMIOB_BaseOb.w(this.LastSeenDateTime, source.LastSeenDateTime, ref TmpChangesBitMask);
+            this.Comment = CMIOB_BaseOb.MergeValue(this.Comment, source.Comment, ref TmpChangesBitMask);
+            this.FreeBytesAvailable = CMIOB_BaseOb.MergeValue(FreeBytesAvailable, source.FreeBytesAvailable, ref ChangesBitMask);
+            this.TotalNumBytes = CMIOB_BaseOb.MergeValue(TotalNumBytes, source.TotalNumBytes, ref ChangesBitMask);
+            this.TotalNumFreeBytes = CMIOB_BaseOb.MergeValue(TotalNumFreeBytes, source.TotalNumFreeBytes, ref ChangesBitMask);
+            this.ShareLocalPath = CMIOB_BaseOb.MergeValue(this.ShareLocalPath, source.ShareLocalPath, ref TmpChangesBitMask);
+            this.IsSeen = CMIOB_BaseOb.MergeValue(this.IsSeen, source.IsSeen, ref ChangesBitMask);
+            this.LastSeenDateTime = CMIOB_BaseOb.MergeValue(this.LastSeenDateTime, source.LastSeenDateTime, ref TmpChangesBitMask);
 
             // Flags are rebuilt on every merge, so they reflect only differences found in this
             // merge.
@@ -130,14 +130,14 @@ namespace Welvetro.MInfraIS2.Info
             {
                 this.Changes = Changes | NBShareChangeFlags.LastChangeToDetected;
             }
-            this.LastChangeToDetected = CMIOB_BaseOb.w(this.LastChangeToDetected, source.LastChangeToDetected, ref TmpChangesBitMask);
+            this.LastChangeToDetected = CMIOB_BaseOb.MergeValue(this.LastChangeToDetected, source.LastChangeToDetected, ref TmpChangesBitMask);
 
             // Checked before the assignment for the same reason as LastChangeToDetected.
             if (LastActiveChangeToNotDetected != source.LastActiveChangeToNotDetected)
             {
                 this.Changes = Changes | NBShareChangeFlags.LastActiveChangeToNotDetected;
             }
-            this.LastActiveChangeToNotDetected = CMIOB_BaseOb.w(this.LastActiveChangeToNotDetected, source.LastActiveChangeToNotDetected, ref TmpChangesBitMask);
+            this.LastActiveChangeToNotDetected = CMIOB_BaseOb.MergeValue(this.LastActiveChangeToNotDetected, source.LastActiveChangeToNotDetected, ref TmpChangesBitMask);
 
             if (TmpChangesBitMask > 0)
             {

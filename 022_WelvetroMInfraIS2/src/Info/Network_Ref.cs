@@ -216,7 +216,7 @@ namespace Welvetro.MInfraIS2.Info
 
             // retCode counts the fields changed by w; Changes is worked out separately before each
             // date is overwritten, so it has to be computed before the matching w call.
-            this.VisibleState = CMIOB_BaseOb.w<Info.Visibility>(this.VisibleState,
+            this.VisibleState = CMIOB_BaseOb.MergeAnyValue<Info.Visibility>(this.VisibleState,
                                                        source.VisibleState,
                                                        ref retCode);
 
@@ -227,7 +227,7 @@ namespace Welvetro.MInfraIS2.Info
                 Changes |= IPMacChangeFlags.LastChangeToDetected;
             }
 
-            this.LastChangeToDetected = CMIOB_BaseOb.w<DateTime>(this.LastChangeToDetected,
+            this.LastChangeToDetected = CMIOB_BaseOb.MergeAnyValue<DateTime>(this.LastChangeToDetected,
                                                        source.LastChangeToDetected,
                                                        ref retCode);
 
@@ -236,15 +236,15 @@ namespace Welvetro.MInfraIS2.Info
                 Changes |= IPMacChangeFlags.LastActiveChangeToNotDetected;
             }
 
-            this.LastActiveChangeToNotDetected = CMIOB_BaseOb.w<DateTime>(this.LastActiveChangeToNotDetected,
+            this.LastActiveChangeToNotDetected = CMIOB_BaseOb.MergeAnyValue<DateTime>(this.LastActiveChangeToNotDetected,
                                                        source.LastActiveChangeToNotDetected,
                                                        ref retCode);
 
-            this.LastSeenDateTime = CMIOB_BaseOb.w<DateTime>(this.LastSeenDateTime,
+            this.LastSeenDateTime = CMIOB_BaseOb.MergeAnyValue<DateTime>(this.LastSeenDateTime,
                                                        source.LastSeenDateTime,
                                                        ref retCode);
 
-            this.WasInitialDetectProcessed = CMIOB_BaseOb.w<bool>(this.WasInitialDetectProcessed,
+            this.WasInitialDetectProcessed = CMIOB_BaseOb.MergeAnyValue<bool>(this.WasInitialDetectProcessed,
                                                        source.WasInitialDetectProcessed,
                                                        ref retCode);
 

@@ -140,20 +140,20 @@ namespace Welvetro.MInfraIS2.Info
         {
             int ret_val = 0;
 
-            FriendlyName = CMIOB_BaseOb.w(FriendlyName, source.FriendlyName, ref ret_val);
-            IsRootDevice = CMIOB_BaseOb.w<bool>(IsRootDevice, source.IsRootDevice, ref ret_val);
-            HasChildren = CMIOB_BaseOb.w<bool>(HasChildren, source.HasChildren, ref ret_val);
-            RootFriendlyName = CMIOB_BaseOb.w(RootFriendlyName, source.RootFriendlyName, ref ret_val);
-            ParentFriendlyName = CMIOB_BaseOb.w(ParentFriendlyName, source.ParentFriendlyName, ref ret_val);
-            ManufacturerName = CMIOB_BaseOb.w(ManufacturerName, source.ManufacturerName, ref ret_val);
-            ManufacturerURL = CMIOB_BaseOb.w(ManufacturerURL, source.ManufacturerURL, ref ret_val);
-            ModelName = CMIOB_BaseOb.w(ModelName, source.ModelName, ref ret_val);
-            ModelNumber = CMIOB_BaseOb.w(ModelNumber, source.ModelNumber, ref ret_val);
-            ModelURL = CMIOB_BaseOb.w(ModelURL, source.ModelURL, ref ret_val);
-            PresentationURL = CMIOB_BaseOb.w(PresentationURL, source.PresentationURL, ref ret_val);
-            SerialNumber = CMIOB_BaseOb.w(SerialNumber, source.SerialNumber, ref ret_val);
-            ProductCode = CMIOB_BaseOb.w(ProductCode, source.ProductCode, ref ret_val);
-            DeviceDescr = CMIOB_BaseOb.w(DeviceDescr, source.DeviceDescr, ref ret_val);
+            FriendlyName = CMIOB_BaseOb.MergeValue(FriendlyName, source.FriendlyName, ref ret_val);
+            IsRootDevice = CMIOB_BaseOb.MergeAnyValue<bool>(IsRootDevice, source.IsRootDevice, ref ret_val);
+            HasChildren = CMIOB_BaseOb.MergeAnyValue<bool>(HasChildren, source.HasChildren, ref ret_val);
+            RootFriendlyName = CMIOB_BaseOb.MergeValue(RootFriendlyName, source.RootFriendlyName, ref ret_val);
+            ParentFriendlyName = CMIOB_BaseOb.MergeValue(ParentFriendlyName, source.ParentFriendlyName, ref ret_val);
+            ManufacturerName = CMIOB_BaseOb.MergeValue(ManufacturerName, source.ManufacturerName, ref ret_val);
+            ManufacturerURL = CMIOB_BaseOb.MergeValue(ManufacturerURL, source.ManufacturerURL, ref ret_val);
+            ModelName = CMIOB_BaseOb.MergeValue(ModelName, source.ModelName, ref ret_val);
+            ModelNumber = CMIOB_BaseOb.MergeValue(ModelNumber, source.ModelNumber, ref ret_val);
+            ModelURL = CMIOB_BaseOb.MergeValue(ModelURL, source.ModelURL, ref ret_val);
+            PresentationURL = CMIOB_BaseOb.MergeValue(PresentationURL, source.PresentationURL, ref ret_val);
+            SerialNumber = CMIOB_BaseOb.MergeValue(SerialNumber, source.SerialNumber, ref ret_val);
+            ProductCode = CMIOB_BaseOb.MergeValue(ProductCode, source.ProductCode, ref ret_val);
+            DeviceDescr = CMIOB_BaseOb.MergeValue(DeviceDescr, source.DeviceDescr, ref ret_val);
 
             // The nested lists merge in place when present, so their items keep their identity;
             // see MergeObject.
@@ -162,7 +162,7 @@ namespace Welvetro.MInfraIS2.Info
             DLNADeviceDocs = MergeObject(DLNADeviceDocs, source.DLNADeviceDocs, ref ret_val);
             // DLNACapabilities is an array passed whole to w, unlike the lists above, which merge
             // item by item.
-            DLNACapabilities = CMIOB_BaseOb.w(DLNACapabilities, source.DLNACapabilities, ref ret_val);
+            DLNACapabilities = CMIOB_BaseOb.MergeValue(DLNACapabilities, source.DLNACapabilities, ref ret_val);
 
             return ret_val;
         }

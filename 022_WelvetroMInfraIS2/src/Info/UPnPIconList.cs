@@ -186,12 +186,12 @@ namespace Welvetro.MInfraIS2.Info
         {
             int ret_val = 0;
 
-            MimeType = CMIOB_BaseOb.w(MimeType, source.MimeType, ref ret_val);
-            Width = CMIOB_BaseOb.w<int>(Width, source.Width, ref ret_val);
-            Height = CMIOB_BaseOb.w<int>(Height, source.Height, ref ret_val);
-            Depth = CMIOB_BaseOb.w<int>(Depth, source.Depth, ref ret_val);
-            LocalPath = CMIOB_BaseOb.w(LocalPath, source.LocalPath, ref ret_val);
-            DownloadError = CMIOB_BaseOb.w<Welvetro.MSystemHlp.OS.SystemErrorCodes>(DownloadError, source.DownloadError, ref ret_val);
+            MimeType = CMIOB_BaseOb.MergeValue(MimeType, source.MimeType, ref ret_val);
+            Width = CMIOB_BaseOb.MergeAnyValue<int>(Width, source.Width, ref ret_val);
+            Height = CMIOB_BaseOb.MergeAnyValue<int>(Height, source.Height, ref ret_val);
+            Depth = CMIOB_BaseOb.MergeAnyValue<int>(Depth, source.Depth, ref ret_val);
+            LocalPath = CMIOB_BaseOb.MergeValue(LocalPath, source.LocalPath, ref ret_val);
+            DownloadError = CMIOB_BaseOb.MergeAnyValue<Welvetro.MSystemHlp.OS.SystemErrorCodes>(DownloadError, source.DownloadError, ref ret_val);
 
             return ret_val;
         }

@@ -193,10 +193,10 @@ namespace Welvetro.MInfraIS2.Info
         {
             int ret_val = 0;
 
-            ServiceTypeIdentifier = CMIOB_BaseOb.w(ServiceTypeIdentifier, source.ServiceTypeIdentifier, ref ret_val);
-            SCPDURL = CMIOB_BaseOb.w(SCPDURL, source.SCPDURL, ref ret_val);
-            ControlURL = CMIOB_BaseOb.w(ControlURL, source.ControlURL, ref ret_val);
-            EventSubURL = CMIOB_BaseOb.w(EventSubURL, source.EventSubURL, ref ret_val);
+            ServiceTypeIdentifier = CMIOB_BaseOb.MergeValue(ServiceTypeIdentifier, source.ServiceTypeIdentifier, ref ret_val);
+            SCPDURL = CMIOB_BaseOb.MergeValue(SCPDURL, source.SCPDURL, ref ret_val);
+            ControlURL = CMIOB_BaseOb.MergeValue(ControlURL, source.ControlURL, ref ret_val);
+            EventSubURL = CMIOB_BaseOb.MergeValue(EventSubURL, source.EventSubURL, ref ret_val);
 
             return ret_val;
         }

@@ -41,9 +41,9 @@ namespace Welvetro.MInfraIS2.Info
 		/// </summary>
 		public void Merge(UserInfo source, ref int ChangesBitMask)
 		{
-			SuppressGarbageAutoDeletion = CMIOB_BaseOb.w<bool>( SuppressGarbageAutoDeletion, source.SuppressGarbageAutoDeletion, ref ChangesBitMask );
-			IconIndex = CMIOB_BaseOb.w<int>( IconIndex, source.IconIndex, ref ChangesBitMask );
-			Description = CMIOB_BaseOb.w<string>( Description, source.Description, ref ChangesBitMask );
+			SuppressGarbageAutoDeletion = CMIOB_BaseOb.MergeAnyValue<bool>( SuppressGarbageAutoDeletion, source.SuppressGarbageAutoDeletion, ref ChangesBitMask );
+			IconIndex = CMIOB_BaseOb.MergeAnyValue<int>( IconIndex, source.IconIndex, ref ChangesBitMask );
+			Description = CMIOB_BaseOb.MergeAnyValue<string>( Description, source.Description, ref ChangesBitMask );
 			// For a reference type with no Equals override this is reference equality, so it
 			// counts only when source is this same object.
 			if ( this.Equals(source) )
