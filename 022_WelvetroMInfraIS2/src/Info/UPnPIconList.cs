@@ -62,18 +62,18 @@ namespace Welvetro.MInfraIS2.Info
 
                     // The matching here is quadratic in the list sizes, which is acceptable for
                     // the short lists a device reports.
-                    foreach (UPnPIcon runnning_icon in Icons)
+                    foreach (UPnPIcon running_icon in Icons)
                     {
                         foreach (UPnPIcon new_icon in source.Icons)
                         {
-                            if (runnning_icon.DBEqual(new_icon))
+                            if (running_icon.DBEqual(new_icon))
                             {
-                                rc = runnning_icon.Merge(new_icon);
+                                rc = running_icon.Merge(new_icon);
 
                                 if (rc != 0)
                                     ret_val = true;
 
-                                icons.Add(runnning_icon);
+                                icons.Add(running_icon);
 
                                 break;
                             }
