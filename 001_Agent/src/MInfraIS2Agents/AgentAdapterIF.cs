@@ -55,7 +55,7 @@ namespace MInfraIS2Agents
 
             if (m_Main != null)
             {
-                var tmpRet = m_Main.CleanUp();
+                m_Main.CleanUp();
                 m_Main.Dispose();
             }
             m_Main = null;

@@ -75,7 +75,7 @@ namespace MInfraIS2Agents
         public void RemoveCompleteFootprint(int label)
         {
             // Removing an unknown label is a no-op.
-            bool Removed = myDict.Remove(label);
+            myDict.Remove(label);
         }
 
         #endregion

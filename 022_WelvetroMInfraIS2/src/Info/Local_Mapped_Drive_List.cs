@@ -64,7 +64,6 @@ namespace Welvetro.MInfraIS2.Info
                                 if (t != 0)
                                     upd2 = true;
 
-                                bool cmp = p1.Mapped_Drives_changed;
                                 fcmp = true;
                                 break;
                             }

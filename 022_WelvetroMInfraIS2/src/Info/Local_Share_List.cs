@@ -71,7 +71,6 @@ namespace Welvetro.MInfraIS2.Info
                                     if (t != 0)
                                         upd2 = true;
 
-                                    bool cmp = p1.Local_Share_changed;
                                     fcmp = true;
                                     break;
                                 }

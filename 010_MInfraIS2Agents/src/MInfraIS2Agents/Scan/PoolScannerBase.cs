@@ -208,7 +208,7 @@ namespace MInfraIS2Agents.Scan
 					bMsg = true;
 
 					// Sets the event again so later polls and WaitForMessage still see the abort.
-					Boolean setSucceed = mutex.Set();
+					mutex.Set();
 				}
 			}
 			catch (ArgumentOutOfRangeException exp)

@@ -837,7 +837,7 @@ namespace MInfraIS2Agents.Scan
                         {
                             // The result of each worker is ignored; success only means the command
                             // went to all running workers.
-                            bool l = worker.TryProcess(command);
+                            worker.TryProcess(command);
                             return true;
                         });
 
@@ -1387,7 +1387,7 @@ namespace MInfraIS2Agents.Scan
                         ScannerStop(false);
 
                         // back to initialized state
-                        bool bs = this.mainAgent.SetState(AgentState.AGT_INITIALIZED);
+                        this.mainAgent.SetState(AgentState.AGT_INITIALIZED);
                     }
                 } 
                 finally

@@ -128,7 +128,7 @@ namespace MInfraIS2Agents.Scan
             // finish.
             if ((_SignalMutexes != null) && (_SignalMutexes.WorkFinishedMutex() != null))
             {
-                bool ok2 = _SignalMutexes.WorkFinishedMutex().Set();
+                _SignalMutexes.WorkFinishedMutex().Set();
             }
             else
             {

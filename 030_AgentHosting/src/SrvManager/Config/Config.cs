@@ -94,7 +94,7 @@ namespace SrvManager.Config
             }
 
             // The file is written on every call, changed or not.
-            bool lSaved = store.Save();
+            store.Save();
         }
 
     }
