@@ -200,9 +200,9 @@ namespace Agent
 				if (m_AgentAdapterRouter != null)
 					m_AgentAdapterRouter.Dispose();
 				m_AgentAdapterRouter = null;
-				if (m_AgentAdapterWMI != null)
-					m_AgentAdapterWMI.Dispose();
-				m_AgentAdapterWMI = null;
+				if (m_AgentAdapterRouterI2 != null)
+					m_AgentAdapterRouterI2.Dispose();
+				m_AgentAdapterRouterI2 = null;
 				if (m_AgentAdapterWLan != null)
 					m_AgentAdapterWLan.Dispose();
 				m_AgentAdapterWLan = null;
@@ -346,10 +346,10 @@ namespace Agent
 				m_AgentAdapterRouter = new RouterAgentHandler(this, adapter.DeviceID, gateway);
 				m_AgentAdapterRouter.Start(m_Prio, adapter.ID);
 			}
-			if (m_AgentAdapterWMI == null && gateway != null)
+			if (m_AgentAdapterRouterI2 == null && gateway != null)
 			{
-				m_AgentAdapterWMI = new AgentRouterClient(this, gateway, adapter.DeviceID);
-				m_AgentAdapterWMI.Start(m_Prio);
+				m_AgentAdapterRouterI2 = new AgentRouterClient(this, gateway, adapter.DeviceID);
+				m_AgentAdapterRouterI2.Start(m_Prio);
 			}
 			if (adapter.IsWlan())
 			{
@@ -385,7 +385,7 @@ namespace Agent
 			{
 				if (m_AgentAdapterIPMac != null) handlers.Add(m_AgentAdapterIPMac);
 				if (m_AgentAdapterRouter != null) handlers.Add(m_AgentAdapterRouter);
-				if (m_AgentAdapterWMI != null) handlers.Add(m_AgentAdapterWMI);
+				if (m_AgentAdapterRouterI2 != null) handlers.Add(m_AgentAdapterRouterI2);
 				if (m_AgentAdapterWLan != null) handlers.Add(m_AgentAdapterWLan);
 				if (m_AgentAdapterHomePlug != null) handlers.Add(m_AgentAdapterHomePlug);
 			}

@@ -31,7 +31,7 @@ namespace Agent
         private object m_cScanExecLock = new object();
         private int m_TimeoutMax;
         private IAgentBaseMainProtected<IAgentAdapterCallback> m_caller;
-        private AgentRouterClient m_AgentAdapterWMI;
+        private AgentRouterClient m_AgentAdapterRouterI2;
         private HomePlugAgentHandler m_AgentAdapterHomePlug;
         private IpMacAgentHandler m_AgentAdapterIPMac;
         private int m_iActionState;
@@ -75,11 +75,11 @@ namespace Agent
             // The flag is raised before any helper is torn down. Each helper is disposed only if
             // set, then nulled, so a second Dispose finds nothing to release.
             bIsDisposed = true;
-            if (m_AgentAdapterWMI != null)
+            if (m_AgentAdapterRouterI2 != null)
             {
-                m_AgentAdapterWMI.Dispose();
+                m_AgentAdapterRouterI2.Dispose();
             }
-            m_AgentAdapterWMI = null;
+            m_AgentAdapterRouterI2 = null;
 
             if (m_AgentAdapterHomePlug != null)
             {
