@@ -12,9 +12,6 @@ using SystemNetwork = Welvetro.MSystemHlp.SystemNetwork;
 
 namespace MInfraIS2Agents
 {
-    using act2vol = Welvetro.MInfraIS2.ActionMode;
-    using remfvol = Welvetro.MInfraIS2.ActionMode;
-
     /// <summary>
     /// PerSession gives each client session its own instance, and so its own ProxyHost and log
     /// prefix. State set by StartScan is never shared between sessions.
@@ -346,10 +343,9 @@ namespace MInfraIS2Agents
         }
 
         /// <summary>
-        /// Both aliases name ActionMode, so the two arguments have the same type and could be
-        /// swapped without a compile error.
+        /// Both arguments are ActionMode, so they could be swapped without a compile error.
         /// </summary>
-        public void VolatileOverrideActionMode(act2vol add2volActionState, remfvol remove4volActionState)
+        public void VolatileOverrideActionMode(ActionMode add2volActionState, ActionMode remove4volActionState)
         {
             //-------------
             try
