@@ -184,7 +184,7 @@ namespace MVShared.MView
 			DeviceName = conn.Name;
 			// The old state is kept so that any change caused by the mapping below can set
 			// ViewDirty.
-			VMConnectionState cONNSTATE_OK = ConnState;
+			VMConnectionState oldConnState = ConnState;
 			AdapterStateValues adapterState = conn.AdapterState;
 			if (adapterState == AdapterStateValues.ADAPTER_MEDIUM_CONNECTED)
 			{
@@ -203,7 +203,7 @@ namespace MVShared.MView
 				// Any adapter state not listed above shows as None.
 				ConnState = VMConnectionState.None;
 			}
-			if (cONNSTATE_OK != ConnState)
+			if (oldConnState != ConnState)
 			{
 				ViewDirty = true;
 			}
@@ -259,7 +259,7 @@ namespace MVShared.MView
 				ViewDirty = true;
 			}
 			WLANBSSID = conn.Bssid;
-			string cONNAME_OK = Name;
+			string oldName = Name;
             
             // A profile name wins over the SSID as the display name.
             if (!string.IsNullOrEmpty(conn.ProfileName))
@@ -272,7 +272,7 @@ namespace MVShared.MView
 			{
 				Name = WlanHelper.HiddenSsidSubst;
 			}
-            if (!string.Equals(cONNAME_OK, Name))
+            if (!string.Equals(oldName, Name))
 			{
 				ViewDirty = true;
 			}
@@ -281,7 +281,7 @@ namespace MVShared.MView
 				ViewDirty = true;
 			}
 			SsidUnknown = conn.SsidUnknown;
-			VMWLanBssidType bSSIDTYPE_OK = this.BssidType;
+			VMWLanBssidType oldBssidType = this.BssidType;
 			if (conn.IsHotspot)
 			{
 				BssidType = VMWLanBssidType.GalraTiaHS;
@@ -290,13 +290,13 @@ namespace MVShared.MView
 			{
 				BssidType = VMWLanBssidType.UnknownHS;
 			}
-			if (bSSIDTYPE_OK != BssidType)
+			if (oldBssidType != BssidType)
 			{
 				ViewDirty = true;
 			}
-			WlanHelper.WLanBssidFlatEncType eNCRYPT_OK = Encrypt;
+			WlanHelper.WLanBssidFlatEncType oldEncrypt = Encrypt;
 			Encrypt = ConverterWLanBssidEncType2Image.ConvertCMIOB_WLanBssidEncryptType2WLANBssidEncType(conn.EncryptType);
-			if (eNCRYPT_OK != Encrypt)
+			if (oldEncrypt != Encrypt)
 			{
 				ViewDirty = true;
 			}
@@ -305,14 +305,14 @@ namespace MVShared.MView
                 ViewDirty = true;
             }
 			DeviceName = conn.DeviceName;
-			string sAVEDWLANNAME = WLanName;
+			string oldWLanName = WLanName;
 			
 			// With no BSSID, the previous WLanName is kept.
 			if (conn.Bssid != null)
 			{
 				WLanName = conn.Bssid.ToString();
 			}
-			if (!string.Equals(sAVEDWLANNAME, WLanName))
+			if (!string.Equals(oldWLanName, WLanName))
 			{
 				ViewDirty = true;
 			}
@@ -333,10 +333,10 @@ namespace MVShared.MView
 				ViewDirty = true;
 			}
 			WlanDevGuid = conn.AdapterGuid;
-			bool wLANPROFILEEXISTS_OK = WLanProfileExists;
+			bool oldProfileExists = WLanProfileExists;
 			// Uses the same IsNullOrEmpty check as above.
 			WLanProfileExists = !string.IsNullOrEmpty(conn.ProfileName);
-			if (wLANPROFILEEXISTS_OK != WLanProfileExists)
+			if (oldProfileExists != WLanProfileExists)
 			{
 				ViewDirty = true;
 			}
@@ -431,7 +431,7 @@ namespace MVShared.MView
 				ViewDirty = true;
 			}
 			WLanName = conn.SSID;
-			VMWLanBssidType bSSIDTYPE_OK = BssidType;
+			VMWLanBssidType oldBssidType = BssidType;
 			if (conn.IsHotspot)
 			{
 				BssidType = VMWLanBssidType.GalraTiaHS;
@@ -440,7 +440,7 @@ namespace MVShared.MView
 			{
 				BssidType = VMWLanBssidType.UnknownHS;
 			}
-			if (bSSIDTYPE_OK != BssidType)
+			if (oldBssidType != BssidType)
 			{
 				ViewDirty = true;
 			}
