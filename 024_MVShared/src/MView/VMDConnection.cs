@@ -148,10 +148,8 @@ namespace MVShared.MView
 				ViewDirty = true;
 			}
 			DeviceID = conn.szDeviceType;
-			Guid? num = RASGuid;
-			Guid guid = conn.Guid;
             // A null stored GUID always counts as a change.
-            if (!num.HasValue ? true : num.GetValueOrDefault() != guid)
+            if (RASGuid != conn.Guid)
 			{
 				ViewDirty = true;
 			}
@@ -326,9 +324,7 @@ namespace MVShared.MView
 				ViewDirty = true;
 			}
 			DeviceID = conn.DeviceID;
-			Guid? wlanDevGuid = WlanDevGuid;
-			Guid adapterGuid = conn.AdapterGuid;
-            if (wlanDevGuid == null ? true : wlanDevGuid.GetValueOrDefault() != adapterGuid)
+            if (WlanDevGuid != conn.AdapterGuid)
 			{
 				ViewDirty = true;
 			}
@@ -462,9 +458,7 @@ namespace MVShared.MView
 				ViewDirty = true;
 			}
 			DeviceID = conn.DeviceID;
-			Guid? wlanDevGuid = WlanDevGuid;
-			Guid deviceGUID = conn.DeviceGUID;
-            if (wlanDevGuid == null ? true : wlanDevGuid.GetValueOrDefault() != deviceGUID)
+            if (WlanDevGuid != conn.DeviceGUID)
 			{
 				ViewDirty = true;
 			}
