@@ -287,8 +287,7 @@ namespace WizFWUpdateNS.Shared.Model
             RepeaterUpgradeResult result = RepeaterUpgradeResult.Success;
             WaitHandle[] waitHandles = new WaitHandle[1] { m_mtxHttpRequestResult };
             int waitResult = WaitHandle.WaitAny(waitHandles, MaxwaitMSec, exitContext: true);
-            // 258 is WaitHandle.WaitTimeout.
-            if (258 == waitResult)
+            if (WaitHandle.WaitTimeout == waitResult)
             {
                 Debugout($"WaitForHttpRequestEvents: alive timeout {MaxwaitMSec / 1000} sec HostingThread -> NetworkTimeout");
                 result = RepeaterUpgradeResult.ErrorNetworkTimeout;
@@ -305,7 +304,7 @@ namespace WizFWUpdateNS.Shared.Model
             RepeaterUpgradeResult result = RepeaterUpgradeResult.Success;
             WaitHandle[] waitHandles = new WaitHandle[2] { eventTerminateWaiting, m_mtxHttpRequestResult };
             int waitResult = WaitHandle.WaitAny(waitHandles, MaxwaitMSec, exitContext: true);
-            if (258 == waitResult)
+            if (WaitHandle.WaitTimeout == waitResult)
             {
                 Debugout($"WaitForHttpRequestEvents: alive timeout {MaxwaitMSec / 1000} sec HostingThread -> NetworkTimeout");
                 result = RepeaterUpgradeResult.ErrorNetworkTimeout;
