@@ -24,7 +24,7 @@ namespace WizFWUpdateNS.PageHomePlugUpdateError
         public override bool OnSetActive()
         {            
             // No wizard buttons are enabled; the page is left only through other controls.
-            _PM.SetWizardButtons((VMLPageManagBase.PageManagWizButtonsFlags)VMLPageManagBase.PageManagWizButtonsFlags.None);
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.None);
 
             // A null flash result code falls back to the generic message.
             this.SetErrorMessage(this.param.FlashResultCode);
@@ -79,17 +79,17 @@ namespace WizFWUpdateNS.PageHomePlugUpdateError
 
         public override bool OnNext()
         {
-            return PageCalledOnNext(this); ;
+            return PageCalledOnNext(this);
         }
 
         public override bool OnBack()
         {
-            return PageCalledOnBack(this); ;
+            return PageCalledOnBack(this);
         } // OnBack
 
         public override bool OnFinish()
         {
-            return PageCalledOnFinish(this); ;
+            return PageCalledOnFinish(this);
         } // OnFinish()
 
         private void SetErrorMessage(FlashResultCodes? errorCode)

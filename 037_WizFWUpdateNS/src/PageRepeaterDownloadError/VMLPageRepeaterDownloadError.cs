@@ -29,7 +29,7 @@ namespace WizFWUpdateNS.PageRepeaterDownloadError
         {
             // Only Next is enabled, so the user can retry the download but not go back or finish
             // from here.
-            _PM.SetWizardButtons((VMLPageManagBase.PageManagWizButtonsFlags)VMLPageManagBase.PageManagWizButtonsFlags.Next);
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Next);
 
             // Relabels the Next button as "Erneut Versuchen" so that Next reads as a retry.
             _PM.OnRealizeBottomButton(NavigBottomBtnID.Next, new NavigBottomParameter("Erneut Versuchen", System.Windows.Visibility.Visible, true, true, false));
@@ -95,12 +95,12 @@ namespace WizFWUpdateNS.PageRepeaterDownloadError
 
         public override bool OnBack()
         {
-            return PageCalledOnBack(this); ;
+            return PageCalledOnBack(this);
         } // OnBack
 
         public override bool OnFinish()
         {
-            return PageCalledOnFinish(this); ;
+            return PageCalledOnFinish(this);
         } // OnFinish()
 
         /// <summary>
