@@ -522,8 +522,7 @@ namespace MVShared.MView
                 return;
             }
 
-            int tr = (int)strength;
-            this.Rssi = tr;
+            this.Rssi = (int)strength;
         }
 
 

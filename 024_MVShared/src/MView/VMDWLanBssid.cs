@@ -122,7 +122,7 @@ namespace MVShared.MView
 
             // A fresh ID means a fake hotspot row never VMDEquals a scanned row or another fake
             // row.
-            _baseObID = Guid.NewGuid(); ;
+            _baseObID = Guid.NewGuid();
         }
 
         #region IComparable Member

@@ -30,7 +30,7 @@ namespace MVShared.View.Controls
         /// </summary>
         public object BrandingTop
         {
-            get { return (object)GetValue(BrandingTopProperty); }
+            get { return GetValue(BrandingTopProperty); }
             set { SetValue(BrandingTopProperty, value); }
         }
 
@@ -42,7 +42,7 @@ namespace MVShared.View.Controls
 
         public object NaviLeft
         {
-            get { return (object)GetValue(NaviLeftProperty); }
+            get { return GetValue(NaviLeftProperty); }
             set { SetValue(NaviLeftProperty, value); }
         }
 
@@ -54,7 +54,7 @@ namespace MVShared.View.Controls
 
         public object NaviTop
         {
-            get { return (object)GetValue(NaviTopProperty); }
+            get { return GetValue(NaviTopProperty); }
             set { SetValue(NaviTopProperty, value); }
         }
 
@@ -66,7 +66,7 @@ namespace MVShared.View.Controls
 
         public object NaviBottom
         {
-            get { return (object)GetValue(NaviBottomProperty); }
+            get { return GetValue(NaviBottomProperty); }
             set { SetValue(NaviBottomProperty, value); }
         }
     }

@@ -200,7 +200,7 @@ namespace MVShared.View.Helper
                     dwm_bh_param.bEnable = true;
                     // The flags tell DWM which of the struct fields to apply. Here that is the
                     // enable state and the blur region.
-                    dwm_bh_param.dwFlags = (int)0x1 + (int)0x2;
+                    dwm_bh_param.dwFlags = 0x1 + 0x2;
                     dwm_bh_param.hrgnBlur = hDwmRgn;
                     dwm_bh_param.bTransitionOnMaximized = false;
                     Win32ApiAeroGlass.DwmEnableBlurBehindWindow(_hwnd.Handle, ref dwm_bh_param);
