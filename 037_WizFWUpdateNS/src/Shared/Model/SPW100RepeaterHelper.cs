@@ -31,7 +31,7 @@ namespace WizFWUpdateNS.Shared.Model
         /// <summary>
         /// Raw response text collected by the web callback; empty means no body was read.
         /// </summary>
-        private volatile string _CheckedSerial;
+        private volatile string _statusReply;
 
         internal string Title;
 
@@ -107,7 +107,7 @@ namespace WizFWUpdateNS.Shared.Model
             result = RepeaterGetData(Action_Wait);
             if (result == RepeaterUpgradeResult.Success)
             {
-                if (!string.IsNullOrEmpty(_CheckedSerial))
+                if (!string.IsNullOrEmpty(_statusReply))
                 {
                     if (SerialNumber == serialToBe)
                     {
@@ -116,13 +116,13 @@ namespace WizFWUpdateNS.Shared.Model
                     else
                     {
                         result = RepeaterUpgradeResult.ErrorWrongDevice;
-                        Debugout($"RepeaterCheckSerial wrong device: {_CheckedSerial}");
+                        Debugout($"RepeaterCheckSerial wrong device: {_statusReply}");
                     }
                 }
                 else
                 {
                     result = RepeaterUpgradeResult.ErrorDeviceNotExist;
-                    Debugout($"RepeaterCheckSerial no device: because _CheckedSerial Is empty");
+                    Debugout($"RepeaterCheckSerial no device: because _statusReply Is empty");
                 }
             }
             else
@@ -151,7 +151,7 @@ namespace WizFWUpdateNS.Shared.Model
             RepeaterUpgradeResult repeaterUpgradeResult = RepeaterUpgradeResult.UnknowExeption;
             // Cleared first so a reply left over from an earlier query cannot be mistaken for this
             // one.
-            _CheckedSerial = string.Empty;
+            _statusReply = string.Empty;
             _asyncArgs = null;
             // A fresh event per query, so the wait helpers and the result handler must run after
             // this point.
@@ -231,9 +231,9 @@ namespace WizFWUpdateNS.Shared.Model
             }
             if (repeaterUpgradeResult == RepeaterUpgradeResult.Success)
             {
-                if (string.IsNullOrEmpty(_CheckedSerial))
+                if (string.IsNullOrEmpty(_statusReply))
                 {
-                    Debugout("RepeaterGetData: error no _CheckedSerial -> DeviceNotExist");
+                    Debugout("RepeaterGetData: error no _statusReply -> DeviceNotExist");
                     repeaterUpgradeResult = RepeaterUpgradeResult.ErrorDeviceNotExist;
                 }
                 else
@@ -243,8 +243,8 @@ namespace WizFWUpdateNS.Shared.Model
                     // serial.
                     char[] separators = new char[2] { ',', '|' };
                     string expectedPrefix = "InternetGatewayDevice.DeviceInfo";
-                    Debugout($"RepeaterGetData:  _CheckedSerial {_CheckedSerial} ");
-                    string[] parts = _CheckedSerial.Split(separators);
+                    Debugout($"RepeaterGetData:  _statusReply {_statusReply} ");
+                    string[] parts = _statusReply.Split(separators);
                     // Fewer than five parts is treated as an unreadable reply, not a wrong device.
                     if (parts != null && parts.Length >= 5)
                     {
@@ -270,7 +270,7 @@ namespace WizFWUpdateNS.Shared.Model
                     }
                     else
                     {
-                        Debugout($"RepeaterGetData:  decode error _CheckedSerial {_CheckedSerial} -> DeviceNotExist");
+                        Debugout($"RepeaterGetData:  decode error _statusReply {_statusReply} -> DeviceNotExist");
                         repeaterUpgradeResult = RepeaterUpgradeResult.ErrorDeviceNotExist;
                     }
                 }
@@ -370,7 +370,7 @@ namespace WizFWUpdateNS.Shared.Model
                     stringBuilder.Append(value);
                     stringBuilder.Append("  ");
                 }
-                _CheckedSerial = stringBuilder.ToString();
+                _statusReply = stringBuilder.ToString();
                 result = HttpRequest.WebCBRet.Continue;
             }
             return result;
