@@ -177,8 +177,17 @@ namespace Agent
 			Log("error: " + message);
 			int errors = Interlocked.Increment(ref m_ScanCollisions);
 			IAgentBaseMainProtected<IAgentAdapterCallback> caller = m_caller;
-			if (caller != null)
+			if (caller == null)
+				return;
+			try
+			{
 				caller.GetCallbackInstance().ScanErrors(errors);
+			}
+			catch (Exception e)
+			{
+				// Reached from the action thread's catch: a callback that is going away must not end the service.
+				Log("error count not passed on: " + e.Message);
+			}
 		}
 
 		public void ApplyPriority(AgentPrio priority)

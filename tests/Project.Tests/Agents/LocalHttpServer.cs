@@ -38,14 +38,21 @@ namespace Project.Tests.Agents
                 {
                     return;
                 }
-                string body;
-                using (StreamReader reader = new StreamReader(context.Request.InputStream))
-                    body = reader.ReadToEnd();
-                byte[] answer = Encoding.UTF8.GetBytes(handler(context.Request.HttpMethod, context.Request.Url.PathAndQuery, body));
-                context.Response.ContentType = "text/html";
-                context.Response.ContentLength64 = answer.Length;
-                context.Response.OutputStream.Write(answer, 0, answer.Length);
-                context.Response.Close();
+                try
+                {
+                    string body;
+                    using (StreamReader reader = new StreamReader(context.Request.InputStream))
+                        body = reader.ReadToEnd();
+                    byte[] answer = Encoding.UTF8.GetBytes(handler(context.Request.HttpMethod, context.Request.Url.PathAndQuery, body));
+                    context.Response.ContentType = "text/html";
+                    context.Response.ContentLength64 = answer.Length;
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
+                    context.Response.Close();
+                }
+                catch (Exception) when (!listener.IsListening)
+                {
+                    return;
+                }
             }
         }
 
