@@ -87,6 +87,11 @@ namespace HotspotPortal
                 {
                     return;
                 }
+                catch (InvalidOperationException)
+                {
+                    // Stopped before this thread reached its first accept.
+                    return;
+                }
                 try
                 {
                     using (client)
