@@ -217,8 +217,9 @@ namespace MInfraIS2Core
                         {
                             communication.Close(Binding.CloseTimeout);
                         }
-                        catch (TimeoutException)
+                        catch (Exception e) when (e is TimeoutException || e is ArgumentOutOfRangeException)
                         {
+                            // Mono reports a close that overran the short timeout as a negative wait.
                             communication.Abort();
                         }
                         result = null;
