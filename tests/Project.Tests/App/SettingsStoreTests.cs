@@ -1,13 +1,19 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Xml;
+using BELVOLIA.Pages.PageNetworkOverview;
 using BELVOLIA.Pages.PageShares;
+using BELVOLIA.Shared;
 using BELVOLIA.Shared.Model;
 using BELVOLIA.Shared.Settings;
 using BELVOLIA.Shared.View.Helper;
 using ELBEREN.CoreStorage;
 using MVShared.Model;
+using MVShared.MView;
+using MVShared.View.Helper;
 using Project.Tests.MCommonTests;
 using Xunit;
 
@@ -121,6 +127,30 @@ namespace Project.Tests.App
                 Assert.NotNull(state);
                 Assert.True(state.ExpanderOwnSharesIsExpanded);
                 Assert.Equal(2u, state.ViewSelectorNetworkShares);
+            }
+        }
+
+        [Fact]
+        public void ViewStateFilesLoadTheStoredTypesAndNoOther()
+        {
+            using (new TempAppData())
+            {
+                ForgetCachedDocuments();
+                Guid device = Guid.NewGuid();
+                ConfigUser.VisualStateShares = new VisualStateShares { VMDNetworkShareCategorys = new List<VMDNetworkShareCategory> {
+                    new VMDNetworkShareCategory { BaseObID = device, CategoryName = "NAS", VisibilityState = MVNetworkDeviceVisibility.Mounted } } };
+                ConfigUser.GuiWndPlacement = new WINDOWPLACEMENTWrapper(new WINDOWPLACEMENT { showCmd = 1, maxPosition = new POINT(-1, -1), normalPosition = new RECT(10, 20, 300, 400) });
+                ConfigUser.VisualStateNetworkOverview = new VisualStateNetworkOverview { IsListViewActive = true };
+
+                VMDNetworkShareCategory category = ConfigUser.VisualStateShares.VMDNetworkShareCategorys[0];
+                Assert.Equal(device, category.BaseObID);
+                Assert.Equal(MVNetworkDeviceVisibility.Mounted, category.VisibilityState);
+                Assert.Equal(-1, ConfigUser.GuiWndPlacement.wp.maxPosition.Y);
+                Assert.Equal(400, ConfigUser.GuiWndPlacement.wp.normalPosition.Bottom);
+                Assert.True(ConfigUser.VisualStateNetworkOverview.IsListViewActive);
+
+                ConfigUser.SetUserConfigData(ConfigUser.ObjectToByteArray(new ArrayList { "other" }), "VisualStateShares");
+                Assert.Null(ConfigUser.ByteArrayToObject(ConfigUser.GetUserConfigData("VisualStateShares")));
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using MVShared.Model;
 using MVShared.View.Helper;
@@ -1005,6 +1006,7 @@ namespace BELVOLIA.Shared.Settings
       {
         MemoryStream _MemoryStream = new MemoryStream(value);
         BinaryFormatter _BinaryFormatter = new BinaryFormatter();
+        _BinaryFormatter.Binder = new StoredTypesBinder();
         _MemoryStream.Position = 0;
         return _BinaryFormatter.Deserialize(_MemoryStream);
       }
@@ -1013,6 +1015,26 @@ namespace BELVOLIA.Shared.Settings
       }
 
       return null;
+    }
+
+    /// <summary>
+    /// Admits only the types the setters above store in these files (and the types their fields hold);
+    /// a file holding any other type reads as null.
+    /// </summary>
+    private sealed class StoredTypesBinder : SerializationBinder
+    {
+      static readonly Type[] StoredTypes = { typeof(WINDOWPLACEMENTWrapper), typeof(WINDOWPLACEMENT), typeof(POINT), typeof(RECT),
+        typeof(Pages.PageConnCnfNetw2.VisualStateConnCnfNetw2), typeof(Pages.PageNetworkOverview.VisualStateNetworkOverview),
+        typeof(Pages.PageShares.VisualStateShares), typeof(List<VMDNetworkShareCategory>), typeof(VMDNetworkShareCategory),
+        typeof(VMDNetworkShareCategory[]), typeof(MVShared.MView.MVNetworkDeviceVisibility), typeof(Guid), typeof(Guid?) };
+
+      public override Type BindToType(string assemblyName, string typeName)
+      {
+        Type type = Type.GetType(typeName + ", " + assemblyName);
+        if (Array.IndexOf(StoredTypes, type) < 0)
+          throw new SerializationException("Not a type of the stored user settings: " + typeName);
+        return type;
+      }
     }
 
 
