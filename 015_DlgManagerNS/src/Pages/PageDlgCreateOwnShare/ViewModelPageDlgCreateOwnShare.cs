@@ -345,17 +345,8 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
     {
 
 
-        /// <summary>
-        /// State is kept per converter instance, so one instance shared across bindings gives false
-        /// only to the very first caller.
-        /// </summary>
-        private bool _isFirstCall = true;
-
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-
-            // The first conversion always returns false, whatever the input.
-            if (this._isFirstCall) { this._isFirstCall = false; return false; }
 
             if (value == null)
                 return null;
