@@ -930,20 +930,19 @@ namespace WizConnectionNS.Shared.MView
                       this.param.ImportedWlanRouterXMLProfile.Wpa2PskKeyMaterial;
                     break;
 
-                  // The Wpa case reads WpaMixPskKeyMaterial and the WpaMix case reads
-                  // WpaPskKeyMaterial; both set the WPA-PSK type.
+                  // Each case reads its own mode's key material; both set the WPA-PSK type.
                   case WLanTOnlineEncryption.Wpa:
                     this.param.VMDPageCnfWLANProfileManual.EncType =
                       MCommon.Helper.WlanHelper.WLanBssidFlatEncType.is_WPAPSK;
                     this.param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel =
-                      this.param.ImportedWlanRouterXMLProfile.WpaMixPskKeyMaterial;
+                      this.param.ImportedWlanRouterXMLProfile.WpaPskKeyMaterial;
                     break;
 
                   case WLanTOnlineEncryption.WpaMix:
                     this.param.VMDPageCnfWLANProfileManual.EncType =
                       MCommon.Helper.WlanHelper.WLanBssidFlatEncType.is_WPAPSK;
                     this.param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel =
-                      this.param.ImportedWlanRouterXMLProfile.WpaPskKeyMaterial;
+                      this.param.ImportedWlanRouterXMLProfile.WpaMixPskKeyMaterial;
                     break;
                 }
                 this.param.VMDPageCnfWLANProfileManual.CreateNewProfile = true;
