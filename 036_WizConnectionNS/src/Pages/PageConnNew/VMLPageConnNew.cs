@@ -269,9 +269,9 @@ namespace WizConnectionNS.Pages.PageConnNew
             // with its device name; the outer loop stops at the first such modem.
             if (rasModemDeviceFoundList != null && rasModemDeviceFoundList.Length > 0)
             {
-                rasModemFound = true;
                 foreach (RasDevInfo rdev in rasModemDeviceFoundList)
                 {
+                    rasModemFound = true;
                     if (rasEntries != null && rasEntries.Length > 0)
                     {
                         foreach (CMIOB_RASEntry ras in rasEntries)
