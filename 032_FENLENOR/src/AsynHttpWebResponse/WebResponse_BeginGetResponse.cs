@@ -81,11 +81,14 @@ namespace FENLENOR.AsynHttpWebResponse
                         //将字节转为字符串并拼接
                         string sRespTemp;
 
-                        //utf-8
-                        System.Text.Encoding ecode = System.Text.Encoding.UTF8;
+                        //utf-8: the response's decoder keeps the bytes of a character that
+                        // this chunk splits and completes it with the next chunk
+                        System.Text.Decoder ecode = respState.decoderUTF8;
                         // Only the nRead bytes actually received are decoded, not the whole
                         // buffer.
-                        sRespTemp = ecode.GetString(respState.bufferRead, 0, nRead);
+                        char[] chars = new char[ecode.GetCharCount(respState.bufferRead, 0, nRead)];
+                        ecode.GetChars(respState.bufferRead, 0, nRead, chars, 0);
+                        sRespTemp = new string(chars);
 
                         // The next read starts only after this chunk is appended, so reads run one
                         // at a time and chunks stay in order.

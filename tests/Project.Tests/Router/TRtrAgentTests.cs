@@ -96,6 +96,30 @@ namespace Project.Tests.Router
         }
 
         [Fact]
+        public void WlanInfoKeepsMultiByteCharactersThatCrossAReadChunk()
+        {
+            // The reply is read in 1024-byte chunks; three-byte characters over several chunks put at
+            // least one chunk boundary inside a character.
+            string ssid = new string('€', 1200);
+            string before = m_router.State["WLANConfiguration"]["NewSSID"];
+            m_router.State["WLANConfiguration"]["NewSSID"] = ssid;
+            try
+            {
+                TRtrAgent agent = NewAgent();
+                EventCatcher<TRtrAgentWLANGetInfoEventArgs> info = new EventCatcher<TRtrAgentWLANGetInfoEventArgs>();
+                agent.m_TRtrAgentRtrAgentWLANGetInfoEventHandler += info.Handler;
+
+                Assert.True(agent.GetWLANGetInfo(Mac, Gateway, Refer));
+
+                Assert.Equal(ssid, info.Wait().m_TWLANGetInfoResult.m_NewSSID);
+            }
+            finally
+            {
+                m_router.State["WLANConfiguration"]["NewSSID"] = before;
+            }
+        }
+
+        [Fact]
         public void WlanConfigurationIsReadWithThePassword()
         {
             // Through MCommon's TRtrProxy, which waits for the agent's event and hands its data on.

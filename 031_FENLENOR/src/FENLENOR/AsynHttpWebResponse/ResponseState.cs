@@ -23,6 +23,7 @@ namespace FENLENOR.AsynHttpWebResponse
 		public WebResponse    response ;
 		public Stream         responseStream;
         public Exception      eException;
+        public Decoder        decoderUTF8;
 
         public ManualResetEvent  m_heventBreak;
 
@@ -39,6 +40,7 @@ namespace FENLENOR.AsynHttpWebResponse
 			//---
 			bufferRead = new byte[m_BUFFER_SIZE];
 			ResponseData = new StringBuilder("");
+			decoderUTF8 = Encoding.UTF8.GetDecoder();
 			request=null;
 			responseStream=null;
 			m_allDone = allDone;
