@@ -97,8 +97,11 @@ namespace FENLENOR.AsynHttpWebResponse
                         //开启下一次读取
                         IAsyncResult ar = responseStream.BeginRead(respState.bufferRead, 0, BUFFER_SIZE, new AsyncCallback(ReadCallBack), respState);
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
+                        //客户端设置异常: the reply is incomplete, so the caller gets the error
+                        respState.eException = e;
+
                         //设置完成事件
                         respState.m_allDone.Set();
 
@@ -115,8 +118,11 @@ namespace FENLENOR.AsynHttpWebResponse
                     responseStream.Close();
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                //客户端设置异常: the reply is incomplete, so the caller gets the error
+                respState.eException = e;
+
                 //设置完成事件
                 respState.m_allDone.Set();
 
