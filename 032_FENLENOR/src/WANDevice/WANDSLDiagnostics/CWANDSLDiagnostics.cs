@@ -130,11 +130,11 @@ namespace FENLENOR.WANDevice.WANDSLDiagnostics
 				strcolOutArgumentNames.Insert(2, "NewACTATPds");
 				strcolOutArgumentNames.Insert(3, "NewACTATPus");
 				strcolOutArgumentNames.Insert(4, "NewHLINSCds");
-				strcolOutArgumentNames.Insert(5, "NewHLOGpsds");
-				strcolOutArgumentNames.Insert(6, "NewHLOGpsus");
-				strcolOutArgumentNames.Insert(7, "NewQLNGds");
-				strcolOutArgumentNames.Insert(8, "NewQLNGus");
-				strcolOutArgumentNames.Insert(9, "NewSNRGds");
+				strcolOutArgumentNames.Insert(5, "NewHLINpsds");
+				strcolOutArgumentNames.Insert(6, "NewQLNpsds");
+				strcolOutArgumentNames.Insert(7, "NewSNRpsds");
+				strcolOutArgumentNames.Insert(8, "NewBITSpsds");
+				strcolOutArgumentNames.Insert(9, "NewGAINSpsds");
 				StringCollection strcolInArgumentNames = new StringCollection();
 				StringCollection strcolInArgumentValues = new StringCollection();
 				StringCollection strcolOutArgumentValues = new StringCollection();
@@ -156,6 +156,11 @@ namespace FENLENOR.WANDevice.WANDSLDiagnostics
 					pcLoopDiagnosticsResults.NewACTATPds = System.Convert.ToInt32(strcolOutArgumentValues[2]);
 					pcLoopDiagnosticsResults.NewACTATPus = System.Convert.ToInt32(strcolOutArgumentValues[3]);
 					pcLoopDiagnosticsResults.NewHLINSCds = System.Convert.ToInt32(strcolOutArgumentValues[4]);
+					pcLoopDiagnosticsResults.NewHLINpsds = strcolOutArgumentValues[5];
+					pcLoopDiagnosticsResults.NewQLNpsds = strcolOutArgumentValues[6];
+					pcLoopDiagnosticsResults.NewSNRpsds = strcolOutArgumentValues[7];
+					pcLoopDiagnosticsResults.NewBITSpsds = strcolOutArgumentValues[8];
+					pcLoopDiagnosticsResults.NewGAINSpsds = strcolOutArgumentValues[9];
 				}
 			}
 			catch (Exception e)
