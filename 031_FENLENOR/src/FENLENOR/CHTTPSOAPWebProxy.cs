@@ -71,6 +71,7 @@ namespace FENLENOR
         {
             m_CHTTPSOAPWebProxy = null;
             m_heventBreak = null;
+            m_strUnsecurePort = "49000";
         }
 
 
