@@ -572,9 +572,9 @@ namespace MCommon.LocalShare
                 info.CreateNoWindow = true;
 
                 info.WorkingDirectory = Environment.CurrentDirectory;
-                // The tool is looked up by this name from the working directory set above, so the
-                // caller's current directory decides whether it is found.
-                info.FileName = "Netzmanager_Freigabe_Verwaltung.exe";
+                // The tool is started by its full path in the program's folder, where it is
+                // installed, so the caller's current directory cannot supply another file.
+                info.FileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Netzmanager_Freigabe_Verwaltung.exe");
                 info.Arguments = arguements;
                 info.RedirectStandardOutput = false;
                 // UseShellExecute must stay true, because the "runas" verb only takes effect

@@ -33,6 +33,24 @@ namespace Project.Tests.Dialer
         }
 
         [Fact]
+        public void DeleteShareStartsTheHelperBesideTheProgramFromAnotherFolder()
+        {
+            // the program started with another working folder (e.g. from a shortcut)
+            string before = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Path.GetTempPath();
+            try
+            {
+                LocalShareHelper_ReturnValues ret = LocalShareHelper.DeleteDISK_DRIVEShare("Daten");
+                Assert.NotEqual(LocalShareHelper_ReturnValues.ExeNotFound, ret);
+                Assert.NotEqual(LocalShareHelper_ReturnValues.Unknown_Failure, ret);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = before;
+            }
+        }
+
+        [Fact]
         public void FirewallStateIsUnknownWithoutTheXPFirewall()
         {
             // no XP firewall manager can be created here
