@@ -82,9 +82,10 @@ namespace MCommon.NMNetwAdaptAdminHelper
                 startInfo = new ProcessStartInfo();
                 startInfo.CreateNoWindow = true;
                 startInfo.WorkingDirectory = Environment.CurrentDirectory;
-                // The file name has no path. With UseShellExecute it is resolved through the shell
-                // and the working directory, and a lookup failure shows up as native error 2.
-                startInfo.FileName = "Netzmanager_Adapter_Verwaltung";
+                // The helper is started by its full path in the program's folder, so the caller's
+                // current directory cannot supply another file; a missing file shows up as native
+                // error 2.
+                startInfo.FileName = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Netzmanager_Adapter_Verwaltung.exe");
                 startInfo.Arguments = arguements;
                 startInfo.RedirectStandardOutput = false;
 
