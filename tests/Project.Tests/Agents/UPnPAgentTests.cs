@@ -4,6 +4,7 @@ using System.Net.Sockets;
 using System.ServiceModel;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using MInfraIS2Agents;
 using MInfraIS2Core;
 using Welvetro.MInfraIS2;
@@ -171,6 +172,36 @@ namespace Project.Tests.Agents
                 Assert.Equal("Wohnzimmer", kept.Description);
                 Assert.Equal(AgentReturn.OK, agent.Abort());
                 InProcFactory.CloseProxy(agent);
+            }
+        }
+
+        [Fact]
+        public async Task SearchThatFailsEndsTheScanWithAnError()
+        {
+            // a host name where the search setting takes an address: the scan thread fails at once
+            Environment.SetEnvironmentVariable("UPNP_SSDP_ENDPOINT", "localhost:1900");
+            try
+            {
+                using (new AgentDatabase())
+                {
+                    IAgentUPnP agent = InProcFactory.GenerateHostWithProxy<AgentUPnPIF, IAgentUPnP>(new UPnPCallback());
+                    Assert.Equal(AgentReturn.OK, agent.Init());
+                    Assert.Equal(AgentReturn.OK, agent.StartUPnPScan(new AgentPrio(1)));
+                    // polled without holding a thread: the scanner's finish report runs on the pool
+                    StateChange state = agent.GetState();
+                    for (int i = 0; i < 300 && state.actState == AgentState.Running; i++)
+                    {
+                        await Task.Delay(100);
+                        state = agent.GetState();
+                    }
+                    Assert.Equal(AgentState.Stopped, state.actState);
+                    Assert.Equal(1, state.lastError);
+                    InProcFactory.CloseProxy(agent);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("UPNP_SSDP_ENDPOINT", null);
             }
         }
     }

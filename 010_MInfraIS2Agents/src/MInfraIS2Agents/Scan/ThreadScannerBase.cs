@@ -111,7 +111,7 @@ namespace MInfraIS2Agents.Scan
                 _SignalMutexes = startParams.ScannerSignals;
 
                 // param must be a ThreadScannerStartParams; anything else makes startParams null
-                // and the scan ends through the generic handler.
+                // and the scan ends through the generic handler with result 1.
                 RetVal = StartScan(startParams);
             }
             catch (ThreadAbortException)
@@ -122,10 +122,11 @@ namespace MInfraIS2Agents.Scan
             catch (Exception e)
             {
                 Trace(@"...toplevel exception handler: " + e.ToString());
+                RetVal = 1;
             }
 
-            // RetVal stays 0 after an abort or exception, so the context treats it like a normal
-            // finish.
+            // RetVal stays 0 after an abort, so the context treats it like a normal finish; after
+            // an exception it is 1, which the context reports as an error.
             if ((_SignalMutexes != null) && (_SignalMutexes.WorkFinishedMutex() != null))
             {
                 _SignalMutexes.WorkFinishedMutex().Set();
