@@ -116,10 +116,11 @@ namespace MCommon.Dialer.HSSession
                 SignalNavigate_PreRequest(_HttpFile);
 
                 // If the request cannot be started, the caller still receives a finished HttpFile
-                // marked BadRequest and NAVIGATE_NOTOK instead of null.
+                // marked BadRequest and NAVIGATE_NOTOK, with empty headers, instead of null.
                 if (!_HttpRequest.Start(WebCBEventHandler, ResultEventHandler, typeof(HttpSession).Name, new Uri(strUrl), null))
                 {
                     NavigateReturnValue = WLANERRES.NAVIGATE_NOTOK;
+                    _HttpFile.Headers = new WebHeaderCollection();
                     _HttpFile.StatusCode = HttpStatusCode.BadRequest;
                     _HttpFile.NavigateCode = NavigateReturnValue;
                     _HttpFile.IsFinished = true;
