@@ -185,8 +185,8 @@ namespace MCommon.Dialer.HSSession
                     // that same value back.
                     _HttpFile.NavigateCode = NavigateReturnValue;
                 }
+                return _HttpFile;
             }
-            return _HttpFile;
 
         }
 
