@@ -27,27 +27,32 @@ namespace Welvetro.RtrAgent
             {
                 m_listProxyOperators = new Dictionary<MacAddress, ProxyOperator>();
             }
-            // The first request for a MAC registers a fresh operator with no TR-064 agent;
-            // GetAgent4Mac or discovery attaches one later.
-            if (!m_listProxyOperators.TryGetValue(mac, out Ops))
+            // The map is shared by the caller's thread and every worker thread, so lookups, adds
+            // and removes take its lock.
+            lock (m_listProxyOperators)
             {
-                Ops = new ProxyOperator(mac);
-                m_listProxyOperators.Add(mac, Ops);
-            }
-            else if (Ops.notusable)
-            {
-                // An unusable operator's agent is cancelled and the operator is disposed before
-                // being replaced, so no request keeps using it.
-                RtRAgentTR64 agTR64 = Ops._TRtAgentTr64;
-                agTR64.Break();
-                IDisposable obj = Ops as IDisposable;
-                if (obj != null)
+                // The first request for a MAC registers a fresh operator with no TR-064 agent;
+                // GetAgent4Mac or discovery attaches one later.
+                if (!m_listProxyOperators.TryGetValue(mac, out Ops))
                 {
-                    obj.Dispose();
+                    Ops = new ProxyOperator(mac);
+                    m_listProxyOperators.Add(mac, Ops);
                 }
-                Ops = new ProxyOperator(mac);
-                // Overwrites the entry in place so the MAC keeps exactly one operator.
-                m_listProxyOperators[mac] = Ops;
+                else if (Ops.notusable)
+                {
+                    // An unusable operator's agent is cancelled and the operator is disposed before
+                    // being replaced, so no request keeps using it.
+                    RtRAgentTR64 agTR64 = Ops._TRtAgentTr64;
+                    agTR64.Break();
+                    IDisposable obj = Ops as IDisposable;
+                    if (obj != null)
+                    {
+                        obj.Dispose();
+                    }
+                    Ops = new ProxyOperator(mac);
+                    // Overwrites the entry in place so the MAC keeps exactly one operator.
+                    m_listProxyOperators[mac] = Ops;
+                }
             }
             return Ops;
         } // GetOrCreateProxyOperator()
@@ -259,7 +264,9 @@ namespace Welvetro.RtrAgent
 
             // TR-064 is tried only when the last detection used it and the MAC still has an
             // operator. Otherwise the query goes straight to the web interface.
-            if (m_bLastActionWasTR064 && m_listProxyOperators.TryGetValue(routerMac, out proxyOperator))
+            lock (m_listProxyOperators)
+                m_listProxyOperators.TryGetValue(routerMac, out proxyOperator);
+            if (m_bLastActionWasTR064 && null != proxyOperator)
             {
                 RtRAgentTR64 RtrAgentTR64 = proxyOperator._TRtAgentTr64; 
                 // The router type and WAN access mode come from the operator and are not set in
@@ -279,7 +286,8 @@ namespace Welvetro.RtrAgent
                         // Mark before removing so that any other holder of this reference sees it
                         // as unusable.
                         proxyOperator.notusable = true;
-                        m_listProxyOperators.Remove(routerMac);
+                        lock (m_listProxyOperators)
+                            m_listProxyOperators.Remove(routerMac);
                         // Cancel the agent before disposing so pending TR-064 calls stop.
                         RtrAgentTR64.Break();
                         IDisposable obj = proxyOperator as IDisposable;
@@ -1116,8 +1124,6 @@ namespace Welvetro.RtrAgent
         private ArrayList ListSSDP(String strGatewayIP, int Refer, int duration, [MarshalAs(UnmanagedType.U1)]bool traceOn)
         {
             ArrayList RetList = null;
-            // The discoverer exists only for this call; the field is cleared again at the end.
-            m_sSSDPDiscover = new SSDPDiscover();
             {
                 // A static AutoResetEvent serializes SSDP searches across all instances. After
                 // waiting up to 10 s without getting it, this returns null as if nothing were
@@ -1127,6 +1133,9 @@ namespace Welvetro.RtrAgent
                     try
                     {
                         m_AutoResetEvFindSSDP.Reset();
+                        // The discoverer exists only for this search: the field is set and cleared
+                        // while the lock is held, so another worker thread never sees it.
+                        m_sSSDPDiscover = new SSDPDiscover();
                         if (m_sSSDPDiscover.FindSSDP(strGatewayIP, duration, traceOn))
                         {
                             RetList = m_sSSDPDiscover.GetSSDPDataCntList();
@@ -1134,13 +1143,13 @@ namespace Welvetro.RtrAgent
                     }
                     finally
                     {
+                        m_sSSDPDiscover = null;
                         // Released in finally so an exception during discovery does not block
                         // every later search.
                         m_AutoResetEvFindSSDP.Set();
                     }
                 }
             }
-            m_sSSDPDiscover = null;
             return RetList;
         }
 
@@ -1164,31 +1173,34 @@ namespace Welvetro.RtrAgent
                         ProxyOperator ops;
                         // An existing operator that already has an agent is left as is. Success is
                         // still reported because the router answered.
-                        if (!m_listProxyOperators.TryGetValue(mac, out ops) || ops._TRtAgentTr64 == null)
+                        lock (m_listProxyOperators)
                         {
-                            var addOp = false;
-                            if (ops == null)
+                            if (!m_listProxyOperators.TryGetValue(mac, out ops) || ops._TRtAgentTr64 == null)
                             {
-                                ops = new ProxyOperator(mac);
-                                addOp = true;
-                            }
-                            // The agent gets the cancel event before Init so Break and
-                            // Set_BreakEvent reach it.
-                            ops._TRtAgentTr64 = new RtRAgentTR64(this);
-                            ops._TRtAgentTr64.Set_BreakEvent(m_heventBreak);
-                            // For "host:port", the text before the first ':' is the agent IP.
-                            // Without a ':', agentIP stays null.
-                            var num = sSSDPDataCnt.m_pchIPwPort.IndexOf(":");
-                            String agentIP = null;
-                            if (num != -1)
-                            {
-                                agentIP = sSSDPDataCnt.m_pchIPwPort.Substring(0, num);
-                            }
-                            ops._TRtAgentTr64.Init(sSSDPDataCnt.m_pchIPwPort, sSSDPDataCnt.m_pchServices, mac, agentIP);
-                            // A new operator is registered only after its agent is initialised.
-                            if (addOp)
-                            {
-                                m_listProxyOperators.Add(mac, ops);
+                                var addOp = false;
+                                if (ops == null)
+                                {
+                                    ops = new ProxyOperator(mac);
+                                    addOp = true;
+                                }
+                                // The agent gets the cancel event before Init so Break and
+                                // Set_BreakEvent reach it.
+                                ops._TRtAgentTr64 = new RtRAgentTR64(this);
+                                ops._TRtAgentTr64.Set_BreakEvent(m_heventBreak);
+                                // For "host:port", the text before the first ':' is the agent IP.
+                                // Without a ':', agentIP stays null.
+                                var num = sSSDPDataCnt.m_pchIPwPort.IndexOf(":");
+                                String agentIP = null;
+                                if (num != -1)
+                                {
+                                    agentIP = sSSDPDataCnt.m_pchIPwPort.Substring(0, num);
+                                }
+                                ops._TRtAgentTr64.Init(sSSDPDataCnt.m_pchIPwPort, sSSDPDataCnt.m_pchServices, mac, agentIP);
+                                // A new operator is registered only after its agent is initialised.
+                                if (addOp)
+                                {
+                                    m_listProxyOperators.Add(mac, ops);
+                                }
                             }
                         }
                         returnValue = true;
@@ -1207,12 +1219,16 @@ namespace Welvetro.RtrAgent
         {
             RtRAgentTR64 Rtragenttr = null;
             ProxyOperator ops;
-            if (!m_listProxyOperators.TryGetValue(mac, out ops) || ops._TRtAgentTr64 == null)
+            lock (m_listProxyOperators)
+                m_listProxyOperators.TryGetValue(mac, out ops);
+            if (null == ops || ops._TRtAgentTr64 == null)
             {
                 // Discovery duration 10 is used here regardless of the duration given to Detect.
                 if (FindSSDP4Mac(strGatewayIP, Refer, mac, 10, Ouput.TraceOn))
                 {
-                    if (!m_listProxyOperators.TryGetValue(mac, out ops))
+                    lock (m_listProxyOperators)
+                        m_listProxyOperators.TryGetValue(mac, out ops);
+                    if (null == ops)
                     {
                         Rtragenttr = null;
                     }
@@ -1236,7 +1252,6 @@ namespace Welvetro.RtrAgent
         private ArrayList ListSSDPEx(String strGatewayIP, String adapterIP, int Refer, int duration, [MarshalAs(UnmanagedType.U1)]bool traceOn)
         {
             ArrayList RetList = null;
-            m_sSSDPDiscover = new SSDPDiscover();
             {
                 // Shares the same static lock as ListSSDP, so the two searches never overlap.
                 if (m_AutoResetEvFindSSDP.WaitOne(10000, false))
@@ -1244,6 +1259,7 @@ namespace Welvetro.RtrAgent
                     try
                     {
                         m_AutoResetEvFindSSDP.Reset();
+                        m_sSSDPDiscover = new SSDPDiscover();
                         if (m_sSSDPDiscover.FindSSDPEx(strGatewayIP, adapterIP, duration, traceOn))
                         {
                             RetList = m_sSSDPDiscover.GetSSDPDataCntList();
@@ -1251,11 +1267,11 @@ namespace Welvetro.RtrAgent
                     }
                     finally
                     {
+                        m_sSSDPDiscover = null;
                         m_AutoResetEvFindSSDP.Set();
                     }
                 }
             }
-            m_sSSDPDiscover = null;
             return RetList;
         }
         #endregion
