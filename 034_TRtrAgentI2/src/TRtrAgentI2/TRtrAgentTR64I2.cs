@@ -278,7 +278,7 @@ namespace TRtrAgentI2
         /// </summary>
         /// <param name="s"> the details on the TR64I2 router </param>
         /// <param name="resultExtra"> the data container which receives the WLAN entries </param>
-        /// <returns> true if the request was answered </returns>
+        /// <returns> true if the request was answered and each access point's SSID and radio were found </returns>
         private bool GetWLAN_Info( ref TOTR64I2DataContainer s, ref TR64I2ExtraData resultExtra )
         {
             bool bSuccess = false;
@@ -423,7 +423,8 @@ namespace TRtrAgentI2
                         resultExtra.m_TR64I2ExtraDataWLAN.Add(o_ExtraWLAN);
                     }
 
-                    bSuccess = true;
+                    // An access point whose SSID or radio could not be resolved recorded an error above.
+                    bSuccess = (resultExtra.methodResp.eResult == TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS);
                 }
                 else
                 {
@@ -486,7 +487,7 @@ namespace TRtrAgentI2
                         String strProfile = String.Concat(Tr64Bridge.d.ah(7335), serviceIndex.ToString(), Tr64Bridge.d.ah(7825), j.ToString());
                         profileNames.Add(String.Concat(strProfile, Tr64Bridge.d.ah(7858)));
                         profileNames.Add(String.Concat(strProfile, ".Enable"));
-                        dictVoiceObjects.Add(String.Concat(Tr64Bridge.d.ah(7887), j.ToString()), strProfile);
+                        dictVoiceObjects.Add(String.Concat(Tr64Bridge.d.ah(7887), serviceIndex.ToString(), ".", j.ToString()), strProfile);
                     }
                 }
 
@@ -511,7 +512,8 @@ namespace TRtrAgentI2
                             int pos = o_Resp.ParameterList[(int)i].Name.LastIndexOf(".");
                             String strProfile = o_Resp.ParameterList[(int)i].Name.Substring(0, pos - 2);
 
-                            profileIndex = profileIndex + 1;
+                            // The profile's own index, the digit cut off above: profiles are numbered per voice service.
+                            profileIndex = Convert.ToUInt32(o_Resp.ParameterList[(int)i].Name.Substring(pos - 1, 1));
                             String strProfileInstance = String.Concat(String.Concat(strProfile, "."), profileIndex.ToString());
                             strProfile = String.Concat(String.Concat(String.Concat(strProfile, "."), profileIndex.ToString()), Tr64Bridge.d.ah(7814));
 
@@ -648,7 +650,10 @@ namespace TRtrAgentI2
                 varNames.Add(String.Concat(strObject, Tr64Bridge.d.ah(8292)));
             }
             else
+            {
                 Debug.WriteLine(Tr64Bridge.d.ah(8325));
+                varNames.AddRange(new String[5]);
+            }
 
             if (s.m_Dict_WAN_InterfaceObjects.TryGetValue("WANIPConnectionInterface", out strObject))
             {
@@ -658,7 +663,10 @@ namespace TRtrAgentI2
                 varNames.Add(String.Concat(strObject, Tr64Bridge.d.ah(8477)));
             }
             else
+            {
                 Debug.WriteLine(Tr64Bridge.d.ah(8554));
+                varNames.AddRange(new String[4]);
+            }
 
             if (s.m_Dict_WAN_InterfaceObjects.TryGetValue("WANDSLInterfaceConfigTR181", out strObject))
             {
@@ -666,14 +674,20 @@ namespace TRtrAgentI2
                 varNames.Add(String.Concat(strObject, Tr64Bridge.d.ah(8687)));
             }
             else
+            {
                 Debug.WriteLine(Tr64Bridge.d.ah(8722));
+                varNames.AddRange(new String[2]);
+            }
 
             if (s.m_Dict_WAN_InterfaceObjects.TryGetValue("WANDSLDiagnostics", out strObject))
             {
                 varNames.Add(String.Concat(strObject, Tr64Bridge.d.ah(8774)));
             }
             else
+            {
                 Debug.WriteLine(Tr64Bridge.d.ah(8797));
+                varNames.AddRange(new String[1]);
+            }
 
             if (s.m_Dict_WAN_InterfaceObjects.TryGetValue("Cable", out strObject))
             {
@@ -689,7 +703,10 @@ namespace TRtrAgentI2
                 varNames.Add(String.Concat(strObject, Tr64Bridge.d.ah(9060)));
             }
             else
+            {
                 Debug.WriteLine(Tr64Bridge.d.ah(9105));
+                varNames.AddRange(new String[10]);
+            }
 
             if (s.m_Dict_WAN_InterfaceObjects.TryGetValue("WANCommonInterfaceConfig", out strObject))
             {
@@ -700,7 +717,10 @@ namespace TRtrAgentI2
                 varNames.Add(String.Concat(strObject, Tr64Bridge.d.ah(9241)));
             }
             else
+            {
                 Debug.WriteLine(Tr64Bridge.d.ah(9282));
+                varNames.AddRange(new String[5]);
+            }
 
             if (s.m_Dict_WAN_InterfaceObjects.TryGetValue("Ethernet", out strObject))
             {
@@ -710,10 +730,15 @@ namespace TRtrAgentI2
                 varNames.Add(String.Concat(strObject, Tr64Bridge.d.ah(9390)));
             }
             else
+            {
                 Debug.WriteLine(Tr64Bridge.d.ah(9419));
+                varNames.AddRange(new String[4]);
+            }
 
+            // Each value has a fixed place in varNames; an object the router lacks leaves its places
+            // empty (null), and only the names present are requested.
             o_IN.ParameterNames = new string[varNames.Count];
-            o_IN.ParameterNames = varNames.ToArray();
+            o_IN.ParameterNames = varNames.FindAll(delegate (String name) { return null != name; }).ToArray();
 
             if (null != s.m_CRPCMethods)
             {
@@ -721,6 +746,8 @@ namespace TRtrAgentI2
                 if (result.eResult == TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS)
                 {
                     resultStatus.methodResp = result;
+                    // The answers are mapped by the fixed places, whichever objects were requested.
+                    o_IN.ParameterNames = varNames.ToArray();
 
                     for (int i = 0; i < Convert.ToInt32(o_Resp.ParameterListLength); ++i)
                     {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Xml;
 using FENLENOR.SELDEREN064_I2V2_Methods;
@@ -70,17 +71,98 @@ namespace Project.Tests.Router
             Assert.Equal(TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS, status.methodResp.eResult);
         }
 
+        private const string AccessPoints = "InternetGatewayDevice.LANDevice.1.WLANConfiguration.NumberOfEntries";
+        private const string VoiceServices = "InternetGatewayDevice.Services.X_VoIP.NumberOfEntries";
+
+        /// <summary>
+        /// Runs job with the stand-in's parameters changed as given (name, value, ...), then puts them back.
+        /// A hidden path is named as the string-table stand-in gives it ("#" + id + ".").
+        /// </summary>
+        private void WithParameters(System.Action job, params object[] namesAndValues)
+        {
+            Dictionary<string, object> saved = new Dictionary<string, object>(m_router.Parameters);
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+            {
+                m_router.Parameters[(string)namesAndValues[i]] = namesAndValues[i + 1];
+            }
+            try
+            {
+                job();
+            }
+            finally
+            {
+                m_router.Parameters.Clear();
+                foreach (KeyValuePair<string, object> parameter in saved)
+                {
+                    m_router.Parameters[parameter.Key] = parameter.Value;
+                }
+            }
+        }
+
         [Fact]
         public void ExtraDataIsRead()
         {
+            // A router without access points: the stand-in cannot answer the interface stack an
+            // access point's SSID and radio are found in.
+            WithParameters(delegate
+            {
+                TRtrAgentI2.TRtrAgentI2 agent = new TRtrAgentI2.TRtrAgentI2();
+                TOTR64I2DataContainer container = Detected(agent);
+                TR64I2ExtraData extra = new TR64I2ExtraData();
+
+                Assert.True(agent.DoGetExtraData(ref container, ref extra, m_break));
+
+                Assert.NotEqual(default(System.DateTime), extra.m_LastDataRead);
+                Assert.Same(extra.m_TR64I2ExtraDataWLAN, container.m_TR64I2ExtraDataWLAN);
+            }, AccessPoints, 0u);
+        }
+
+        [Fact]
+        public void ExtraDataFailsForAnAccessPointWithoutRadio()
+        {
+            // The stand-in's access point refers to an SSID ("0") with no radio in the interface stack.
             TRtrAgentI2.TRtrAgentI2 agent = new TRtrAgentI2.TRtrAgentI2();
             TOTR64I2DataContainer container = Detected(agent);
             TR64I2ExtraData extra = new TR64I2ExtraData();
 
-            Assert.True(agent.DoGetExtraData(ref container, ref extra, m_break));
+            Assert.False(agent.DoGetExtraData(ref container, ref extra, m_break));
 
-            Assert.NotEqual(default(System.DateTime), extra.m_LastDataRead);
-            Assert.Same(extra.m_TR64I2ExtraDataWLAN, container.m_TR64I2ExtraDataWLAN);
+            Assert.Equal(TR64V2_MethodResponseFault.E_METHODRESULT.ERROR, extra.methodResp.eResult);
+            Assert.Equal(9003u, (uint)extra.methodResp.FaultCodeCWMP);
+        }
+
+        [Fact]
+        public void PhoneNumbersOfTwoVoiceServicesWithProfileOneAreRead()
+        {
+            WithParameters(delegate
+            {
+                TRtrAgentI2.TRtrAgentI2 agent = new TRtrAgentI2.TRtrAgentI2();
+                TOTR64I2DataContainer container = Detected(agent);
+                TR64I2ExtraData extra = new TR64I2ExtraData();
+
+                Assert.True(agent.DoGetExtraData(ref container, ref extra, m_break));
+
+                Assert.NotEqual(default(System.DateTime), extra.m_LastDataRead);
+            }, AccessPoints, 0u, VoiceServices, 2u, "#7335.1#7394.", 1u, "#7335.2#7394.", 1u);
+        }
+
+        [Fact]
+        public void StatusMapsTheValuesAfterAMissingObject()
+        {
+            // The stand-in router has no LTE, so the LTE names are not requested; the SIM and bonding
+            // values that follow them in the status list are text.
+            WithParameters(delegate
+            {
+                TRtrAgentI2.TRtrAgentI2 agent = new TRtrAgentI2.TRtrAgentI2();
+                TOTR64I2DataContainer container = Detected(agent);
+                TR64I2StatusResult status = new TR64I2StatusResult();
+
+                Assert.True(agent.DoGetStatus(container, ref status, m_break));
+
+                Assert.False(status.m_LTE_Exists);
+                Assert.Equal("Ready", status.m_SIMStatus_LTE);
+                Assert.Equal("Up", status.m_Status_Bonding);
+            }, "Services.X_VoIP#9153.", "Ready", "DeviceInfo.MemoryStatus#6950.", "Up");
         }
 
         private static TR64I2ExtraDataWLAN KnownWlan()
