@@ -7,9 +7,11 @@
 // over plain HTTP they fault with 606. Setters keep what they set; faults are HTTP 500 with a
 // UPnP error code (713 after the last phone jack or outbound number, 401 for an unknown action).
 // The I2 RPC service (SELDEREN064:2 at "/") keeps a parameter table: SetParameterValues stores,
-// GetParameterValues answers from it and answers a parameter it does not hold with 0. Its response
-// element names are the ones the I2 client reads, which the client's string-table stand-in gives as
-// "_" + id (see Common.EmbeddedResource in 031); they are not the names a real router uses.
+// GetParameterValues answers from it, a partial path (a name ending in '.') with all the parameters
+// whose names start with it, and a parameter it does not hold with 0. The table names the I2 agent's
+// hidden paths as its string-table stand-in spells them ("#" + id + ".", see Tr64Bridge.d in 034). Its
+// response element names are the ones the I2 client reads, which the client's string-table stand-in
+// gives as "_" + id (see Common.EmbeddedResource in 031); they are not the names a real router uses.
 namespace StandInRouter
 {
     using System;
@@ -157,6 +159,10 @@ namespace StandInRouter
             Parameters["InternetGatewayDevice.Services.X_VoIP.NumberOfEntries"] = 1u;
             Parameters["InternetGatewayDevice.WANDevice.1.WANCommonInterfaceConfig.WANAccessType"] = "DSL";
             Parameters["InternetGatewayDevice.WANDevice.1.WANCommonInterfaceConfig.WANAccessProvider"] = "InternetGatewayDevice.WANDevice.1.WANConnectionDevice.1.WANPPPConnection.1.";
+            // Access point 1 refers to SSID 1; interface stack entry 1 has SSID 1 as higher and radio 1 as lower layer.
+            Parameters["#6989.1#7038."] = "#6875.1";
+            Parameters["#6476.1#6570."] = "#6875.1";
+            Parameters["#6476.1#6595."] = "#6739.1";
         }
 
         private void Set(string service, params string[] pairs)
@@ -516,16 +522,25 @@ namespace StandInRouter
                     {
                         continue;
                     }
-                    object value;
-                    if (!Parameters.TryGetValue(name.InnerText, out value))
+                    List<KeyValuePair<string, object>> answers = new List<KeyValuePair<string, object>>();
+                    if (name.InnerText.EndsWith(".", StringComparison.Ordinal))
                     {
-                        value = 0u;
+                        answers.AddRange(new List<KeyValuePair<string, object>>(Parameters).FindAll(p => p.Key.StartsWith(name.InnerText, StringComparison.Ordinal)));
                     }
-                    string type = value is string ? StringType : value is int ? IntType : value is bool ? BoolType : UIntType;
-                    string text = value is bool ? ((bool)value ? "1" : "0") : Convert.ToString(value);
-                    response.Append("<ParameterValueStruct><").Append(NameElement).Append('>').Append(Escape(name.InnerText))
-                        .Append("</").Append(NameElement).Append("><").Append(ValueElement).Append(' ').Append(TypeAttribute)
-                        .Append("=\"").Append(type).Append("\">").Append(Escape(text)).Append("</").Append(ValueElement).Append("></ParameterValueStruct>");
+                    if (answers.Count == 0)
+                    {
+                        object held;
+                        answers.Add(new KeyValuePair<string, object>(name.InnerText, Parameters.TryGetValue(name.InnerText, out held) ? held : 0u));
+                    }
+                    foreach (KeyValuePair<string, object> answer in answers)
+                    {
+                        object value = answer.Value;
+                        string type = value is string ? StringType : value is int ? IntType : value is bool ? BoolType : UIntType;
+                        string text = value is bool ? ((bool)value ? "1" : "0") : Convert.ToString(value);
+                        response.Append("<ParameterValueStruct><").Append(NameElement).Append('>').Append(Escape(answer.Key))
+                            .Append("</").Append(NameElement).Append("><").Append(ValueElement).Append(' ').Append(TypeAttribute)
+                            .Append("=\"").Append(type).Append("\">").Append(Escape(text)).Append("</").Append(ValueElement).Append("></ParameterValueStruct>");
+                    }
                 }
                 response.Append("</").Append(ListElement).Append('>');
             }

@@ -71,7 +71,6 @@ namespace Project.Tests.Router
             Assert.Equal(TR64V2_MethodResponseFault.E_METHODRESULT.SUCCESS, status.methodResp.eResult);
         }
 
-        private const string AccessPoints = "InternetGatewayDevice.LANDevice.1.WLANConfiguration.NumberOfEntries";
         private const string VoiceServices = "InternetGatewayDevice.Services.X_VoIP.NumberOfEntries";
 
         /// <summary>
@@ -102,33 +101,31 @@ namespace Project.Tests.Router
         [Fact]
         public void ExtraDataIsRead()
         {
-            // A router without access points: the stand-in cannot answer the interface stack an
-            // access point's SSID and radio are found in.
+            TRtrAgentI2.TRtrAgentI2 agent = new TRtrAgentI2.TRtrAgentI2();
+            TOTR64I2DataContainer container = Detected(agent);
+            TR64I2ExtraData extra = new TR64I2ExtraData();
+
+            Assert.True(agent.DoGetExtraData(ref container, ref extra, m_break));
+
+            Assert.NotEqual(default(System.DateTime), extra.m_LastDataRead);
+            Assert.Same(extra.m_TR64I2ExtraDataWLAN, container.m_TR64I2ExtraDataWLAN);
+        }
+
+        [Fact]
+        public void ExtraDataFailsForAnAccessPointWithoutRadio()
+        {
+            // Access point 1 refers to SSID 2, which the interface stack does not hold.
             WithParameters(delegate
             {
                 TRtrAgentI2.TRtrAgentI2 agent = new TRtrAgentI2.TRtrAgentI2();
                 TOTR64I2DataContainer container = Detected(agent);
                 TR64I2ExtraData extra = new TR64I2ExtraData();
 
-                Assert.True(agent.DoGetExtraData(ref container, ref extra, m_break));
+                Assert.False(agent.DoGetExtraData(ref container, ref extra, m_break));
 
-                Assert.NotEqual(default(System.DateTime), extra.m_LastDataRead);
-                Assert.Same(extra.m_TR64I2ExtraDataWLAN, container.m_TR64I2ExtraDataWLAN);
-            }, AccessPoints, 0u);
-        }
-
-        [Fact]
-        public void ExtraDataFailsForAnAccessPointWithoutRadio()
-        {
-            // The stand-in's access point refers to an SSID ("0") with no radio in the interface stack.
-            TRtrAgentI2.TRtrAgentI2 agent = new TRtrAgentI2.TRtrAgentI2();
-            TOTR64I2DataContainer container = Detected(agent);
-            TR64I2ExtraData extra = new TR64I2ExtraData();
-
-            Assert.False(agent.DoGetExtraData(ref container, ref extra, m_break));
-
-            Assert.Equal(TR64V2_MethodResponseFault.E_METHODRESULT.ERROR, extra.methodResp.eResult);
-            Assert.Equal(9003u, (uint)extra.methodResp.FaultCodeCWMP);
+                Assert.Equal(TR64V2_MethodResponseFault.E_METHODRESULT.ERROR, extra.methodResp.eResult);
+                Assert.Equal(9003u, (uint)extra.methodResp.FaultCodeCWMP);
+            }, "#6989.1#7038.", "#6875.2");
         }
 
         [Fact]
@@ -143,7 +140,7 @@ namespace Project.Tests.Router
                 Assert.True(agent.DoGetExtraData(ref container, ref extra, m_break));
 
                 Assert.NotEqual(default(System.DateTime), extra.m_LastDataRead);
-            }, AccessPoints, 0u, VoiceServices, 2u, "#7335.1#7394.", 1u, "#7335.2#7394.", 1u);
+            }, VoiceServices, 2u, "#7335.1#7394.", 1u, "#7335.2#7394.", 1u);
         }
 
         [Fact]
@@ -167,8 +164,8 @@ namespace Project.Tests.Router
 
         private static TR64I2ExtraDataWLAN KnownWlan()
         {
-            // The WLAN entry a read of the extra data leaves in the container; written here because the
-            // stand-in cannot answer the hidden paths it is read from.
+            // The WLAN entry a read of the extra data leaves in the container; written here because a read
+            // against the stand-in gives the hidden paths' placeholders, not these names.
             TR64I2ExtraDataWLAN wlan = new TR64I2ExtraDataWLAN();
             wlan.m_S_SSID = "StandIn";
             wlan.m_S_TR181Instance = "Device.WiFi.SSID.1";
