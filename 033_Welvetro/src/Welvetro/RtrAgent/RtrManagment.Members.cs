@@ -14,7 +14,12 @@ namespace Welvetro.RtrAgent
         protected bool StartDetectionSub(ThreadingParams threadingParams, int Refer)
         {
             ArrayList results = new ArrayList();
-            foreach (ProxyOperator Ops in m_listProxyOperators.Values)
+            // Worker threads add and remove operators: the loop, which makes network calls, walks a
+            // copy taken under the map's lock.
+            ArrayList operators;
+            lock (m_listProxyOperators)
+                operators = new ArrayList(m_listProxyOperators.Values);
+            foreach (ProxyOperator Ops in operators)
             {
                 if (null == Ops._TRtAgentTr64)
                 {

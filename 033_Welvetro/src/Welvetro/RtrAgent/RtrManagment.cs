@@ -379,16 +379,20 @@ namespace Welvetro.RtrAgent
                 m_TRtAgentWebUi.Set_BreakEvent(breakEvent);
             }
             // Only agents that already exist receive the event here. New ones get it when
-            // discovery creates them.
-            IEnumerator<ProxyOperator> iEnumToLEDCntLstP = m_listProxyOperators.Values.GetEnumerator();
-            iEnumToLEDCntLstP.Reset();
-            while (iEnumToLEDCntLstP.MoveNext())
+            // discovery creates them. Worker threads add and remove operators, so the map is
+            // walked under its lock.
+            lock (m_listProxyOperators)
             {
-                ProxyOperator Ops = iEnumToLEDCntLstP.Current;
-                RtRAgentTR64 agTR64 = Ops._TRtAgentTr64; 
-                if (null != agTR64)
+                IEnumerator<ProxyOperator> iEnumToLEDCntLstP = m_listProxyOperators.Values.GetEnumerator();
+                iEnumToLEDCntLstP.Reset();
+                while (iEnumToLEDCntLstP.MoveNext())
                 {
-                    agTR64.Set_BreakEvent(breakEvent);
+                    ProxyOperator Ops = iEnumToLEDCntLstP.Current;
+                    RtRAgentTR64 agTR64 = Ops._TRtAgentTr64; 
+                    if (null != agTR64)
+                    {
+                        agTR64.Set_BreakEvent(breakEvent);
+                    }
                 }
             }
         } // Set_BreakEvent
@@ -400,15 +404,19 @@ namespace Welvetro.RtrAgent
             // in their 10 ms start wait are not stopped by this.
             if (null != m_listProxyOperators && m_listProxyOperators.Count > 0)
             {
-                IEnumerator<ProxyOperator> iEnumToLEDCntLstP = m_listProxyOperators.Values.GetEnumerator();
-                iEnumToLEDCntLstP.Reset();
-                while (iEnumToLEDCntLstP.MoveNext())
+                // Walked under the map's lock, as worker threads add and remove operators.
+                lock (m_listProxyOperators)
                 {
-                    ProxyOperator Ops = iEnumToLEDCntLstP.Current;
-                    RtRAgentTR64 agTR64 = Ops._TRtAgentTr64;
-                    if (null != agTR64)
+                    IEnumerator<ProxyOperator> iEnumToLEDCntLstP = m_listProxyOperators.Values.GetEnumerator();
+                    iEnumToLEDCntLstP.Reset();
+                    while (iEnumToLEDCntLstP.MoveNext())
                     {
-                        agTR64.Break();
+                        ProxyOperator Ops = iEnumToLEDCntLstP.Current;
+                        RtRAgentTR64 agTR64 = Ops._TRtAgentTr64;
+                        if (null != agTR64)
+                        {
+                            agTR64.Break();
+                        }
                     }
                 }
             }
