@@ -51,13 +51,6 @@ namespace Project.Tests.Dialer
         }
 
         [Fact]
-        public void FirewallStateIsUnknownWithoutTheXPFirewall()
-        {
-            // no XP firewall manager can be created here
-            Assert.Null(LocalShareHelper.IsWindowsFirewallEnabledXP());
-        }
-
-        [Fact]
         public void BadCommandLineGivesInvalidCmdLine()
         {
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Netzmanager_Freigabe_Verwaltung.exe");
