@@ -131,7 +131,18 @@ namespace Project.Tests.WizFWUpdate
                 SPW100RepeaterHelper helper = new SPW100RepeaterHelper(device.Address);
 
                 Assert.Equal(RepeaterUpgradeResult.ok, helper.RepeaterCheckSerial(new BackgroundWorker(), Serial));
-                Assert.Equal(RepeaterUpgradeResult.Canceled, helper.RepeaterCheckSerial(cancel, Serial));
+                // the repeater now takes the connection and does not answer, so only the earlier reply could decide
+                device.Dispose();
+                TcpListener silent = new TcpListener(IPAddress.Loopback, device.Port);
+                silent.Start();
+                try
+                {
+                    Assert.Equal(RepeaterUpgradeResult.Canceled, helper.RepeaterCheckSerial(cancel, Serial));
+                }
+                finally
+                {
+                    silent.Stop();
+                }
             }
         }
 
