@@ -15,31 +15,14 @@ namespace Project.Tests.Dialer
         [Fact]
         public void DeleteShareStartsTheHelperBesideTheProgram()
         {
-            // the program runs in its own folder, where the build puts the helper
-            string before = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            try
-            {
-                // the helper's own exit code comes back (here, without WMI, the runtime's for its
-                // failure): not ExeNotFound, nor the Unknown_Failure of a helper that did not run
-                LocalShareHelper_ReturnValues ret = LocalShareHelper.DeleteDISK_DRIVEShare("Daten");
-                Assert.NotEqual(LocalShareHelper_ReturnValues.ExeNotFound, ret);
-                Assert.NotEqual(LocalShareHelper_ReturnValues.Unknown_Failure, ret);
-            }
-            finally
-            {
-                Environment.CurrentDirectory = before;
-            }
-        }
-
-        [Fact]
-        public void DeleteShareStartsTheHelperBesideTheProgramFromAnotherFolder()
-        {
-            // the program started with another working folder (e.g. from a shortcut)
+            // the helper is where the build puts it, beside the program; the program is started
+            // with another working folder (e.g. from a shortcut)
             string before = Environment.CurrentDirectory;
             Environment.CurrentDirectory = Path.GetTempPath();
             try
             {
+                // the helper's own exit code comes back (here, without WMI, the runtime's for its
+                // failure): not ExeNotFound, nor the Unknown_Failure of a helper that did not run
                 LocalShareHelper_ReturnValues ret = LocalShareHelper.DeleteDISK_DRIVEShare("Daten");
                 Assert.NotEqual(LocalShareHelper_ReturnValues.ExeNotFound, ret);
                 Assert.NotEqual(LocalShareHelper_ReturnValues.Unknown_Failure, ret);
